@@ -1,0 +1,9 @@
+using DBUtility.DBManager;
+
+namespace DBUtility.WEBEditionName
+{
+    class FZNetII97 : DBUtility.WEBEditionName.FZNetII64
+    {
+
+    }
+}

@@ -1,0 +1,7 @@
+namespace DBUtility.WEBEditionName
+{
+    class FZNetII98 : DBUtility.WEBEditionName.FZNetII97
+    {
+
+    }
+}

@@ -1,0 +1,11 @@
+using DBUtility.DBManager;
+using Model;
+namespace DBUtility.WEBEditionName
+{
+    /// <summary>
+    /// 服装流数据接口 -【T191】接口测试分支
+    /// </summary>
+    public class FZPJ55 : DBUtility.WEBEditionName.FZSIIV30
+    {
+    }
+}
