@@ -1,0 +1,17 @@
+namespace Model.JsonClass
+{
+    /// <summary>
+    /// Request of the web method GetBTypeAPTotalLinearReport (the BelratorValue JSON).
+    /// </summary>
+    public class GetBTypeAPTotalLinearReportRootObject
+    {
+        public string BTypeID_ { get; set; }
+        public string EditionName { get; set; }
+        public string STypeID_ { get; set; }
+        public string CountNub { get; set; }
+        public string LoginID { get; set; }
+        public string DbName { get; set; }
+        public string isShowAPZero { get; set; }
+        public string isShowARZero { get; set; }
+    }
+}

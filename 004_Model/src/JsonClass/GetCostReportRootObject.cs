@@ -1,0 +1,18 @@
+namespace Model.JsonClass
+{
+    /// <summary>
+    /// Request of the web method GetCostReport (the BelratorValue JSON).
+    /// </summary>
+    public class GetCostReportRootObject
+    {
+        public string DbName { get; set; }
+        public string EditionName { get; set; }
+        public string STypeID_ { get; set; }
+        public string BeginDate { get; set; }
+        public string EndDate { get; set; }
+        public string ETypeID_ { get; set; }
+        public string ATypeID_ { get; set; }
+        public string CountNub { get; set; }
+        public string LoginID { get; set; }
+    }
+}

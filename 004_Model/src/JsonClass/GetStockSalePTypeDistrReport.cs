@@ -1,0 +1,19 @@
+namespace Model.JsonClass
+{
+    /// <summary>
+    /// Request of the web method GetStockSalePTypeDistrReport (the BelratorValue JSON).
+    /// </summary>
+    public class GetStockSalePTypeDistrReport
+    {
+        public string EditionName { get; set; }
+        public string STypeID_ { get; set; }
+        public string KTypeID_ { get; set; }
+        public string LoginID { get; set; }
+        public string PTypeID_ { get; set; }
+        public string BeginDate { get; set; }
+        public string EndDate { get; set; }
+        public string DbName { get; set; }
+        public string SortID { get; set; }
+        public string CountNub { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+namespace Model.JsonClass
+{
+    /// <summary>
+    /// Request of the web method GetStockSaleStockReport (the BelratorValue JSON).
+    /// </summary>
+    public class GetStockSaleStockReport
+    {
+        public string EditionName { get; set; }
+        public string LoginID { get; set; }
+        public string BeginDate { get; set; }
+        public string EndDate { get; set; }
+        public string STypeID_ { get; set; }
+        public string DbName { get; set; }
+        public string SortID { get; set; }
+    }
+}

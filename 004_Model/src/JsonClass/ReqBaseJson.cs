@@ -1,0 +1,10 @@
+namespace Model.JsonClass
+{
+    /// <summary>
+    /// Request of the web method GetJurisdictionalUserList (the BelratorValue JSON).
+    /// </summary>
+    public class ReqBaseJson
+    {
+        public string EditionName { get; set; }
+    }
+}

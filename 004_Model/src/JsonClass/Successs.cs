@@ -1,0 +1,10 @@
+namespace Model.JsonClass
+{
+    /// <summary>
+    /// 模型类
+    /// </summary>
+    public class Successs
+    {
+        public string Success { get; set; }
+    }
+}

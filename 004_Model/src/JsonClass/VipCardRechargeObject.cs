@@ -1,0 +1,16 @@
+namespace Model.JsonClass
+{
+    /// <summary>
+    /// Request of the web method GetVipCardRecharge (the BelratorValue JSON).
+    /// </summary>
+    public class VipCardRechargeObject
+    {
+        public string DbName { get; set; }
+        public string EditionName { get; set; }
+        public string CardNO { get; set; }
+        public string LoginId { get; set; }
+        public string StartDate { get; set; }
+        public string EndDate { get; set; }
+        public string CountNub { get; set; }
+    }
+}
