@@ -18,7 +18,7 @@ namespace WlgjBLL
         /// </summary>
         public bool wlgjSystemRestore()
         {
-            return dal.wlgjSystemRestore();
+            return dal.renrevexSystemRestore();
         }
 
         /// <summary>
@@ -27,7 +27,7 @@ namespace WlgjBLL
         /// </summary>
         public bool WlgjSystemRestore(bool RestoreAll)
         {
-            return dal.WlgjSystemRestore(RestoreAll);
+            return dal.RenrevexSystemRestore(RestoreAll);
         }
     }
 }

@@ -480,25 +480,25 @@ namespace LanvaTro
             StringBuilder strSql = new StringBuilder();
             StringBuilder strSql1 = new StringBuilder();
             StringBuilder strSql2 = new StringBuilder();
-            if (model.Usercode != null)
+            if (model.UserCode != null)
             {
                 strSql1.Append("Usercode,");
-                strSql2.Append("'" + SqlText(model.Usercode) + "',");
+                strSql2.Append("'" + SqlText(model.UserCode) + "',");
             }
-            if (model.Fullname != null)
+            if (model.FullName != null)
             {
                 strSql1.Append("Fullname,");
-                strSql2.Append("'" + SqlText(model.Fullname) + "',");
+                strSql2.Append("'" + SqlText(model.FullName) + "',");
             }
             if (model.Comment != null)
             {
                 strSql1.Append("Comment,");
                 strSql2.Append("'" + SqlText(model.Comment) + "',");
             }
-            if (model.EtypeId != null)
+            if (model.ETypeId != null)
             {
                 strSql1.Append("EtypeId,");
-                strSql2.Append("'" + SqlText(model.EtypeId) + "',");
+                strSql2.Append("'" + SqlText(model.ETypeId) + "',");
             }
             strSql.Append("insert into Belrator_BtypeLode(");
             // Drops the trailing comma left by the last column appended.
@@ -524,17 +524,17 @@ namespace LanvaTro
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("update Belrator_BtypeLode set ");
-            if (model.Usercode != null)
+            if (model.UserCode != null)
             {
-                strSql.Append("Usercode='" + SqlText(model.Usercode) + "',");
+                strSql.Append("Usercode='" + SqlText(model.UserCode) + "',");
             }
             else
             {
                 strSql.Append("Usercode= null ,");
             }
-            if (model.Fullname != null)
+            if (model.FullName != null)
             {
-                strSql.Append("Fullname='" + SqlText(model.Fullname) + "',");
+                strSql.Append("Fullname='" + SqlText(model.FullName) + "',");
             }
             else
             {
@@ -548,9 +548,9 @@ namespace LanvaTro
             {
                 strSql.Append("Comment= null,");
             }
-            if (model.EtypeId != null)
+            if (model.ETypeId != null)
             {
-                strSql.Append("EtypeId='" + SqlText(model.EtypeId) + "',");
+                strSql.Append("EtypeId='" + SqlText(model.ETypeId) + "',");
             }
             else
             {

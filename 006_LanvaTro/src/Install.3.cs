@@ -11,7 +11,7 @@ using System.Management;
 using LanvaTro;
 using System.Xml;
 using System.Security.Cryptography;
-using Renrevex.DBUtility;
+using Wlgj.DBUtility;
 
 namespace LanvaTro
 {
@@ -83,11 +83,11 @@ namespace LanvaTro
                 //删除存储并重新创建存储
 
                 //通用的
-                var files = Directory.CreateDirectory(AppDomain.CurrentDomain.BaseDirectory + @"\SqlProcedure\").GetFileSystemInfos().Where(t => t is FileInfo).ToList();
+                var files = Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SqlProcedure")).GetFileSystemInfos().Where(t => t is FileInfo).ToList();
                 CreateSqlProcedure(files.ToArray(), 0, "");
 
                 //对应版本的
-                var filess = Directory.CreateDirectory(AppDomain.CurrentDomain.BaseDirectory + @"\SqlProcedure\" + EditionName + @"\").GetFileSystemInfos();
+                var filess = Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SqlProcedure", EditionName)).GetFileSystemInfos();
                 CreateSqlProcedure(filess, 0, EditionName);
 
                 //更新数据
@@ -504,6 +504,11 @@ namespace LanvaTro
         }
 
         /// <summary>
+        /// 注册服务器的备用地址(配置 RegisterServerIP，默认本机)
+        /// </summary>
+        private static string RegisterServerIP = System.Configuration.ConfigurationManager.AppSettings["RegisterServerIP"] ?? "127.0.0.1";
+
+        /// <summary>
         /// 是否有网路
         /// </summary>
         /// <returns></returns>
@@ -516,12 +521,12 @@ namespace LanvaTro
 
                 if ((t == "false") || t == "")
                 {
-                    string tt = GetDate("203.0.113.10");
+                    string tt = GetDate(RegisterServerIP);
                     if ((tt == "false") || tt == "")
 
                         return "false";
                     else
-                        return "203.0.113.10";
+                        return RegisterServerIP;
                 }
 
                 else

@@ -4,7 +4,7 @@ using System.Collections;
 using System.Xml;
 using System.Management; 
 using Maticsoft.DBUtility;   
-using Renrevex.DBUtility;  
+using Wlgj.DBUtility;  
 using ClassLibraryMD;
 
 namespace LanvaTro

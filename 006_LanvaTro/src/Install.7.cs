@@ -4,6 +4,7 @@ using System.Data;
 using System.Text;
 using System.Xml;
 using Maticsoft.DBUtility;
+using Wlgj.DBUtility;
 
 namespace LanvaTro
 {
@@ -71,7 +72,7 @@ namespace LanvaTro
             {
                 Hashtable pars = new Hashtable();
                 pars.Add("codenumber", MD5Encrypt("WLTGY" + GetPCMACaddress(name).ToString().Trim(), "RHardWar"));
-                XmlNodeList nodes = zhuce.QuerySoapWebService("http://" + isping() + "/MD5Decrypt.asmx", "GetOldCodeNumber", pars).DocumentElement.ChildNodes;
+                XmlNodeList nodes = LineWay.QuerySoapWebService("http://" + isping() + "/MD5Decrypt.asmx", "GetOldCodeNumber", pars).DocumentElement.ChildNodes;
                 string text = string.Empty;
                 string[] parts;
                 foreach (XmlNode node in nodes)

@@ -12,7 +12,7 @@ using System.IO;
 
 namespace LanvaTro
 {
-    public class Install
+    public partial class Install
     {
         /// <summary>
         /// 获取Timeset设置
