@@ -3,6 +3,7 @@ using System.Text;
 using System.Data;
 using System.Data.SqlClient;
 using DBUtility;
+using DBManager = DBUtility.DBManager;
 using System.Collections.Generic;
 using Model.JsonClass;
 

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Web;
-using BLL.BillIndex;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using DBUtility;

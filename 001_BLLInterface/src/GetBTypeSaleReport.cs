@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using BLL.Interface.General;
-using BLL.Interface.Entity;
-using Tool;
-using Model.ResultModel;
 using Model.JsonClass;
 using DBUtility.PhoneInterface;
 

@@ -254,7 +254,7 @@ namespace BLL.Interface
             List<StockSaleBranchReportData> _body__list = new List<StockSaleBranchReportData>();
 
             DataTable _bodyToto = new DataTable(); // 汇总
-            DataTable _bodyList = objInterface.GetStockSaleBranchReport(json, out _bodyToto);   // 门店
+            DataTable _bodyList = objInterface.GetStockSaleBranchReport(json, ref _bodyToto);   // 门店
 
             //汇总
             string Qty = _bodyToto.Rows[0]["SumQty"].ToString();
@@ -347,7 +347,7 @@ namespace BLL.Interface
             List<StockSalePTypeDistrReportData> _data = new List<StockSalePTypeDistrReportData>();
 
             DataTable _alldt = new DataTable();
-            DataTable dt = objInterface.GetStockSalePTypeDistrReport(json, out _alldt);
+            DataTable dt = objInterface.GetStockSalePTypeDistrReport(json, ref _alldt);
             if (dt.Rows.Count > 0 && dt != null)
             {
                 foreach (DataRow dr in dt.Rows)
@@ -417,7 +417,7 @@ namespace BLL.Interface
 
             DataTable _daTat = new DataTable();
 
-            DataTable dt = objInterface.GetStockSalePTypeReport(json, out _daTat);
+            DataTable dt = objInterface.GetStockSalePTypeReport(json, ref _daTat);
 
             if (dt.Rows.Count > 0 && dt != null)
             {
@@ -468,7 +468,7 @@ namespace BLL.Interface
 
             DataTable _dat = new DataTable();
 
-            DataTable dt = objInterface.GetCostBranchReport(json, out _dat);
+            DataTable dt = objInterface.GetCostBranchReport(json, ref _dat);
 
             List<CostBranchReportListData> _data = new List<CostBranchReportListData>();
             if (dt.Rows.Count > 0)

@@ -4,7 +4,7 @@ namespace BLL.Interface
 {
     public class NewTestZT
     {
-        private readonly DBUtility.PhoneInterface.NewTestZT dal = new DBUtility.PhoneInterface.NewTestZT();
+        private readonly DBUtility.PhoneInterface.TestZT dal = new DBUtility.PhoneInterface.TestZT();
 
         public bool GetList(string ZTCode)
         {

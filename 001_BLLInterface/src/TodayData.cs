@@ -23,8 +23,8 @@ namespace BLL.Interface
            DataTable CreateTypeNamedt = new DataTable();
            DataTable AType = new DataTable();
            // The copy lets columns be added below without altering the table the data layer
-           // returned; CreateTypeNamedt and AType come back through out parameters.
-           FZdt = Interface.GetListFZ(DbName, editionname, stypeid, StartTime, EndTime, Type, LoginID, out CreateTypeNamedt, out AType).Copy();
+           // returned; CreateTypeNamedt and AType come back through ref parameters.
+           FZdt = Interface.GetListFZ(DbName, editionname, stypeid, StartTime, EndTime, Type, LoginID, ref CreateTypeNamedt, ref AType).Copy();
            // Adds any expected column the version-specific query did not return, so the row reads
            // below find it and yield an empty string instead of throwing.
            if (!FZdt.Columns.Contains("KtypeName"))

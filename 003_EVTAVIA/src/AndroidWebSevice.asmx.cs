@@ -1884,7 +1884,7 @@ namespace EVTAVIA
         {
             try
             {
-                string url = "http://api.map.baidu.com/geocoder/v2/?ak=YOUR_BAIDU_AK&callback=renderReverse&location=" + lat + "," + lng + "&output=xml&pois=1";
+                string url = System.Configuration.ConfigurationManager.AppSettings["GeocoderUrl"] + "?ak=YOUR_BAIDU_AK&callback=renderReverse&location=" + lat + "," + lng + "&output=xml&pois=1";
                 //创建url请求连接对象
                 System.Net.WebRequest request = System.Net.WebRequest.Create(url);
                 //这里设置为POST方式，默认为GET

@@ -6,7 +6,6 @@ using System.IO;
 using System.Data;
 using System.Collections;
 using LanvaTro;
-using WlgjCommon;
 using System.Xml;
 using WltIISManger;
 using System.Diagnostics;
@@ -284,7 +283,7 @@ namespace CalmeVik
                                 FileDirectoryUtility.DeleteFiles(path,true);
                                 try
                                 {
-                                    Belrator_zt zt = new Belrator_zt();
+                                    WlgjBLL.Belrator_zt zt = new WlgjBLL.Belrator_zt();
                                     // A failure here is ignored, so the directory and its record
                                     // stay deleted even if this data remains.
                                     zt.DelVirtualData(name);

@@ -204,7 +204,7 @@ namespace CalmeVik
             {
                 string Url = "http://" + url + "/MD5Decrypt.asmx";
                 Dictionary<string, object> dics = new Dictionary<string, object>();
-                XmlNodeList nodelist = ONION.SeviceHelper.QuerySoapWebService(Url, "GetDatetime", dics).DocumentElement.ChildNodes;
+                XmlNodeList nodelist = Wlgj.DBUtility.LineWay.QuerySoapWebService(Url, "GetDatetime", dics).DocumentElement.ChildNodes;
                 string abc = string.Empty;
                 foreach (XmlNode xn in nodelist)
                 {
@@ -219,20 +219,23 @@ namespace CalmeVik
         
         }
 
+        // 注册服务器(备用地址)由设置 RegisterServerIP 指定
+        private static readonly string RegisterServer = System.Configuration.ConfigurationManager.AppSettings["RegisterServerIP"];
+
         public string  isping() {
             try
             {
                 string aa = GetDate("reg.license.example");
                 if (aa == "false" || aa == "")
                 {
-                    string bb = GetDate("203.0.113.10");
+                    string bb = GetDate(RegisterServer);
                     if (bb == "false" || bb == "")
                     {
                         return "false";
                     }
                     else
                     {
-                        return "203.0.113.10";
+                        return RegisterServer;
                     }
                   
                 }
@@ -443,7 +446,7 @@ namespace CalmeVik
                     dictionary.Add("Series", GJPTypeBanBen);
                     dictionary.Add("RegType", registerCode);
                     string index = string.Empty;
-                    foreach (XmlNode xn in ONION.SeviceHelper.QuerySoapWebService(url, "GetActivateRegInfo", dictionary).DocumentElement.ChildNodes)
+                    foreach (XmlNode xn in Wlgj.DBUtility.LineWay.QuerySoapWebService(url, "GetActivateRegInfo", dictionary).DocumentElement.ChildNodes)
                     {
                         index = index + xn.InnerText;
                     }
@@ -754,7 +757,7 @@ namespace CalmeVik
                             dictionary.Add("Series", GJPTypeBanBen);
                             dictionary.Add("RegType", regtype);
                             string index = string.Empty;
-                            foreach (XmlNode xn in ONION.SeviceHelper.QuerySoapWebService(url, "RegMessSixTwoData", dictionary).DocumentElement.ChildNodes)
+                            foreach (XmlNode xn in Wlgj.DBUtility.LineWay.QuerySoapWebService(url, "RegMessSixTwoData", dictionary).DocumentElement.ChildNodes)
                             {
                                 index = index + xn.InnerText;
                             }

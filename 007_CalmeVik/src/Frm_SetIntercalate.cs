@@ -7,7 +7,6 @@ using ClassLibraryMD;
 using System.Xml;
 using WlgjBLL;
 using LanvaTro;
-using WlgjCommon;
 
 namespace CalmeVik
 {
@@ -102,7 +101,7 @@ namespace CalmeVik
 
                 // Settings are persisted only after this check passes, so a failed test leaves the
                 // saved XML untouched.
-                if (!new Install().IsOpen())
+                if (!new WlgjBLL.Install().IsOpen())
                 {
                     MessageBox.Show ("连接SQL服务器失败,请重新设置数据库连接!");
                     return;
@@ -118,7 +117,7 @@ namespace CalmeVik
                 // PubClass.port is saved here, not portt or the port fields of this form.
                 CalmeVik.PubClass.PubXml.UpdateXml("Ports", CalmeVik.PubClass.PubClass.port + "", "SqlSource");
 
-                Install IinsDB = new Install();
+                WlgjBLL.Install IinsDB = new WlgjBLL.Install();
                 string dbdatapath = Application.StartupPath + "\\SqlDataBase";
 
                 // The folder is created before CreateSqlDBAndData, which runs next.
@@ -246,7 +245,7 @@ namespace CalmeVik
 
                     DbHelperSQL.connectionStringtextSqlNew = "server='" + tbxser.Text.ToString().Trim() + "';database=WltSystemData;uid='" + txtboxsqluser.Text.ToString().Trim() + "';pwd='" + tbxpwd.Text.ToString().Trim() + "'";
 
-                    if (!new Install().IsOpen())
+                    if (!new WlgjBLL.Install().IsOpen())
                     {
                         MessageBox.Show("连接SQL服务器失败,请重新设置数据库连接!");
                         closeok = false;

@@ -1,18 +1,10 @@
 using System.Data;
-using System.Data.SqlClient;
-using zlib;
-using DBUtility;
-using DBUtility.ExportExcel;
-using DBUtility.DBManager;
-using ExportXml;
-using Model.ERP;
-using System.Web;
 namespace DBUtility.PhoneInterface
 {
     /// <summary>
     /// 数据库基类0
     /// </summary>
-    public abstract class BasePhoneInterface : IPhoneInterface
+    public abstract partial class BasePhoneInterface : IPhoneInterface
     {
         /// <summary>
         /// Refreshes the local price-type, customer, goods, unit and user price-limit tables in the

@@ -1,5 +1,3 @@
-using System;
-using System.Linq;
 using DBUtility.DBManager;
 using System.Data.SqlClient;
 using System.Data;

@@ -5,9 +5,6 @@ using System.Data.SqlClient;
 using DBUtility.DBManager;
 using System.Collections.Generic;
 using Model.JsonClass;
-using DBUtility;
-using System.Linq;
-using System.Web;
 namespace DBUtility.PhoneInterface
 {
     public class Belrator_UserKaoQin

@@ -1,11 +1,6 @@
 using System;
-using System.Linq;
-using System.Text;
-using DbHelperSQLite = DBUtility.DBManager.SQLiteManager.sqlite.DbHelperSQLite;
+using DbHelperSQLite = DBUtility.DbHelperSQLite;
 using Belrator_Register = DBUtility.DBManager.Register.Belrator_Register;
-using System.Data.SqlClient;
-using DBUtility.DBManager.Other;
-using DBUtility.DBManager.SQLiteManager;
 using System.Data;
 
 namespace DBUtility.PhoneInterface
@@ -2143,7 +2138,7 @@ CREATE INDEX Index_AuditCheckSourceData_IndexPTypeID ON Belrator_AuditCheckSourc
             string strSQL = string.Empty; //SQL语句
             // The server helper is chosen by DbName. Every query below reads from that database,
             // and every fill writes into the SQLite file named by connectstr.
-            DBUtility.DBManager.SQLDBManger.DbHelperSQL dbHelperSQL = DBUtility.DBManager.SQLDBManger.DbHelperSQL.getDbHelper(DbName);
+            DbHelperSQL dbHelperSQL = DBUtility.DBManager.SQLDBManger.getDbHelper(DbName);
 
             #region 公用表
 
@@ -2579,19 +2574,19 @@ CREATE INDEX Index_AuditCheckSourceData_IndexPTypeID ON Belrator_AuditCheckSourc
             string strSqlDelete = " DELETE FROM Belrator_PtypeImage\r\n                        WHERE Nub NOT IN\r\n                        (SELECT MAX(Nub) FROM Belrator_PtypeImage where 1=1 " + strWhere + " GROUP BY PtypeID_,NubCount ) " + strWhere;
 
             // The result of the delete is not checked.
-            DBUtility.DBManager.SQLDBManger.DbHelperSQL.getDbHelper(DbName).ExcueNoQuery(strSqlDelete);
+            DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).ExcueNoQuery(strSqlDelete);
             #endregion
 
             // The count uses the same filter as the pages below, so the number of pages matches
             // the rows that will be read.
             strSQL = " Select count(*) From Belrator_PtypeImage where 1=1 " + strWhere;
-            int iCount = Convert.ToInt32(DBUtility.DBManager.SQLDBManger.DbHelperSQL.getDbHelper(DbName).sqltoname(strSQL, 0));
+            int iCount = Convert.ToInt32(DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).sqltoname(strSQL, 0));
             // Fewer than 100 rows come in a single pull. The server Image column arrives as
             // ImagesAddress, the local Image column is empty, and tag is '0'.
             if (iCount < 100)
             {
                 strSQL = " select Nub,RTRIM(LTRIM(PtypeID_)) PtypeID_,NubCount,Image as ImagesAddress,'' Image,xiwamaxtime,'0' tag from Belrator_PtypeImage where 1=1  " + strWhere;
-                if (!SQLiteFill.SQLitePicDataFill(DBUtility.DBManager.SQLDBManger.DbHelperSQL.getDbHelper(DbName), strSQL, "Belrator_PtypeImage", connectstr)) { return false; }
+                if (!SQLiteFill.SQLitePicDataFill(DBUtility.DBManager.SQLDBManger.getDbHelper(DbName), strSQL, "Belrator_PtypeImage", connectstr)) { return false; }
             }
             else
             {
@@ -2613,7 +2608,7 @@ CREATE INDEX Index_AuditCheckSourceData_IndexPTypeID ON Belrator_AuditCheckSourc
                    " (Select top " + ijh + "  nub From Belrator_PtypeImage where 1=1  " + strWhere + " order by nub) " + strWhere + " order by nub";
                     // A failure on any page returns false. The pages already written stay in the
                     // local file.
-                    if (!SQLiteFill.SQLitePicDataFill(DBUtility.DBManager.SQLDBManger.DbHelperSQL.getDbHelper(DbName), strSQL, "Belrator_PtypeImage", connectstr)) { return false; }
+                    if (!SQLiteFill.SQLitePicDataFill(DBUtility.DBManager.SQLDBManger.getDbHelper(DbName), strSQL, "Belrator_PtypeImage", connectstr)) { return false; }
                     #endregion
                 }
             }

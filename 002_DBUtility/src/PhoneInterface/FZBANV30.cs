@@ -1,28 +1,11 @@
-using Model;
-using Model.JsonClass;
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Text;
 using System.Data;
 using System.Data.SqlClient;
-using System.Data.OleDb;
-using System.Data.Odbc;
-using System.Web;
-using System.Security.Cryptography;
 using System.Drawing;
-using System.Drawing.Imaging;
 using DBUtility.DBManager;
-using DBUtility;
-using System.Runtime.InteropServices;
-using Dapper;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
-using System.Xml.Serialization;
-using Model.JsonClass.VipCard;
-using Aspose.Cells;
-using System.Text.RegularExpressions;
 
 
 namespace DBUtility.PhoneInterface

@@ -1,14 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Text;
 using System.Data.SqlClient;
 using System.Data;
-using System.Data.SQLite;
 using System.IO;
 using DBUtility.DBManager;
-using DBUtility.Common;
-using System.Text.RegularExpressions;
 
 namespace DBUtility.PhoneInterface
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Linq;
 using System.Text;
 using Model.JsonClass;
 
@@ -123,7 +122,7 @@ namespace DBUtility.PhoneInterface
                                                                     LEFT JOIN GoodsStocks gs ON gs.PtypeID = P.TypeId LEFT JOIN stock ON stock.TypeID=gs.ktypeid  
                                                                     LEFT  JOIN goodsStockdetail gss ON gss.orderid = gs.orderid  AND gss.ColorID = c.ColorId  AND gss.SizeID = s.SizeID
                                                      WHERE  P.Deleted='0'   
-                                                                " + GetLimitSqlStr("KNum", "GS.KTypeID", LoginID) + GetLimitSqlStr("PNum", "p.typeid", LoginID) + StrConverToWhereLikes("GS.KTypeID", KTypeID_) + StrConverToWhereLikes("stock.BranchID", STypeID_) + wheresql + @"
+                                                                " + GetLimitSqlStr("GS.KTypeID", "KNum", LoginID) + GetLimitSqlStr("p.typeid", "PNum", LoginID) + StrConverToWhereLikes("GS.KTypeID", KTypeID_) + StrConverToWhereLikes("stock.BranchID", STypeID_) + wheresql + @"
                                                      GROUP BY P.TypeID ,P.ParID ,P.sonnum,p.UserCode,P.FullName,s.SizeId,c.ColorID,c.Name  ,s.Name,P.Unit1,p.RetailPrice   
                                         )a  " + qwhere;
 
@@ -512,12 +511,6 @@ namespace DBUtility.PhoneInterface
             return DBUtility.DBManager.SQLDBManger.getDbHelper(json.DbName).QueryTable(SqlStr);
         }
         #endregion
-
-        //转义SQL字符串中的单引号
-        private static string EscapeSqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
 
         //将逗号分隔的列表转换为SQL IN 列表
         private static string ToSqlInList(string list)

@@ -1,16 +1,7 @@
-using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Text;
 using System.Data;
 using DBUtility.DBManager;
-using System.Web;
-using Aspose.Cells;
-using DBUtility.ChineseSpell;
-using Newtonsoft.Json;
-using DBUtility;
-using System.Data.SqlClient;
-using DBUtility.PhoneInterface;
 using Model;
 using Model.JsonClass;
 

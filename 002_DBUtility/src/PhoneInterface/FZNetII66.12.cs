@@ -1,9 +1,5 @@
-using DBUtility;
 using DBUtility.DBManager;
-using DBUtility.PhoneInterface;
-using Model;
 using Model.JsonClass;
-using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -13,14 +9,6 @@ namespace DBUtility.PhoneInterface
 {
     partial class FZNetII66 : BasePhoneInterface
     {
-        /// <summary>
-        /// 转义SQL字符串中的单引号
-        /// </summary>
-        private static string EscapeSqlLiteral(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
-
         /// <summary>
         /// 获取商品列表
         /// </summary>

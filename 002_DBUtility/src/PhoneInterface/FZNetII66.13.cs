@@ -1,9 +1,8 @@
 using System;
 using System.Linq;
 using System.Data;
-using System.Data.SqlClient;
-using Model;
 using Model.JsonClass;
+using JsonClass = Model.JsonClass;
 using DBUtility.DBManager;
 
 namespace DBUtility.PhoneInterface
@@ -11,7 +10,7 @@ namespace DBUtility.PhoneInterface
     /// <summary>
     /// 客户开单资料查询
     /// </summary>
-    internal class FZNetII66:BasePhoneInterface
+    internal partial class FZNetII66:BasePhoneInterface
     {
         /// <summary>
         /// 客户开单资料查询

@@ -1,7 +1,5 @@
-using System;
 using System.Data;
 using System.Globalization;
-using System.Linq;
 
 
 namespace DBUtility.PhoneInterface
@@ -9,24 +7,14 @@ namespace DBUtility.PhoneInterface
     /// <summary>
     /// 客户定制化接口
     /// </summary>
-    class FZNetII66 : BasePhoneInterface
+    partial class FZNetII66 : BasePhoneInterface
     {
-        /// <summary>
-        /// 转义SQL字符串中的单引号
-        /// </summary>
-        /// <param name="value"></param>
-        /// <returns></returns>
-        private static string SqlText(object value)
-        {
-            return value == null ? "" : value.ToString().Replace("'", "''");
-        }
-
         /// <summary>
         /// 将数量格式化为SQL数值
         /// </summary>
         /// <param name="value"></param>
         /// <returns></returns>
-        private static string SqlNumber(string value)
+        private static string SqlQty(string value)
         {
             return decimal.Parse(value, NumberStyles.Float, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
         }
@@ -151,7 +139,7 @@ namespace DBUtility.PhoneInterface
                 string PTypeID = json.AuditCheckData[i].PTypeID;//商品编号
                 string SizeID = json.AuditCheckData[i].SizeID;//尺码编号
                 string ColorID = json.AuditCheckData[i].ColorID;//颜色编号
-                string CheckQty = SqlNumber(json.AuditCheckData[i].CheckQty);//盘点数量
+                string CheckQty = SqlQty(json.AuditCheckData[i].CheckQty);//盘点数量
 
                 if (BillType == "Buy" || BillType == "BuyBack")//采购
                 {

@@ -1,22 +1,8 @@
-using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Text;
 using Model.JsonClass;
 using System.Data;
-using Model;
-using Aspose.Cells;
-using System.Data.SQLite;
-using System.IO.Compression;
-using System.Web.SessionState;
-using System.Security.Cryptography;
-using DBUtility.PhoneInterface;
 using DBUtility.DBManager;
-using System.Xml.Serialization;
-using Newtonsoft.Json;
-using ICSharpCode.SharpZipLib.Zip;
-using System.Net.NetworkInformation;
-using System.Web.Caching;
 
 namespace DBUtility.PhoneInterface
 {
@@ -584,16 +570,6 @@ GROUP BY WBL.OrderID,wbl.ColorID,WBL.SizeID
                               LEFT JOIN dbo.Size s ON  detalied.SizeID=s.SizeId", EscapeSqlValue(json.PTypeID_), EscapeSqlValue(json.BeginDate), EscapeSqlValue(json.EndDate), queryKType, json.STypeID_, where);
             dtBody = db.Query(sqlBody).Tables[0];
             return dtBase;
-        }
-        #endregion
-
-        #region SQL字符串转义
-        /// <summary>
-        /// 转义SQL字符串常量中的单引号
-        /// </summary>
-        private static string EscapeSqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
         }
         #endregion
     }

@@ -1,12 +1,9 @@
-using Model.ResponseJsonClass;
 using DBUtility.DBManager;
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Linq;
 using System.Data.SqlClient;
 using Model.JsonClass;
-using Aspose.Cells;
 
 namespace DBUtility.PhoneInterface
 {

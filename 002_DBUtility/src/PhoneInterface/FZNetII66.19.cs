@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Linq;
 
 namespace DBUtility.PhoneInterface
 {
@@ -404,16 +403,6 @@ namespace DBUtility.PhoneInterface
                             LEFT JOIN Belrator_BillNameGrasp Swbg on Swbg.BillTypeID=T.SourceVchType";
 
             return DBUtility.DBManager.SQLDBManger.getDbHelper(json.DbName).Query(SqlStr).Tables[0];
-        }
-        #endregion
-
-        #region 转义SQL文本
-        /// <summary>
-        /// 单引号转义，防止拼接SQL注入
-        /// </summary>
-        private static string SqlText(object value)
-        {
-            return value == null ? null : Convert.ToString(value).Replace("'", "''");
         }
         #endregion
     }

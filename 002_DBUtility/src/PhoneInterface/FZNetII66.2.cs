@@ -1,14 +1,9 @@
 using System; 
 using System.Data;
 using System.Collections.Generic;
-using DBUtility.DBManager;
 using System.Data.SqlClient;
-using DBUtility;
-using ICSharpCode.SharpZipLib.Zip;
 using System.Text;
 using System.Globalization;
-using Model.Serice;
-using Model;
 
 namespace DBUtility.PhoneInterface
 {
@@ -16,7 +11,7 @@ namespace DBUtility.PhoneInterface
     /// Phone interface for this database. The list methods return only rows whose update tag is
     /// above the marker the caller sends.
     /// </summary>
-    class FZNetII66 : BasePhoneInterface
+    partial class FZNetII66 : BasePhoneInterface
     {
         /// <summary>
         /// Doubles single quotes so the value stays inside one quoted SQL literal, e.g. a'b becomes

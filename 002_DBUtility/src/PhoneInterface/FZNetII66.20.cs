@@ -1,23 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Linq;
-using System.Web;
 using DBUtility.DBManager;
-using Model;
 using Model.JsonClass;
 
 namespace DBUtility.PhoneInterface
 {
-    class FZNetII66:BasePhoneInterface
+    partial class FZNetII66:BasePhoneInterface
     {
-        private static string SqlText(object value)
-        {
-            // Doubles every single quote so the value can sit inside a T-SQL string literal; a
-            // null becomes an empty string, e.g. O'Neil becomes O''Neil.
-            return Convert.ToString(value).Replace("'", "''");
-        }
-
 /// <summary>
 /// 根据标识查询单据细表 
 /// </summary>

@@ -1,11 +1,6 @@
 using System;
-using System.Linq;
 using System.Text;
 using System.Data;
-using System.Data.SqlClient;
-using zlib;
-using DBUtility;
-using DBUtility.ExportExcel;
 using DBUtility.DBManager;
 namespace DBUtility.PhoneInterface
 {

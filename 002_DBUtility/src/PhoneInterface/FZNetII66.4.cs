@@ -1,15 +1,7 @@
 using System;
 using System.Data;
 using System.Text;
-using System.Security.Cryptography;
-using zlib;
-using Model;
-using System.Data.SqlClient;
 using System.Collections.Generic;
-using DBUtility.Json;
-using System.Text.RegularExpressions;
-using System.Web;
-using ICSharpCode.SharpZipLib.Zip;
 
 namespace DBUtility.PhoneInterface
 {

@@ -1,7 +1,6 @@
 namespace DBUtility.PhoneInterface
 {
     using System.Data;
-    using System.Data.Common;
     using System.Text;
 
     /// <summary>
@@ -218,11 +217,6 @@ namespace DBUtility.PhoneInterface
        WHERE bt.deleted='0' and  bt.usertype!='1' and bt.usertype!='0' and bt.usertype!='7' " + isZero + @"
        AND (BT.ParID ='" + EscapeSqlLiteral(BTypeID_) + @"' Or (BT.TypeID='" + EscapeSqlLiteral(BTypeID_) + @"'  and BT.Sonnum='0')) " + sortSql;
             return DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).QueryTable(sql);
-        }
-
-        private static string EscapeSqlLiteral(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
         }
 
         #endregion [ Methods ]

@@ -1,14 +1,11 @@
-using System;
 using System.Linq;
 using System.Text;
 using System.Data;
-using DBUtility;
 using DBUtility.DBManager;
-using Newtonsoft.Json;
 
 namespace DBUtility.PhoneInterface
 {
-    class FZNetII66:BasePhoneInterface
+    partial class FZNetII66:BasePhoneInterface
     {
         public override DataTable GetBusinessBillListReport(string DbName, string SortID, string UsedType, string IsBusiness, string BillTypeID, string BillNumberID)
         {

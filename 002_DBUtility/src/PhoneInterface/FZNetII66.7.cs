@@ -1,14 +1,12 @@
-using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Linq;
 using System.Text;
 using DBUtility.DBManager;
 using Model.JsonClass;
 
 namespace DBUtility.PhoneInterface
 {
-    class FZNetII66 : BasePhoneInterface
+    partial class FZNetII66 : BasePhoneInterface
     {
         /// <summary>
         /// 获取单据报表

@@ -1,17 +1,10 @@
-using System;
 using System.Collections.Generic;
-using System.Linq;
-using System.Linq.Expressions;
 using System.Data;
 using DBUtility.DBManager;
-using System.Web;
-using Model;
 using Model.JsonClass;
-using HelpClass.Contents;
-using DBUtility.ToolsHelper;
 namespace DBUtility.PhoneInterface
 {
-   internal class FZNetII66:BasePhoneInterface
+   internal partial class FZNetII66:BasePhoneInterface
     {
        /// <summary>
        ///采购统计 Procurement goods statistics

@@ -1,11 +1,4 @@
-using System;
 using System.Data;
-using System.Data.SqlClient;
-using DBUtility.DBManager;
-using System.Data.OleDb;
-using System.Data.Odbc;
-using System.Data.Common;
-using System.Data.SQLite;
 
 namespace DBUtility.PhoneInterface
 {

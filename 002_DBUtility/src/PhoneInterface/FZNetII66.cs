@@ -2,12 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using System.Web.Script.Serialization;
-using Newtonsoft.Json;
 using DBUtility.DBManager;
-using Evlerio.Common;
-using Evlerio.Num;
-using Model;
 
 
 namespace DBUtility.PhoneInterface
@@ -15,7 +10,7 @@ namespace DBUtility.PhoneInterface
     /// <summary>
     /// 果易二代数据接口
     /// </summary>
-    class FZNetII66 : BasePhoneInterface
+    partial class FZNetII66 : BasePhoneInterface
     {
         private static string SqlText(object value)
         {

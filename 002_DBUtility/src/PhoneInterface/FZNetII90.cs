@@ -1,9 +1,7 @@
 using System;
 using System.Data;
-using System.Linq;
 using System.Text;
 using DBUtility.DBManager;
-using System.Data.Common;
 
 namespace DBUtility.PhoneInterface
 {

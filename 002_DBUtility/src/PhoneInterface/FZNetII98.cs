@@ -1,11 +1,8 @@
-using Aspose.Cells;
 using Model;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
-using System.Text;
-using System.Web;
 namespace DBUtility.PhoneInterface
 {
     class FZNetII98 : FZNetII97

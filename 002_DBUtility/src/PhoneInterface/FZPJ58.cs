@@ -1,10 +1,7 @@
 using System;
-using DBUtility;
-using Model;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Data;
-using System.Linq;
 
 namespace DBUtility.PhoneInterface
 {

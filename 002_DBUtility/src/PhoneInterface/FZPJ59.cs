@@ -1,6 +1,3 @@
-using Model;
-using Model.JsonClass;
-using System.Data.SqlClient;
 
 namespace DBUtility.PhoneInterface
 {

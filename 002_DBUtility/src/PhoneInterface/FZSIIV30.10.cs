@@ -1,16 +1,13 @@
-using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Text;
 using System.Data;
-using System.Data.SqlClient;
 
 namespace DBUtility.PhoneInterface
 {
     /// <summary>
     /// FZSIIV30
     /// </summary>
-    class FZSIIV30 : BasePhoneInterface
+    partial class FZSIIV30 : BasePhoneInterface
     {
         #region 销售统计
 
@@ -284,7 +281,7 @@ namespace DBUtility.PhoneInterface
                                                             LEFT JOIN ( SELECT  * FROM    GoodsStocks WHERE  1=1 " + strWhere1 + @" ) gs ON gs.PtypeID = P.TypeId 
                                                             LEFT  JOIN goodsStockdetail gss ON gss.orderid = gs.orderid  AND gss.ColorID = c.ColorId  AND gss.SizeID = s.SizeID 
                                               WHERE  P.Deleted='0'   AND p.sonnum=0  
-                                                    " + GetLimitSqlStr("KNum", "gs.ktypeid", LoginID) + GetLimitSqlStr("PNum", "p.typeid", LoginID) + StrConverToWhereLikes(" gs.KTypeID", KTypeID_) + strWhere + @"
+                                                    " + GetLimitSqlStr("gs.ktypeid", "KNum", LoginID) + GetLimitSqlStr("p.typeid", "PNum", LoginID) + StrConverToWhereLikes(" gs.KTypeID", KTypeID_) + strWhere + @"
                                               GROUP BY P.TypeID,P.ParID,P.sonnum,p.UserCode,P.FullName,s.SizeId,c.ColorID,c.Name,s.Name,P.Unit1,p.RetailPrice    
                                     ) A  " + strWhere4;
 
@@ -463,14 +460,6 @@ namespace DBUtility.PhoneInterface
 
             DataTable dt = DBManager.SQLDBManger.getDbHelper(json.DbName).Sql_table(strSql.ToString(), paraMap);
             return dt;
-        }
-
-        /// <summary>
-        /// 转义SQL字符串中的单引号
-        /// </summary>
-        private static string SqlText(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
         }
 
         /// <summary>

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Text;
 using System.Data;
 using System.IO;
-using System.Data.SqlClient;
 using DBUtility.DBManager;
 using Model.JsonClass;
 using Model;
@@ -615,17 +613,6 @@ namespace DBUtility.PhoneInterface
         }
 
         #endregion
-
-        /// <summary>
-        /// 转义SQL字符串中的单引号
-        /// </summary>
-        private static string EscapeSql(string value)
-        {
-            // Doubling single quotes keeps each value inside its '...' literal once spliced into
-            // the SQL text; null passes through as null, so string concatenation then contributes
-            // nothing.
-            return value == null ? null : value.Replace("'", "''");
-        }
 
         /// <summary>
         /// 将逗号分隔的ID列表转换为IN子句中的字符串常量列表

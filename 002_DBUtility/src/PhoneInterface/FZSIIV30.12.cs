@@ -1,28 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Text;
 using System.Data;
 
-using Model;
-using Model.ReportClass;
-using DBUtility.EditDataForm.FrmDBTable;
-using DBUtility.PhoneInterface;
 
-using System.Data.SqlClient;
-using Aspose.Cells;
 using DBUtility.DBManager;
-using CuidOcx.V3;
-using Model.Table;
-using CuidOcx;
-using Model.ReportTree;
-using Model.CommFun;
-using DBUtility.CommForm.FrmFind;
-using Model.ReportClass.Sz;
-using Model.ReportClass.FACComm;
 using Model.JsonClass;
-using zlib;
-using DBUtility.DBManager;
 
 
 namespace DBUtility.PhoneInterface
@@ -31,7 +14,7 @@ namespace DBUtility.PhoneInterface
     /// 通用数据提供器
     /// 生成日期:2017-08-26 17:23:28
     /// </summary>
-    class FZSIIV30 : BasePhoneInterface
+    partial class FZSIIV30 : BasePhoneInterface
     {
         /// <summary>
         /// 转义SQL字符串中的单引号

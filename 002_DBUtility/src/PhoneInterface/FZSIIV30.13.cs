@@ -8,20 +8,12 @@ using System.Linq;
 
 namespace DBUtility.PhoneInterface
 {
-    class FZSIIV30 : BasePhoneInterface
+    partial class FZSIIV30 : BasePhoneInterface
     {
-        /// <summary>
-        /// 转义SQL字符串中的单引号
-        /// </summary>
-        private static string SqlText(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
-
         /// <summary>
         /// 将数值参数格式化为SQL整数文本
         /// </summary>
-        private static string SqlNumber(object value)
+        private static string SqlInteger(object value)
         {
             long number;
             if (!long.TryParse(Convert.ToString(value, CultureInfo.InvariantCulture), NumberStyles.Integer, CultureInfo.InvariantCulture, out number))
@@ -286,7 +278,7 @@ namespace DBUtility.PhoneInterface
                                                 @inputno_Bill=N'{5}',
                                                 @numberid_Bill=N'{6}',
                                                 @summary_Bill=N'{7}',
-                                                @OperatorID=N'{8}'", SqlNumber(json.IfAudit), SqlText(json.BeginDate), SqlText(json.EndDate), SqlText(json.BillType), SqlText(json.STypeID_), "", SqlText(json.BillCode), SqlText(json.Comment), SqlText(json.UserID_));
+                                                @OperatorID=N'{8}'", SqlInteger(json.IfAudit), SqlText(json.BeginDate), SqlText(json.EndDate), SqlText(json.BillType), SqlText(json.STypeID_), "", SqlText(json.BillCode), SqlText(json.Comment), SqlText(json.UserID_));
             Dictionary<string, object> dic = new Dictionary<string, object>() { { "isNeedPaging", true }, { "startIndex", int.Parse(json.CountNub) }, { "pageLength", 50 } };
             return SQLDBManger.getDbHelper(json.DbName).Sql_table(SqlStr, dic);
         }
@@ -297,7 +289,7 @@ namespace DBUtility.PhoneInterface
         /// <returns></returns>
         public override DataTable GetAuditBillQty(GetAuditBillQty json)
         {
-            string SqlStr = string.Format("EXEC [Pr_Belrator_AuditingBillSum] \r\n                                                                @IFAudit_Bill={0},\r\n                                                                @szBeginData=N'{1}',\r\n                                                                @szEndData=N'{2}',\r\n                                                                @vchtype_Bill=N'',\r\n                                                                @branchid_Bill=N'{3}',\r\n                                                                @inputno_Bill=N'{4}',\r\n                                                                @btypeid_Bill=N'',\r\n                                                                @OperatorID=N'{5}'", SqlNumber(json.IfAudit), SqlText(json.BeginDate), SqlText(json.EndDate), SqlText(json.STypeID_), "", SqlText(json.UserID_));
+            string SqlStr = string.Format("EXEC [Pr_Belrator_AuditingBillSum] \r\n                                                                @IFAudit_Bill={0},\r\n                                                                @szBeginData=N'{1}',\r\n                                                                @szEndData=N'{2}',\r\n                                                                @vchtype_Bill=N'',\r\n                                                                @branchid_Bill=N'{3}',\r\n                                                                @inputno_Bill=N'{4}',\r\n                                                                @btypeid_Bill=N'',\r\n                                                                @OperatorID=N'{5}'", SqlInteger(json.IfAudit), SqlText(json.BeginDate), SqlText(json.EndDate), SqlText(json.STypeID_), "", SqlText(json.UserID_));
             return SQLDBManger.getDbHelper(json.DbName).Table_strProc(SqlStr);
         }
 
@@ -319,14 +311,14 @@ namespace DBUtility.PhoneInterface
                     Sql = string.Format(@"EXEC Pr_Belrator_BillAudtingCheckReason 
                                             @vchcode = {0}, --bigint
                                             @BillIndexType = 1, --int
-                                            @OperatorID = '{1}'", SqlNumber(billID), SqlText(loginID));
+                                            @OperatorID = '{1}'", SqlInteger(billID), SqlText(loginID));
                 }
                 else
                 {
                     Sql = string.Format(@"EXEC PR_Belrator_BillAudtingCheckReason_Order 
                                             @vchcode = {0}, --bigint
                                             @BillIndexType = 0, --int
-                                            @OperatorID = '{1}'", SqlNumber(billID), SqlText(loginID));
+                                            @OperatorID = '{1}'", SqlInteger(billID), SqlText(loginID));
                 }
                 DataTable Dt = SQLDBManger.getDbHelper(dBName).Table_strProc(Sql);
                 return (Dt.Rows.Count > 0 && Dt != null) ? true : false;
@@ -357,7 +349,7 @@ namespace DBUtility.PhoneInterface
                                                                             @VchCode = {0}, -- bigint
                                                                             @BillIndexType = {1}, -- int
                                                                             @OperatorETypeID = '{2}'
-                                                                            SELECT @S ", SqlNumber(billID), SqlNumber(billIndexType), SqlText(loginID));
+                                                                            SELECT @S ", SqlInteger(billID), SqlInteger(billIndexType), SqlText(loginID));
                 DataSet ds = SQLDBManger.getDbHelper(dBName).Query(SqlStr);
                 DataTable dt = ds.Tables[ds.Tables.Count - 1];
                 return (dt.Rows.Count > 0 && dt.Rows[0][0].ToString() == "0") ? true : false;
@@ -383,7 +375,7 @@ namespace DBUtility.PhoneInterface
                                  @AudStat={2},
                                  @AudExplain=N'{3}',
                                  @BillIndexType=N'{4}'
-                        SELECT @count", SqlText(json.UserID_), SqlNumber(json.BillNumberID), SqlNumber(json.AuditState), SqlText(json.AuditExplain), SqlText(json.BillIType));
+                        SELECT @count", SqlText(json.UserID_), SqlInteger(json.BillNumberID), SqlInteger(json.AuditState), SqlText(json.AuditExplain), SqlText(json.BillIType));
             return DB.Table_strProc(SqlStr).Rows[0][0].ToString();
         }
 
@@ -416,7 +408,7 @@ namespace DBUtility.PhoneInterface
                                                  @BillNumberId={1},
                                                  @BillType={2},
                                                  @branchid=N'{3}'
-                                        SELECT @count", SqlText(json.UserID_), SqlNumber(json.BillNumberID), SqlNumber(json.BillIType), SqlText(dt.Rows[0]["BranchID"].ToString()));
+                                        SELECT @count", SqlText(json.UserID_), SqlInteger(json.BillNumberID), SqlInteger(json.BillIType), SqlText(dt.Rows[0]["BranchID"].ToString()));
             string Ret = DB.Table_strProc(SqlStr).Rows[0][0].ToString();
             string RetStr = string.Empty;
             switch (Ret)

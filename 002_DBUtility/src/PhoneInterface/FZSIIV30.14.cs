@@ -1,9 +1,7 @@
 using DBUtility.DBManager;
 using Model.JsonClass;
-using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Linq;
 using System.Text;
 
 namespace DBUtility.PhoneInterface

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 namespace DBUtility.PhoneInterface
 {
-    class FZSIIV30 : BasePhoneInterface
+    partial class FZSIIV30 : BasePhoneInterface
     {
         /// <summary>
         /// 商品销售配色码单

@@ -2,26 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using Model;
-using System.Data.SQLite;
 using DBUtility.DBManager;
-using DBUtility.Helpers;
 using Model.JsonClass;
 
 namespace DBUtility.PhoneInterface
 {
     partial class FZSIIV30: BasePhoneInterface
     {
-        /// <summary>
-        /// 转义SQL字符串常量中的单引号
-        /// </summary>
-        /// <param name="value">原值</param>
-        /// <returns></returns>
-        private static string EscapeSqlLiteral(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
-
         /// <summary>
         /// 获取销售｜采购走势
         /// </summary>

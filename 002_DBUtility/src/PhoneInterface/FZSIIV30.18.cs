@@ -6,7 +6,7 @@ using DBUtility.DBManager;
 
 namespace DBUtility.PhoneInterface
 {
-    class FZSIIV30 : BasePhoneInterface
+    partial class FZSIIV30 : BasePhoneInterface
     {
         /// <summary>
         /// 单据报表-单据头
@@ -266,17 +266,5 @@ namespace DBUtility.PhoneInterface
             // the caller must send the IDs comma-separated, in the same order the SELECT
             // concatenates them, with no leading comma.
             return Convert.ToInt32(SQLDBManger.getDbHelper(dbName).GetFirstCell(qdSQL)) == 1;
-        }
-
-        /// <summary>
-        /// 转义SQL字符串中的单引号
-        /// </summary>
-        /// <param name="value"></param>
-        /// <returns></returns>
-        private static string SqlText(string value)
-        {
-            // A null stays null, and concatenating it into the SQL yields an empty literal.
-            return value == null ? null : value.Replace("'", "''");
-        }
-    }
+        }    }
 }

@@ -1,18 +1,14 @@
-using Model;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Globalization;
-using System.Linq;
-using System.Text;
 using DBUtility.DBManager;
-using DBUtility.PhoneInterface;
 
 
 namespace DBUtility.PhoneInterface
 {
-    class FZSIIV30 : BasePhoneInterface
+    partial class FZSIIV30 : BasePhoneInterface
     {
 
         private static string SqlText(string value)

@@ -1,15 +1,11 @@
 using System.Text;
 using System.Data;
 using System;
-using System.Data.SqlClient;
 using DBUtility.DBManager;
-using DBUtility;
-using DBUtility.BtoBAPIEntity;
-using Common;
 
 namespace DBUtility.PhoneInterface
 {
-    class FZSIIV30 : BasePhoneInterface
+    partial class FZSIIV30 : BasePhoneInterface
     {
         public override bool Belrator_PriceType_BasicInfoData_FillSqlite(string DbName, string connectstr, string typeid, string EditionName)
         {

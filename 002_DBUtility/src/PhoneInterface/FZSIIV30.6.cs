@@ -1,11 +1,4 @@
-using System;
 using System.Data;
-using DBUtility.DBManager;
-using Model.Billing.Common;
-using Model.Localization;
-using Newtonsoft.Json;
-using System.Data.SqlClient;
-using DBUtility.Common;
 
 
 namespace DBUtility.PhoneInterface

@@ -1,19 +1,13 @@
-using System;
 using System.Text;
 using System.Data;
-using DBUtility;
 using DBUtility.DBManager;
-using ICSharpCode.SharpZipLib.Zip;
-using System.Data.OleDb;
-using System.Drawing;
-using System.Data.SqlClient;
 
 namespace DBUtility.PhoneInterface
 {
     /// <summary>
     /// 飞卓SII系列版本
     /// </summary>
-    class FZSIIV30 : BasePhoneInterface
+    partial class FZSIIV30 : BasePhoneInterface
     {
         /// <summary>
         /// 销售明细统计

@@ -1,12 +1,6 @@
-using System;
 using System.Linq;
-using System.Text;
 using System.Data;
-using System.Data.SqlClient;
 using DBUtility.DBManager;
-using System.Windows.Forms;
-using DBUtility.Tools;
-using DBUtility.PhInterfaceDB;
 namespace DBUtility.PhoneInterface
 {
     internal partial class FZSIIV30 : BasePhoneInterface

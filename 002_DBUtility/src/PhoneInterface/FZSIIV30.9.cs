@@ -1,18 +1,13 @@
-using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Data;
-using System.Data.SqlClient;
 using DBUtility.DBManager;
-using Model.Public;
-using Aspose.Cells;
-using Model;
 namespace DBUtility.PhoneInterface
 {
     /// <summary>
     /// 版本，服装3.0
     /// </summary>
-    class FZSIIV30 : BasePhoneInterface
+    partial class FZSIIV30 : BasePhoneInterface
     {
    #region 报表-进销存汇总表-报表-采购分析
 

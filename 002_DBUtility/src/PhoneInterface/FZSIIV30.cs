@@ -1,11 +1,9 @@
 using DBUtility.DBManager;
-using Model;
 using Model.JsonClass;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using System.Linq;
 using System.Text;
 
 namespace DBUtility.PhoneInterface

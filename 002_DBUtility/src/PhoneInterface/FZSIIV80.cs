@@ -5,10 +5,6 @@ using System.Text;
 using System.IO;
 using System.Data;
 using System.Data.SqlClient;
-using System.Data.SqlTypes;
-using System.Drawing;
-using System.Runtime.InteropServices;
-using System.Collections.Concurrent;
 using System.Globalization;
 
 namespace DBUtility.PhoneInterface

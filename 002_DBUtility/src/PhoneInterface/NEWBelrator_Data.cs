@@ -1,8 +1,6 @@
 using System;
 using System.Data;
-using System.Data.SqlClient;
 using System.Net.NetworkInformation;
-using System.Security.Cryptography;
 using DBUtility.DBManager;
 using Microsoft.Win32;
 using Model.JsonClass;

@@ -1,6 +1,3 @@
-using Commoncs.Common;
-using Model;
-using Newtonsoft.Json;
 using System;
 using System.Data;
 using System.Security.Cryptography;

@@ -1,11 +1,6 @@
-using Commoncs.Common;
-using Model;
-using Newtonsoft.Json;
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Security.Cryptography;
 
 namespace DBUtility.PhoneInterface
 {

@@ -3,6 +3,8 @@ using DBUtility.DBManager;
 using System;
 using Newtonsoft.Json.Linq;
 using DBUtility;
+using DBManager = DBUtility.DBManager;
+using WEBEditionName = DBUtility.WEBEditionName;
 
 namespace EVTAVIA.Controllers
 {

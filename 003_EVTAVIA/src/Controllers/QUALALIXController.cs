@@ -7,6 +7,7 @@ using DBUtility.DBManager;
 using System.Text;
 using Model;
 using DBUtility;
+using DBManager = DBUtility.DBManager;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

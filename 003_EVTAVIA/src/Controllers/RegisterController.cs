@@ -437,7 +437,7 @@ namespace EVTAVIA.Controllers
 
                     paren.Add("RegType", zctype);
 
-                    XmlNodeList xnList = SeviceHelperr.QuerySoapWebService("http://reg-service.example/MD5Decrypt.asmx", "RegMessSubmitPcInfo", paren).DocumentElement.ChildNodes;
+                    XmlNodeList xnList = SeviceHelperr.QuerySoapWebService(SeviceHelperr.RegServiceUrl, "RegMessSubmitPcInfo", paren).DocumentElement.ChildNodes;
                     string s = string.Empty;
                     foreach (XmlNode xn in xnList)
                     {
@@ -528,7 +528,7 @@ namespace EVTAVIA.Controllers
                     paren.Add("RegistCode", MD5Encrypt(registcode.ToString().Trim(), "CHANGEME"));
                     paren.Add("Skey", "YOUR_WORD_SKEY");
 
-                    XmlNodeList xnList = SeviceHelperr.QuerySoapWebService("http://reg-service.example/MD5Decrypt.asmx", "GetActivateRegInfoNew", paren).DocumentElement.ChildNodes;
+                    XmlNodeList xnList = SeviceHelperr.QuerySoapWebService(SeviceHelperr.RegServiceUrl, "GetActivateRegInfoNew", paren).DocumentElement.ChildNodes;
                     string s = string.Empty;
                     foreach (XmlNode xn in xnList)
                     {
@@ -1004,7 +1004,7 @@ namespace EVTAVIA.Controllers
             hash.Add("ztcode", ZTCode);
             hash.Add("states", state);
             hash.Add("zctype", "0");
-            XmlNodeList xnList = Lineway.QuerySoapWebService("http://reg-service.example/MD5Decrypt.asmx", "ExchangeMobileNew", hash).DocumentElement.ChildNodes;
+            XmlNodeList xnList = SeviceHelperr.QuerySoapWebService(SeviceHelperr.RegServiceUrl, "ExchangeMobileNew", hash).DocumentElement.ChildNodes;
             string s = string.Empty;
             foreach (XmlNode xn in xnList)
             {
@@ -1130,7 +1130,7 @@ namespace EVTAVIA.Controllers
             hash.Add("MobileNumber", imiee);
             hash.Add("ztcode", ZTCode);
             hash.Add("zctype", "0");
-            XmlNodeList xnList = Lineway.QuerySoapWebService("http://reg-service.example/MD5Decrypt.asmx", "RecoveryExchangeMobileNew", hash).DocumentElement.ChildNodes;
+            XmlNodeList xnList = SeviceHelperr.QuerySoapWebService(SeviceHelperr.RegServiceUrl, "RecoveryExchangeMobileNew", hash).DocumentElement.ChildNodes;
             string s = string.Empty;
             foreach (XmlNode xn in xnList)
             {
@@ -1156,7 +1156,7 @@ namespace EVTAVIA.Controllers
             paren.Add("Skey", "YOUR_ADR_SKEY");
 
 
-            XmlNodeList xnList = SeviceHelperr.QuerySoapWebService("http://reg-service.example/MD5Decrypt.asmx", "GetDeviceList", paren).DocumentElement.ChildNodes;
+            XmlNodeList xnList = SeviceHelperr.QuerySoapWebService(SeviceHelperr.RegServiceUrl, "GetDeviceList", paren).DocumentElement.ChildNodes;
             string s = string.Empty;
             foreach (XmlNode xn in xnList)
             {

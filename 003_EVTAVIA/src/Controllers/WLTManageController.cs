@@ -1,7 +1,6 @@
 using System.Web;
 using System.Web.Security;
 using System.Web.SessionState;
-using System.Web.Optimization;
 using System.Web.Mvc;
 using System.Data.SqlClient;
 using System.Net.Sockets;

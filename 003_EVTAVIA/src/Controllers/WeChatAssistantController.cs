@@ -64,7 +64,7 @@ namespace EVTAVIA.Controllers
 
         private string setapiDel(DataTable dt)
         {
-            string url = "wxzs.assistant.example";
+            string url = SeviceHelperr.WXSerUrl;
             BaseWEBEditionName baeobj = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName);
             DataTable dtt = baeobj.NewGetlistVirtual(EditionName, readataVirual(),DBName);
             string virtualname = readataVirual();
@@ -89,7 +89,7 @@ namespace EVTAVIA.Controllers
                 url = cdt.Rows[0]["WXSerUrl"].ToString();
             }
 
-            string strres = SeviceHelper.GETPage("http://" + url + "/WebService.asmx/DeleteUserWeiXin?jsonvalue=" + jsonstr);
+            string strres = SeviceHelperr.GETPage("http://" + url + "/WebService.asmx/DeleteUserWeiXin?jsonvalue=" + jsonstr);
             return strres;
         }
 
@@ -126,7 +126,7 @@ namespace EVTAVIA.Controllers
                 ViewBag.persontel = dt.Rows[0]["mobile"].ToString();
                 if (string.IsNullOrEmpty(dt.Rows[0]["WXSerUrl"].ToString()))
                 {
-                    ViewBag.WXSerUrl = "wxzs.assistant.example";
+                    ViewBag.WXSerUrl = SeviceHelperr.WXSerUrl;
                 }
                 else
                 {
@@ -141,7 +141,7 @@ namespace EVTAVIA.Controllers
             else
             {
                 ViewBag.comparyid = Guid.NewGuid().ToString();
-                ViewBag.WXSerUrl = "wxzs.assistant.example";
+                ViewBag.WXSerUrl = SeviceHelperr.WXSerUrl;
                 return false;
             }
         }
@@ -260,7 +260,7 @@ namespace EVTAVIA.Controllers
         /// <param name="dt"></param>
         private void setcompapi(DataTable dt)
         {
-            string url = "wxzs.assistant.example";
+            string url = SeviceHelperr.WXSerUrl;
             Belrator_UserPCInfoModel pm = new Belrator_UserPCInfoModel();
             BaseWEBEditionName baeobj = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName);
             string Codenumber = "ELBERIX" + baeobj.GetPCMACaddress(readataVirual());
@@ -500,7 +500,7 @@ namespace EVTAVIA.Controllers
         {
             BaseWEBEditionName baseobj = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName);
             DataTable dtt = baseobj.NewGetlistVirtual(EditionName, readataVirual(),DBName);
-            string url = "wxzs.assistant.example";
+            string url = SeviceHelperr.WXSerUrl;
             Belrator_UserWeChatModel wm = new Belrator_UserWeChatModel();
             string codenumber = baseobj.GetPCMACaddress(readataVirual());
             string virtualname = readataVirual();
@@ -542,7 +542,7 @@ namespace EVTAVIA.Controllers
                 codenumber = "ELBERIX" + codenumber;
             }
             string pcid = codenumber;
-            string url = "wxzs.assistant.example";
+            string url = SeviceHelperr.WXSerUrl;
             DataTable dt = baseobj.Newgetdatatable(" 1=1 and virtual='" + virname + "' ");
             if (dt != null && dt.Rows.Count != 0 && !string.IsNullOrEmpty(dt.Rows[0]["WXSerUrl"].ToString()))
             {
@@ -577,7 +577,7 @@ namespace EVTAVIA.Controllers
                 ViewBag.persontel = dt.Rows[0]["mobile"].ToString();
                 if (string.IsNullOrEmpty(dt.Rows[0]["WXSerUrl"].ToString()))
                 {
-                    ViewBag.WXSerUrl = "wxzs.assistant.example";
+                    ViewBag.WXSerUrl = SeviceHelperr.WXSerUrl;
                 }
                 else
                 {
@@ -590,7 +590,7 @@ namespace EVTAVIA.Controllers
             else
             {
                 ViewBag.comparyid = Guid.NewGuid().ToString();
-                ViewBag.WXSerUrl = "wxzs.assistant.example";
+                ViewBag.WXSerUrl = SeviceHelperr.WXSerUrl;
             }
             return View();
         }
@@ -686,8 +686,8 @@ namespace EVTAVIA.Controllers
                     operation = "new";
 
                     //验证验证码
-                    DataTable dt1 = DBUtility.DBManager.SQLDBManger.getDbHelper(DBName).Query("select Mobile from Belrator_UserSmallPro where Mobile='" + SqlValue(_txttel) + "'").Tables[0];
-                    DataTable dt2 = DBUtility.DBManager.SQLDBManger.getDbHelper(DBName).Query("select Person from Belrator_UserSmallPro where Person='" + SqlValue(_txtperson) + "' collate Chinese_PRC_CS_AI").Tables[0];
+                    DataTable dt1 = global::DBUtility.DBManager.SQLDBManger.getDbHelper(DBName).Query("select Mobile from Belrator_UserSmallPro where Mobile='" + SqlValue(_txttel) + "'").Tables[0];
+                    DataTable dt2 = global::DBUtility.DBManager.SQLDBManger.getDbHelper(DBName).Query("select Person from Belrator_UserSmallPro where Person='" + SqlValue(_txtperson) + "' collate Chinese_PRC_CS_AI").Tables[0];
                     if (dt1.Rows.Count > 0)
                     {
                         return Content("已存在相同手机号码用户, 请重新录入");
@@ -696,7 +696,7 @@ namespace EVTAVIA.Controllers
                     {
                         return Content("已存在相同名称用户, 请重新录入");
                    }
-                    dt = DBUtility.DBManager.SQLDBManger.getDbHelper(DBName).Query("select '" + SqlValue(_cblogin) + "' LoginID,'" + SqlValue(_password) + "' PassWord,'" + SqlValue(_txttel) + "' Mobile,'" + SqlValue(_txtperson) + "' Person,0 State,'" + SqlValue(guidid) + "' SysID,'" + SqlValue(_txtcmarks) + "' Comment").Tables[0];
+                    dt = global::DBUtility.DBManager.SQLDBManger.getDbHelper(DBName).Query("select '" + SqlValue(_cblogin) + "' LoginID,'" + SqlValue(_password) + "' PassWord,'" + SqlValue(_txttel) + "' Mobile,'" + SqlValue(_txtperson) + "' Person,0 State,'" + SqlValue(guidid) + "' SysID,'" + SqlValue(_txtcmarks) + "' Comment").Tables[0];
                 }
                 string res = UploadMiniProgramUserInfo(dt, operation, _password, oldPassword);
                 if (res == "保存成功")
@@ -771,7 +771,7 @@ namespace EVTAVIA.Controllers
             {
                 BaseWEBEditionName baeobj = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName);
                 DataTable dtt = baeobj.NewGetlistVirtual(EditionName, readataVirual(), DBName);
-                string url = "wxzs.assistant.example";
+                string url = SeviceHelperr.WXSerUrl;
                 Belrator_UserWeChatModel wm = new Belrator_UserWeChatModel();
                 string codenumber = "ELBERIX" + baeobj.GetPCMACaddress(readataVirual());
                 string virtualname = readataVirual();

@@ -6,5 +6,8 @@ namespace Model.JsonClass
     public class GetBaiduSignBySignTypeRootObject
     {
         public string EditionName { get; set; }
+        public string DbName { get; set; }
+        public string SignType { get; set; }
+        public string UserID { get; set; }
     }
 }

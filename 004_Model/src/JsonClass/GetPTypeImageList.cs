@@ -6,5 +6,7 @@ namespace Model.JsonClass
     public class GetPTypeImageList
     {
         public string EditionName { get; set; }
+        public string DbName { get; set; }
+        public string PTypeID_ { get; set; }
     }
 }

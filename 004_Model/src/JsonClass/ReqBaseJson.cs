@@ -6,5 +6,7 @@ namespace Model.JsonClass
     public class ReqBaseJson
     {
         public string EditionName { get; set; }
+        public string DbName { get; set; }
+        public string LoginID { get; set; }
     }
 }

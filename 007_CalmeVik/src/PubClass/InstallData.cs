@@ -76,7 +76,7 @@ namespace CalmeVik.PubClass
             catch { }
 
             //创建网站系统本地运行库
-            new RenrevexBLL.Install().NewCreateDB(PubClass.Virtuallnamee); //创建站点数据库
+            new WlgjBLL.Install().NewCreateDB(PubClass.Virtuallnamee); //创建站点数据库
         }
         /// <summary>
         /// Overwrites existing files and returns false on the first error, leaving files copied so

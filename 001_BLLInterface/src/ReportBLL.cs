@@ -1,0 +1,167 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace BLL.Interface
+{
+    /// <summary>
+    /// 报表公共方法：分页与汇总
+    /// Base of the report classes that hand an edition's table on to the phone. Paging is the
+    /// one the other report classes use (page 1 = rows 0 to 17, page n = rows 20n-22 to 20n-3);
+    /// the reply is a one-element list holding Sum&lt;column&gt; totals and the page as BodyList.
+    /// </summary>
+    public class ReportBLL : BaseInterfaceBLL
+    {
+        /// <summary>
+        /// 帐套对接的软件版本：Belrator_Sysdata 中 TypeName='EditionType' 的值（建帐套时写入）。
+        /// Used for the requests whose JSON class carries no EditionName.
+        /// </summary>
+        public static string EditionOf(string DbName)
+        {
+            string strSql = " select TypeValues from Belrator_Sysdata where TypeName='EditionType' ";
+            DataTable dt = DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).Query(strSql).Tables[0];
+            return dt.Rows.Count > 0 ? dt.Rows[0]["TypeValues"].ToString().Trim() : "";
+        }
+
+        /// <summary>
+        /// 取第 CountNub 页的数据
+        /// </summary>
+        public DataTable GetPage(DataTable dt, string CountNub)
+        {
+            int nub = int.Parse(CountNub);
+            if (nub < 1) { nub = 1; }
+            int beginIndex, endIndex;
+            if (nub == 1)
+            {
+                beginIndex = 0;
+                endIndex = 18;
+            }
+            else
+            {
+                beginIndex = 20 * (nub - 1) - 1 - 1;
+                endIndex = 20 * nub - 1 - 1;
+            }
+            if (beginIndex > dt.Rows.Count)
+            {
+                return getTable(dt, 0, 0);
+            }
+            if (endIndex > dt.Rows.Count)
+            {
+                endIndex = dt.Rows.Count;
+            }
+            return getTable(dt, beginIndex, endIndex);
+        }
+
+        /// <summary>
+        /// 合计一列；没有行或没有该列时为 "0"
+        /// </summary>
+        public static string SumOf(DataTable dt, string column)
+        {
+            if (dt == null || !dt.Columns.Contains(column) || dt.Rows.Count == 0)
+            {
+                return "0";
+            }
+            string sum;
+            if (IsNumber(dt.Columns[column].DataType))
+            {
+                sum = dt.Compute("sum([" + column + "])", "true").ToString();
+            }
+            else
+            {
+                // Text columns (CAST ... AS VARCHAR) cannot go through Compute; blanks count as 0.
+                decimal total = 0;
+                foreach (DataRow dr in dt.Rows)
+                {
+                    decimal value;
+                    if (decimal.TryParse(dr[column].ToString().Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value))
+                    {
+                        total += value;
+                    }
+                }
+                sum = total.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            }
+            return sum == "" ? "0" : sum;
+        }
+
+        /// <summary>
+        /// 汇总+明细：sums 有行时取其第一行作为合计，否则合计 all 的每个数值列
+        /// </summary>
+        public List<Dictionary<string, object>> ToReport(DataTable all, object body, DataTable sums)
+        {
+            Dictionary<string, object> data = new Dictionary<string, object>();
+            if (sums != null && sums.Rows.Count > 0)
+            {
+                foreach (DataColumn dc in sums.Columns)
+                {
+                    data[SumName(dc.ColumnName)] = sums.Rows[0][dc].ToString().Trim();
+                }
+            }
+            else if (all != null)
+            {
+                foreach (DataColumn dc in all.Columns)
+                {
+                    if (IsNumber(dc.DataType))
+                    {
+                        data[SumName(dc.ColumnName)] = SumOf(all, dc.ColumnName);
+                    }
+                }
+            }
+            data["BodyList"] = body;
+            return new List<Dictionary<string, object>>() { data };
+        }
+
+        /// <summary>
+        /// 分页后的汇总+明细
+        /// </summary>
+        public List<Dictionary<string, object>> ToPagedReport(DataTable all, string CountNub)
+        {
+            return ToReport(all, GetPage(all, CountNub), null);
+        }
+
+        /// <summary>
+        /// 明细行转为对象列表，每行带上 children 中键列相同的行（listName）
+        /// </summary>
+        public static List<Dictionary<string, object>> WithChildren(DataTable rows, DataTable children, string listName, params string[] keys)
+        {
+            List<Dictionary<string, object>> list = new List<Dictionary<string, object>>();
+            foreach (DataRow dr in rows.Rows)
+            {
+                Dictionary<string, object> item = new Dictionary<string, object>();
+                foreach (DataColumn dc in rows.Columns)
+                {
+                    item[dc.ColumnName] = dr[dc] == DBNull.Value ? "" : dr[dc];
+                }
+                List<Dictionary<string, object>> childList = new List<Dictionary<string, object>>();
+                foreach (DataRow cr in children.Rows)
+                {
+                    bool same = true;
+                    foreach (string key in keys)
+                    {
+                        if (cr[key].ToString().Trim() != dr[key].ToString().Trim()) { same = false; break; }
+                    }
+                    if (!same) { continue; }
+                    Dictionary<string, object> child = new Dictionary<string, object>();
+                    foreach (DataColumn dc in children.Columns)
+                    {
+                        child[dc.ColumnName] = cr[dc] == DBNull.Value ? "" : cr[dc];
+                    }
+                    childList.Add(child);
+                }
+                item[listName] = childList;
+                list.Add(item);
+            }
+            return list;
+        }
+
+        private static string SumName(string column)
+        {
+            return column.StartsWith("Sum", StringComparison.OrdinalIgnoreCase) ? column : "Sum" + column;
+        }
+
+        private static bool IsNumber(Type t)
+        {
+            return t == typeof(decimal) || t == typeof(double) || t == typeof(float) || t == typeof(int)
+                || t == typeof(long) || t == typeof(short);
+        }
+    }
+}

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="src/AndroidWebSevice.asmx.cs" Class="EVTAVIA.AndroidWebSevice" %>

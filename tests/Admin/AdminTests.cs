@@ -1,0 +1,130 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Web;
+using System.Web.Mvc;
+using EVTAVIA.Controllers;
+using ICSharpCode.SharpZipLib.Zip;
+using NPOI.HSSF.UserModel;
+using Newtonsoft.Json;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.Admin
+{
+    /// <summary>
+    /// The admin site's jobs (B1-B8) through the controller actions, the WEBEditionName data layer
+    /// and a test-only DbHelperSQL.
+    /// </summary>
+    public class AdminTests
+    {
+        private static FakeDbHelper Db(string name, Func<string, System.Data.DataTable> answer)
+        {
+            FakeDbHelper db = FakeDbHelper.Install(name);
+            db.Answer = answer;
+            return db;
+        }
+
+        [Fact]
+        public void B1_permission_check_answers_yes_only_for_a_granted_limit()
+        {
+            int granted = 1;
+            Db("AdmHome", sql => sql.Contains("FROM Belrator_UserLimitMain WHERE LoginID=@LoginID AND LimitID=@Limit") ? FakeDbHelper.Table("n", new object[] { granted }) : null);
+            HomeController home = new AdminRequest("AdmHome").Controller<HomeController>();
+
+            Assert.Equal("yes", home.Permissions("0001"));
+            granted = 0;
+            Assert.Equal("no", home.Permissions("0001"));
+        }
+
+        [Fact]
+        public void B2_price_order_sorts_the_price_keys_in_the_posted_order()
+        {
+            FakeDbHelper db = Db("AdmIpad", null);
+            AdminRequest request = new AdminRequest("AdmIpad") { Body = "{\"data\":[\"88881\",\"RetailPrice\"]}" };
+
+            Assert.Equal("OK", ((ContentResult)request.Controller<QUALALIXController>().PriceOrder()).Content);
+            Assert.Equal("UPDATE BELRATOR_PRICEPRIORITY SET SORT='1' WHERE PRICEKEY='88881';UPDATE BELRATOR_PRICEPRIORITY SET SORT='2' WHERE PRICEKEY='RetailPrice';", db.Sql.Single());
+        }
+
+        [Fact]
+        public void B3_map_shows_the_requested_point()
+        {
+            AdminRequest request = new AdminRequest("AdmMap");
+            request.Query["longitude"] = "116.4";
+            request.Query["latitude"] = "39.9";
+
+            ViewResult view = (ViewResult)request.Controller<WLTManageController>().ShowMap();
+            Assert.Equal("116.4", view.ViewData["X"]);
+            Assert.Equal("39.9", view.ViewData["Y"]);
+        }
+
+        [Fact]
+        public void B4_notice_upload_saves_the_picture_and_a_new_notice()
+        {
+            FakeDbHelper db = Db("AdmNotice", null);
+            AdminRequest request = new AdminRequest("AdmNotice");
+            request.Form["operation"] = "notices";
+            request.Form["title"] = "春季上新";
+            request.UploadFile("poster.png", new byte[] { 1, 2, 3 });
+
+            Assert.Equal("{}", ((ContentResult)request.Controller<UploaderController>().ImagesUploader()).Content);
+            string saved = Directory.GetFiles(Path.Combine(request.SiteDir, "UserData", "NoticeImages")).Single();
+            Assert.EndsWith(".png", saved);
+            Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(saved));
+            Assert.StartsWith("INSERT INTO Belrator_ManageNotice", db.Sql.Single());
+        }
+
+        [Fact]
+        public void B5_photo_group_is_zipped_from_the_site_folder()
+        {
+            FakeDbHelper db = Db("AdmPhoto", sql => sql.Contains("FROM Belrator_UpLoadImage u") ? FakeDbHelper.Table("BillId,ImgIn,loginname", new object[] { "B1", "UserData/shelf/a.jpg", "张三" }) : null);
+            AdminRequest request = new AdminRequest("AdmPhoto");
+            Directory.CreateDirectory(Path.Combine(request.SiteDir, "UserData", "shelf"));
+            File.WriteAllText(Path.Combine(request.SiteDir, "UserData", "shelf", "a.jpg"), "jpeg");
+
+            string zip = JsonConvert.DeserializeObject<string[]>(request.Controller<DataQueryController>().PhotoZipPath("emporename", "", "00001")).Single();
+            Assert.Contains("u.etypeid=@ID", db.Sql.Single());
+            using (ZipFile file = new ZipFile(Path.Combine(request.SiteDir, zip.Substring(2))))
+            {
+                Assert.NotNull(file.GetEntry("a.jpg"));
+            }
+        }
+
+        [Fact]
+        public void B6_punch_list_exports_to_excel()
+        {
+            Db("AdmPunch", sql => sql.Contains("FROM Belrator_UserKaoQin a") ? FakeDbHelper.Table("FULLNAME,Date,InTime,InState,InAddress,InComment,OutTime,OutState,OutAddress,OutComment",
+                new object[] { "张三", "2026-12-01", "08:55", "正常", "公司", "", "18:01", "正常", "公司", "" }) : null);
+            AdminRequest request = new AdminRequest("AdmPunch");
+
+            FileStreamResult file = (FileStreamResult)request.Controller<DataQueryController>().GetExcelUserKaoQin("", "2026-12-01", "2026-12-31");
+            Assert.Equal("打卡清单.xls", file.FileDownloadName);
+            var sheet = new HSSFWorkbook(file.FileStream).GetSheetAt(0);
+            Assert.Equal("张三", sheet.GetRow(1).GetCell(1).StringCellValue);
+            Assert.Equal("18:01", sheet.GetRow(1).GetCell(7).StringCellValue);
+        }
+
+        [Fact]
+        public void B7_registration_record_shows_the_licence_type()
+        {
+            Db("WltSystemData", sql => sql.Contains("sysobjects") ? FakeDbHelper.Table("n", new object[] { 1 })
+                : sql.Contains("FROM Belrator_Data") ? FakeDbHelper.Table("type,RegisterTime,RegisterEndTime,RegisterUsercount", new object[] { "0000200001", "2026-01-01", "2027-01-01", "5" }) : null);
+            AdminRequest request = new AdminRequest("AdmReg");
+
+            string json = ((ContentResult)request.Controller<RegisterController>().GetRegisteList(10, 0)).Content;
+            Assert.Contains("\"RegisteCount\":\"5\",\"RegisteEndDate\":\"2027-01-01\",\"FeeType\":\"买断\"", json);
+        }
+
+        [Fact]
+        public void B8_wechat_users_are_paged()
+        {
+            Db("AdmWx", sql => sql.Contains("FROM Belrator_UserWeChat WHERE  1=1") ? FakeDbHelper.Table("SysID,WeChatID", new object[] { "w1", "a" }, new object[] { "w2", "b" }) : null);
+            AdminRequest request = new AdminRequest("AdmWx");
+
+            string json = ((ContentResult)request.Controller<WeChatAssistantController>().InformationSettingQuery(1, 1)).Content;
+            Assert.Equal("{\"dTable\":[{\"SysID\":\"w2\",\"WeChatID\":\"b\"}],\"Result\":true,\"Total\":2}", json);
+        }
+    }
+}

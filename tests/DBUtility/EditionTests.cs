@@ -1,0 +1,89 @@
+using System;
+using System.Linq;
+using global::DBUtility.PhoneInterface;
+using Model.JsonClass;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.Editions
+{
+    /// <summary>
+    /// The edition classes (picked by name as the BLL picks them) over the shared base: data
+    /// permissions, the merged pieces' own number checks, and the customer entry.
+    /// </summary>
+    public class EditionTests
+    {
+        private static Func<string, System.Data.DataTable> Powers(Func<string> userPower, int pNum, int kNum)
+        {
+            return sql => sql.Contains("TypeName='UserPower'")
+                ? FakeDbHelper.Table("UserPower,SysType,PNum,BNum,KNum,ANum,SNum,ENum", new object[] { userPower(), "0", pNum, 1, kNum, 1, 1, 1 })
+                : null;
+        }
+
+        [Fact]
+        public void Report_joins_the_rights_table_only_where_the_user_is_limited_and_control_is_on()
+        {
+            FakeDbHelper db = FakeDbHelper.Install("EdPower");
+            string userPower = "是";
+            db.Answer = Powers(() => userPower, 1, 0);
+            BasePhoneInterface edition = PhoneInterfaceManger.getPhoneInterfaceVersion("FZNetII66");
+
+            edition.GetKTypeSaleReport("EdPower", "0", "", "2024-01-01", "2024-01-31", "00000", "", "", "", 5, "u1", "1", "1", "", "1", "1", 0);
+            Assert.Contains("INNER JOIN Belrator_KRight LmtKNumstocktypeId ON LmtKNumstocktypeId.RightID=stock.typeId AND LmtKNumstocktypeId.Etypeid='u1'", db.Sql.Last());
+            Assert.DoesNotContain("Belrator_PRight", db.Sql.Last());
+
+            userPower = "否";
+            edition.GetKTypeSaleReport("EdPower", "0", "", "2024-01-01", "2024-01-31", "00000", "", "", "", 5, "u1", "1", "1", "", "1", "1", 0);
+            Assert.DoesNotContain("Belrator_KRight", db.Sql.Last());
+        }
+
+        [Fact]
+        public void Where_filter_limits_by_the_kind_named_and_not_by_its_flag_name()
+        {
+            FakeDbHelper db = FakeDbHelper.Install("EdWhere");
+            db.Answer = Powers(() => "是", 0, 1);
+
+            PhoneInterfaceManger.getPhoneInterfaceVersion("FZNetII66").GetStockMXReport("EdWhere", "001,002", "", "", "", 5, "u1", "", "", 0, "");
+
+            string report = db.Sql.Last();
+            Assert.Contains(" AND p.typeid IN (SELECT RightID FROM Belrator_PRight WHERE Etypeid='u1') ", report);
+            Assert.DoesNotContain("Belrator_KRight", report);
+            Assert.Contains(" AND (GS.KTypeID LIKE '001%' OR GS.KTypeID LIKE '002%') ", report);
+        }
+
+        [Fact]
+        public void Each_piece_keeps_its_own_number_check()
+        {
+            FakeDbHelper db = FakeDbHelper.Install("EdNumbers");
+
+            // FZSIIV30.13: audit flags are whole numbers only; a decimal is refused before any SQL
+            Assert.Throws<FormatException>(() => PhoneInterfaceManger.getPhoneInterfaceVersion("FZSIIV30")
+                .GetAuditBillQty(new GetAuditBillQty { DbName = "EdNumbers", IfAudit = "1.5" }));
+            Assert.Empty(db.Sql);
+
+            // FZNetII66.2: the download marker may be hexadecimal
+            PhoneInterfaceManger.getPhoneInterfaceVersion("FZNetII66").GetColorCYList("EdNumbers", "0x1F");
+            Assert.EndsWith("updatetag>0x1F", db.Sql.Single());
+        }
+
+        [Fact]
+        public void New_customer_gets_a_review_record_coordinates_and_route()
+        {
+            FakeDbHelper db = FakeDbHelper.Install("EdCustomer");
+            db.Answer = sql => sql.StartsWith("EXEC FzInsertB") || sql.StartsWith("select typeid from btype") ? FakeDbHelper.Table("TypeID", new object[] { "0000100009" })
+                : sql.Contains("FROM Belrator_UpdateCustomer") ? FakeDbHelper.Table("n", new object[] { 0 })
+                : null;
+
+            string typeId = PhoneInterfaceManger.getPhoneInterfaceVersion("FZNetII66").AddBtype("EdCustomer", "FZNetII66", "00001", "C09", "新客户", "地址", "张三", "139", "010", "",
+                "RetailPrice", "e1", "", "", "", "", "116.3", "39.9", "0", "L1", "u1", "", "XKH", "00001");
+
+            Assert.Equal("0000100009", typeId);
+            string[] writes = db.Sql.Where(s => !s.StartsWith("EXEC") && !s.StartsWith("select") && !s.StartsWith("SELECT")).ToArray();
+            Assert.Equal(4, writes.Length);
+            Assert.StartsWith("INSERT INTO Belrator_UpdateCustomer", writes[0]);
+            Assert.StartsWith("DELETE FROM Belrator_Latitude", writes[1]);
+            Assert.StartsWith("INSERT INTO Belrator_BtypeCusLode", writes[2]);
+            Assert.Contains("INSERT INTO dbo.Belrator_BTypeEditMain", writes[3]);
+        }
+    }
+}
