@@ -34,7 +34,7 @@ namespace MyCode
         private const string AppName = "MyCode.Tracer";
         private readonly string server;
         public bool UsesIntegratedSecurity { get; set; }
-        /// <summary>With Windows authentication: log on as the Windows user (kept; SqlClient always does).</summary>
+        /// <summary>Kept as set: with Windows authentication SqlClient logs on as the Windows user either way.</summary>
         public bool UsesNTUserName { get; set; }
         public bool UsesBatch { get; set; }
         public string UserName { get; set; }
