@@ -1,13 +1,14 @@
 #!/bin/bash
 # Serves this folder (the web app: AndroidWebSevice.asmx and the admin site) on 127.0.0.1 under Mono:
-# nginx (HTTP) -> fastcgi-mono-server4 (ASP.NET 4.x), and starts the stand-in geocoder (stubs/Geocoder) that
-# Web.config's GeocoderUrl points at. Debian packages: mono-complete mono-fastcgi-server4 nginx-light.
-# usage: bash 003_EVTAVIA/run-site.sh [HTTP_PORT] [FCGI_PORT]      (build first: dotnet build 003_EVTAVIA/EVTAVIA.csproj)
+# nginx (HTTP) -> fastcgi-mono-server4 (ASP.NET 4.x), and starts the stand-ins (stubs/) of the geocoder,
+# the licence server and the WeChat-assistant server on the ports Web.config names. Debian packages: mono-complete mono-fastcgi-server4 nginx-light.
+# usage: bash 003_EVTAVIA/run-site.sh [HTTP_PORT] [FCGI_PORT]      (builds 003_EVTAVIA/EVTAVIA.csproj when bin/ lacks it)
 # stop:  bash 003_EVTAVIA/stop-site.sh [HTTP_PORT]                 (pids and logs in .run/site-HTTP_PORT)
 set -euo pipefail
 SITE=$(cd "$(dirname "$0")" && pwd); PORT=${1:-8080}; FCGI=${2:-9000}
 RUN=$(cd "$SITE/.." && pwd)/.run/site-$PORT; mkdir -p "$RUN/logs" "$RUN/tmp"
-GEO_PORT=$(sed -n 's|.*key="GeocoderUrl" value="http://127.0.0.1:\([0-9]*\)/.*|\1|p' "$SITE/Web.config")
+[ -f "$SITE/bin/EVTAVIA.dll" ] || dotnet build "$SITE/EVTAVIA.csproj" -nologo -clp:ErrorsOnly
+port_of() { sed -n "s|.*key=\"$1\" value=\"[htp:/]*127.0.0.1:\([0-9]*\).*|\1|p" "$SITE/Web.config"; }
 cat > "$RUN/nginx.conf" <<CONF
 worker_processes 1;
 daemon off;
@@ -32,10 +33,14 @@ http {
   }
 }
 CONF
-if [ -n "$GEO_PORT" ] && ! curl -s -o /dev/null "http://127.0.0.1:$GEO_PORT/"; then
-  python3 "$SITE/../stubs/Geocoder/geocoder.py" "$GEO_PORT" > "$RUN/logs/geocoder.log" 2>&1 &
-  echo $! > "$RUN/geocoder.pid"
-fi
+# the stand-ins of the outside servers, on the ports Web.config names
+for stub in GeocoderUrl:Geocoder/geocoder.py RegServiceUrl:LicenceServer/licence_server.py WXSerUrl:WeChatAssistant/assistant_server.py; do
+  p=$(port_of "${stub%%:*}"); name=$(basename "${stub#*:}" .py)
+  if [ -n "$p" ] && ! curl -s -o /dev/null "http://127.0.0.1:$p/"; then
+    python3 "$SITE/../stubs/${stub#*:}" "$p" > "$RUN/logs/$name.log" 2>&1 &
+    echo $! > "$RUN/$name.pid"
+  fi
+done
 # MONO_IOMAP=all: the code builds file paths with backslashes; the site folder is the working directory
 (cd "$SITE" && MONO_IOMAP=all exec fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:127.0.0.1:$FCGI \
   /printlog=True > "$RUN/logs/fastcgi.log" 2>&1) &

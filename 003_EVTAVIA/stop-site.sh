@@ -6,6 +6,6 @@ SITE=$(cd "$(dirname "$0")" && pwd); PORT=${1:-8080}
 RUN=$(cd "$SITE/.." && pwd)/.run/site-$PORT
 [ -f "$RUN/nginx.pid" ] && kill -QUIT "$(cat "$RUN/nginx.pid")" 2>/dev/null
 [ -f "$RUN/fcgi.pid" ] && kill "$(cat "$RUN/fcgi.pid")" 2>/dev/null
-[ -f "$RUN/geocoder.pid" ] && kill "$(cat "$RUN/geocoder.pid")" 2>/dev/null
-rm -f "$RUN/nginx.pid" "$RUN/fcgi.pid" "$RUN/geocoder.pid"
+for f in geocoder licence_server assistant_server; do [ -f "$RUN/$f.pid" ] && kill "$(cat "$RUN/$f.pid")" 2>/dev/null; done
+rm -f "$RUN"/*.pid
 echo "site on port $PORT stopped"

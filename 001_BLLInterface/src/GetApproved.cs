@@ -173,6 +173,35 @@ namespace BLL.Interface
         }
 
         /// <summary>
+        /// 判断重复审核：单据已进入审核流程(有审核记录)时返回其制单日期、制单人，未进入时返回空列表
+        /// </summary>
+        /// <param name="json"></param>
+        /// <returns></returns>
+        public List<BillAuditRepeatData> GetBillAuditRepeat(GetBillAuditRepeat json)
+        {
+            BasePhoneInterface phoneInterface = PhoneInterfaceManger.getPhoneInterfaceVersion(json.EditionName);
+            List<BillAuditRepeatData> data = new List<BillAuditRepeatData>();
+            // 审核记录表头即审核历史的第一个结果集
+            GetBillAuditHistory history = new GetBillAuditHistory()
+            {
+                DbName = json.DbName,
+                EditionName = json.EditionName,
+                BillNumberD = json.BillNumberID,
+                BillType = Billtype.ConverToGraspBillID(json.BillType, json.DbName)//对传过来的单据编号进行转换
+            };
+            DataTable dt = phoneInterface.GetBillAuditHistory(history).Tables[0];
+            foreach (DataRow dr in dt.Rows)
+            {
+                data.Add(new BillAuditRepeatData()
+                {
+                    BillDate = dr["BillDate"].ToString(),
+                    FullName = dr["FullName"].ToString()
+                });
+            }
+            return data;
+        }
+
+        /// <summary>
         /// 单据审核校验
         /// </summary>
         public class BillAuditRepeatData

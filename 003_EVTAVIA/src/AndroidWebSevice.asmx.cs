@@ -1908,6 +1908,7 @@ namespace EVTAVIA
                 StreamReader sr = new StreamReader(response.GetResponseStream(), System.Text.Encoding.GetEncoding("utf-8"));
 
                 string str = sr.ReadToEnd();
+                response.Close();
                 XmlDocument xmldoc = new XmlDocument();
                 xmldoc.LoadXml(str);
                 if (xmldoc.DocumentElement.SelectSingleNode("status").InnerText == "0")
@@ -2961,7 +2962,7 @@ namespace EVTAVIA
         {
             GetBillAuditRepeat back = (GetBillAuditRepeat)JsonConvert.DeserializeObject(BelratorValue, typeof(GetBillAuditRepeat));
             BLL.Interface.GetApproved _BLL_GetApproved = new BLL.Interface.GetApproved();
-            return "";
+            return JsonConvert.SerializeObject(_BLL_GetApproved.GetBillAuditRepeat(back));
         }
         /// <summary>
         /// 审核-查询审核原因(旧的接口)

@@ -132,12 +132,14 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void A9_GetAuditBillQty_counts_the_bills_waiting_for_approval()
+        public void A9_GetBillAuditRepeat_names_the_maker_when_the_bill_is_already_in_approval()
         {
-            FakeDbHelper fake = Fake(sql => sql.Contains("Pr_Belrator_AuditingBillSum") ? FakeDbHelper.Table("BillType,BillTypeName,BillQty", new object[] { "11", "销售单", "4" }) : null);
-            JArray res = JArray.Parse(svc.GetAuditBillQty(Req("FZNetII66", new { BeginDate = "2026-12-01", EndDate = "2026-12-13", STypeID_ = "0001", UserID_ = "00001", IfAudit = "0" })));
-            Assert.Equal("4", (string)res[0]["BillQty"]);
-            Assert.Contains("@branchid_Bill=N'0001'", Sql(fake));
+            FakeDbHelper fake = Fake(sql => sql.Contains("Belrator_BillNameGrasp") ? FakeDbHelper.Table("BillTypeID", new object[] { "11" })
+                : sql.Contains("FROM AuditingBill a") ? FakeDbHelper.Table("BillDate,VchCode,FullName", new object[] { "2026-12-12", 101, "李四" }) : null);
+            JArray res = JArray.Parse(svc.GetBillAuditRepeat(Req("FZNetII66", new { BillNumberID = "101", BillType = "Sale" })));
+            Assert.Equal("李四", (string)res[0]["FullName"]);
+            Assert.Equal("2026-12-12", (string)res[0]["BillDate"]);
+            Assert.Contains("a.VchCode=101 AND b.BillType=11", Sql(fake));
         }
 
         [Fact]
@@ -257,15 +259,23 @@ namespace Tests.Web
         [Fact]
         public void A19_PhoneChecked_refuses_a_device_when_the_trial_is_over()
         {
+            object appPath = AppDomain.CurrentDomain.GetData(".appPath");
             AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
-            FakeDbHelper.Install(Db).Answer = sql => sql.Contains("count(*)") ? FakeDbHelper.Table("n", new object[] { 0 }) : null;
-            FakeDbHelper system = FakeDbHelper.Install("RalmevelSystemData");
-            system.Answer = sql => sql.Contains("sysobjects") ? FakeDbHelper.Table("n", new object[] { 1 })
-                : sql.Contains("select FirstStartTime") ? FakeDbHelper.Table("FirstStartTime", new object[] { DateTime.Now.AddDays(-20).ToString("yyyy-MM-dd") })
-                : null;
-            JObject res = JObject.Parse(svc.PhoneChecked(Req("FZNetII66", new { CodeWord = "WltWord", DeviceID = "IMEI-1", LoginName = "a" })));
-            Assert.Equal("ServerExpire", (string)res["ResData"]);
-            Assert.Contains("select FirstStartTime", Sql(system));
+            try
+            {
+                FakeDbHelper.Install(Db).Answer = sql => sql.Contains("count(*)") ? FakeDbHelper.Table("n", new object[] { 0 }) : null;
+                FakeDbHelper system = FakeDbHelper.Install("RalmevelSystemData");
+                system.Answer = sql => sql.Contains("sysobjects") ? FakeDbHelper.Table("n", new object[] { 1 })
+                    : sql.Contains("select FirstStartTime") ? FakeDbHelper.Table("FirstStartTime", new object[] { DateTime.Now.AddDays(-20).ToString("yyyy-MM-dd") })
+                    : null;
+                JObject res = JObject.Parse(svc.PhoneChecked(Req("FZNetII66", new { CodeWord = "WltWord", DeviceID = "IMEI-1", LoginName = "a" })));
+                Assert.Equal("ServerExpire", (string)res["ResData"]);
+                Assert.Contains("select FirstStartTime", Sql(system));
+            }
+            finally
+            {
+                AppDomain.CurrentDomain.SetData(".appPath", appPath);
+            }
         }
 
         [Fact]

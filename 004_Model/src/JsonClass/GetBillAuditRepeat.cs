@@ -5,5 +5,9 @@ namespace Model.JsonClass
     /// </summary>
     public class GetBillAuditRepeat
     {
+        public string EditionName { get; set; }
+        public string BillType { get; set; }
+        public string DbName { get; set; }
+        public string BillNumberID { get; set; }
     }
 }
