@@ -304,10 +304,10 @@ namespace CalmeVik
                 PubClass.PubClass.EditionName = Cbx_SoftWareInfo.SelectedValue.ToString().Trim();
                 PubClass.PubClass.SqlDbs = Dbsss;
                 // Three connection strings are set: the account database, master, and
-                // WltSystemData. All three use the same server and credentials.
+                // RalmevelSystemData. All three use the same server and credentials.
                 DbHelperSQL.connectionString = "server='" + PubClass.PubClass.SqlServer + "';database=" + Dbsss + ";uid='" + PubClass.PubClass.SqlUser + "';pwd='" + PubClass.PubClass.SqlPwd + "'";
                 DbHelperSQL.connectionStringtext = "server='" + PubClass.PubClass.SqlServer + "';database=master;uid='" + PubClass.PubClass.SqlUser + "';pwd='" + PubClass.PubClass.SqlPwd + "'";
-                DbHelperSQL.connectionStringtextSqlNew = "server='" + PubClass.PubClass.SqlServer + "';database=WltSystemData;uid='" + PubClass.PubClass.SqlUser + "';pwd='" + PubClass.PubClass.SqlPwd + "'";
+                DbHelperSQL.connectionStringtextSqlNew = "server='" + PubClass.PubClass.SqlServer + "';database=RalmevelSystemData;uid='" + PubClass.PubClass.SqlUser + "';pwd='" + PubClass.PubClass.SqlPwd + "'";
                
                 if (new SetIntercalate().UpdateBelrator_Servers(PubClass.PubClass.SqlDbs))
                 {
@@ -507,7 +507,7 @@ namespace CalmeVik
             Cbx_Dbs.Items.Clear();
             DbHelperSQLite.connectionString = "Data Source=" + PubClass.PubClass.RunAddress + "\\SystemConfig\\AppDataModel.DB";
             DbHelperSQL.connectionStringtext = "server='" + PubClass.PubClass.SqlServer + "';database=master;uid='" + PubClass.PubClass.SqlUser + "';pwd='" + PubClass.PubClass.SqlPwd + "'";
-            DbHelperSQL.connectionStringtextSqlNew = "server='" + PubClass.PubClass.SqlServer + "';database=WltSystemData;uid='" + PubClass.PubClass.SqlUser + "';pwd='" + PubClass.PubClass.SqlPwd + "'";
+            DbHelperSQL.connectionStringtextSqlNew = "server='" + PubClass.PubClass.SqlServer + "';database=RalmevelSystemData;uid='" + PubClass.PubClass.SqlUser + "';pwd='" + PubClass.PubClass.SqlPwd + "'";
             DataTable dt = new DataTable();
             string Strtype = "text";
             dt = dal.sysdatabases(Strtype).Copy();

@@ -92,12 +92,12 @@ namespace CalmeVik
                 Maticsoft.DBUtility.DbHelperSQLite.connectionString = "Data Source=" + CalmeVik.PubClass.PubClass.RunAddress + "\\SystemConfig\\AppDataModel.DB";
 
                 // The master connection is used for the open check and for creating databases. The
-                // second string targets WltSystemData, which may not exist until
+                // second string targets RalmevelSystemData, which may not exist until
                 // CreateSqlDBAndData runs. Values are trimmed here, but the PubClass fields set
                 // above keep the untrimmed text.
                 DbHelperSQL.connectionStringtext = "server='" + tbxser.Text.ToString().Trim() + "';database=master;uid='" + txtboxsqluser.Text.ToString().Trim() + "';pwd='" + tbxpwd.Text.ToString().Trim() + "'";
 
-                DbHelperSQL.connectionStringtextSqlNew = "server='" + tbxser.Text.ToString().Trim() + "';database=WltSystemData;uid='" + txtboxsqluser.Text.ToString().Trim() + "';pwd='" + tbxpwd.Text.ToString().Trim() + "'";
+                DbHelperSQL.connectionStringtextSqlNew = "server='" + tbxser.Text.ToString().Trim() + "';database=RalmevelSystemData;uid='" + txtboxsqluser.Text.ToString().Trim() + "';pwd='" + tbxpwd.Text.ToString().Trim() + "'";
 
                 // Settings are persisted only after this check passes, so a failed test leaves the
                 // saved XML untouched.
@@ -243,7 +243,7 @@ namespace CalmeVik
 
                     DbHelperSQL.connectionStringtext = "server='" + tbxser.Text.ToString().Trim() + "';database=master;uid='" + txtboxsqluser.Text.ToString().Trim() + "';pwd='" + tbxpwd.Text.ToString().Trim() + "'";
 
-                    DbHelperSQL.connectionStringtextSqlNew = "server='" + tbxser.Text.ToString().Trim() + "';database=WltSystemData;uid='" + txtboxsqluser.Text.ToString().Trim() + "';pwd='" + tbxpwd.Text.ToString().Trim() + "'";
+                    DbHelperSQL.connectionStringtextSqlNew = "server='" + tbxser.Text.ToString().Trim() + "';database=RalmevelSystemData;uid='" + txtboxsqluser.Text.ToString().Trim() + "';pwd='" + tbxpwd.Text.ToString().Trim() + "'";
 
                     if (!new WlgjBLL.Install().IsOpen())
                     {

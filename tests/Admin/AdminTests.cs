@@ -109,7 +109,7 @@ namespace Tests.Admin
         [Fact]
         public void B7_registration_record_shows_the_licence_type()
         {
-            Db("WltSystemData", sql => sql.Contains("sysobjects") ? FakeDbHelper.Table("n", new object[] { 1 })
+            Db("RalmevelSystemData", sql => sql.Contains("sysobjects") ? FakeDbHelper.Table("n", new object[] { 1 })
                 : sql.Contains("FROM Belrator_Data") ? FakeDbHelper.Table("type,RegisterTime,RegisterEndTime,RegisterUsercount", new object[] { "0000200001", "2026-01-01", "2027-01-01", "5" }) : null);
             AdminRequest request = new AdminRequest("AdmReg");
 

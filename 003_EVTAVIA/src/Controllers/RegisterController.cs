@@ -71,9 +71,9 @@ namespace EVTAVIA.Controllers
         /// <returns></returns>
         public ActionResult GetRegisteList(int pagesize, int page)
         {
-            if (WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetRegister("WltSystemData"))
+            if (WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetRegister("RalmevelSystemData"))
             {
-                DataTable dTable = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetRegisteList(readataVirual(), "WltSystemData");
+                DataTable dTable = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetRegisteList(readataVirual(), "RalmevelSystemData");
                 if (dTable.Rows.Count > 0 && dTable.Rows[0]["RegisterEndTime"].ToString() != "")
                 {
                     DataTable dt = new DataTable();
@@ -156,11 +156,11 @@ namespace EVTAVIA.Controllers
             ViewBag.IsYearOrBuyout = true;
             var regtype = "";
             string regnum = "";
-            if (WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetRegister("WltSystemData"))
+            if (WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetRegister("RalmevelSystemData"))
             {
                 try
                 {
-                    DataTable newDt = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetRegisteList(readataVirual(), "WltSystemData");
+                    DataTable newDt = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetRegisteList(readataVirual(), "RalmevelSystemData");
                     if (newDt.Rows.Count > 0)
                     {
                         if (newDt.Rows[0]["type"].ToString() != "")
@@ -191,7 +191,7 @@ namespace EVTAVIA.Controllers
                 regtype = "试用";
             }
 
-            if (WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetTijiao("WltSystemData") == "1")
+            if (WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetTijiao("RalmevelSystemData") == "1")
             {
                 if (shoqtype == "1")
                 {
@@ -211,7 +211,7 @@ namespace EVTAVIA.Controllers
                     ViewBag.label1 = "已注册";
                     try
                     {
-                        regnum = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetRegisteList(readataVirual(), "WltSystemData").Rows[0]["RegisterUsercount"].ToString();
+                        regnum = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetRegisteList(readataVirual(), "RalmevelSystemData").Rows[0]["RegisterUsercount"].ToString();
                     }
                     catch
                     {
@@ -219,7 +219,7 @@ namespace EVTAVIA.Controllers
                     }
                 }
             }
-            else if (WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetTijiao("WltSystemData") == "0")
+            else if (WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetTijiao("RalmevelSystemData") == "0")
             {
                 ViewBag.btnSave = true;
                 if (shoqtype == "999" || shoqtype == "100")
@@ -238,7 +238,7 @@ namespace EVTAVIA.Controllers
                 ViewBag.label1 = "已提交";
                 try
                 {
-                    regnum = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetRegisteList(readataVirual(), "WltSystemData").Rows[0]["RegisterUsercount"].ToString();
+                    regnum = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetRegisteList(readataVirual(), "RalmevelSystemData").Rows[0]["RegisterUsercount"].ToString();
                 }
                 catch
                 {
@@ -246,7 +246,7 @@ namespace EVTAVIA.Controllers
             }
             else
             {
-                if (WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetIfRegister("WltSystemData") == "已注册")
+                if (WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetIfRegister("RalmevelSystemData") == "已注册")
                 {
                     ViewBag.label1 = "已注册";
                     ViewBag.btnSave = true;
@@ -296,7 +296,7 @@ namespace EVTAVIA.Controllers
         /// <returns></returns>
         public ActionResult GetRegister()
         {
-            DataTable dTable = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetAllRegisterInfo(readataVirual(), "WltSystemData");
+            DataTable dTable = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetAllRegisterInfo(readataVirual(), "RalmevelSystemData");
             return Json(DataToJson.ToJson(dTable));
         }
 
@@ -394,11 +394,11 @@ namespace EVTAVIA.Controllers
                 string chkObjs = Request.Form["chkObjs"].ToString();
 
 
-                var ChangeBillInfoTable = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetRegisterIDIstop(readataVirual(), "WltSystemData");
+                var ChangeBillInfoTable = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetRegisterIDIstop(readataVirual(), "RalmevelSystemData");
                 if (ChangeBillInfoTable != null && ChangeBillInfoTable.Rows.Count != 0)
                 {
                     activeNumber = ChangeBillInfoTable.Rows[0][0].ToString();
-                    WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).UpdateGetRegisterID(usercode, userfullname, province, city, zctype, person, persontel, zcnum, regtype, chkObjs, activeNumber, readataVirual(), "WltSystemData");
+                    WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).UpdateGetRegisterID(usercode, userfullname, province, city, zctype, person, persontel, zcnum, regtype, chkObjs, activeNumber, readataVirual(), "RalmevelSystemData");
                 }
                 else
                 {
@@ -408,11 +408,11 @@ namespace EVTAVIA.Controllers
                     }
                     else
                     {
-                        DataTable dt = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetRegisterIDIstop(readataVirual(), "WltSystemData");
+                        DataTable dt = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetRegisterIDIstop(readataVirual(), "RalmevelSystemData");
                         if (dt.Rows.Count > 0)
                         {
                             activeNumber = dt.Rows[0][0].ToString();
-                            WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).SaveRegSoftware(usercode, userfullname, province, city, zctype, person, persontel, zcnum, regtype, chkObjs, activeNumber, readataVirual(), "WltSystemData");
+                            WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).SaveRegSoftware(usercode, userfullname, province, city, zctype, person, persontel, zcnum, regtype, chkObjs, activeNumber, readataVirual(), "RalmevelSystemData");
                         }
                     }
                 }
@@ -453,7 +453,7 @@ namespace EVTAVIA.Controllers
                 }
                 if (rm.ReCode == "FAL" || rm.ReCode == "ACCESS")
                 {
-                    bool infoupdate = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).UpdateRegisterData(zctype, activeNumber, registcode, usercode, userfullname, province, city, person, persontel, zcnum, regtype, chkObjs, readataVirual(), "WltSystemData");
+                    bool infoupdate = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).UpdateRegisterData(zctype, activeNumber, registcode, usercode, userfullname, province, city, person, persontel, zcnum, regtype, chkObjs, readataVirual(), "RalmevelSystemData");
                     if (!infoupdate)
                     {
                         return Content("保存失败,错误原因：保存注册信息失败！");
@@ -493,11 +493,11 @@ namespace EVTAVIA.Controllers
                 string chkObjs = Request.Form["chkObjs"].ToString();
 
 
-                var ChangeBillInfoTable = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetAllRegisterInfo(readataVirual(), "WltSystemData");
+                var ChangeBillInfoTable = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetAllRegisterInfo(readataVirual(), "RalmevelSystemData");
                 if (ChangeBillInfoTable != null && ChangeBillInfoTable.Rows.Count != 0)
                 {
                     activeNumber = ChangeBillInfoTable.Rows[0][0].ToString();
-                    WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).SaveRegSoftware(usercode, userfullname, province, city, zctype, person, persontel, zcnum, regtype, chkObjs, activeNumber, readataVirual(), "WltSystemData");
+                    WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).SaveRegSoftware(usercode, userfullname, province, city, zctype, person, persontel, zcnum, regtype, chkObjs, activeNumber, readataVirual(), "RalmevelSystemData");
 
                 }
                 else
@@ -512,7 +512,7 @@ namespace EVTAVIA.Controllers
                         if (dt.Rows.Count > 0)
                         {
                             activeNumber = dt.Rows[0][0].ToString();
-                            WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).SaveRegSoftware(usercode, userfullname, province, city, zctype, person, persontel, zcnum, regtype, chkObjs, activeNumber, readataVirual(), "WltSystemData");
+                            WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).SaveRegSoftware(usercode, userfullname, province, city, zctype, person, persontel, zcnum, regtype, chkObjs, activeNumber, readataVirual(), "RalmevelSystemData");
                         }
                         else
                         {
@@ -544,9 +544,9 @@ namespace EVTAVIA.Controllers
                 }
 
 
-                if (WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetRegister("WltSystemData"))
+                if (WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetRegister("RalmevelSystemData"))
                 {
-                    DataTable dTableRegist = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetUserLife(readataVirual(), "WltSystemData");
+                    DataTable dTableRegist = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetUserLife(readataVirual(), "RalmevelSystemData");
 
                     try
                     {
@@ -562,7 +562,7 @@ namespace EVTAVIA.Controllers
                 }
                 if (rm.ReCode == "FAL")
                 {
-                    if (WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).Updatep(zctype, activeNumber, registcode, usercode, userfullname, province, city, person, persontel, zcnum, regtype, chkObjs, readataVirual(), "WltSystemData"))
+                    if (WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).Updatep(zctype, activeNumber, registcode, usercode, userfullname, province, city, person, persontel, zcnum, regtype, chkObjs, readataVirual(), "RalmevelSystemData"))
                     {
                         return Content("注册申请正在提交，请稍后！");
                     }
@@ -589,7 +589,7 @@ namespace EVTAVIA.Controllers
                         Model.Belrator_Register regCapital = new Model.Belrator_Register();
                         try
                         {
-                            DataTable dttt = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetDataBy(readataVirual(), "WltSystemData");
+                            DataTable dttt = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetDataBy(readataVirual(), "RalmevelSystemData");
 
                             regCapital.Pchardware = dttt.Rows[0][0].ToString();
                         }
@@ -603,9 +603,9 @@ namespace EVTAVIA.Controllers
                         regCapital.RegisterHardWareInfo = rcode.ToString();
                         regCapital.Type = regtype.ToString();
 
-                        if (WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetRegister("WltSystemData"))
+                        if (WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetRegister("RalmevelSystemData"))
                         {
-                            flag = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).UpdateWltdata(regCapital, readataVirual(), "WltSystemData");
+                            flag = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).UpdateWltdata(regCapital, readataVirual(), "RalmevelSystemData");
                             flag = true;
 
                         }
@@ -614,7 +614,7 @@ namespace EVTAVIA.Controllers
 
                         if (flag)
                         {
-                            bool retureFlag = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).DelImieInfo(registcode, activeNumber, readataVirual(), "WltSystemData");
+                            bool retureFlag = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).DelImieInfo(registcode, activeNumber, readataVirual(), "RalmevelSystemData");
                             if (retureFlag)
                             {
                                 if (reCount > rcount)
@@ -641,7 +641,7 @@ namespace EVTAVIA.Controllers
                             }
                             else
                             {
-                                WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).IsNullRegisterData(zctype, activeNumber, registcode, usercode, userfullname, province, city, person, persontel, zcnum, regtype, chkObjs, readataVirual(), "WltSystemData");
+                                WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).IsNullRegisterData(zctype, activeNumber, registcode, usercode, userfullname, province, city, person, persontel, zcnum, regtype, chkObjs, readataVirual(), "RalmevelSystemData");
                                 return Content("激活成功，感谢您使用物联通产品！");
 
                             }
@@ -902,7 +902,7 @@ namespace EVTAVIA.Controllers
             }
             GetServiceDeviceID();
             DataTable dTable = new DataTable();
-            if (WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetRegister("WltSystemData"))
+            if (WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetRegister("RalmevelSystemData"))
             {
                 dTable = WEBEditionNameManger.GetPhoneInterfaceVersion(EditionName).GetLoginData(telnumber, username, telxno, telno, Localvitual, DBName);
             }
@@ -1070,10 +1070,10 @@ namespace EVTAVIA.Controllers
                 
                 int itotal = SQLDBManger.getDbHelper(DBName).Query("SELECT * FROM BELRATOR_REGISTERUSER WHERE DELETED='0'").Tables[0].Rows.Count;
                 int iZhuceCount = 0;
-                if (!string.IsNullOrEmpty(SQLDBManger.getDbHelper(DBName).Query("SELECT REGISTERUSERCOUNT FROM WLTSYSTEMDATA.DBO.BELRATOR_DATA"
+                if (!string.IsNullOrEmpty(SQLDBManger.getDbHelper(DBName).Query("SELECT REGISTERUSERCOUNT FROM RalmevelSystemData.DBO.BELRATOR_DATA"
                         + (string.IsNullOrEmpty(Localvitual) ? "" : " where Virtual='" + Localvitual.Replace("'", "''") + "'")).Tables[0].Rows[0]["REGISTERUSERCOUNT"].ToString()))
                 {
-                    iZhuceCount = int.Parse(SQLDBManger.getDbHelper(DBName).Query("SELECT REGISTERUSERCOUNT FROM WLTSYSTEMDATA.DBO.BELRATOR_DATA"
+                    iZhuceCount = int.Parse(SQLDBManger.getDbHelper(DBName).Query("SELECT REGISTERUSERCOUNT FROM RalmevelSystemData.DBO.BELRATOR_DATA"
                         + (string.IsNullOrEmpty(Localvitual) ? "" : " where Virtual='" + Localvitual.Replace("'", "''") + "'")).Tables[0].Rows[0]["REGISTERUSERCOUNT"].ToString());
                 }
                 if (itotal >= iZhuceCount)

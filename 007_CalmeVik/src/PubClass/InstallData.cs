@@ -45,7 +45,7 @@ namespace CalmeVik.PubClass
             {
                 System.IO.Directory.CreateDirectory(SqlDataBasePath);//创建文件夹
             }
-            //创建WltSystemData数据库
+            //创建RalmevelSystemData数据库
             try
             {
 
