@@ -829,15 +829,14 @@ namespace LanvaTro
                 case "FZBANV55":
 
                     // Picks BType rows that are not yet in Belrator_Customer, leaving out the root
-                    // id '00000' and deleted rows. Tel1 is not given the alias tel that
-                    // InsertStrsql reads, so the two column names must be kept matching by hand.
-                    strTemp.Append(" Select a.TypeID TypeID_,a.ParID,a.Leveal,a.Sonnum,a.Soncount,a.UserCode,a.FullName,a.NamePy,'' rowindex,Address,Tel1  From BType a where not exists(select b.TypeID_ from Belrator_Customer b where b.TypeID_=a.typeid)and a.TypeID<>'00000' and a.deleted!='1' ; ");
+                    // id '00000' and deleted rows. Tel1 comes as tel, the name InsertStrsql reads.
+                    strTemp.Append(" Select a.TypeID TypeID_,a.ParID,a.Leveal,a.Sonnum,a.Soncount,a.UserCode,a.FullName,a.NamePy,'' rowindex,Address,Tel1 tel  From BType a where not exists(select b.TypeID_ from Belrator_Customer b where b.TypeID_=a.typeid)and a.TypeID<>'00000' and a.deleted!='1' ; ");
 
                     break;
                 case "FZNetII66":
                 case "FZNetII64":
                 case "FZNetII81":
-                    strTemp.Append(" Select a.TypeID TypeID_,a.ParID,a.Leveal,a.Sonnum,a.Soncount,a.UserCode,a.FullName,a.NamePy,'' rowindex,Address,Tel1 From BType a where not exists(select b.TypeID_ from Belrator_Customer b where b.TypeID_=a.typeid)and a.TypeID<>'00000' and a.deleted!='1' ; ");
+                    strTemp.Append(" Select a.TypeID TypeID_,a.ParID,a.Leveal,a.Sonnum,a.Soncount,a.UserCode,a.FullName,a.NamePy,'' rowindex,Address,Tel1 tel From BType a where not exists(select b.TypeID_ from Belrator_Customer b where b.TypeID_=a.typeid)and a.TypeID<>'00000' and a.deleted!='1' ; ");
                     break;
                 default:
 

@@ -3,14 +3,18 @@ using System.Data;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Xml.Linq;
+using Maticsoft.DBUtility;
+using Tests.Support;
 using Xunit;
 
 namespace Tests.Tray
 {
     // The tray tool's own work that runs without SQL Server, IIS or the service manager: the start-up's
-    // Web.config settings (C1), the SQL settings file the wizard saves (C2), the virtual-directory list (C3).
-    // The tool reads its files under its base folder ("\\SystemConfig\\..." paths, so MONO_IOMAP=all as in
+    // Web.config settings (C1), the SQL settings file the wizard saves (C2), the virtual-directory list (C3);
+    // and, with FakeSqlRunner in place of DbHelperSQL's runner, the calls the forms make for account sets (C4),
+    // the registration status (C5), the trace (C6) and the system restore (C7). The tool reads its files under its base folder ("\\SystemConfig\\..." paths, so MONO_IOMAP=all as in
     // .ci/test): C1/C2 run in an application domain whose base folder is the test build's folder.
     public class TrayTests
     {
@@ -89,6 +93,90 @@ namespace Tests.Tray
             Assert.Equal(0, list.GetList("").Tables[0].Rows.Count);
             SQLiteConnection.ClearAllPools();
             File.Delete(db);
+        }
+
+        private const string Server = "server='127.0.0.1';uid='sa';pwd='p';database=";
+
+        [Fact]
+        public void AccountSetIsStoredInTheSystemDatabaseAndItsTablesAreCreatedInItsOwnDatabase()
+        {
+            // Frm_AddZT's save: AddZTinfo, then (first install) SQLInstallTable, which keeps an id under HKCU\Software\WGUID\<name>.
+            string name = "t" + Guid.NewGuid().ToString("N");
+            DbHelperSQL.connectionStringtextSqlNew = Server + "RalmevelSystemData";
+            using (FakeSqlRunner fake = FakeSqlRunner.Install())
+            {
+                Assert.True(new WlgjBLL.SetIntercalate().AddZTinfo("127.0.0.1", "sa", "p", name, "Z1", "总账", "1", "FZNetII66", "服装网络版", "ERP01"));
+                Assert.True(new WlgjBLL.Install().SQLInstallTable(name));
+
+                Assert.Equal("[RalmevelSystemData] insert into Belrator_ZT(Virtual,ZTCode,ZTname,EditionType,EditionName,ShowEditionName,SqlDatatBase,State) values ('" + name + "','Z1','总账','1','FZNetII66','服装网络版','ERP01','0')", fake.Sql[0]);
+                Assert.Contains(fake.Sql, s => s.StartsWith("[ERP01] ") && s.Contains("CREATE TABLE [Belrator_Customer]"));
+                Assert.DoesNotContain(fake.Sql.Skip(1), s => !s.StartsWith("[ERP01] "));
+            }
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree("Software\\WGUID\\" + name, false);
+        }
+
+        [Fact]
+        public void UnactivatedServerShowsAsTrialFromTheSystemDatabase()
+        {
+            // Frm_Register's status label; the request and activation themselves need the form's window and Windows' getmac.
+            DbHelperSQL.connectionStringtextSqlNew = Server + "RalmevelSystemData";
+            using (FakeSqlRunner fake = FakeSqlRunner.Install())
+            {
+                fake.Answer = sql => sql.Contains("sysobjects") ? FakeDbHelper.Table("n", new object[] { 1 })
+                    : sql.Contains("RegisterEndTime") ? FakeDbHelper.Table("RegisterEndTime", new object[] { "" }) : null;
+
+                Assert.Equal("试用期", new WlgjBLL.Belrator_Data().GetIfRegister("gy"));
+                Assert.Equal("[RalmevelSystemData] select RegisterEndTime from Belrator_Data where Virtual='gy'", fake.Sql[1]);
+            }
+        }
+
+        [Fact]
+        public void TracedNewBillLooksUpTheBillAndWhoIsToBeNotified()
+        {
+            // the traced account set's edition comes from the set list that Frm_Track loads
+            CalmeVik.PubClass.PubClass.sqlDtData = ",ERP01";
+            CalmeVik.PubClass.PubClass.DtData = FakeDbHelper.Table("SqlDatatBase,ZTname,EditionName", new object[] { "ERP01", "Shop", "FZNetII66" });
+            DbHelperSQL.connectionString = Server + "ERP01";
+            using (FakeSqlRunner fake = FakeSqlRunner.Install())
+            {
+                fake.Answer = sql => sql.Contains("from Dlyndx") ? FakeDbHelper.Table("FullName,vfullname,Billcode,VchType,zt,BillNumberId,btypeid", new object[] { "张三", "销售单", "XS-1", "11", "过账", "501", "B01" })
+                    : sql.Contains("Belrator_PigeonCONFIG") ? FakeDbHelper.Table("zt,loginid", new object[] { "过账", "L1 L2" }) : null;
+
+                CalmeVik.PubClass.PegionDatacs.theTracer_TraceUpdated(null, new MyCode.TraceEventArgs(new MyCode.TraceData { DatabaseName = "ERP01", EventClass = "RPC:Completed", TextData = "exec GP_INSERTBILLINDEX @BTYPEID='B01'" }));
+
+                Assert.Contains(fake.Sql, s => s.StartsWith("[ERP01] select top 1 Dlyndx.Number Billcode"));
+                Assert.Contains("[ERP01] select * from Belrator_PigeonCONFIG where billtype=@billtype  and zt=@zt @billtype=11, @zt=过账", fake.Sql);
+                Assert.Equal(new[] { "@lid=L1", "@lid=L2" }, fake.Sql.Where(s => s.Contains("Belrator_DevicePigeon")).Select(s => s.Substring(s.LastIndexOf(' ') + 1)));
+            }
+        }
+
+        private static void Restore()
+        {
+            string proc = Path.Combine(Bin, "SqlProcedure", "PR_BelratorRestore.DB");
+            Directory.CreateDirectory(Path.GetDirectoryName(proc));
+            File.WriteAllText(proc, "CREATE PROCEDURE PR_BelratorRestore @All varchar(2) AS\r\n\r\nSELECT 1\r\n", Encoding.GetEncoding("GB2312"));
+            DbHelperSQL.connectionString = Server + "ERP01";
+            using (FakeSqlRunner fake = FakeSqlRunner.Install())
+            {
+                WlgjBLL.Belrator_SystemRestore bll = new WlgjBLL.Belrator_SystemRestore();
+                bool ok = bll.wlgjSystemRestore() && bll.WlgjSystemRestore(true);
+                AppDomain.CurrentDomain.SetData("result", ok + "|" + string.Join("|", fake.Sql));
+            }
+            File.Delete(proc);
+        }
+
+        [Fact]
+        public void SystemRestoreReinstallsTheRestoreProcedureAndRunsIt()
+        {
+            // Frm_SystemRestore's "还原" with 还原全部数据 ticked; the procedure file is read from the tool's base folder.
+            Assert.Equal(new[]
+            {
+                "True",
+                "[ERP01] Drop procedure [dbo].[PR_BelratorRestore];",
+                "[ERP01] CREATE PROCEDURE PR_BelratorRestore @All varchar(2) AS\r\nSELECT 1",
+                "[ERP01] Update Belrator_Sysdata Set TypeValues=(Select Top 1 TypeValues From Belrator_Sysdata Where TypeName='ZtUnique') Where TypeName='ZtUnique_Restore';",
+                "[ERP01] Exec PR_BelratorRestore '是';",
+            }, RunInBin(Restore).Split('|'));
         }
     }
 }

@@ -8,6 +8,7 @@ namespace Maticsoft.DBUtility
     /// 数据访问基础类(基于SQLServer)，服务器工具用的静态版本。
     /// 三个连接串由托盘工具按它的配置设置：
     /// connectionString 账套库，connectionStringtext master库，connectionStringtextSqlNew 系统库。
+    /// 对服务器的每次调用都经由私有静态字段 runner 上的几个虚方法(SqlRunner)。
     /// </summary>
     public abstract class DbHelperSQL
     {
@@ -28,6 +29,11 @@ namespace Maticsoft.DBUtility
         /// 执行SQL出错时ExecuteSql返回的值
         /// </summary>
         public const int ErrorResult = -10;
+
+        /// <summary>
+        /// 执行命令的对象(测试时可换成SqlRunner的子类)
+        /// </summary>
+        private static SqlRunner runner = new SqlRunner();
 
         #region 账套数据库
         /// <summary>
@@ -106,29 +112,25 @@ namespace Maticsoft.DBUtility
         /// </summary>
         public static bool IsRunProcedure(string storedProcName, IDataParameter[] parameters)
         {
-            using (SqlConnection connection = new SqlConnection(connectionString))
+            SqlCommand command = new SqlCommand(storedProcName);
+            command.CommandType = CommandType.StoredProcedure;
+            command.CommandTimeout = 0;
+            foreach (SqlParameter parameter in parameters)
             {
-                SqlCommand command = new SqlCommand(storedProcName, connection);
-                command.CommandType = CommandType.StoredProcedure;
-                command.CommandTimeout = 0;
-                foreach (SqlParameter parameter in parameters)
-                {
-                    command.Parameters.Add(parameter);
-                }
-                try
-                {
-                    connection.Open();
-                    command.ExecuteNonQuery();
-                    return true;
-                }
-                catch (SqlException)
-                {
-                    return false;
-                }
-                finally
-                {
-                    command.Parameters.Clear();
-                }
+                command.Parameters.Add(parameter);
+            }
+            try
+            {
+                runner.RunNonQuery(connectionString, command);
+                return true;
+            }
+            catch (SqlException)
+            {
+                return false;
+            }
+            finally
+            {
+                command.Parameters.Clear();
             }
         }
         #endregion
@@ -178,9 +180,9 @@ namespace Maticsoft.DBUtility
         #endregion
 
         #region 公用方法
-        private static SqlCommand PrepareCommand(SqlConnection conn, string cmdText, SqlParameter[] cmdParms)
+        private static SqlCommand PrepareCommand(string cmdText, SqlParameter[] cmdParms)
         {
-            SqlCommand cmd = new SqlCommand(cmdText, conn);
+            SqlCommand cmd = new SqlCommand(cmdText);
             cmd.CommandType = CommandType.Text;
             cmd.CommandTimeout = 0;
             if (cmdParms != null)
@@ -200,66 +202,52 @@ namespace Maticsoft.DBUtility
 
         private static int ExecuteSqlOn(string connString, string SQLString, params SqlParameter[] cmdParms)
         {
-            using (SqlConnection connection = new SqlConnection(connString))
+            using (SqlCommand cmd = PrepareCommand(SQLString, cmdParms))
             {
-                using (SqlCommand cmd = PrepareCommand(connection, SQLString, cmdParms))
+                try
                 {
-                    try
-                    {
-                        connection.Open();
-                        return cmd.ExecuteNonQuery();
-                    }
-                    catch (SqlException)
-                    {
-                        return ErrorResult;
-                    }
-                    finally
-                    {
-                        cmd.Parameters.Clear();
-                    }
+                    return runner.RunNonQuery(connString, cmd);
+                }
+                catch (SqlException)
+                {
+                    return ErrorResult;
+                }
+                finally
+                {
+                    cmd.Parameters.Clear();
                 }
             }
         }
 
         private static DataSet QueryOn(string connString, string SQLString, string tableName, params SqlParameter[] cmdParms)
         {
-            using (SqlConnection connection = new SqlConnection(connString))
+            using (SqlCommand cmd = PrepareCommand(SQLString, cmdParms))
             {
-                using (SqlCommand cmd = PrepareCommand(connection, SQLString, cmdParms))
+                DataSet ds = new DataSet();
+                try
                 {
-                    using (SqlDataAdapter da = new SqlDataAdapter(cmd))
-                    {
-                        DataSet ds = new DataSet();
-                        try
-                        {
-                            da.Fill(ds, tableName);
-                        }
-                        finally
-                        {
-                            cmd.Parameters.Clear();
-                        }
-                        return ds;
-                    }
+                    runner.RunQuery(connString, cmd, ds, tableName);
                 }
+                finally
+                {
+                    cmd.Parameters.Clear();
+                }
+                return ds;
             }
         }
 
         private static DataTable FillOn(string connString, string SQLString, DataTable dt)
         {
-            using (SqlConnection connection = new SqlConnection(connString))
+            using (SqlCommand cmd = PrepareCommand(SQLString, null))
             {
-                using (SqlDataAdapter da = new SqlDataAdapter(SQLString, connection))
+                try
                 {
-                    da.SelectCommand.CommandTimeout = 0;
-                    try
-                    {
-                        da.Fill(dt);
-                    }
-                    catch (SqlException)
-                    {
-                    }
-                    return dt;
+                    runner.RunFill(connString, cmd, dt);
                 }
+                catch (SqlException)
+                {
+                }
+                return dt;
             }
         }
 
@@ -267,21 +255,9 @@ namespace Maticsoft.DBUtility
         {
             try
             {
-                using (SqlConnection connection = new SqlConnection(connString))
+                using (SqlCommand cmd = PrepareCommand(SQLString, null))
                 {
-                    using (SqlCommand cmd = new SqlCommand(SQLString, connection))
-                    {
-                        cmd.CommandTimeout = 0;
-                        connection.Open();
-                        using (SqlDataReader reader = cmd.ExecuteReader())
-                        {
-                            if (reader.Read())
-                            {
-                                return reader[i].ToString();
-                            }
-                            return "";
-                        }
-                    }
+                    return runner.RunCell(connString, cmd, i);
                 }
             }
             catch (Exception)
@@ -292,16 +268,93 @@ namespace Maticsoft.DBUtility
 
         private static object ScalarOn(string connString, string SQLString)
         {
-            using (SqlConnection connection = new SqlConnection(connString))
+            using (SqlCommand cmd = PrepareCommand(SQLString, null))
             {
-                using (SqlCommand cmd = new SqlCommand(SQLString, connection))
+                return runner.RunScalar(connString, cmd);
+            }
+        }
+        #endregion
+
+        /// <summary>
+        /// 在连接串指定的库上执行命令；DbHelperSQL的每次数据库调用都经由这里的虚方法
+        /// </summary>
+        public class SqlRunner
+        {
+            /// <summary>
+            /// 查询，结果填入ds的srcTable表
+            /// </summary>
+            protected internal virtual void RunQuery(string connString, SqlCommand cmd, DataSet ds, string srcTable)
+            {
+                using (SqlConnection connection = new SqlConnection(connString))
                 {
-                    cmd.CommandTimeout = 0;
+                    cmd.Connection = connection;
+                    using (SqlDataAdapter da = new SqlDataAdapter(cmd))
+                    {
+                        da.Fill(ds, srcTable);
+                    }
+                }
+            }
+
+            /// <summary>
+            /// 查询，结果填入dt
+            /// </summary>
+            protected internal virtual void RunFill(string connString, SqlCommand cmd, DataTable dt)
+            {
+                using (SqlConnection connection = new SqlConnection(connString))
+                {
+                    cmd.Connection = connection;
+                    using (SqlDataAdapter da = new SqlDataAdapter(cmd))
+                    {
+                        da.Fill(dt);
+                    }
+                }
+            }
+
+            /// <summary>
+            /// 执行命令，返回影响的记录数
+            /// </summary>
+            protected internal virtual int RunNonQuery(string connString, SqlCommand cmd)
+            {
+                using (SqlConnection connection = new SqlConnection(connString))
+                {
+                    cmd.Connection = connection;
+                    connection.Open();
+                    return cmd.ExecuteNonQuery();
+                }
+            }
+
+            /// <summary>
+            /// 返回第一行第一列的值
+            /// </summary>
+            protected internal virtual object RunScalar(string connString, SqlCommand cmd)
+            {
+                using (SqlConnection connection = new SqlConnection(connString))
+                {
+                    cmd.Connection = connection;
                     connection.Open();
                     return cmd.ExecuteScalar();
                 }
             }
+
+            /// <summary>
+            /// 返回第一行第i列的值；没有行返回""
+            /// </summary>
+            protected internal virtual string RunCell(string connString, SqlCommand cmd, int i)
+            {
+                using (SqlConnection connection = new SqlConnection(connString))
+                {
+                    cmd.Connection = connection;
+                    connection.Open();
+                    using (SqlDataReader reader = cmd.ExecuteReader())
+                    {
+                        if (reader.Read())
+                        {
+                            return reader[i].ToString();
+                        }
+                        return "";
+                    }
+                }
+            }
         }
-        #endregion
     }
 }

@@ -25,7 +25,8 @@ namespace CalmeVik.PubClass
                 string errorid = "";
                 if ((d.EventClass == "RPC:Completed" || d.EventClass == "SQL:BatchCompleted"))
                 {
-                    string editionname = d.DatabaseName;
+                    DataRow[] traced = PubClass.DtData.Select("SqlDatatBase='" + d.DatabaseName.Replace("'", "''") + "'");
+                    string editionname = traced.Length > 0 ? traced[0]["EditionName"].ToString() : d.DatabaseName;
                     List<XgModell> LstXg = new List<XgModell>();
                     List<ShenHeXgModell> LstShenHeXg = new List<ShenHeXgModell>();
 
