@@ -3,7 +3,8 @@
 # RegisterController (appSetting RegServiceUrl) and the tray tool's registration (RegisterServerIP) call.
 # Listens on 127.0.0.1 (port: first argument, default 8092). GET ...?WSDL gives a WSDL whose targetNamespace is
 # http://tempuri.org/; a SOAP POST of any method answers <MethodResult> inside a SOAP envelope. It ALWAYS REFUSES:
-# registration, activation and device (un)binding get {"ReCode":"FAL",...}; GetDeviceList gives an empty device
+# registration, activation and device (un)binding get {"ReCode":"FAL",...} (the tray tool's methods, which read
+# "CODE:text", get "FAL:..."); GetDeviceList gives an empty device
 # list "[]"; GetDatetime (the reachability check) gives the server's time. No key or licence is ever issued.
 import json
 import re
@@ -18,7 +19,13 @@ WSDL = ('<?xml version="1.0" encoding="utf-8"?><wsdl:definitions xmlns:wsdl="htt
         'targetNamespace="%s"></wsdl:definitions>' % NS)
 
 
+# the tray tool's methods answer "CODE:text" (FAL = not granted, ZCMD = granted, Stop = stopped)
+TEXT_METHODS = ("GetActivateRegInfo", "RegMessSixTwoData", "GetOldCodeNumber")
+
+
 def answer(method):
+    if method in TEXT_METHODS:
+        return "FAL:" + REFUSAL["ReMessage"]
     if method == "GetDeviceList":
         return "[]"
     if method == "GetDatetime":
