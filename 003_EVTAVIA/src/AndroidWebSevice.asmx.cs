@@ -1670,7 +1670,7 @@ namespace EVTAVIA
                     if (!Directory.Exists(path)) { Directory.CreateDirectory(path); }
                     imageCount++;
                     string Addpath = System.Web.HttpRuntime.AppDomainAppPath + @"UserData//KeHu//" + back.LoginID.ToString().Replace("*", "").Replace("/", "") + ".jpg";
-                    imagePath1 = @"UserData/KeHu/" + FileNamePart(bll.Trim(back.FullName)) + DateTime.Now.ToString("yyyy-MM-dd").Replace("-", "").Replace(":", "").Replace(" ", "") + ".jpg";
+                    imagePath1 = @"UserData/KeHu/" + FileNamePart(bll.Trim(back.FullName)) + DateTime.Now.ToString("yyyy-MM-dd").Replace("-", "").Replace(":", "").Replace(" ", "") + "01.jpg";
                     //保存文件
                     myImage.Save(System.Web.HttpContext.Current.Server.MapPath(imagePath1), System.Drawing.Imaging.ImageFormat.Jpeg);
                     //销毁对象
@@ -1683,7 +1683,7 @@ namespace EVTAVIA
                     imageCount++;
                     if (!Directory.Exists(path)) { Directory.CreateDirectory(path); }
                     string Addpath = System.Web.HttpRuntime.AppDomainAppPath + @"UserData//KeHu//" + back.LoginID.ToString().Replace("*", "").Replace("/", "") + ".jpg";
-                    imagePath2 = @"UserData/KeHu/" + FileNamePart(bll.Trim(back.FullName)) + DateTime.Now.ToString("yyyy-MM-dd").Replace("-", "").Replace(":", "").Replace(" ", "") + ".jpg";
+                    imagePath2 = @"UserData/KeHu/" + FileNamePart(bll.Trim(back.FullName)) + DateTime.Now.ToString("yyyy-MM-dd").Replace("-", "").Replace(":", "").Replace(" ", "") + "02.jpg";
                     //保存文件
                     myImage.Save(System.Web.HttpContext.Current.Server.MapPath(imagePath2), System.Drawing.Imaging.ImageFormat.Jpeg);
                     //销毁对象
@@ -1696,7 +1696,7 @@ namespace EVTAVIA
                     if (!Directory.Exists(path)) { Directory.CreateDirectory(path); }
                     imageCount++;
                     string Addpath = System.Web.HttpRuntime.AppDomainAppPath + @"UserData//KeHu//" + back.LoginID.ToString().Replace("*", "").Replace("/", "") + ".jpg";
-                    imagePath3 = @"UserData/KeHu/" + FileNamePart(bll.Trim(back.FullName)) + DateTime.Now.ToString("yyyy-MM-dd").Replace("-", "").Replace(":", "").Replace(" ", "") + ".jpg";
+                    imagePath3 = @"UserData/KeHu/" + FileNamePart(bll.Trim(back.FullName)) + DateTime.Now.ToString("yyyy-MM-dd").Replace("-", "").Replace(":", "").Replace(" ", "") + "03.jpg";
                     //保存文件
                     myImage.Save(System.Web.HttpContext.Current.Server.MapPath(imagePath3), System.Drawing.Imaging.ImageFormat.Jpeg);
                     //销毁对象
@@ -1724,7 +1724,7 @@ namespace EVTAVIA
                 string path = System.Web.HttpRuntime.AppDomainAppPath + @"UserData\KeHu";
                 if (!Directory.Exists(path)) { Directory.CreateDirectory(path); }
                 string Addpath = System.Web.HttpRuntime.AppDomainAppPath + @"UserData//KeHu//" + back.LoginID.ToString().Replace("*", "").Replace("/", "") + ".jpg";
-                imagePath1 = @"UserData/KeHu/" + FileNamePart(bll.Trim(back.BTypeName)) + DateTime.Now.ToString("yyyy-MM-dd").Replace("-", "").Replace(":", "").Replace(" ", "") + ".jpg";
+                imagePath1 = @"UserData/KeHu/" + FileNamePart(bll.Trim(back.BTypeName)) + DateTime.Now.ToString("yyyy-MM-dd").Replace("-", "").Replace(":", "").Replace(" ", "") + "01.jpg";
                 myImage.Save(System.Web.HttpContext.Current.Server.MapPath(imagePath1), System.Drawing.Imaging.ImageFormat.Jpeg);
                 myImage.Dispose();
             }
@@ -1734,7 +1734,7 @@ namespace EVTAVIA
                 string path = System.Web.HttpRuntime.AppDomainAppPath + @"UserData\KeHu";
                 if (!Directory.Exists(path)) { Directory.CreateDirectory(path); }
                 string Addpath = System.Web.HttpRuntime.AppDomainAppPath + @"UserData//KeHu//" + back.LoginID.ToString().Replace("*", "").Replace("/", "") + ".jpg";
-                imagePath2 = @"UserData/KeHu/" + FileNamePart(bll.Trim(back.BTypeName)) + DateTime.Now.ToString("yyyy-MM-dd").Replace("-", "").Replace(":", "").Replace(" ", "") + ".jpg";
+                imagePath2 = @"UserData/KeHu/" + FileNamePart(bll.Trim(back.BTypeName)) + DateTime.Now.ToString("yyyy-MM-dd").Replace("-", "").Replace(":", "").Replace(" ", "") + "02.jpg";
                 myImage.Save(System.Web.HttpContext.Current.Server.MapPath(imagePath2), System.Drawing.Imaging.ImageFormat.Jpeg);
                 myImage.Dispose();
             }
@@ -1744,7 +1744,7 @@ namespace EVTAVIA
                 string path = System.Web.HttpRuntime.AppDomainAppPath + @"UserData\KeHu";
                 if (!Directory.Exists(path)) { Directory.CreateDirectory(path); }
                 string Addpath = System.Web.HttpRuntime.AppDomainAppPath + @"UserData//KeHu//" + back.LoginID.ToString().Replace("*", "").Replace("/", "") + ".jpg";
-                imagePath3 = @"UserData/KeHu/" + FileNamePart(bll.Trim(back.BTypeName)) + DateTime.Now.ToString("yyyy-MM-dd").Replace("-", "").Replace(":", "").Replace(" ", "") + ".jpg";
+                imagePath3 = @"UserData/KeHu/" + FileNamePart(bll.Trim(back.BTypeName)) + DateTime.Now.ToString("yyyy-MM-dd").Replace("-", "").Replace(":", "").Replace(" ", "") + "03.jpg";
                 myImage.Save(System.Web.HttpContext.Current.Server.MapPath(imagePath3), System.Drawing.Imaging.ImageFormat.Jpeg);
                 myImage.Dispose();
             }
