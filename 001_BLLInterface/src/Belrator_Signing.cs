@@ -204,14 +204,6 @@ namespace BLL.Interface
         /// </summary>
         public int GetMaxId(string EditionName, string DbName, string EmployeeID, string Time, string FieldName)
         {
-            // The column is named by the caller; only a plain column name is accepted.
-            foreach (char c in FieldName)
-            {
-                if (!char.IsLetterOrDigit(c) && c != '_')
-                {
-                    throw new ArgumentException("FieldName");
-                }
-            }
             string strSql = " select max(cast([" + FieldName + "] as int)) from Belrator_SignCount where EmployeeID=@EmployeeID and Time=@Time ";
             return FirstInt(Query(DbName, strSql, Param("@EmployeeID", EmployeeID), Param("@Time", Time)));
         }

@@ -1654,7 +1654,7 @@ namespace EVTAVIA
         public string AddNewBtype(string BelratorValue)
         {
             AddNewBtypeRootObject back = (AddNewBtypeRootObject)JsonConvert.DeserializeObject(BelratorValue, typeof(AddNewBtypeRootObject));
-            //路径形式：根目录/UserData/KeHu/名称+日期.jpg
+            //路径形式：根目录/UserData/KeHu/名称+日期+序号.jpg
             string imagePath1 = "";
             string imagePath2 = "";
             string imagePath3 = "";
@@ -1714,7 +1714,7 @@ namespace EVTAVIA
         {
             BLL.Interface.AddBtypeBLL bll = new BLL.Interface.AddBtypeBLL();
             UploadBtypeDataRootObject back = (UploadBtypeDataRootObject)JsonConvert.DeserializeObject(BelratorValue, typeof(UploadBtypeDataRootObject));
-            //路径形式：根目录/UserData/KeHu/名称+日期.jpg
+            //路径形式：根目录/UserData/KeHu/名称+日期+序号.jpg
             string imagePath1 = "";
             string imagePath2 = "";
             string imagePath3 = "";

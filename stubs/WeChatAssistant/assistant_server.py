@@ -9,7 +9,7 @@
 #   DeleteUserWeiXin?jsonvalue=        removes the WeChat user                   -> true / false (not stored)
 #   CheckWeiXinNo?wechatid=&pcid=      true unless the WeChat id is bound under another Codenumber
 #   CheckSmallProMobile?mobile=&pcid=  true unless the mobile belongs to a mini-program user of another Codenumber
-#   CheckSmallProPass?mobile=&pcid=&pass=  true when a password is given
+#   CheckSmallProPass?mobile=&pcid=&pass=  true unless a stored mini-program user with that mobile has another password
 #   WxProUserBaseInfo?jsonvalue=       mini-program user, by SysID               -> true
 #   WxProUserEditBaseInfo?jsonvalue=   1 saved, 2 old password wrong, 0 user not stored
 #   DeleteSmallProUser?jsonvalue=      removes the mini-program user             -> true / false (not stored)
@@ -67,7 +67,8 @@ def handle(op, p):
         taken = any(u.get("Mobile") == p.get("mobile") and u.get("Codenumber") != p.get("pcid") for u in minis.values())
         return "false" if taken else "true"
     if op == "CheckSmallProPass":
-        return "true" if p.get("pass") else "密码不能为空"
+        wrong = any(u.get("Mobile") == p.get("mobile") and u.get("PassWord") != p.get("pass") for u in minis.values())
+        return "密码错误" if wrong else "true"
     if op == "WxProUserBaseInfo":
         user = jsonvalue(p)
         minis[user.get("SysID", "")] = user

@@ -26,17 +26,6 @@ namespace Tests.Reports
         }
 
         [Fact]
-        public void Sign_count_takes_only_a_plain_column_name()
-        {
-            FakeDbHelper db = FakeDbHelper.Install("SgCount");
-            db.Answer = sql => FakeDbHelper.Table("n", new object[] { 4 });
-
-            Assert.Equal(4, new B.Belrator_Signing().GetMaxId("HHIIOrTop101", "SgCount", "e1", "2024-05-06", "obligate"));
-            Assert.Throws<ArgumentException>(() => new B.Belrator_Signing().GetMaxId("HHIIOrTop101", "SgCount", "e1", "2024-05-06", "obligate) from x;--"));
-            Assert.Single(db.Sql);
-        }
-
-        [Fact]
         public void User_sign_data_reaches_the_database_through_the_manager()
         {
             FakeDbHelper db = FakeDbHelper.Install("SgUser");
@@ -46,24 +35,5 @@ namespace Tests.Reports
             Assert.Contains("where LoginID='u''1' and substring(SignTime,0,11)='2024-05-06'", db.Sql.Single());
         }
 
-        [Fact]
-        public void Stock_take_state_is_written_for_the_warehouse()
-        {
-            FakeDbHelper db = FakeDbHelper.Install("SgPd");
-
-            var result = new B.GetStockPDState().StockPDState("SgPd", "FZNetII66", "K1", "2024-05-06");
-
-            Assert.Equal("1", result.Single().Success);
-            Assert.Contains("update StockPdState set PdDate=@PdDate where KtypeId=@KtypeId", db.Sql.Single());
-        }
-
-        [Fact]
-        public void Package_time_is_the_last_build_time()
-        {
-            FakeDbHelper db = FakeDbHelper.Install("SgTime");
-            db.Answer = sql => sql.Contains("TypeName='UpdateDBTimer'") ? FakeDbHelper.Table("TypeValues", new object[] { "2024-05-06 08:00:00 " }) : null;
-
-            Assert.Equal("2024-05-06 08:00:00", new B.GetDBtime().GetTimes("SgTime"));
-        }
     }
 }

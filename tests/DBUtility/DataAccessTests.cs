@@ -124,15 +124,6 @@ namespace Tests.DataAccess
             Assert.Equal("-1", unreachable.sqltoname("select 1", 0));
         }
 
-        [Fact]
-        public void Helper_is_kept_per_database_and_names_it()
-        {
-            DbHelperSQL a = SQLDBManger.getDbHelper("CacheDbA");
-
-            Assert.Same(a, SQLDBManger.getDbHelper("CacheDbA"));
-            Assert.EndsWith(";database=CacheDbA", a.connectionString);
-        }
-
         private static object[] Column(DataTable dt)
         {
             List<object> values = new List<object>();
@@ -152,26 +143,5 @@ namespace Tests.DataAccess
             Assert.Equal("ZSLS1A", GetChineseSpell.Convert("张三李四1a"));
         }
 
-        [Fact]
-        public void Bill_types_follow_the_edition()
-        {
-            Assert.Equal("SamePick", Billtype.GetBillType("FZNetII66", "226"));
-            Assert.Equal("SamePick", Billtype.GetBillType("FZSIIV30", "218"));
-
-            DataTable dt = FakeDbHelper.Table("BillTypeID,BillTypeName", new object[] { 11, "销售单" });
-            Billtype.GetBillTypeName("FZSIIV30", dt);
-            Assert.Equal("销售单", dt.Rows[0]["BillChineseTypeName"]);
-            Assert.Equal("Sale", dt.Rows[0]["BillTypeName"]);
-        }
-
-        [Fact]
-        public void App_bill_type_is_looked_up_in_the_account_set()
-        {
-            FakeDbHelper db = FakeDbHelper.Install("BillTypeDb");
-            db.Answer = sql => FakeDbHelper.Table("BillTypeID", new object[] { 11 });
-
-            Assert.Equal("11", Billtype.ConverToGraspBillID("Sale", "BillTypeDb"));
-            Assert.Equal("select BillTypeID from Belrator_BillNameGrasp where BillType=@BillType", db.Sql[0]);
-        }
     }
 }

@@ -266,5 +266,6 @@ namespace DBUtility.PhoneInterface
             // the caller must send the IDs comma-separated, in the same order the SELECT
             // concatenates them, with no leading comma.
             return Convert.ToInt32(SQLDBManger.getDbHelper(dbName).GetFirstCell(qdSQL)) == 1;
-        }    }
+        }
+    }
 }
