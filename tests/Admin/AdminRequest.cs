@@ -25,7 +25,7 @@ namespace Tests.Admin
 
         public AdminRequest(string dbName)
         {
-            SiteDir = Path.Combine(Path.GetTempPath(), "admin-" + Guid.NewGuid().ToString("N"));
+            SiteDir = Path.Combine(Path.GetDirectoryName(typeof(AdminRequest).Assembly.Location), "admin-sites", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(SiteDir);
             Query["DBName"] = dbName;
             Query["EditionName"] = "FZNetII97";
