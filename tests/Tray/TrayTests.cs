@@ -12,10 +12,10 @@ using Xunit;
 namespace Tests.Tray
 {
     // The tray tool's own work that runs without SQL Server, IIS or the service manager: the start-up's
-    // Web.config settings (C1), the SQL settings file the wizard saves (C2), the virtual-directory list (C3);
-    // and, with FakeSqlRunner in place of DbHelperSQL's runner, the calls the forms make for account sets (C4),
+    // Web.config settings (C1), the virtual-directory list (C3); and, with FakeSqlRunner in place of DbHelperSQL's
+    // runner, the wizard's system database (C2), the calls the forms make for account sets (C4),
     // the registration status (C5), the trace (C6) and the system restore (C7). The tool reads its files under its base folder ("\\SystemConfig\\..." paths, so MONO_IOMAP=all as in
-    // .ci/test): C1/C2 run in an application domain whose base folder is the test build's folder.
+    // .ci/test): C1/C2/C7 run in an application domain whose base folder is the test build's folder.
     public class TrayTests
     {
         private static readonly string Bin = Path.GetDirectoryName(typeof(TrayTests).Assembly.Location);
@@ -57,19 +57,41 @@ namespace Tests.Tray
             Assert.Matches(@"^Data Source=.*\\DB\\$", settings["SqliteFileData"]);
         }
 
-        private static void SaveServer()
+        private static void CreateSystemDatabase()
         {
+            // btn_down_Click after the connection check: save the server, then CreateSqlDBAndData (which makes its
+            // SqlDataBase folder under Application.StartupPath, removed here) on a server without RalmevelSystemData.
             string cfg = Path.Combine(Bin, "SystemConfig", "DataCfgXml.DB");
+            string folder = System.Windows.Forms.Application.StartupPath + "\\SqlDataBase";
+            bool hadFolder = Directory.Exists(folder);
             File.Copy(Path.Combine(Bin, "SystemConfig", "DataCfgXml_Space.DB"), cfg, true);
-            bool ok = CalmeVik.PubClass.PubXml.UpdateXml("ServerIp", "10.1.2.3,1433", "SqlSource");
-            AppDomain.CurrentDomain.SetData("result", ok + " " + CalmeVik.PubClass.PubXml.GetXml("ServerIp", "SqlSource") + " " + CalmeVik.PubClass.PubXml.GetXml("SqlUser", "SqlSource"));
+            CalmeVik.PubClass.PubClass.SqlServer = "10.1.2.3,1433";
+            DbHelperSQL.connectionStringtext = Server + "master";
+            using (FakeSqlRunner fake = FakeSqlRunner.Install())
+            {
+                fake.Answer = sql => sql.Contains("sysdatabases") ? FakeDbHelper.Table("countt", new object[] { 0 })
+                    : sql.Contains("Virtual is null") ? FakeDbHelper.Table("Virtual", new object[] { "" }) : null;
+                CalmeVik.PubClass.PubXml.UpdateXml("ServerIp", CalmeVik.PubClass.PubClass.SqlServer, "SqlSource");
+                CalmeVik.PubClass.InstallData.CreateSqlDBAndData();
+                AppDomain.CurrentDomain.SetData("result", CalmeVik.PubClass.PubXml.GetXml("ServerIp", "SqlSource") + "|" + string.Join("|", fake.Sql));
+            }
             File.Delete(cfg);
+            if (!hadFolder)
+            {
+                Directory.Delete(folder);
+            }
         }
 
         [Fact]
-        public void WizardSavesTheSqlServerIntoTheSettingsFileAndStartUpReadsItBack()
+        public void WizardSavesTheServerCreatesTheSystemDatabaseAndTheLicenceTablesInIt()
         {
-            Assert.Equal("True 10.1.2.3,1433 sa", RunInBin(SaveServer));
+            string[] result = RunInBin(CreateSystemDatabase).Split('|');
+
+            Assert.Equal("10.1.2.3,1433", result[0]);
+            Assert.StartsWith("[master] CREATE DATABASE RalmevelSystemData ON PRIMARY", result[2]);
+            Assert.Contains(result, s => s.StartsWith("[RalmevelSystemData] ") && s.Contains("CREATE TABLE Belrator_Data("));
+            Assert.Contains(result, s => s.StartsWith("[RalmevelSystemData] ") && s.Contains("CREATE TABLE [Belrator_ZT]"));
+            Assert.All(result.Skip(3), s => Assert.StartsWith("[RalmevelSystemData] ", s));
         }
 
         [Fact]
