@@ -17,23 +17,6 @@ namespace BLL.Interface
     /// </summary>
     public class Belrator_Signing
     {
-        #region 距离计算
-        const double EARTH_RADIUS = 6378.137;   //地球半径
-        private double rad(double d)
-        {
-            return d * Math.PI / 180.0;
-        }
-        private double GetDistance(double lat1, double lng1, double lat2, double lng2)
-        {
-            double radLat1 = rad(lat1);
-            double radLat2 = rad(lat2);
-            double a = radLat1 - radLat2;
-            double b = rad(lng1) - rad(lng2);
-            double result = Math.Round(2 * Math.Asin(Math.Sqrt(Math.Pow(Math.Sin(a / 2), 2) + Math.Cos(radLat1) * Math.Cos(radLat2) * Math.Pow(Math.Sin(b / 2), 2))) * EARTH_RADIUS * 10000) / 10000;
-            return result * 1000;
-        }
-        #endregion
-
         private static SqlParameter Param(string name, string value)
         {
             return new SqlParameter(name, SqlDbType.VarChar) { Value = (object)value ?? "" };
@@ -92,7 +75,7 @@ namespace BLL.Interface
             DataTable dt = Query(DbName, strSql, Param("@EmployeeID", model.EmployeeID), Param("@Day", Day(model.Time)));
             if (dt.Rows.Count > 0)
             {
-                array[0] = GetDistance(Double.Parse(dt.Rows[0]["latitude"].ToString()), Double.Parse(dt.Rows[0]["longitude"].ToString()), Double.Parse(model.latitude), Double.Parse(model.longitude)).ToString();
+                array[0] = new Belrator_UserSignData().GetDistance(Double.Parse(dt.Rows[0]["latitude"].ToString()), Double.Parse(dt.Rows[0]["longitude"].ToString()), Double.Parse(model.latitude), Double.Parse(model.longitude)).ToString();
                 string dayMileage = dt.Rows[0]["DayMileage"].ToString().Trim();
                 array[1] = ((dayMileage == "" ? 0 : Double.Parse(dayMileage)) + Double.Parse(array[0])).ToString();
             }

@@ -21,7 +21,7 @@ namespace BLL.Interface
         {
             return d * Math.PI / 180.0;
         }
-        private double GetDistance(double lat1, double lng1, double lat2, double lng2)
+        internal double GetDistance(double lat1, double lng1, double lat2, double lng2)
         {
             double radLat1 = rad(lat1);
             double radLat2 = rad(lat2);

@@ -26,17 +26,7 @@ namespace BLL.Interface
         /// </summary>
         public ResponseJson GetBranchPriceTrack(ReqJsonGetBranchPriceTrack json)
         {
-            ResponseJson resJson = new ResponseJson();
-            try
-            {
-                var objInterface = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionOf(json.DbName));
-                resJson.ToResJsonObj(objInterface.GetBranchPriceTrack(json));
-            }
-            catch (Exception ex)
-            {
-                resJson.ToResJsonObj(ex.Message);
-            }
-            return resJson;
+            return Respond(() => PhoneInterfaceManger.getPhoneInterfaceVersion(EditionOf(json.DbName)).GetBranchPriceTrack(json));
         }
     }
 }

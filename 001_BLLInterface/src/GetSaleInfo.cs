@@ -26,17 +26,7 @@ namespace BLL.Interface
         /// </summary>
         public ResponseJson GetSaleProfitRanking(ReqJsonGetSaleProfitRanking json)
         {
-            ResponseJson resJson = new ResponseJson();
-            try
-            {
-                var objInterface = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionOf(json.DbName));
-                resJson.ToResJsonObj(objInterface.GetSaleProfitRanking(json));
-            }
-            catch (Exception ex)
-            {
-                resJson.ToResJsonObj(ex.Message);
-            }
-            return resJson;
+            return Respond(() => PhoneInterfaceManger.getPhoneInterfaceVersion(EditionOf(json.DbName)).GetSaleProfitRanking(json));
         }
 
         /// <summary>
@@ -44,17 +34,7 @@ namespace BLL.Interface
         /// </summary>
         public ResponseJson GetOnePTypeColorSizeSaleRanking(ReqJsonGetOnePTypeColorSizeSaleRanking json)
         {
-            ResponseJson resJson = new ResponseJson();
-            try
-            {
-                var objInterface = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionOf(json.DbName));
-                resJson.ToResJsonObj(objInterface.GetOnePTypeColorSizeSaleRanking(json));
-            }
-            catch (Exception ex)
-            {
-                resJson.ToResJsonObj(ex.Message);
-            }
-            return resJson;
+            return Respond(() => PhoneInterfaceManger.getPhoneInterfaceVersion(EditionOf(json.DbName)).GetOnePTypeColorSizeSaleRanking(json));
         }
     }
 }

@@ -113,17 +113,7 @@ namespace BLL.Interface
         /// </summary>
         public ResponseJson GetBTypeAPARTotal(ReqJsonGetBTypeAPARTotal json)
         {
-            ResponseJson resJson = new ResponseJson();
-            try
-            {
-                var objInterface = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionOf(json.DbName));
-                resJson.ToResJsonObj(objInterface.GetBTypeAPARTotal(json));
-            }
-            catch (Exception ex)
-            {
-                resJson.ToResJsonObj(ex.Message);
-            }
-            return resJson;
+            return Respond(() => PhoneInterfaceManger.getPhoneInterfaceVersion(EditionOf(json.DbName)).GetBTypeAPARTotal(json));
         }
         #endregion
 

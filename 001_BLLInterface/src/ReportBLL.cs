@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using Model.JsonClass;
 
 namespace BLL.Interface
 {
@@ -21,6 +22,23 @@ namespace BLL.Interface
             string strSql = " select TypeValues from Belrator_Sysdata where TypeName='EditionType' ";
             DataTable dt = DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).Query(strSql).Tables[0];
             return dt.Rows.Count > 0 ? dt.Rows[0]["TypeValues"].ToString().Trim() : "";
+        }
+
+        /// <summary>
+        /// 版本类已分好页的结果装入 ResponseJson；出错时带上错误信息
+        /// </summary>
+        public static ResponseJson Respond(Func<DataTable> query)
+        {
+            ResponseJson resJson = new ResponseJson();
+            try
+            {
+                resJson.ToResJsonObj(query());
+            }
+            catch (Exception ex)
+            {
+                resJson.ToResJsonObj(ex.Message);
+            }
+            return resJson;
         }
 
         /// <summary>

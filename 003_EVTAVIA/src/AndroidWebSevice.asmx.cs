@@ -1353,9 +1353,9 @@ namespace EVTAVIA
                 li.Add(new Successs { Success = Success });
                 return JsonConvert.SerializeObject(li);
             }
-            BLL.Interface.UpdateWltDatabase sss = new BLL.Interface.UpdateWltDatabase();
+            BLL.Interface.UpdateRalmevelDatabase sss = new BLL.Interface.UpdateRalmevelDatabase();
             string Ts = "-1";
-            Ts = sss.UpdateWltPicDatabases(back.DbName, back.EditionName, back.xiwamaxtime);
+            Ts = sss.UpdateRalmevelPicDatabases(back.DbName, back.EditionName, back.xiwamaxtime);
             li.Add(new Successs { Success = Ts });
             return JsonConvert.SerializeObject(li);
         }
@@ -1384,9 +1384,9 @@ namespace EVTAVIA
                 li.Add(new Successs { Success = Success });
                 return JsonConvert.SerializeObject(li);
             }
-            BLL.Interface.UpdateWltDatabase sss = new BLL.Interface.UpdateWltDatabase();
+            BLL.Interface.UpdateRalmevelDatabase sss = new BLL.Interface.UpdateRalmevelDatabase();
             string Ts = "-1";
-            Ts = sss.UpdateWltDatabases(back.DbName, back.EditionName);
+            Ts = sss.UpdateRalmevelDatabases(back.DbName, back.EditionName);
             li.Add(new Successs { Success = Ts });
             return JsonConvert.SerializeObject(li);
         }
@@ -1400,7 +1400,7 @@ namespace EVTAVIA
         public string UpdateWltCYDatabase(string BelratorValue)
         {
             UpdateWltCYDatabaseRootObject back = (UpdateWltCYDatabaseRootObject)JsonConvert.DeserializeObject(BelratorValue, typeof(UpdateWltCYDatabaseRootObject));
-            return JsonConvert.SerializeObject(new BLL.Interface.UpdateWltDatabase().GetWltCYDatabase(back));
+            return JsonConvert.SerializeObject(new BLL.Interface.UpdateRalmevelDatabase().GetRalmevelCYDatabase(back));
         }
         /// <summary>
         /// 增加获取某个商品图片的接口
@@ -1412,7 +1412,7 @@ namespace EVTAVIA
         public string GetPTypeImage(string BelratorValue)
         {
             GetPTypeImageRootObject back = (GetPTypeImageRootObject)JsonConvert.DeserializeObject(BelratorValue, typeof(GetPTypeImageRootObject));
-            return JsonConvert.SerializeObject(new BLL.Interface.UpdateWltDatabase().GetPTypeImage(back.DbName, back.EditionName, back.PtypeID_, back.NubCount));
+            return JsonConvert.SerializeObject(new BLL.Interface.UpdateRalmevelDatabase().GetPTypeImage(back.DbName, back.EditionName, back.PtypeID_, back.NubCount));
         }
         #region 获取DB包生成时间
         /// <summary>
@@ -2104,7 +2104,7 @@ namespace EVTAVIA
         {
             //反序列化对象
             GetPtypeImagesRootObject back = (GetPtypeImagesRootObject)JsonConvert.DeserializeObject(BelratorValue, typeof(GetPtypeImagesRootObject));
-            return JsonConvert.SerializeObject(new Belrator_PtypeImageBLL().GetPtypeImages(back.DbName, "HHIIOrTop101", back.CountNub, back.PTypeID_));
+            return JsonConvert.SerializeObject(new BLL.Interface.UpdateRalmevelDatabase().GetPTypeImage(back.DbName, "HHIIOrTop101", back.PTypeID_, back.CountNub));
         }
         /// <summary>
         /// 盘点准备
@@ -2482,7 +2482,7 @@ namespace EVTAVIA
                     {
                     }
                 }
-                return JsonConvert.SerializeObject(new BLL.Interface.Belrator_UserKaoQin().SubmitUserKaoQin(back.DbName, back.EditionName, back.LoginID, back.SignType, back.Longitude, back.Latitude, back.Address, back.Distance, imagePath1, imagePath2, imagePath3, back.Say, back.PhoneNum, back.TeamID, back.TimeID));
+                return JsonConvert.SerializeObject(new global::DBUtility.PhoneInterface.Belrator_UserKaoQin().SubmitUserKaoQin(back.DbName, back.EditionName, back.LoginID, back.SignType, back.Longitude, back.Latitude, back.Address, back.Distance, imagePath1, imagePath2, imagePath3, back.Say, back.PhoneNum, back.TeamID, back.TimeID));
 
             }
             catch (Exception)
@@ -2507,7 +2507,7 @@ namespace EVTAVIA
         public string GetUserKaoQinState(string BelratorValue)
         {
             Model.JsonClass.GetUserKaoQinState back = (Model.JsonClass.GetUserKaoQinState)JsonConvert.DeserializeObject(BelratorValue, typeof(Model.JsonClass.GetUserKaoQinState));
-            return JsonConvert.SerializeObject(new BLL.Interface.Belrator_UserKaoQin().GetUserKaoQinState(back.DbName, back.LoginID, back.TeamID));
+            return JsonConvert.SerializeObject(new global::DBUtility.PhoneInterface.Belrator_UserKaoQin().GetUserKaoQinState(back.DbName, back.LoginID, back.TeamID));
 
         }
         #endregion
@@ -2522,7 +2522,7 @@ namespace EVTAVIA
         public string SubmitKaoQinSay(string BelratorValue)
         {
             Model.JsonClass.SubmitKaoQinSay back = (Model.JsonClass.SubmitKaoQinSay)JsonConvert.DeserializeObject(BelratorValue, typeof(Model.JsonClass.SubmitKaoQinSay));
-            BLL.Interface.Belrator_UserKaoQin _BLL_Belrator_UserKaoQin = new BLL.Interface.Belrator_UserKaoQin();
+            global::DBUtility.PhoneInterface.Belrator_UserKaoQin _BLL_Belrator_UserKaoQin = new global::DBUtility.PhoneInterface.Belrator_UserKaoQin();
             List<ReturnList> returnli = new List<ReturnList>();
 
             return JsonConvert.SerializeObject(_BLL_Belrator_UserKaoQin.SubmitKaoQinSay(back.DbName, back.LoginID, back.SignType, back.SignID, back.Say, back.Date, back.TimeID, back.TeamID));
@@ -2542,7 +2542,7 @@ namespace EVTAVIA
         public string GetUserKaoQinList(string BelratorValue)
         {
             Model.JsonClass.GetUserKaoQinList back = (Model.JsonClass.GetUserKaoQinList)JsonConvert.DeserializeObject(BelratorValue, typeof(Model.JsonClass.GetUserKaoQinList));
-            return JsonConvert.SerializeObject(new BLL.Interface.Belrator_UserKaoQin().GetUserKaoQinList(back.DbName, back.LoginID, back.BeginDate, back.EndDate, back.OneSelf, back.UseID, back.State, back.TeamID, back.CountNub));
+            return JsonConvert.SerializeObject(new global::DBUtility.PhoneInterface.Belrator_UserKaoQin().GetUserKaoQinList(back.DbName, back.LoginID, back.BeginDate, back.EndDate, back.OneSelf, back.UseID, back.State, back.TeamID, back.CountNub));
 
         }
         #endregion
@@ -2557,7 +2557,7 @@ namespace EVTAVIA
         {
             //反序列化对象
             GetImagesRootObject back = (GetImagesRootObject)JsonConvert.DeserializeObject(BelratorValue, typeof(GetImagesRootObject));
-            return JsonConvert.SerializeObject(new BLL.Interface.UpdateWltDatabase().Images(back.EditionName, back.DbName, back.PtypeID_));
+            return JsonConvert.SerializeObject(new BLL.Interface.UpdateRalmevelDatabase().Images(back.EditionName, back.DbName, back.PtypeID_));
 
         }
 
@@ -2716,7 +2716,7 @@ namespace EVTAVIA
         public string SubmitPhotoReply(string BelratorValue)
         {
             PhotoReply back = (PhotoReply)JsonConvert.DeserializeObject(BelratorValue, typeof(PhotoReply));
-            return JsonConvert.SerializeObject(new BLL.Interface.Belrator_UpLoadImage_Reply().SubmitPhotoReply(back.DbName, back.BillID, back.LoginID, back.LoginName, back.Content, back.Comment, back.ImageTypeID));
+            return JsonConvert.SerializeObject(new global::DBUtility.PhoneInterface.Belrator_UpLoadImage_Reply().SubmitPhotoReply(back.DbName, back.BillID, back.LoginID, back.LoginName, back.Content, back.Comment, back.ImageTypeID));
 
         }
 
@@ -2730,7 +2730,7 @@ namespace EVTAVIA
         public string GetPhotoReplyList(string BelratorValue)
         {
             PhotoReplyList back = (PhotoReplyList)JsonConvert.DeserializeObject(BelratorValue, typeof(PhotoReplyList));
-            return JsonConvert.SerializeObject(new BLL.Interface.Belrator_UpLoadImage_Reply().GetPhotoReplyList(back.DbName, back.BillID, back.LoginID, back.ImageTypeID));
+            return JsonConvert.SerializeObject(new global::DBUtility.PhoneInterface.Belrator_UpLoadImage_Reply().GetPhotoReplyList(back.DbName, back.BillID, back.LoginID, back.ImageTypeID));
 
         }
 
@@ -3029,7 +3029,7 @@ namespace EVTAVIA
         {
             //反序列化对象
             GetPTypeImageList back = (GetPTypeImageList)JsonConvert.DeserializeObject(BelratorValue, typeof(GetPTypeImageList));
-            return JsonConvert.SerializeObject(new BLL.Interface.UpdateWltDatabase().GetPtypeImageList(back));
+            return JsonConvert.SerializeObject(new BLL.Interface.UpdateRalmevelDatabase().GetPtypeImageList(back));
         }
         #endregion
         #region 商品在线库存数量
@@ -3399,7 +3399,7 @@ namespace EVTAVIA
         public string GetDifDloadInfoByBType(string BelratorValue)
         {
             ReqJsonGetDifDloadInfoByBType back = (ReqJsonGetDifDloadInfoByBType)JsonConvert.DeserializeObject(BelratorValue, typeof(ReqJsonGetDifDloadInfoByBType));
-            return JsonConvert.SerializeObject(new BLL.Interface.UpdateWltDatabase().GetDifDloadInfoByBType(back));
+            return JsonConvert.SerializeObject(new BLL.Interface.UpdateRalmevelDatabase().GetDifDloadInfoByBType(back));
 
         }
 
@@ -3417,7 +3417,7 @@ namespace EVTAVIA
         public string GetDifDloadInfoByPType(string BelratorValue)
         {
             ReqJsonGetDifDloadInfoByPType back = (ReqJsonGetDifDloadInfoByPType)JsonConvert.DeserializeObject(BelratorValue, typeof(ReqJsonGetDifDloadInfoByPType));
-            return JsonConvert.SerializeObject(new BLL.Interface.UpdateWltDatabase().GetDifDloadInfoByPType(back));
+            return JsonConvert.SerializeObject(new BLL.Interface.UpdateRalmevelDatabase().GetDifDloadInfoByPType(back));
 
         }
 

@@ -18,7 +18,7 @@ namespace LanvaTro
             DbHelperSQL.ExecuteSql(SQLStra);
             try
             {
-                StreamReader streamReader = new StreamReader(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SqlProcedure", "PR_BelratorRestore.DB"), Encoding.GetEncoding("GB2312"));
+                StreamReader streamReader = new StreamReader(AppDomain.CurrentDomain.BaseDirectory + "\\SqlProcedure\\PR_BelratorRestore.DB", Encoding.GetEncoding("GB2312"));
                 string stra = "";
                 string sqlstrtemp = "";
                 while (stra != null)

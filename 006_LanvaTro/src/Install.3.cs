@@ -83,11 +83,11 @@ namespace LanvaTro
                 //删除存储并重新创建存储
 
                 //通用的
-                var files = Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SqlProcedure")).GetFileSystemInfos().Where(t => t is FileInfo).ToList();
+                var files = Directory.CreateDirectory(AppDomain.CurrentDomain.BaseDirectory + @"\SqlProcedure\").GetFileSystemInfos().Where(t => t is FileInfo).ToList();
                 CreateSqlProcedure(files.ToArray(), 0, "");
 
                 //对应版本的
-                var filess = Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SqlProcedure", EditionName)).GetFileSystemInfos();
+                var filess = Directory.CreateDirectory(AppDomain.CurrentDomain.BaseDirectory + @"\SqlProcedure\" + EditionName + @"\").GetFileSystemInfos();
                 CreateSqlProcedure(filess, 0, EditionName);
 
                 //更新数据
