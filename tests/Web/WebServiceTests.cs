@@ -61,6 +61,16 @@ namespace Tests.Web
         }
 
         [Fact]
+        public void A1_UpLoadBelratorBillServer_refuses_an_FZNet_edit_whose_draft_is_gone()
+        {
+            FakeDbHelper fake = Fake(sql => sql.Contains("FROM DlyNdx WHERE Vchcode=@Vchcode AND draft='1'") ? FakeDbHelper.Table("n", new object[] { 0 }) : null);
+            JArray res = JArray.Parse(svc.UpLoadBelratorBillServer(Req("FZNetII97", new { BillNumberID = "B-2", Billndex = new { BillNumberID = "B-2", IfEditBill = "1", BillType = "Sale", EditBillID = "55" } })));
+            Assert.Equal("0", (string)res[0]["Success"]);
+            Assert.Equal("提交修改的单据，原始单据已不存在！", (string)res[0]["MsgType"]);
+            Assert.DoesNotContain("delete from DlyNdx", Sql(fake));
+        }
+
+        [Fact]
         public void A2_StockPDState_opens_the_stock_take_of_the_warehouse()
         {
             FakeDbHelper fake = Fake(sql => null);
@@ -113,12 +123,14 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void A7_GetBillReportOfBillList_queries_the_bills_of_the_period()
+        public void A7_GetBillReportOfBillList_lists_the_bills_of_the_period()
         {
-            FakeDbHelper fake = Fake(sql => null);
-            JObject res = JObject.Parse(svc.GetBillReportOfBillList(Req("FZNetII66", new { BeginDate = "2026-12-01", EndDate = "2026-12-13", BillType = "Sale", CountNub = "0" })));
+            FakeDbHelper fake = Fake(sql => sql.Contains("STypeName") ? FakeDbHelper.Table("BillID,BillCode,BillDate,BillTotal,STypeName",
+                new object[] { 101, "XS-001", "2026-12-02", 120.5m, "总店" }, new object[] { 102, "XS-002", "2026-12-03", 80m, "总店" }) : null);
+            JObject res = JObject.Parse(svc.GetBillReportOfBillList(Req("FZNetII66", new { BeginDate = "2026-12-01", EndDate = "2026-12-13", BillType = "Sale", CountNub = "1" })));
             Assert.Equal("1", (string)res["Success"]);
-            Assert.Empty(res["ResData"]);
+            Assert.Equal(new[] { "XS-001", "XS-002" }, res["ResData"].Select(r => (string)r["BillCode"]));
+            Assert.Equal(120.5m, (decimal)res["ResData"][0]["BillTotal"]);
             Assert.Contains("STypeName", Sql(fake));
         }
 
@@ -239,11 +251,15 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void A17_Wx_GetUserVipCardInfo_says_so_when_the_card_is_unknown()
+        public void A17_Wx_GetUserVipCardInfo_gives_the_members_card()
         {
-            FakeDbHelper fake = Fake(sql => null);
-            JObject res = JObject.Parse(svc.Wx_GetUserVipCardInfo(Req("FZNetII66", new { VipCardNo = "NO-SUCH" })));
-            Assert.Equal("未找到会员卡信息", (string)res["Detail"]);
+            FakeDbHelper fake = Fake(sql => sql.Contains("vs.CardNo VipCardNo") ? FakeDbHelper.Table("VipCardID,VipCardNo,HolderName,HolderTel,Address,Birthday,CardTypeName,Comment,EMail,Gender,CardState,StateName,StoreID,StoreName,ValidDate,Integral,SumIntegral,UsedIntegral,StoredTotal,StoredRechargeTotal,StoredGiftTotal,StoredConsumptionTotal",
+                new object[] { "7", "VIP-7", "王五", "138", "", "", "金卡", "", "", "男", "1", "正常", "S1", "总店", "2027-12-31", 30m, 50m, 20m, 120.5m, 100m, 40.5m, 20m }) : null);
+            JObject res = JObject.Parse(svc.Wx_GetUserVipCardInfo(Req("FZNetII66", new { VipCardNo = "VIP-7" })));
+            Assert.Equal("1", (string)res["Success"]);
+            Assert.Equal("王五", (string)res["ResData"]["HolderName"]);
+            Assert.Equal("120.5", (string)res["ResData"]["StoredTotal"]);
+            Assert.Equal("30", (string)res["ResData"]["Integral"]);
             Assert.Contains("vs.CardNo VipCardNo", Sql(fake));
         }
 

@@ -1,5 +1,8 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
+using System.Globalization;
+using DBUtility.DBManager;
 using Model;
 using Model.JsonClass;
 
@@ -591,6 +594,28 @@ namespace DBUtility.PhoneInterface
         /// </summary>
         public virtual void UpdateBelrator_BillArApTotal(string billID, string dbName, string sumTotal)
         {
+            try
+            {
+                decimal total;
+                //未传合计时取单据的 DlySumTotal
+                SqlParameter sum = new SqlParameter("@SumTotal", SqlDbType.Decimal) { Precision = 28, Scale = 8, Value = decimal.TryParse(sumTotal, NumberStyles.Number, CultureInfo.InvariantCulture, out total) ? (object)total : DBNull.Value };
+                string strSql = @"UPDATE wbl SET
+                                        YRYPTotal = CASE WHEN wbl.BillType IN ('SaleOrder','Sale','SaleBack','SaleBackChange') THEN ISNULL(deposit,0) ELSE ISNULL(prepayment,0) END,
+                                        BeforeARAPTotal = CASE WHEN wbl.BillType IN ('SaleOrder','Sale','SaleBack','SaleBackChange') THEN ISNULL(ARTotal,0) - ISNULL(APTotal,0) - ISNULL(deposit,0)
+                                                        ELSE ISNULL(APTotal,0) - ISNULL(prepayment,0) END,
+                                        BillArrears = ISNULL(@SumTotal, DlySumTotal) - PreferenceMoney - pay.PayTotal,
+                                        ARAPTotal = CASE WHEN wbl.BillType IN ('SaleOrder','Sale','SaleBackChange') THEN ISNULL(ARTotal,0) - ISNULL(APTotal,0) - ISNULL(deposit,0) + ISNULL(@SumTotal, DlySumTotal) - PreferenceMoney - pay.PayTotal
+                                                        WHEN wbl.BillType IN ('SaleBack') THEN ISNULL(ARTotal,0) - ISNULL(APTotal,0) - ISNULL(deposit,0) - ISNULL(@SumTotal, DlySumTotal) + PreferenceMoney + pay.PayTotal
+                                                        ELSE ISNULL(APTotal,0) - ISNULL(prepayment,0) + ISNULL(@SumTotal, DlySumTotal) - PreferenceMoney - pay.PayTotal END
+                                   FROM dbo.Belrator_Billindex wbl
+                                        LEFT JOIN (SELECT BtypeID,SUM(ARTotal) ARTotal,SUM(APTotal) APTotal,SUM(deposit) deposit,SUM(prepayment) prepayment FROM BranchBtype GROUP BY BtypeID) brb ON wbl.BTypeID_ = brb.BtypeID
+                                        CROSS JOIN (SELECT ISNULL(SUM(CAST(PayTotal AS DECIMAL(18,8))),0) PayTotal FROM dbo.Belrator_BillPay WHERE BillNumberID = @BillNumberID) pay
+                                   WHERE wbl.BillNumberID = @BillNumberID AND wbl.BillType IN ('BuyOrder','SaleOrder','Buy','Sale','SaleBack','SaleBackChange')";
+                SQLDBManger.getDbHelper(dbName).ExecuteSql(strSql, sum, SqlParams("@BillNumberID", billID)[0]);
+            }
+            catch (Exception)
+            {
+            }
         }
 
         public virtual DataTable GetGetBillCodeFromGrasp(string DbName, string LoginID, string nWork, string BillType, string oldBillCode, string BillDate)
@@ -615,43 +640,85 @@ namespace DBUtility.PhoneInterface
         }
 
         /// <summary>
-        /// 判断单据中的数据是否完整
+        /// 查询的第一个值（计数），无行时为 0
+        /// </summary>
+        private static decimal FirstNumber(string DbName, string strSql, params string[] nameValues)
+        {
+            DataTable dt = SQLDBManger.getDbHelper(DbName).Query(strSql, SqlParams(nameValues)).Tables[0];
+            return dt.Rows.Count > 0 && dt.Rows[0][0] != DBNull.Value ? Convert.ToDecimal(dt.Rows[0][0]) : 0;
+        }
+
+        /// <summary>
+        /// 判断单据中的数据是否完整（不完整返回 true）：草稿的每个商品行(PHRows!='0')要有颜色尺码明细
         /// </summary>
         public virtual bool IfDataTrue(string DbName, string billnumberid, string BillType)
         {
+            DataTable dt = SQLDBManger.getDbHelper(DbName).Query("SELECT TOP 1 Vchcode FROM Belrator_BillIndex WHERE BillNumberID=@BillNumberID ORDER BY num DESC", SqlParams("@BillNumberID", billnumberid)).Tables[0];
+            string Vchcode = dt.Rows.Count > 0 ? dt.Rows[0][0].ToString() : "";
+            if (Vchcode == "")
+            {
+                return true;
+            }
+            if (BillType == "CollectionBill" || BillType == "PayBill")
+            {
+                return FirstNumber(DbName, "SELECT COUNT(*) FROM BakDly WHERE Vchcode=@Vchcode", "@Vchcode", Vchcode) < 1;
+            }
+            DataTable rows = SQLDBManger.getDbHelper(DbName).Query("SELECT PHRows,DlyOrder FROM BakDly WHERE Vchcode=@Vchcode AND PHRows!='0'", SqlParams("@Vchcode", Vchcode)).Tables[0];
+            if (rows.Rows.Count < 1)
+            {
+                return true;
+            }
+            foreach (DataRow row in rows.Rows)
+            {
+                if (FirstNumber(DbName, "SELECT COUNT(*) FROM BakDlyDetail WHERE PHRows=@PHRows AND DlyOrder=@DlyOrder", "@PHRows", row["PHRows"].ToString(), "@DlyOrder", row["DlyOrder"].ToString()) < 1)
+                {
+                    return true;
+                }
+            }
             return false;
         }
 
         /// <summary>
-        /// 判断单据转换草稿单是否存在
+        /// 判断单据编号是否已过账（dlyndx 中 draft='2' 的同编号单据）
         /// </summary>
         public virtual bool IfEXistsBillcode(string DbName, string billnumberid, string billtypeid)
         {
-            return false;
+            return FirstNumber(DbName, "SELECT COUNT(*) FROM dlyndx WHERE draft='2' AND Number=(SELECT TOP 1 BillCode FROM Belrator_BillIndex WHERE BillNumberID=@BillNumberID ORDER BY num DESC)", "@BillNumberID", billnumberid) > 0;
         }
 
         /// <summary>
-        /// 判断订单是否完结
+        /// 判断订单是否完结（IsOver=1）；只有订单有完结状态
         /// </summary>
         public virtual bool IfoverExists(string DbName, string billtype, string vchcode)
         {
-            return false;
+            if (billtype != "BuyOrder" && billtype != "SaleOrder")
+            {
+                return false;
+            }
+            return FirstNumber(DbName, "SELECT COUNT(*) FROM DlyNdxOrder WHERE Vchcode=@Vchcode AND IsOver=1", "@Vchcode", vchcode) > 0;
         }
 
         /// <summary>
-        /// 判断订单是否已被使用
+        /// 判断订单是否已被使用（已有转单数量 ToQty）；只有订单会被引用
         /// </summary>
         public virtual bool IfusedExists(string DbName, string billtype, string vchcode)
         {
-            return false;
+            if (billtype != "BuyOrder" && billtype != "SaleOrder")
+            {
+                return false;
+            }
+            return FirstNumber(DbName, "SELECT ISNULL(SUM(ToQty),0) FROM BakDlyOrder WHERE Vchcode=@Vchcode", "@Vchcode", vchcode) > 0;
         }
 
         /// <summary>
-        /// 判断单据草稿单是否已被使用
+        /// 判断原单据（订单，或草稿 draft='1'）是否还在
         /// </summary>
         public virtual bool IfztExists(string DbName, string billtype, string vchcode)
         {
-            return true;
+            string strSql = billtype == "BuyOrder" || billtype == "SaleOrder"
+                ? "SELECT COUNT(*) FROM DlyNdxOrder WHERE Vchcode=@Vchcode"
+                : "SELECT COUNT(*) FROM DlyNdx WHERE Vchcode=@Vchcode AND draft='1'";
+            return FirstNumber(DbName, strSql, "@Vchcode", vchcode) > 0;
         }
         #endregion
     }
