@@ -1,3 +1,5 @@
+using System.Diagnostics;
+using System.Text.RegularExpressions;
 using DBUtility.PhoneInterface;
 
 namespace DBUtility.DBManager.Register
@@ -16,11 +18,30 @@ namespace DBUtility.DBManager.Register
         }
 
         /// <summary>
-        /// 虚拟目录(自定义命名)的本机标识：本机标识 + "," + 命名
+        /// 虚拟目录(自定义命名)的本机标识：getmac 中"本地连接"的MAC地址 + "," + 命名（同注册页面与服务器工具）；无命名时为本机标识
         /// </summary>
         public string GetPCMACaddress(string virtualName)
         {
-            return GetPCMACaddress() + "," + virtualName;
+            if (string.IsNullOrEmpty(virtualName))
+            {
+                return GetPCMACaddress();
+            }
+            string p_ComputerKey = "";
+            Process p = new Process();
+            p.StartInfo = new ProcessStartInfo("getmac", "/v");
+            p.StartInfo.CreateNoWindow = true;
+            p.StartInfo.UseShellExecute = false;
+            p.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+            p.StartInfo.RedirectStandardOutput = true;
+            p.Start();
+            foreach (string line in Regex.Split(p.StandardOutput.ReadToEnd().ToLower(), "\r\n"))
+            {
+                if (line.Contains("本地连接"))
+                {
+                    p_ComputerKey += Regex.Match(line, @"\w+\-\w+\-\w+\-\w+\-\w+\-\w\w").Value.Replace("-", "");
+                }
+            }
+            return p_ComputerKey + "," + virtualName;
         }
 
         /// <summary>

@@ -1,6 +1,6 @@
 using System;
 using System.Data;
-using DBUtility.PhoneInterface;
+using DBUtility.DBManager.Register;
 using DBUtility.DBManager;
 
 namespace DBUtility.WEBEditionName
@@ -42,9 +42,8 @@ namespace DBUtility.WEBEditionName
 
         public override string GetPCMACaddress(string VirtualName)
         {
-            //本机硬件码；虚拟目录下加上目录名
-            string code = new NEWBelrator_Data().GetPCMACaddress();
-            return string.IsNullOrEmpty(VirtualName) ? code : code + "," + VirtualName;
+            //本机硬件码；虚拟目录下为 getmac 的MAC地址加目录名
+            return new Belrator_Register().GetPCMACaddress(VirtualName);
         }
 
         public override DataTable Newgetdatatable(string WhereSql)
