@@ -118,7 +118,7 @@ namespace BLL.Interface
             {
                 foreach (DataColumn dc in all.Columns)
                 {
-                    if (IsNumber(dc.DataType))
+                    if (HoldsNumbers(all, dc))
                     {
                         data[SumName(dc.ColumnName)] = SumOf(all, dc.ColumnName);
                     }
@@ -174,6 +174,34 @@ namespace BLL.Interface
         private static string SumName(string column)
         {
             return column.StartsWith("Sum", StringComparison.OrdinalIgnoreCase) ? column : "Sum" + column;
+        }
+
+        /// <summary>
+        /// 数值列，或值都是数字的文本列（版本常以 VARCHAR 返回数量、金额）；以 0 开头的编号不算数字
+        /// </summary>
+        private static bool HoldsNumbers(DataTable dt, DataColumn dc)
+        {
+            if (IsNumber(dc.DataType))
+            {
+                return true;
+            }
+            bool any = false;
+            foreach (DataRow dr in dt.Rows)
+            {
+                string text = dr[dc].ToString().Trim();
+                decimal value;
+                if (text == "")
+                {
+                    continue;
+                }
+                if (dc.DataType != typeof(string) || (text.Length > 1 && text[0] == '0' && char.IsDigit(text[1]))
+                    || !decimal.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value))
+                {
+                    return false;
+                }
+                any = true;
+            }
+            return any;
         }
 
         private static bool IsNumber(Type t)

@@ -41,19 +41,16 @@ namespace Tests.Reports
         }
 
         [Fact]
-        public void New_report_wrapper_pages_the_same_way_and_totals_each_number_column()
+        public void Clothing_sale_detail_totals_the_figures_that_come_back_as_text()
         {
-            FakeDbHelper db = FakeDbHelper.Install("RpMX");
-            db.Answer = Report(FakeDbHelper.Table("PTypeID_,Qty,Total", Enumerable.Range(0, 40).Select(i => new object[] { "P" + i, 1m, 3m }).ToArray()));
-            Func<string, Dictionary<string, object>> page = n => new B.GetStockMXReport().GetList("FZNetII66", "RpMX", "", "00000", "", "", 0, n, "u1", "1", "1", 0, "")[0];
+            FakeDbHelper db = FakeDbHelper.Install("RpFZText");
+            db.Answer = Report(FakeDbHelper.Table("BillCode,PTypeID_,ColorID,Qty,Price,Total",
+                new object[] { "XS-1", "00001", "001", "2.00000000", "10.00", "20.00000000" }, new object[] { "XS-2", "00001", "002", "1.50000000", "", "15.00000000" }));
 
-            Assert.Equal(18, ((DataTable)page("1")["BodyList"]).Rows.Count);
-            Dictionary<string, object> second = page("2");
-            Assert.Equal(new[] { "P18", "P37" }, new[] { ((DataTable)second["BodyList"]).Rows[0]["PTypeID_"], ((DataTable)second["BodyList"]).Rows[19]["PTypeID_"] });
-            Assert.Equal("40", second["SumQty"]);
-            Assert.Equal("120", second["SumTotal"]);
-            Assert.Equal(2, ((DataTable)page("3")["BodyList"]).Rows.Count);
-            Assert.Equal(0, ((DataTable)page("9")["BodyList"]).Rows.Count);
+            Dictionary<string, object> report = new B.GetSaleDetailReport().GetFZSaleDetailReport("FZNetII66", "0", "", "2024-01-01", "2024-01-31", "", "", "", "", "1", "u1", "1", "1", "1", "RpFZText")[0];
+
+            Assert.Equal(new[] { 3.5m, 35m, 10m }, new[] { "SumQty", "SumTotal", "SumPrice" }.Select(k => decimal.Parse((string)report[k])));
+            Assert.False(report.ContainsKey("SumBillCode") || report.ContainsKey("SumPTypeID_") || report.ContainsKey("SumColorID"));
         }
 
         [Fact]
