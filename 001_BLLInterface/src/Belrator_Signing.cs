@@ -102,13 +102,13 @@ namespace BLL.Interface
 
         #region 获取在客户处停留的分钟差（服务时间）
         /// <summary>
-        /// 本次时间与在该客户处最近一次签到的分钟差；没有签到记录时为 "0"
+        /// 本次时间与当天在该客户处最近一次签到的分钟差；当天没有签到记录时为 "0"
         /// </summary>
         public string GetBetweenTime(string EditionName, string DbName, Model.Belrator_Signing model)
         {
             string BetweenTime = "0";
-            string strSql = " select max(Time) Time from Belrator_Signing where EmployeeID=@EmployeeID and BtypeID=@BtypeID ";
-            DataTable dt = Query(DbName, strSql, Param("@EmployeeID", model.EmployeeID), Param("@BtypeID", model.BtypeId));
+            string strSql = " select max(Time) Time from Belrator_Signing where EmployeeID=@EmployeeID and BtypeID=@BtypeID and substring(Time,1,10)=@Day ";
+            DataTable dt = Query(DbName, strSql, Param("@EmployeeID", model.EmployeeID), Param("@BtypeID", model.BtypeId), Param("@Day", Day(model.Time)));
             if (dt.Rows.Count > 0 && !string.IsNullOrEmpty(dt.Rows[0]["Time"].ToString()))
             {
                 BetweenTime = Convert.ToDateTime(model.Time).Subtract(Convert.ToDateTime(dt.Rows[0]["Time"])).TotalMinutes.ToString();
@@ -219,7 +219,7 @@ namespace BLL.Interface
 
         /// <summary>
         /// 业务行程合计：每个职员在 BeginDate 到 EndDate（含）的签到次数、服务时间（BetweenTime）、
-        /// 在途时间（LoadTime）和里程（Mileage）合计；UserID 为空时为全部职员
+        /// 在途时间（LoadTime）和里程（Mileage）合计；UserID 为空时为本人及 Belrator_UserRight 中授权给本人的职员
         /// </summary>
         public DataTable GetSignTotalDatadal(string DbName, string EditionName, string BeginDate, string EndDate, string LoginID, string UserID)
         {
@@ -230,8 +230,9 @@ namespace BLL.Interface
                                from Belrator_Signing
                                where substring(Time,1,10)>=@BeginDate and substring(Time,1,10)<=@EndDate
                                     and (@UserID='' or EmployeeID=@UserID)
+                                    and (EmployeeID=@LoginID or EmployeeID in (select RightID from Belrator_UserRight where LoginID=@LoginID))
                                group by EmployeeID order by EmployeeID ";
-            return Query(DbName, strSql, Param("@BeginDate", BeginDate), Param("@EndDate", EndDate), Param("@UserID", UserID));
+            return Query(DbName, strSql, Param("@BeginDate", BeginDate), Param("@EndDate", EndDate), Param("@UserID", UserID), Param("@LoginID", LoginID));
         }
         #endregion
     }

@@ -8,7 +8,7 @@ using B = BLL.Interface;
 namespace Tests.Reports
 {
     /// <summary>
-    /// The BLL classes that work on their own tables: map sign-in, stock-take state, package time.
+    /// Map sign-in (Belrator_Signing), which works on its own tables: the day mileage, the sign-in totals and the stay time.
     /// </summary>
     public class SignAndStateTests
     {
@@ -26,14 +26,16 @@ namespace Tests.Reports
         }
 
         [Fact]
-        public void User_sign_data_reaches_the_database_through_the_manager()
+        public void Sign_in_totals_cover_only_the_granted_users_and_the_stay_counts_from_todays_visit()
         {
-            FakeDbHelper db = FakeDbHelper.Install("SgUser");
-            db.Answer = sql => FakeDbHelper.Table("n", new object[] { 1 });
+            FakeDbHelper db = FakeDbHelper.Install("SgTotal");
+            B.Belrator_Signing sign = new B.Belrator_Signing();
 
-            Assert.True(new B.Belrator_UserSignData().TodayExists("FZNetII66", "SgUser", new global::Model.Belrator_UserSignData { LoginID = "u'1", SignTime = "2024-05-06 09:00:00" }));
-            Assert.Contains("where LoginID='u''1' and substring(SignTime,0,11)='2024-05-06'", db.Sql.Single());
+            sign.GetSignTotalDatadal("SgTotal", "HHIIOrTop101", "2024-05-01", "2024-05-06", "u1", "");
+            sign.GetBetweenTime("HHIIOrTop101", "SgTotal", new global::Model.Belrator_Signing { EmployeeID = "u1", BtypeId = "B1", Time = "2024-05-06 10:00:00" });
+
+            Assert.Contains("EmployeeID in (select RightID from Belrator_UserRight where LoginID=@LoginID)", db.Sql[0]);
+            Assert.Contains("and substring(Time,1,10)=@Day", db.Sql[1]);
         }
-
     }
 }
