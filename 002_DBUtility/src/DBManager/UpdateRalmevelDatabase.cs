@@ -78,7 +78,11 @@ namespace DBUtility.PhoneInterface
                 case "BType":
                     return new UpdateRalmevelCYDatabase.Btypes { btype = pi.GetBTypeCYList(DbName, XiwamaxNumber) };
                 case "Belrator_BRight":
-                    return new UpdateRalmevelCYDatabase.ralmevel_brightt { Belrator_BRight = db.Query("select Etypeid,RightID,RState from Belrator_BRight where Etypeid=@LoginID", login).Tables[0] };
+                    return new UpdateRalmevelCYDatabase.ralmevel_brightt
+                    {
+                        Belrator_BRight = db.Query("select Etypeid,RightID,RState,xiwamaxtime from Belrator_BRight where Etypeid=@LoginID and xiwamaxtime>@XiwamaxTime", login,
+                            new SqlParameter("@XiwamaxTime", SqlDbType.VarChar) { Value = (object)XiwamaxTime ?? "" }).Tables[0]
+                    };
                 case "Belrator_PRight":
                     return new UpdateRalmevelCYDatabase.ralmevel_prightt { Belrator_PRight = db.Query("select Etypeid,RightID,RState from Belrator_PRight where Etypeid=@LoginID", login).Tables[0] };
                 case "Color":
