@@ -117,12 +117,12 @@ namespace DBUtility
         }
 
         /// <summary>
-        /// 执行 EXEC 存储过程的SQL文本，返回第一个结果表
+        /// 执行 EXEC 存储过程的SQL文本，返回最后一个结果表（EXEC @r=... SELECT @r 的返回值）
         /// </summary>
         public DataTable Table_strProc(string SQLString)
         {
             DataSet ds = Query(SQLString);
-            return ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable();
+            return ds.Tables.Count > 0 ? ds.Tables[ds.Tables.Count - 1] : new DataTable();
         }
 
         /// <summary>
