@@ -1,55 +1,84 @@
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
 namespace CalmeVik
 {
     /// <summary>
-    /// 控制中心:服务器的设置入口(数据库设置、虚拟目录和账套、软件注册、账套跟踪、系统还原、关于)
+    /// 控制中心:虚拟目录和账套、账套跟踪(托盘菜单里没有的设置入口)
     /// </summary>
     public class FrmMain : Form
     {
-        private Label lbl_info;
+        private IContainer components = null;
+        private Button btn_version;
+        private Button btn_track;
 
         public FrmMain()
         {
-            lbl_info = new Label { Location = new Point(20, 15), Size = new Size(360, 50) };
-            Controls.Add(lbl_info);
-            AddButton("数据库设置", 0, (s, e) => new Frm_SetIntercalate(PubClass.PubClass.SqlServer, PubClass.PubClass.SqlUser, PubClass.PubClass.SqlPwd, PubClass.PubClass.port).Show());
-            AddButton("虚拟目录和账套", 1, (s, e) => new Frm_AddChageVersion().Show());
-            AddButton("软件注册", 2, (s, e) => new Frm_Register().Show());
-            AddButton("账套跟踪", 3, (s, e) => new Frm_Track().Show());
-            AddButton("系统还原", 4, (s, e) => new Frm_SystemRestore().ShowDialog());
-            AddButton("关于", 5, (s, e) => new Frm_about().ShowDialog());
-            ClientSize = new Size(400, 200);
-            FormBorderStyle = FormBorderStyle.FixedSingle;
-            MaximizeBox = false;
-            StartPosition = FormStartPosition.CenterScreen;
-            Text = PubClass.PubClass.SystemName + "控制中心";
-            Load += FrmMain_Load;
+            InitializeComponent();
         }
 
-        private void FrmMain_Load(object sender, EventArgs e)
+        private void btn_version_Click(object sender, EventArgs e)
         {
-            lbl_info.Text = "服务器：" + PubClass.PubClass.SqlServer + "    对接数据库：" + PubClass.PubClass.SqlDbs + "\r\n" +
-                            "版本：" + PubClass.PubClass.SerVer + "[" + PubClass.PubClass.SerEdition + "]";
+            Frm_AddChageVersion f = new Frm_AddChageVersion();
+            f.Show();
         }
 
-        private void AddButton(string text, int index, EventHandler click)
+        private void btn_track_Click(object sender, EventArgs e)
         {
-            Button button = new Button { Text = text, Location = new Point(20 + index % 3 * 125, 80 + index / 3 * 50), Size = new Size(110, 35) };
-            button.Click += (s, e) =>
+            Frm_Track f = new Frm_Track();
+            f.Show();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (this.components != null))
             {
-                try
-                {
-                    click(s, e);
-                }
-                catch (Exception ex)
-                {
-                    MessageBox.Show(ex.Message, "提示！", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                }
-            };
-            Controls.Add(button);
+                this.components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.btn_version = new Button();
+            this.btn_track = new Button();
+            this.SuspendLayout();
+            // 
+            // btn_version
+            // 
+            this.btn_version.Location = new Point(20, 20);
+            this.btn_version.Name = "btn_version";
+            this.btn_version.Size = new Size(110, 35);
+            this.btn_version.TabIndex = 0;
+            this.btn_version.Text = "虚拟目录和账套";
+            this.btn_version.UseVisualStyleBackColor = true;
+            this.btn_version.Click += new EventHandler(this.btn_version_Click);
+            // 
+            // btn_track
+            // 
+            this.btn_track.Location = new Point(145, 20);
+            this.btn_track.Name = "btn_track";
+            this.btn_track.Size = new Size(110, 35);
+            this.btn_track.TabIndex = 1;
+            this.btn_track.Text = "账套跟踪";
+            this.btn_track.UseVisualStyleBackColor = true;
+            this.btn_track.Click += new EventHandler(this.btn_track_Click);
+            // 
+            // FrmMain
+            // 
+            this.AutoScaleDimensions = new SizeF(6F, 12F);
+            this.AutoScaleMode = AutoScaleMode.Font;
+            this.ClientSize = new Size(275, 75);
+            this.Controls.Add(this.btn_track);
+            this.Controls.Add(this.btn_version);
+            this.FormBorderStyle = FormBorderStyle.FixedSingle;
+            this.MaximizeBox = false;
+            this.Name = "FrmMain";
+            this.StartPosition = FormStartPosition.CenterScreen;
+            this.Text = PubClass.PubClass.SystemName + "控制中心";
+            this.ResumeLayout(false);
         }
     }
 }

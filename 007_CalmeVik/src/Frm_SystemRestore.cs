@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using WlgjBLL;
@@ -19,27 +20,21 @@ namespace CalmeVik
         /// </summary>
         public bool IsOK = false;
 
+        private IContainer components = null;
+        private Label lbl_info;
         private CheckBox chk_all;
+        private Button btn_ok;
+        private Button btn_cancel;
 
         public Frm_SystemRestore()
         {
-            Label info = new Label { Text = "还原" + PubClass.PubClass.SystemName + "系统的账套数据。", Location = new Point(20, 20), AutoSize = true };
-            chk_all = new CheckBox { Text = "还原全部数据", Location = new Point(20, 55), AutoSize = true };
-            Button ok = new Button { Text = "还原", Location = new Point(120, 100), Size = new Size(75, 25) };
-            Button cancel = new Button { Text = "取消", Location = new Point(210, 100), Size = new Size(75, 25) };
-            ok.Click += btn_ok_Click;
-            cancel.Click += (s, e) => Close();
-            Controls.Add(info);
-            Controls.Add(chk_all);
-            Controls.Add(ok);
-            Controls.Add(cancel);
-            ClientSize = new Size(300, 140);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            StartPosition = FormStartPosition.CenterScreen;
-            Text = "系统还原";
-            Load += (s, e) => chk_all.Checked = Isdestroy;
+            InitializeComponent();
+        }
+
+        private void Frm_SystemRestore_Load(object sender, EventArgs e)
+        {
+            lbl_info.Text = "还原" + PubClass.PubClass.SystemName + "系统的账套数据。";
+            chk_all.Checked = Isdestroy;
         }
 
         private void btn_ok_Click(object sender, EventArgs e)
@@ -62,8 +57,86 @@ namespace CalmeVik
             MessageBox.Show(IsOK ? "还原成功！" : "还原失败！");
             if (IsOK)
             {
-                Close();
+                this.Close();
             }
+        }
+
+        private void btn_cancel_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (this.components != null))
+            {
+                this.components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.lbl_info = new Label();
+            this.chk_all = new CheckBox();
+            this.btn_ok = new Button();
+            this.btn_cancel = new Button();
+            this.SuspendLayout();
+            // 
+            // lbl_info
+            // 
+            this.lbl_info.AutoSize = true;
+            this.lbl_info.Location = new Point(20, 20);
+            this.lbl_info.Name = "lbl_info";
+            this.lbl_info.TabIndex = 0;
+            // 
+            // chk_all
+            // 
+            this.chk_all.AutoSize = true;
+            this.chk_all.Location = new Point(20, 55);
+            this.chk_all.Name = "chk_all";
+            this.chk_all.TabIndex = 1;
+            this.chk_all.Text = "还原全部数据";
+            this.chk_all.UseVisualStyleBackColor = true;
+            // 
+            // btn_ok
+            // 
+            this.btn_ok.Location = new Point(120, 100);
+            this.btn_ok.Name = "btn_ok";
+            this.btn_ok.Size = new Size(75, 23);
+            this.btn_ok.TabIndex = 2;
+            this.btn_ok.Text = "还原";
+            this.btn_ok.UseVisualStyleBackColor = true;
+            this.btn_ok.Click += new EventHandler(this.btn_ok_Click);
+            // 
+            // btn_cancel
+            // 
+            this.btn_cancel.Location = new Point(210, 100);
+            this.btn_cancel.Name = "btn_cancel";
+            this.btn_cancel.Size = new Size(75, 23);
+            this.btn_cancel.TabIndex = 3;
+            this.btn_cancel.Text = "取消";
+            this.btn_cancel.UseVisualStyleBackColor = true;
+            this.btn_cancel.Click += new EventHandler(this.btn_cancel_Click);
+            // 
+            // Frm_SystemRestore
+            // 
+            this.AutoScaleDimensions = new SizeF(6F, 12F);
+            this.AutoScaleMode = AutoScaleMode.Font;
+            this.ClientSize = new Size(300, 140);
+            this.Controls.Add(this.btn_cancel);
+            this.Controls.Add(this.btn_ok);
+            this.Controls.Add(this.chk_all);
+            this.Controls.Add(this.lbl_info);
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "Frm_SystemRestore";
+            this.StartPosition = FormStartPosition.CenterScreen;
+            this.Text = "系统还原";
+            this.Load += new EventHandler(this.Frm_SystemRestore_Load);
+            this.ResumeLayout(false);
+            this.PerformLayout();
         }
     }
 }
