@@ -504,9 +504,9 @@ namespace LanvaTro
         }
 
         /// <summary>
-        /// 注册服务器的备用地址(配置 RegisterServerIP，默认本机)
+        /// 注册服务器的备用地址(配置 RegisterServerIP)
         /// </summary>
-        private static string RegisterServerIP = System.Configuration.ConfigurationManager.AppSettings["RegisterServerIP"] ?? "127.0.0.1";
+        public static readonly string RegisterServerIP = System.Configuration.ConfigurationManager.AppSettings["RegisterServerIP"];
 
         /// <summary>
         /// 是否有网路

@@ -219,23 +219,20 @@ namespace CalmeVik
         
         }
 
-        // 注册服务器(备用地址)由设置 RegisterServerIP 指定
-        private static readonly string RegisterServer = System.Configuration.ConfigurationManager.AppSettings["RegisterServerIP"];
-
         public string  isping() {
             try
             {
                 string aa = GetDate("reg.license.example");
                 if (aa == "false" || aa == "")
                 {
-                    string bb = GetDate(RegisterServer);
+                    string bb = GetDate(LanvaTro.Install.RegisterServerIP);
                     if (bb == "false" || bb == "")
                     {
                         return "false";
                     }
                     else
                     {
-                        return RegisterServer;
+                        return LanvaTro.Install.RegisterServerIP;
                     }
                   
                 }
