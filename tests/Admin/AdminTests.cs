@@ -39,6 +39,25 @@ namespace Tests.Admin
         }
 
         [Fact]
+        public void B1_session_keeps_the_user_that_opened_the_site()
+        {
+            FakeDbHelper db = Db("AdmSession", sql => sql.Contains("FROM Belrator_UserLimitMain") ? FakeDbHelper.Table("n", new object[] { 1 }) : null);
+            AdminRequest request = new AdminRequest("AdmSession");
+            request.Controller<HomeController>().Permissions("0001");
+
+            //a punch-list query filtered on E5 and a mini-program user's password, on later requests
+            request.Query.Clear();
+            request.Query["loginID"] = "E5";
+            request.Form["password"] = "E5pw";
+            request.Controller<DataQueryController>().GetUserPunchList("E5", "2026-12-01", "2026-12-31", "", 10, 1);
+            request.Controller<HomeController>().Permissions("0001");
+
+            Assert.Equal(db.Parameters[0], db.Parameters[2]);
+            Assert.StartsWith("@LoginID=00001,", db.Parameters[2]);
+            Assert.Equal("pw", request.Session["PassWord"]);
+        }
+
+        [Fact]
         public void B2_price_order_sorts_the_price_keys_in_the_posted_order()
         {
             FakeDbHelper db = Db("AdmIpad", null);
@@ -93,9 +112,20 @@ namespace Tests.Admin
         }
 
         [Fact]
+        public void B5_photo_print_shows_each_photo_with_its_title()
+        {
+            Db("AdmPrint", sql => sql.Contains("FROM Belrator_UpLoadImage u") ? FakeDbHelper.Table("BillId,billdate,StoreName,address,ImgIn,loginname,times,typename",
+                new object[] { "B1", "2026-12-01 09:00", "一店", "长安街1号", "UserData/shelf/a.jpg", "张三", "09:00", "货架" }) : null);
+
+            string html = ((ContentResult)new AdminRequest("AdmPrint").Controller<DataQueryController>().PhotoDetailList("00001", "emporename", "")).Content;
+            Assert.Contains("<td colspan='6'>2026-12-01 09:00 一店 长安街1号</td>", html);
+            Assert.Contains("src='../UserData/shelf/a.jpg'  alt='张三 张三 09:00 货架 <br/>长安街1号'", html);
+        }
+
+        [Fact]
         public void B6_punch_list_exports_to_excel()
         {
-            Db("AdmPunch", sql => sql.Contains("FROM Belrator_UserKaoQin a") ? FakeDbHelper.Table("FULLNAME,Date,InTime,InState,InAddress,InComment,OutTime,OutState,OutAddress,OutComment",
+            FakeDbHelper db = Db("AdmPunch", sql => sql.Contains("FROM Belrator_UserKaoQin a") ? FakeDbHelper.Table("FULLNAME,Date,InTime,InState,InAddress,InComment,OutTime,OutState,OutAddress,OutComment",
                 new object[] { "张三", "2026-12-01", "08:55", "正常", "公司", "", "18:01", "正常", "公司", "" }) : null);
             AdminRequest request = new AdminRequest("AdmPunch");
 
@@ -104,6 +134,9 @@ namespace Tests.Admin
             var sheet = new HSSFWorkbook(file.FileStream).GetSheetAt(0);
             Assert.Equal("张三", sheet.GetRow(1).GetCell(1).StringCellValue);
             Assert.Equal("18:01", sheet.GetRow(1).GetCell(7).StringCellValue);
+            Assert.Contains("WHERE a.SignType=1 AND a.Date>=@BeginDate AND a.Date<=@EndDate", db.Sql.Single());
+            Assert.EndsWith("order by QDate desc, SignInTimer desc,SignOutTimer desc", db.Sql.Single());
+            Assert.Equal("@LoginID=, @BeginDate=2026-12-01, @EndDate=2026-12-31, @TeamID=", db.Parameters.Single());
         }
 
         [Fact]

@@ -19,6 +19,9 @@ namespace Tests.Support
         /// <summary>Every SQL text, or "EXEC name @p1=value, ..." for a procedure, in order.</summary>
         public List<string> Sql { get; } = new List<string>();
 
+        /// <summary>The parameters of each command in Sql, as "@name=value, ...".</summary>
+        public List<string> Parameters { get; } = new List<string>();
+
         /// <summary>Picks the table that answers a SQL text (as recorded in Sql); null gives an empty table.</summary>
         public Func<string, DataTable> Answer { get; set; }
 
@@ -84,14 +87,16 @@ namespace Tests.Support
         private string Record(SqlCommand cmd)
         {
             string text = cmd.CommandText;
+            string values = string.Join(", ", cmd.Parameters.Cast<SqlParameter>()
+                .Select(p => p.ParameterName + "=" + (p.Value == null || p.Value == DBNull.Value ? "NULL" : Convert.ToString(p.Value))));
             if (cmd.CommandType == CommandType.StoredProcedure)
             {
-                text = "EXEC " + cmd.CommandText + " " + string.Join(", ", cmd.Parameters.Cast<SqlParameter>()
-                    .Select(p => p.ParameterName + "=" + (p.Value == null || p.Value == DBNull.Value ? "NULL" : Convert.ToString(p.Value))));
+                text = "EXEC " + cmd.CommandText + " " + values;
             }
             lock (Sql)
             {
                 Sql.Add(text.TrimEnd());
+                Parameters.Add(values);
             }
             return text.TrimEnd();
         }

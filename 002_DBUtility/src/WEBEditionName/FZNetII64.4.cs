@@ -127,7 +127,7 @@ namespace DBUtility.WEBEditionName
         public override bool DelImieInfo(string PCID, string UniqueID, string VirtualName, string SysDBName)
         {
             //激活完成：申请标为已完成
-            return Exec(SysDBName, "UPDATE Belrator_ImieInfo SET IsStop='1' WHERE RegisterUniqueID=@ID AND ISNULL(Virtual,'')=@Virtual", P("@ID", UniqueID), P("@Virtual", VirtualName)) > 0;
+            return Exec(SysDBName, "UPDATE Belrator_ImieInfo SET IsStop='1' WHERE RegisterUniqueID=@ID AND PCHardWareInfo=@PCID AND ISNULL(Virtual,'')=@Virtual", P("@ID", UniqueID), P("@PCID", PCID), P("@Virtual", VirtualName)) > 0;
         }
 
         public override bool DelAllRegisterUser(string VirtualName, string DBName)
@@ -163,7 +163,7 @@ namespace DBUtility.WEBEditionName
         public override bool UpdateOne(string Imie, string VirtualName, string DBName)
         {
             //解除绑定：删除该设备
-            return Exec(DBName, "DELETE FROM Belrator_RegisterUser WHERE Imie=@Imie AND ISNULL(Virtual,'')=@Virtual", P("@Imie", Imie), P("@Virtual", VirtualName)) >= 0;
+            return Exec(DBName, "DELETE FROM Belrator_RegisterUser WHERE Imie=@Imie AND ISNULL(Virtual,'')=@Virtual", P("@Imie", Imie), P("@Virtual", VirtualName)) > 0;
         }
 
         public override bool LeavingorRestong(string Guid, string Deleted, string VirtualName, string DBName)

@@ -31,13 +31,12 @@ namespace EVTAVIA.Controllers
 
         private string SessionValue(string key)
         {
-            //请求带来的值全部存入 Session（不论本次读取哪一个）
-            foreach (string name in Keys)
+            //只取打开后台的请求（查询串带 DBName）的值；页面自己的同名参数（如 loginID、password）不改 Session
+            if (!string.IsNullOrEmpty(Request.QueryString["DBName"]))
             {
-                string value = Request.QueryString[name] ?? Request.Form[name];
-                if (!string.IsNullOrEmpty(value))
+                foreach (string name in Keys)
                 {
-                    Session[name] = value;
+                    Session[name] = Request.QueryString[name];
                 }
             }
             return (Session[key] ?? "").ToString();

@@ -607,7 +607,7 @@ namespace EVTAVIA.Controllers
                     {
                         for (int i = 0; i < dtlist[k].Lupimage.Count; i++)
                         {
-                            var picPath = dtlist[k].Lupimage[i].ImgIn.ToString().Split('/')[3].ToString();
+                            var picPath = dtlist[k].Lupimage[i].ImgIn.ToString().Split('/')[2].ToString();
                             imgNameString = (dtlist[k].Name.ToString() + " " + dtlist[k].Lupimage[i].loginname + " " + (dtlist[k].Lupimage[i].times).ToString()).ToString() + " " + dtlist[k].Lupimage[i].typename.ToString() + " <br/>" + dtlist[k].Lupimage[i].address.ToString();//图片标题                        
                             getTabStr += "<td style='width:15%'> <img style='width:100px;height:120px;cursor:pointer'  src='../" + dtlist[k].Lupimage[i].ImgIn.ToString() + "'  alt='" + (imgNameString) + "' /> </td> ";
                             tabselect += 1;
