@@ -30,45 +30,7 @@ namespace EVTAVIA.Controllers
         /// </summary>
         public static XmlDocument QuerySoapWebService(string url, string methodName, IDictionary pars)
         {
-            string xmlNs = GetXml(url + "?WSDL", null, null).DocumentElement.GetAttribute("targetNamespace");
-            StringBuilder body = new StringBuilder();
-            body.Append("<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>");
-            body.Append("<" + methodName + " xmlns=\"" + xmlNs + "\">");
-            foreach (DictionaryEntry entry in pars)
-            {
-                body.Append("<" + entry.Key + ">" + System.Security.SecurityElement.Escape(Convert.ToString(entry.Value)) + "</" + entry.Key + ">");
-            }
-            body.Append("</" + methodName + "></soap:Body></soap:Envelope>");
-            XmlDocument doc = GetXml(url, "\"" + xmlNs.TrimEnd('/') + "/" + methodName + "\"", body.ToString());
-            XmlNamespaceManager mgr = new XmlNamespaceManager(doc.NameTable);
-            mgr.AddNamespace("ns", xmlNs);
-            XmlNode result = doc.SelectSingleNode("//ns:" + methodName + "Result", mgr);
-            if (result == null)
-            {
-                throw new XmlException("no " + methodName + "Result from " + url);
-            }
-            XmlDocument resultDoc = new XmlDocument();
-            resultDoc.AppendChild(resultDoc.ImportNode(result, true));
-            return resultDoc;
-        }
-
-        private static XmlDocument GetXml(string url, string soapAction, string body)
-        {
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
-            if (body != null)
-            {
-                request.Method = "POST";
-                request.ContentType = "text/xml; charset=utf-8";
-                request.Headers.Add("SOAPAction", soapAction);
-                byte[] data = Encoding.UTF8.GetBytes(body);
-                using (Stream stream = request.GetRequestStream())
-                {
-                    stream.Write(data, 0, data.Length);
-                }
-            }
-            XmlDocument doc = new XmlDocument();
-            doc.LoadXml(Read(request));
-            return doc;
+            return Wlgj.DBUtility.LineWay.QuerySoapWebService(url, methodName, pars);
         }
 
         private static string Read(HttpWebRequest request)
