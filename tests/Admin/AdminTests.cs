@@ -1,7 +1,12 @@
 using System;
+using System.Collections.Specialized;
+using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.Mvc;
 using EVTAVIA.Controllers;
@@ -148,6 +153,51 @@ namespace Tests.Admin
 
             string json = ((ContentResult)request.Controller<RegisterController>().GetRegisteList(10, 0)).Content;
             Assert.Contains("\"RegisteCount\":\"5\",\"RegisteEndDate\":\"2027-01-01\",\"FeeType\":\"买断\"", json);
+        }
+
+        [Fact]
+        public void B7_restoring_a_device_is_refused_when_the_licensed_devices_are_in_use()
+        {
+            FakeDbHelper db = Db("AdmLeave", sql => sql.Contains("FROM BELRATOR_REGISTERUSER WHERE DELETED='0'") ? FakeDbHelper.Table("Imie", new object[] { "d1" }, new object[] { "d2" })
+                : sql.Contains("SELECT REGISTERUSERCOUNT FROM RalmevelSystemData.DBO.BELRATOR_DATA") ? FakeDbHelper.Table("REGISTERUSERCOUNT", new object[] { "2" }) : null);
+            AdminRequest request = new AdminRequest("AdmLeave");
+
+            string answer = ((ContentResult)request.Controller<RegisterController>().Leaving("g3,L3,d3,王五", "1")).Content;
+            Assert.Equal("本操作将导致在用设备台数超出注册用户数，请先解除其他设备再进行恢复操作", answer);
+            Assert.DoesNotContain(db.Sql, sql => sql.StartsWith("UPDATE"));
+        }
+
+        [Fact]
+        public void B7_activation_refused_by_the_registration_server_leaves_the_licence_as_it_was()
+        {
+            FakeDbHelper sys = Db("RalmevelSystemData", sql => sql.Contains("sysobjects") ? FakeDbHelper.Table("n", new object[] { 1 })
+                : sql.Contains("SELECT COUNT(*) FROM Belrator_ImieInfo") ? FakeDbHelper.Table("n", new object[] { 0 }) : null);
+            Db("AdmActivate", null);
+            AdminRequest request = new AdminRequest("AdmActivate");
+            foreach (string field in new[] { "usercode", "userfullname", "person", "persontel", "zcnum", "zctype", "regtype", "province", "city", "chkObjs" })
+            {
+                request.Form[field] = field == "zctype" ? "00002" : "x";
+            }
+            NameValueCollection settings = ConfigurationManager.AppSettings;
+            PropertyInfo readOnly = typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.NonPublic | BindingFlags.Instance);
+            using (SoapListener server = new SoapListener(HttpStatusCode.OK,
+                "<GetActivateRegInfoNewResponse xmlns=\"http://tempuri.org/\"><GetActivateRegInfoNewResult>{\"ReCode\":\"FAL\",\"ReMessage\":\"未审核\"}</GetActivateRegInfoNewResult></GetActivateRegInfoNewResponse>"))
+            {
+                readOnly.SetValue(settings, false);
+                settings["RegServiceUrl"] = "http://" + server.Host + "/RegService.asmx";
+                try
+                {
+                    Assert.Equal("注册申请正在提交，请稍后！", ((ContentResult)request.Controller<RegisterController>().jihuosavedata()).Content);
+                    Assert.Contains("<GetActivateRegInfoNew xmlns=\"http://tempuri.org/\">", server.Body);
+                }
+                finally
+                {
+                    settings.Remove("RegServiceUrl");
+                    readOnly.SetValue(settings, true);
+                }
+            }
+            Assert.DoesNotContain(sys.Sql, sql => Regex.IsMatch(sql, "(UPDATE|INSERT INTO|DELETE FROM) Belrator_Data\\b"));
+            Assert.Contains(sys.Sql, sql => sql.StartsWith("INSERT INTO Belrator_ImieInfo"));
         }
 
         [Fact]
