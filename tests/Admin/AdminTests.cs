@@ -1,7 +1,12 @@
 using System;
+using System.Collections.Specialized;
+using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.Mvc;
 using EVTAVIA.Controllers;
@@ -36,6 +41,25 @@ namespace Tests.Admin
             Assert.Equal("yes", home.Permissions("0001"));
             granted = 0;
             Assert.Equal("no", home.Permissions("0001"));
+        }
+
+        [Fact]
+        public void B1_session_keeps_the_user_that_opened_the_site()
+        {
+            FakeDbHelper db = Db("AdmSession", sql => sql.Contains("FROM Belrator_UserLimitMain") ? FakeDbHelper.Table("n", new object[] { 1 }) : null);
+            AdminRequest request = new AdminRequest("AdmSession");
+            request.Controller<HomeController>().Permissions("0001");
+
+            //a punch-list query filtered on E5 and a mini-program user's password, on later requests
+            request.Query.Clear();
+            request.Query["loginID"] = "E5";
+            request.Form["password"] = "E5pw";
+            request.Controller<DataQueryController>().GetUserPunchList("E5", "2026-12-01", "2026-12-31", "", 10, 1);
+            request.Controller<HomeController>().Permissions("0001");
+
+            Assert.Equal(db.Parameters[0], db.Parameters[2]);
+            Assert.StartsWith("@LoginID=00001,", db.Parameters[2]);
+            Assert.Equal("pw", request.Session["PassWord"]);
         }
 
         [Fact]
@@ -93,9 +117,20 @@ namespace Tests.Admin
         }
 
         [Fact]
+        public void B5_photo_print_shows_each_photo_with_its_title()
+        {
+            Db("AdmPrint", sql => sql.Contains("FROM Belrator_UpLoadImage u") ? FakeDbHelper.Table("BillId,billdate,StoreName,address,ImgIn,loginname,times,typename",
+                new object[] { "B1", "2026-12-01 09:00", "一店", "长安街1号", "UserData/shelf/a.jpg", "张三", "09:00", "货架" }) : null);
+
+            string html = ((ContentResult)new AdminRequest("AdmPrint").Controller<DataQueryController>().PhotoDetailList("00001", "emporename", "")).Content;
+            Assert.Contains("<td colspan='6'>2026-12-01 09:00 一店 长安街1号</td>", html);
+            Assert.Contains("src='../UserData/shelf/a.jpg'  alt='张三 张三 09:00 货架 <br/>长安街1号'", html);
+        }
+
+        [Fact]
         public void B6_punch_list_exports_to_excel()
         {
-            Db("AdmPunch", sql => sql.Contains("FROM Belrator_UserKaoQin a") ? FakeDbHelper.Table("FULLNAME,Date,InTime,InState,InAddress,InComment,OutTime,OutState,OutAddress,OutComment",
+            FakeDbHelper db = Db("AdmPunch", sql => sql.Contains("FROM Belrator_UserKaoQin a") ? FakeDbHelper.Table("FULLNAME,Date,InTime,InState,InAddress,InComment,OutTime,OutState,OutAddress,OutComment",
                 new object[] { "张三", "2026-12-01", "08:55", "正常", "公司", "", "18:01", "正常", "公司", "" }) : null);
             AdminRequest request = new AdminRequest("AdmPunch");
 
@@ -104,6 +139,9 @@ namespace Tests.Admin
             var sheet = new HSSFWorkbook(file.FileStream).GetSheetAt(0);
             Assert.Equal("张三", sheet.GetRow(1).GetCell(1).StringCellValue);
             Assert.Equal("18:01", sheet.GetRow(1).GetCell(7).StringCellValue);
+            Assert.Contains("WHERE a.SignType=1 AND a.Date>=@BeginDate AND a.Date<=@EndDate", db.Sql.Single());
+            Assert.EndsWith("order by QDate desc, SignInTimer desc,SignOutTimer desc", db.Sql.Single());
+            Assert.Equal("@LoginID=, @BeginDate=2026-12-01, @EndDate=2026-12-31, @TeamID=", db.Parameters.Single());
         }
 
         [Fact]
@@ -115,6 +153,51 @@ namespace Tests.Admin
 
             string json = ((ContentResult)request.Controller<RegisterController>().GetRegisteList(10, 0)).Content;
             Assert.Contains("\"RegisteCount\":\"5\",\"RegisteEndDate\":\"2027-01-01\",\"FeeType\":\"买断\"", json);
+        }
+
+        [Fact]
+        public void B7_restoring_a_device_is_refused_when_the_licensed_devices_are_in_use()
+        {
+            FakeDbHelper db = Db("AdmLeave", sql => sql.Contains("FROM BELRATOR_REGISTERUSER WHERE DELETED='0'") ? FakeDbHelper.Table("Imie", new object[] { "d1" }, new object[] { "d2" })
+                : sql.Contains("SELECT REGISTERUSERCOUNT FROM RalmevelSystemData.DBO.BELRATOR_DATA") ? FakeDbHelper.Table("REGISTERUSERCOUNT", new object[] { "2" }) : null);
+            AdminRequest request = new AdminRequest("AdmLeave");
+
+            string answer = ((ContentResult)request.Controller<RegisterController>().Leaving("g3,L3,d3,王五", "1")).Content;
+            Assert.Equal("本操作将导致在用设备台数超出注册用户数，请先解除其他设备再进行恢复操作", answer);
+            Assert.DoesNotContain(db.Sql, sql => sql.StartsWith("UPDATE"));
+        }
+
+        [Fact]
+        public void B7_activation_refused_by_the_registration_server_leaves_the_licence_as_it_was()
+        {
+            FakeDbHelper sys = Db("RalmevelSystemData", sql => sql.Contains("sysobjects") ? FakeDbHelper.Table("n", new object[] { 1 })
+                : sql.Contains("SELECT COUNT(*) FROM Belrator_ImieInfo") ? FakeDbHelper.Table("n", new object[] { 0 }) : null);
+            Db("AdmActivate", null);
+            AdminRequest request = new AdminRequest("AdmActivate");
+            foreach (string field in new[] { "usercode", "userfullname", "person", "persontel", "zcnum", "zctype", "regtype", "province", "city", "chkObjs" })
+            {
+                request.Form[field] = field == "zctype" ? "00002" : "x";
+            }
+            NameValueCollection settings = ConfigurationManager.AppSettings;
+            PropertyInfo readOnly = typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.NonPublic | BindingFlags.Instance);
+            using (SoapListener server = new SoapListener(HttpStatusCode.OK,
+                "<GetActivateRegInfoNewResponse xmlns=\"http://tempuri.org/\"><GetActivateRegInfoNewResult>{\"ReCode\":\"FAL\",\"ReMessage\":\"未审核\"}</GetActivateRegInfoNewResult></GetActivateRegInfoNewResponse>"))
+            {
+                readOnly.SetValue(settings, false);
+                settings["RegServiceUrl"] = "http://" + server.Host + "/RegService.asmx";
+                try
+                {
+                    Assert.Equal("注册申请正在提交，请稍后！", ((ContentResult)request.Controller<RegisterController>().jihuosavedata()).Content);
+                    Assert.Contains("<GetActivateRegInfoNew xmlns=\"http://tempuri.org/\">", server.Body);
+                }
+                finally
+                {
+                    settings.Remove("RegServiceUrl");
+                    readOnly.SetValue(settings, true);
+                }
+            }
+            Assert.DoesNotContain(sys.Sql, sql => Regex.IsMatch(sql, "(UPDATE|INSERT INTO|DELETE FROM) Belrator_Data\\b"));
+            Assert.Contains(sys.Sql, sql => sql.StartsWith("INSERT INTO Belrator_ImieInfo"));
         }
 
         [Fact]
