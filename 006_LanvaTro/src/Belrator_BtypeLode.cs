@@ -829,14 +829,14 @@ namespace LanvaTro
                 case "FZBANV55":
 
                     // Picks BType rows that are not yet in Belrator_Customer, leaving out the root
-                    // id '00000' and deleted rows. Tel1 comes as tel, the name InsertStrsql reads.
-                    strTemp.Append(" Select a.TypeID TypeID_,a.ParID,a.Leveal,a.Sonnum,a.Soncount,a.UserCode,a.FullName,a.NamePy,'' rowindex,Address,Tel1 tel  From BType a where not exists(select b.TypeID_ from Belrator_Customer b where b.TypeID_=a.typeid)and a.TypeID<>'00000' and a.deleted!='1' ; ");
+                    // id '00000' and deleted rows. Tel1 keeps its name, the one InsertStrsql reads.
+                    strTemp.Append(" Select a.TypeID TypeID_,a.ParID,a.Leveal,a.Sonnum,a.Soncount,a.UserCode,a.FullName,a.NamePy,'' rowindex,Address,Tel1  From BType a where not exists(select b.TypeID_ from Belrator_Customer b where b.TypeID_=a.typeid)and a.TypeID<>'00000' and a.deleted!='1' ; ");
 
                     break;
                 case "FZNetII66":
                 case "FZNetII64":
                 case "FZNetII81":
-                    strTemp.Append(" Select a.TypeID TypeID_,a.ParID,a.Leveal,a.Sonnum,a.Soncount,a.UserCode,a.FullName,a.NamePy,'' rowindex,Address,Tel1 tel From BType a where not exists(select b.TypeID_ from Belrator_Customer b where b.TypeID_=a.typeid)and a.TypeID<>'00000' and a.deleted!='1' ; ");
+                    strTemp.Append(" Select a.TypeID TypeID_,a.ParID,a.Leveal,a.Sonnum,a.Soncount,a.UserCode,a.FullName,a.NamePy,'' rowindex,Address,Tel1 From BType a where not exists(select b.TypeID_ from Belrator_Customer b where b.TypeID_=a.typeid)and a.TypeID<>'00000' and a.deleted!='1' ; ");
                     break;
                 default:
 
@@ -860,7 +860,7 @@ namespace LanvaTro
         /// Copies each row of dt, as returned by GetInsertData, into Belrator_Customer one row at a
         /// time. Before each insert it raises the parent's Sonnum, and after it passes the parent's
         /// RState 2 rights on to the new row. dt must have the columns TypeID_, ParID, Leveal,
-        /// Sonnum, Soncount, UserCode, FullName, namepy, rowindex, Address and tel. An empty dt
+        /// Sonnum, Soncount, UserCode, FullName, namepy, rowindex, Address and Tel1. An empty dt
         /// runs no SQL and returns "".
         /// </summary>
         public string InsertStrsql(string editionname, DataTable dt)
@@ -919,7 +919,7 @@ namespace LanvaTro
                 // single quotes, and DBNull ends up as "".
                 strTemp.Append(" values('" + SqlText(dt.Rows[i]["TypeID_"].ToString()) + "','" + SqlText(dt.Rows[i]["ParID"].ToString()) + "','" + SqlText(dt.Rows[i]["Leveal"].ToString()) + "',");
                 strTemp.Append("   '" + SqlText(dt.Rows[i]["Sonnum"].ToString()) + "','" + SqlText(dt.Rows[i]["Soncount"].ToString()) + "','" + SqlText(dt.Rows[i]["UserCode"].ToString()) + "',");
-                strTemp.Append("    '" + SqlText(dt.Rows[i]["FullName"].ToString()) + "','" + SqlText(dt.Rows[i]["namepy"].ToString()) + "','" + SqlText(dt.Rows[i]["rowindex"].ToString()) + "','" + SqlText(dt.Rows[i]["Address"].ToString()) + "','" + SqlText(dt.Rows[i]["tel"].ToString()) + "');");
+                strTemp.Append("    '" + SqlText(dt.Rows[i]["FullName"].ToString()) + "','" + SqlText(dt.Rows[i]["namepy"].ToString()) + "','" + SqlText(dt.Rows[i]["rowindex"].ToString()) + "','" + SqlText(dt.Rows[i]["Address"].ToString()) + "','" + SqlText(dt.Rows[i]["Tel1"].ToString()) + "');");
 
                 strTemp.Append(" ");
 
