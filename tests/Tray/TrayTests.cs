@@ -98,23 +98,29 @@ namespace Tests.Tray
         public void VirtualDirectoryListAddsListsAndDeletesOnSqlite()
         {
             string db = Path.Combine(Path.GetTempPath(), "iis-" + Guid.NewGuid().ToString("N") + ".db");
-            CalmeVik.PubClass.PubClass.sqlitedb = "Data Source=" + db;
-            using (var conn = new SQLiteConnection(CalmeVik.PubClass.PubClass.sqlitedb))
+            try
             {
-                conn.Open();
-                new SQLiteCommand(File.ReadAllText(Path.Combine(Bin, "../../../../007_CalmeVik/DB/IISDB.sql")), conn).ExecuteNonQuery();
+                CalmeVik.PubClass.PubClass.sqlitedb = "Data Source=" + db;
+                using (var conn = new SQLiteConnection(CalmeVik.PubClass.PubClass.sqlitedb))
+                {
+                    conn.Open();
+                    new SQLiteCommand(File.ReadAllText(Path.Combine(Bin, "../../../../007_CalmeVik/DB/IISDB.sql")), conn).ExecuteNonQuery();
+                }
+                var list = new CalmeVik.PubClass.IIS_List();
+
+                int nub = list.Add(new global::Model.IIS_List { ServerIP = "127.0.0.1,1433", Path = "../虚拟目录/o'neil", VirtualName = "oneil" });
+                DataRow row = list.GetList("VirtualName='oneil'").Tables[0].Rows[0];
+                Assert.Equal(nub, Convert.ToInt32(row["Nub"]));
+                Assert.Equal("../虚拟目录/o'neil", row["Path"]);
+
+                Assert.True(list.Delete(nub.ToString()));
+                Assert.Equal(0, list.GetList("").Tables[0].Rows.Count);
             }
-            var list = new CalmeVik.PubClass.IIS_List();
-
-            int nub = list.Add(new global::Model.IIS_List { ServerIP = "127.0.0.1,1433", Path = "../虚拟目录/o'neil", VirtualName = "oneil" });
-            DataRow row = list.GetList("VirtualName='oneil'").Tables[0].Rows[0];
-            Assert.Equal(nub, Convert.ToInt32(row["Nub"]));
-            Assert.Equal("../虚拟目录/o'neil", row["Path"]);
-
-            Assert.True(list.Delete(nub.ToString()));
-            Assert.Equal(0, list.GetList("").Tables[0].Rows.Count);
-            SQLiteConnection.ClearAllPools();
-            File.Delete(db);
+            finally
+            {
+                SQLiteConnection.ClearAllPools();
+                File.Delete(db);
+            }
         }
 
         private const string Server = "server='127.0.0.1';uid='sa';pwd='p';database=";
@@ -152,23 +158,94 @@ namespace Tests.Tray
             }
         }
 
-        [Fact]
-        public void TracedNewBillLooksUpTheBillAndWhoIsToBeNotified()
+        private static void Trace(string textData)
         {
             // the traced account set's edition comes from the set list that Frm_Track loads
             CalmeVik.PubClass.PubClass.sqlDtData = ",ERP01";
             CalmeVik.PubClass.PubClass.DtData = FakeDbHelper.Table("SqlDatatBase,ZTname,EditionName", new object[] { "ERP01", "Shop", "FZNetII66" });
             DbHelperSQL.connectionString = Server + "ERP01";
+            CalmeVik.PubClass.PegionDatacs.theTracer_TraceUpdated(null, new MyCode.TraceEventArgs(new MyCode.TraceData { DatabaseName = "ERP01", EventClass = "RPC:Completed", TextData = textData }));
+        }
+
+        private static void TraceNewBill()
+        {
             using (FakeSqlRunner fake = FakeSqlRunner.Install())
             {
                 fake.Answer = sql => sql.Contains("from Dlyndx") ? FakeDbHelper.Table("FullName,vfullname,Billcode,VchType,zt,BillNumberId,btypeid", new object[] { "张三", "销售单", "XS-1", "11", "过账", "501", "B01" })
-                    : sql.Contains("Belrator_PigeonCONFIG") ? FakeDbHelper.Table("zt,loginid", new object[] { "过账", "L1 L2" }) : null;
+                    : sql.Contains("Belrator_PigeonCONFIG") ? FakeDbHelper.Table("zt,loginid", new object[] { "过账", "L1 L2" })
+                    : sql.Contains("Belrator_DevicePigeon") && sql.EndsWith("@lid=L2") ? FakeDbHelper.Table("deviceToken,imie", new object[] { "T2", "IMEI2" }) : null;
+                Trace("exec GP_INSERTBILLINDEX @BTYPEID='B01'");
+                AppDomain.CurrentDomain.SetData("result", string.Join("|", fake.Sql));
+            }
+        }
 
-                CalmeVik.PubClass.PegionDatacs.theTracer_TraceUpdated(null, new MyCode.TraceEventArgs(new MyCode.TraceData { DatabaseName = "ERP01", EventClass = "RPC:Completed", TextData = "exec GP_INSERTBILLINDEX @BTYPEID='B01'" }));
+        [Fact]
+        public void TracedNewBillIsPushedToTheDevicesOfWhoIsToBeNotified()
+        {
+            // the push client posts to the PushServiceUrl of the tool's config: here a local listener
+            var messages = new System.Collections.Generic.List<string>();
+            string config = Path.Combine(Path.GetTempPath(), "push-" + Guid.NewGuid().ToString("N") + ".config");
+            using (LocalListener push = new LocalListener("application/json", ctx =>
+            {
+                messages.Add(new StreamReader(ctx.Request.InputStream).ReadToEnd());
+                return "{\"ret_code\":0}";
+            }))
+            {
+                File.WriteAllText(config, "<configuration><appSettings><add key=\"PushServiceUrl\" value=\"http://" + push.Host + "/push\" /></appSettings></configuration>");
+                AppDomain domain = AppDomain.CreateDomain("trace", null, new AppDomainSetup { ApplicationBase = Bin, ConfigurationFile = config });
+                try
+                {
+                    domain.DoCallBack(TraceNewBill);
+                    string[] sql = ((string)domain.GetData("result")).Split('|');
 
-                Assert.Contains(fake.Sql, s => s.StartsWith("[ERP01] select top 1 Dlyndx.Number Billcode"));
-                Assert.Contains("[ERP01] select * from Belrator_PigeonCONFIG where billtype=@billtype  and zt=@zt @billtype=11, @zt=过账", fake.Sql);
-                Assert.Equal(new[] { "@lid=L1", "@lid=L2" }, fake.Sql.Where(s => s.Contains("Belrator_DevicePigeon")).Select(s => s.Substring(s.LastIndexOf(' ') + 1)));
+                    Assert.Contains(sql, s => s.StartsWith("[ERP01] select top 1 Dlyndx.Number Billcode"));
+                    Assert.Contains("[ERP01] select * from Belrator_PigeonCONFIG where billtype=@billtype  and zt=@zt @billtype=11, @zt=过账", sql);
+                    Assert.Equal(new[] { "@lid=L1", "@lid=L2" }, sql.Where(s => s.Contains("Belrator_DevicePigeon")).Select(s => s.Substring(s.LastIndexOf(' ') + 1)));
+                    var message = Newtonsoft.Json.Linq.JObject.Parse(Assert.Single(messages));
+                    Assert.Equal(new[] { "IMEI2", "T2", "单据消息", "[张三]开了一张销售单,编号为【XS-1】" }, new[] { "account", "token", "title", "content" }.Select(k => (string)message[k]));
+                    Assert.Equal(new[] { "1", "ERP01", "FZNetII66", "Woolprocess", "11", "501", "B01", "销售单" },
+                        new[] { "page", "DbName", "EditionName", "IsBusiness", "BillTypeID", "BillNumberID", "BTypeID", "BillTypeName" }.Select(k => (string)message["custom"][k]));
+                }
+                finally
+                {
+                    AppDomain.Unload(domain);
+                    File.Delete(config);
+                }
+            }
+        }
+
+        [Fact]
+        public void TracedNewProductIsCopiedWithItsParentsCountAndRights()
+        {
+            // the trace's base-data sync: a product saved in the ERP is copied into Belrator_PType
+            using (FakeSqlRunner fake = FakeSqlRunner.Install())
+            {
+                fake.Answer = sql => sql.Contains("From PType a") ? FakeDbHelper.Table("STypeID_,TypeID_,ParID,Leveal,Sonnum,Soncount,UserCode,BarCode,FullName,Standard,Type,Area,NamePy,Unit1,ColorIdList,SizeIdList,UseLifeDay,PerMitNo,Comment",
+                        new object[] { "", "0000100002", "00001", "2", "0", "0", "P02", "690123", "衬衫", "M", "", "", "cs", "件", "", "", "0", "", "" })
+                    : sql.Contains("from PType where TypeID=@ParID") && sql.EndsWith("@ParID=00001") ? FakeDbHelper.Table("TypeID", new object[] { "00001" })
+                    : sql.EndsWith("from Belrator_PRight where RightID=@RightID @RightID=00001") ? FakeDbHelper.Table("Etypeid,RightID,RState", new object[] { "E1", "00001", "2" }, new object[] { "E2", "00001", "1" }) : null;
+
+                Trace("exec FZInsertP @szParID='00001'");
+
+                Assert.Contains("[ERP01] UPDATE Belrator_PType SET Sonnum =cast( Sonnum as int)+1 WHERE TypeID_=@ParID @ParID=00001", fake.Sql);
+                Assert.Contains(fake.Sql, s => s.StartsWith("[ERP01] Insert Into Belrator_PType(STypeID_,TypeID_,") && s.EndsWith(") @STypeID_=, @TypeID_=0000100002, @ParID=00001, @Leveal=2, @Sonnum=0, @Soncount=0, @UserCode=P02, @FullName=衬衫, @BarCode=690123, @Standard=M, @Type=, @Area=, @NamePy=cs, @Unit1=件, @ColorIdList=, @SizeIdList=, @UseLifeDay=0, @PerMitNo=, @Comment=, @obligate=, @obligate1=, @obligate2="));
+                Assert.Equal(new[] { "[ERP01] if not exists(select 1 from Belrator_PRight where Etypeid=@Etypeid and RightID=@RightID) insert into Belrator_PRight(Etypeid,RightID,RState) VALUES(@Etypeid,@RightID,'2') @Etypeid=E1, @RightID=0000100002" },
+                    fake.Sql.Where(s => s.Contains("insert into Belrator_PRight")));
+            }
+        }
+
+        [Fact]
+        public void TracedNewCustomerIsCopiedWithItsPhone()
+        {
+            // the same sync for customers: the given query's Tel1 goes into Belrator_Customer's tel
+            using (FakeSqlRunner fake = FakeSqlRunner.Install())
+            {
+                fake.Answer = sql => sql.Contains("From BType a where not exists") ? FakeDbHelper.Table("TypeID_,ParID,Leveal,Sonnum,Soncount,UserCode,FullName,NamePy,rowindex,Address,Tel1",
+                    new object[] { "0000100003", "00001", "2", "0", "0", "C03", "王记", "wj", "", "杭州", "0571-1" }) : null;
+
+                Trace("exec FZInsertB @szParID='00001'");
+
+                Assert.Contains("[ERP01] Insert Into Belrator_Customer(TypeID_,ParID,Leveal,Sonnum,Soncount,UserCode,FullName,namepy,rowindex,Address,tel)   values('0000100003','00001','2',   '0','0','C03',    '王记','wj','','杭州','0571-1');", fake.Sql);
             }
         }
 
