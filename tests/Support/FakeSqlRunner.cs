@@ -26,6 +26,12 @@ namespace Tests.Support
         /// <summary>Picks the table that answers a SQL text (as recorded in Sql); null gives an empty table.</summary>
         public Func<string, DataTable> Answer { get; set; }
 
+        /// <summary>
+        /// Picks the commands (as recorded in Sql) that the server refuses: the real runner sends them to a server that
+        /// isn't there, so they end in SqlClient's own SqlException.
+        /// </summary>
+        public Func<string, bool> Refuse { get; set; }
+
         private FakeSqlRunner()
         {
             previous = RunnerField.GetValue(null);
@@ -58,8 +64,8 @@ namespace Tests.Support
 
         protected override int RunNonQuery(string connString, SqlCommand cmd)
         {
-            Record(connString, cmd);
-            return 1;
+            string text = Record(connString, cmd);
+            return Refuse != null && Refuse(text) ? base.RunNonQuery("server=127.0.0.1,1;Connect Timeout=1", cmd) : 1;
         }
 
         protected override object RunScalar(string connString, SqlCommand cmd)

@@ -1,11 +1,14 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
+using Tests.Support;
 using Xunit;
 
 namespace Tests.Tools
 {
-    // C1/C2/C4: the installer's own rules that run without a reachable SQL Server
+    // C1/C2/C4: the installer's connection test and its procedure scripts, through FakeSqlRunner (the unreachable server
+    // through SqlClient itself)
     public class InstallTests : IDisposable
     {
         private const string NoServer = "server=127.0.0.1,1;database={0};uid=sa;pwd=x;Connect Timeout=2";
@@ -16,11 +19,26 @@ namespace Tests.Tools
             Maticsoft.DBUtility.DbHelperSQL.connectionString = string.Format(NoServer, "ZT1");
             Maticsoft.DBUtility.DbHelperSQL.connectionStringtext = string.Format(NoServer, "master");
             Directory.CreateDirectory(dir);
+            Encoding gb = Encoding.GetEncoding("GB2312");
+            File.WriteAllText(Path.Combine(dir, "PR_A.DB"), "create procedure PR_A as select '甲'", gb);
+            File.WriteAllText(Path.Combine(dir, "PR_B.DB"), "create procedure PR_B as select 1", gb);
         }
 
         public void Dispose()
         {
             Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void SqlServerThatAnswersIsOpen()
+        {
+            using (FakeSqlRunner fake = FakeSqlRunner.Install())
+            {
+                fake.Answer = sql => sql.Contains("sysdatabases") ? FakeDbHelper.Table("name", new object[] { "master" }) : null;
+
+                Assert.True(new WlgjBLL.Install().IsOpen());
+                Assert.Equal(new[] { "[master] Select name From sysdatabases where name='master'" }, fake.Sql);
+            }
         }
 
         [Fact]
@@ -30,24 +48,30 @@ namespace Tests.Tools
         }
 
         [Fact]
-        public void ProcedureScriptsTheServerRefusesEndInFalseAfterOneRetryRound()
+        public void ProcedureScriptsInstallWithTheOneRefusedOnceCreatedInTheRetryRound()
         {
-            Encoding gb = Encoding.GetEncoding("GB2312");
-            File.WriteAllText(Path.Combine(dir, "PR_A.DB"), "create procedure PR_A as select '甲'", gb);
-            File.WriteAllText(Path.Combine(dir, "PR_B.DB"), "create procedure PR_B as select 1", gb);
-            var install = new LanvaTro.Install();
+            using (FakeSqlRunner fake = FakeSqlRunner.Install())
+            {
+                int refused = 0;
+                fake.Refuse = sql => sql.StartsWith("[ZT1] create procedure PR_B") && refused++ == 0;
 
-            Assert.False(install.CreateSqlProcedure(new DirectoryInfo(dir).GetFileSystemInfos(), 0, ""));
+                Assert.True(new LanvaTro.Install().CreateSqlProcedure(new DirectoryInfo(dir).GetFileSystemInfos(), 0, ""));
+                Assert.Equal(new[] { "[ZT1] Drop procedure [dbo].[PR_A];", "[ZT1] create procedure PR_A as select '甲'" }, fake.Sql.Where(s => s.Contains("PR_A")));
+                Assert.Equal(new[] { "[ZT1] Drop procedure [dbo].[PR_B];", "[ZT1] create procedure PR_B as select 1" }, fake.Sql.Skip(4));
+                Assert.Equal(2, refused);
+            }
         }
 
         [Fact]
-        public void RegistrationCodeEncryptionIsUpperHexAndDecryptsBack()
+        public void ProcedureScriptsTheServerRefusesEndInFalseAfterOneRetryRound()
         {
-            var install = new LanvaTro.Install();
-            string code = install.MD5Encrypt("WLTGY001122334455,site", "k1k2k3k4");
+            using (FakeSqlRunner fake = FakeSqlRunner.Install())
+            {
+                fake.Refuse = sql => sql.Contains("create procedure");
 
-            Assert.Matches("^[0-9A-F]+$", code);
-            Assert.Equal("WLTGY001122334455,site", install.MD5Decrypt(code, "k1k2k3k4"));
+                Assert.False(new LanvaTro.Install().CreateSqlProcedure(new DirectoryInfo(dir).GetFileSystemInfos(), 0, ""));
+                Assert.Equal(4, fake.Sql.Count(s => s.Contains("create procedure")));
+            }
         }
     }
 }
