@@ -178,7 +178,7 @@ namespace LanvaTro
             }
             else
             {
-                if (filesystemlist.Count == count)
+                if (filesystemlist.Count > 0)
                 {
                     return false;
                 }
