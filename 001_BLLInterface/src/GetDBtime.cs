@@ -1,5 +1,3 @@
-using System.Data;
-
 namespace BLL.Interface
 {
     /// <summary>
@@ -15,12 +13,7 @@ namespace BLL.Interface
         public string GetTimes(string DbName)
         {
             string strSql = " select TypeValues from Belrator_Sysdata where TypeName='UpdateDBTimer' ";
-            DataTable dt = DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).Query(strSql).Tables[0];
-            if (dt.Rows.Count > 0)
-            {
-                return dt.Rows[0]["TypeValues"].ToString().Trim();
-            }
-            return "";
+            return System.Convert.ToString(DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).GetSingle(strSql)).Trim();
         }
     }
 }

@@ -85,7 +85,7 @@ namespace BLL.Interface
             // plain ID list.
             if (objInterface.GetType().Name.StartsWith("FZNet"))
             {
-                json.STypeID_ = GetStockReport.BranchCondition(json.STypeID_);
+                json.STypeID_ = BranchCondition(json.STypeID_);
             }
             DataTable sumdt = new DataTable();
             DataTable dt = objInterface.PTypeHistorySaleReportData(json, ref sumdt);

@@ -141,14 +141,6 @@ namespace BLL.Interface
             DataTable dt = objInterface.GetPTypeStockQtyDetail(json);
             return ToReport(dt, dt, null);
         }
-
-        /// <summary>
-        /// 门店条件：空为全部门店，否则为逗号分隔的门店ID列表
-        /// </summary>
-        public static string BranchCondition(string STypeID_)
-        {
-            return string.IsNullOrEmpty(STypeID_) ? " like '%' " : " IN('" + STypeID_.Replace("'", "''").Replace(",", "','") + "') ";
-        }
         #endregion
     }
 }

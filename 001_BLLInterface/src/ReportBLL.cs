@@ -20,8 +20,7 @@ namespace BLL.Interface
         public static string EditionOf(string DbName)
         {
             string strSql = " select TypeValues from Belrator_Sysdata where TypeName='EditionType' ";
-            DataTable dt = DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).Query(strSql).Tables[0];
-            return dt.Rows.Count > 0 ? dt.Rows[0]["TypeValues"].ToString().Trim() : "";
+            return Convert.ToString(DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).GetSingle(strSql)).Trim();
         }
 
         /// <summary>
@@ -71,34 +70,20 @@ namespace BLL.Interface
         }
 
         /// <summary>
-        /// 合计一列；没有行或没有该列时为 "0"
+        /// 合计一列（数值列与 CAST ... AS VARCHAR 的文本列）；空值按 0，没有行时为 "0"
         /// </summary>
-        public static string SumOf(DataTable dt, string column)
+        private static string SumOf(DataTable dt, string column)
         {
-            if (dt == null || !dt.Columns.Contains(column) || dt.Rows.Count == 0)
+            decimal total = 0;
+            foreach (DataRow dr in dt.Rows)
             {
-                return "0";
-            }
-            string sum;
-            if (IsNumber(dt.Columns[column].DataType))
-            {
-                sum = dt.Compute("sum([" + column + "])", "true").ToString();
-            }
-            else
-            {
-                // Text columns (CAST ... AS VARCHAR) cannot go through Compute; blanks count as 0.
-                decimal total = 0;
-                foreach (DataRow dr in dt.Rows)
+                decimal value;
+                if (decimal.TryParse(dr[column].ToString().Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value))
                 {
-                    decimal value;
-                    if (decimal.TryParse(dr[column].ToString().Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value))
-                    {
-                        total += value;
-                    }
+                    total += value;
                 }
-                sum = total.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
-            return sum == "" ? "0" : sum;
+            return total.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -169,6 +154,14 @@ namespace BLL.Interface
                 list.Add(item);
             }
             return list;
+        }
+
+        /// <summary>
+        /// 门店条件：空为全部门店，否则为逗号分隔的门店ID列表
+        /// </summary>
+        public static string BranchCondition(string STypeID_)
+        {
+            return string.IsNullOrEmpty(STypeID_) ? " like '%' " : " IN('" + STypeID_.Replace("'", "''").Replace(",", "','") + "') ";
         }
 
         private static string SumName(string column)

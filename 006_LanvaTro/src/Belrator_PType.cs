@@ -220,15 +220,14 @@ namespace LanvaTro
         /// </summary>
         public DataTable GetAtypeZT(string atypeid)
         {
-            return DbHelperSQL.Query(" select Etypeid,RightID,RState from Belrator_ARight where RightID=@RightID", new SqlParameter("@RightID", atypeid ?? "")).Tables[0];
+            return new Install().GetAtypeZT(atypeid);
         }
         /// <summary>
         /// 查询职员的资金账户权限
         /// </summary>
         public DataTable GetIfWltAtype(string etypeid, string atypeid)
         {
-            return DbHelperSQL.Query(" select * from Belrator_ARight where Etypeid=@Etypeid and RightID=@RightID",
-                new SqlParameter("@Etypeid", etypeid ?? ""), new SqlParameter("@RightID", atypeid ?? "")).Tables[0];
+            return new Install().GetIfWltAtype(etypeid, atypeid);
         }
         /// <summary>
         /// 获得数据列表(strWhere为调用者给的条件)

@@ -180,8 +180,7 @@ namespace DBUtility.PhoneInterface
         /// </summary>
         public virtual string ZtUnique(string DbName)
         {
-            DataTable dt = SQLDBManger.getDbHelper(DbName).Query("SELECT TOP 1 TypeValues FROM Belrator_Sysdata WHERE TypeName='ZtUnique'").Tables[0];
-            return dt.Rows.Count > 0 ? dt.Rows[0][0].ToString() : "";
+            return Convert.ToString(SQLDBManger.getDbHelper(DbName).GetSingle("SELECT TOP 1 TypeValues FROM Belrator_Sysdata WHERE TypeName='ZtUnique'"));
         }
 
         #endregion

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using Model;
@@ -116,12 +117,31 @@ namespace DBUtility.WEBEditionName
         public abstract void NewNotice(string NoticeID, string Title, string BeginDate, string EndDate, string AddDate, string Content, string AddMan, string ImgUrl, string DBName);
         #endregion
 
-        #region 用户与商品（FZSIIV30 有其版本）
-        public abstract DataTable GetWLTCommoditiesTreeList(string DBName);
-        public abstract string GetUserGrapBranchType(string loginID, string dbName);
-        public abstract int NewOrUpdateUser(string OperationType, string LoginCode, string LoginID, string LoginName, string PassWord, string empore, string loginset, string Comment, string DBName, string loginBetweenTime);
-        public abstract int DeleteWLTRights(string loginID, string fromID, string DBName);
-        public abstract DataSet GetGrapPriceTypes(string dBName);
+        #region 用户与商品（只有 FZSIIV30 有其版本，后台页面不调用）
+        public virtual DataTable GetWLTCommoditiesTreeList(string DBName)
+        {
+            throw new NotSupportedException();
+        }
+
+        public virtual string GetUserGrapBranchType(string loginID, string dbName)
+        {
+            throw new NotSupportedException();
+        }
+
+        public virtual int NewOrUpdateUser(string OperationType, string LoginCode, string LoginID, string LoginName, string PassWord, string empore, string loginset, string Comment, string DBName, string loginBetweenTime)
+        {
+            throw new NotSupportedException();
+        }
+
+        public virtual int DeleteWLTRights(string loginID, string fromID, string DBName)
+        {
+            throw new NotSupportedException();
+        }
+
+        public virtual DataSet GetGrapPriceTypes(string dBName)
+        {
+            throw new NotSupportedException();
+        }
         #endregion
     }
 }

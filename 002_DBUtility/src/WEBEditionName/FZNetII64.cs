@@ -56,69 +56,6 @@ namespace DBUtility.WEBEditionName
         {
             return Table(DBName, "SELECT LoginID,LoginName,FullName FROM Belrator_User WHERE Deleted='0' AND IsStop='0' AND LoginID<>'' ORDER BY LoginName");
         }
-
-        public override DataTable GetWLTCommoditiesTreeList(string DBName)
-        {
-            return Table(DBName, "SELECT TypeID TypeID_,ParID,Leveal,Sonnum,Soncount,UserCode,FullName name,Standard,Type,Area,Name NamePy,Comment FROM PType WHERE Leveal!=0 AND Deleted=0");
-        }
-
-        public override string GetUserGrapBranchType(string loginID, string dbName)
-        {
-            try
-            {
-                //二代只分加盟店与总部
-                return Table(dbName, @"SELECT CASE WHEN br.BranchType=4 THEN 'JoinShopTag' ELSE 'HeadquartersTag' END UserType
-                                       FROM Belrator_User wu INNER JOIN Employee e ON e.TypeId=wu.TypeID_ LEFT JOIN Branch br ON e.BranchId=br.BranchID
-                                       WHERE wu.LoginID=@LoginID", P("@LoginID", loginID)).Rows[0][0].ToString();
-            }
-            catch (Exception)
-            {
-                return "NotType";
-            }
-        }
-
-        public override int NewOrUpdateUser(string OperationType, string LoginCode, string LoginID, string LoginName, string PassWord, string empore, string loginset, string Comment, string DBName, string loginBetweenTime)
-        {
-            string[] e = empore.Split(',');
-            string sql = "";
-            if (OperationType == "new")
-            {
-                LoginID = Guid.NewGuid().ToString("N");
-                sql = @"INSERT INTO Belrator_User(SysType,LoginCode,LoginID,LoginName,TypeID_,FullName,PassWord,loginset,Comment,LoginTimeControl)
-                        VALUES(0,@LoginCode,@LoginID,@LoginName,@TypeID,@FullName,@PassWord,@loginset,@Comment,@LoginTimeControl);
-                        INSERT INTO Belrator_UserRight(LoginID,RightID,xiwamaxtime) VALUES('00000',@LoginID,CONVERT(VARCHAR(20),GETDATE(),120));";
-            }
-            else if (OperationType == "update")
-            {
-                sql = @"UPDATE Belrator_User SET LoginTimeControl=@LoginTimeControl,Deleted='0',LoginName=@LoginName,TypeID_=@TypeID,FullName=@FullName,PassWord=@PassWord,Comment=@Comment,LoginCode=@LoginCode
-                        WHERE LoginID=@LoginID;";
-                string userBranchType = GetUserGrapBranchType(LoginID, DBName);
-                if (userBranchType != "NotType")
-                {
-                    sql += "DELETE Belrator_UserLimitMain WHERE LoginID=@LoginID AND LimitID NOT IN (SELECT LimitID FROM Belrator_UserLimitModel WHERE " + userBranchType + "=1);";
-                }
-            }
-            return Exec(DBName, sql, P("@LoginCode", LoginCode), P("@LoginID", LoginID), P("@LoginName", LoginName), P("@TypeID", e[0]), P("@FullName", e.Length > 1 ? e[1] : ""),
-                P("@PassWord", PassWord), P("@loginset", loginset), P("@Comment", Comment), P("@LoginTimeControl", loginBetweenTime));
-        }
-
-        public override int DeleteWLTRights(string loginID, string fromID, string DBName)
-        {
-            //按来源用户复制权限（只复制本用户类型可用的权限）
-            string userType = GetUserGrapBranchType(loginID, DBName);
-            return Exec(DBName, @"DELETE FROM Belrator_UserLimitMain WHERE LoginID=@LoginID;
-                                  INSERT INTO Belrator_UserLimitMain(LoginID,LimitID,LimitName,BillTag,Main,BillEdit,BillAccount,BillRedAccount,BillQuery,BillCall,BillShare,BillAudit,BillCheck,BillPickCheck,XiWaMaxTime,Comment)
-                                  SELECT @LoginID,LimitID,LimitName,BillTag,Main,BillEdit,BillAccount,BillRedAccount,BillQuery,BillCall,BillShare,BillAudit,BillCheck,BillPickCheck,XiWaMaxTime,Comment
-                                  FROM Belrator_UserLimitMain WHERE LoginID=@FromID" + (userType == "NotType" ? "" : " AND LimitID IN (SELECT LimitID FROM Belrator_UserLimitModel WHERE " + userType + "=1)"),
-                P("@LoginID", loginID), P("@FromID", fromID));
-        }
-
-        public override DataSet GetGrapPriceTypes(string dBName)
-        {
-            //二代：销售价格类型与折扣类型
-            return SQLDBManger.getDbHelper(dBName).Query(@"SELECT PriceTypeID,DisplayName AS PriceName FROM PriceType WHERE Type IN ('S') ORDER BY PriceTypeID;
-                                                          SELECT PriceTypeID,DisplayName AS PriceName FROM PriceType WHERE Type IN ('D') ORDER BY PriceTypeID;");
-        }
         #endregion
 
         #region 商品图片与公告
