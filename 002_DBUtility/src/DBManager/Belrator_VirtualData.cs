@@ -81,7 +81,7 @@ namespace DBUtility.PhoneInterface
         public bool UpdateOne(string DbName, string imie, string name)
         {
             string sql = "delete from Belrator_RegisterUser where imie=@Imie and (deleted!='1' or deleted is null) and Virtual=@Virtual ";
-            return SQLDBManger.getDbHelper(DbName).ExecuteSql(sql, Param("@Imie", imie), Param("@Virtual", name)) >= 0;
+            return SQLDBManger.getDbHelper(DbName).ExecuteSql(sql, Param("@Imie", imie), Param("@Virtual", name)) > 0;
         }
 
         /// <summary>
