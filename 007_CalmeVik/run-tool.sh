@@ -1,8 +1,8 @@
 #!/bin/bash
 # Starts the tray tool (CalmeVik.exe) with mono under Xvfb.
 # Builds 007_CalmeVik, lays out its run folder 007_CalmeVik/.run (the build output, SystemConfig, DB\IISDB.db and
-# SystemConfig\AppDataModel.DB made from the .sql files), starts the push-service stand-in and, where present, the
-# registration-server stand-in on 127.0.0.1 (ports as in App.config), a tray host (trayer, if installed) and the tool.
+# SystemConfig\AppDataModel.DB made from the .sql files), starts the push-service and the
+# registration-server stand-ins on 127.0.0.1 (ports as in App.config), a tray host (trayer, if installed) and the tool.
 # Usage: bash 007_CalmeVik/run-tool.sh [screenshot.png]   (display :${DISPLAY_NUM:-97}; the tool runs until it is quit)
 set -e
 SHOT=${1:+$(realpath -m "$1")}
@@ -26,8 +26,7 @@ export DISPLAY=$D MONO_IOMAP=all
 xdotool getdisplaygeometry >/dev/null 2>&1 || { Xvfb "$D" -screen 0 1280x800x24 -nolisten tcp & sleep 2; }
 trap 'kill $(jobs -p) 2>/dev/null' EXIT
 python3 ../stubs/PushService/push_service.py 8093 "$RUN/push_service.log" 2>/dev/null &
-LICENCE=$(ls ../stubs/LicenceServer/*.py 2>/dev/null | head -1)
-if [ -n "$LICENCE" ]; then python3 "$LICENCE" 8092 2>/dev/null & fi
+python3 ../stubs/LicenceServer/licence_server.py 8092 2>/dev/null &
 if command -v trayer >/dev/null; then trayer --edge bottom --align right --widthtype pixel --width 120 --height 24 & fi
 sleep 1
 cd "$RUN"

@@ -21,7 +21,6 @@ namespace Tests.Admin
         public string Body = "";
         public readonly string SiteDir;
         private readonly Dictionary<string, object> session = new Dictionary<string, object>();
-        private readonly Dictionary<object, object> items = new Dictionary<object, object>();
 
         public AdminRequest(string dbName)
         {
@@ -54,15 +53,12 @@ namespace Tests.Admin
             RouteData route = new RouteData();
             route.Values["controller"] = typeof(T).Name.Replace("Controller", "");
             controller.ControllerContext = new ControllerContext(this, route, controller);
-            controller.Url = new UrlHelper(new RequestContext(this, route));
             return controller;
         }
 
         public override HttpRequestBase Request { get { return new AdminHttpRequest(this); } }
         public override HttpSessionStateBase Session { get { return new AdminSession(session); } }
         public override HttpServerUtilityBase Server { get { return new AdminServer(SiteDir); } }
-        public override HttpResponseBase Response { get { return new AdminResponse(); } }
-        public override System.Collections.IDictionary Items { get { return items; } }
 
         private class AdminHttpRequest : HttpRequestBase
         {
@@ -72,10 +68,6 @@ namespace Tests.Admin
             public override NameValueCollection Form { get { return r.Form; } }
             public override string this[string key] { get { return r.Query[key] ?? r.Form[key]; } }
             public override Stream InputStream { get { return new MemoryStream(Encoding.UTF8.GetBytes(r.Body)); } }
-            public override string ApplicationPath { get { return "/"; } }
-            public override string AppRelativeCurrentExecutionFilePath { get { return "~/"; } }
-            public override string PathInfo { get { return ""; } }
-            public override NameValueCollection ServerVariables { get { return new NameValueCollection(); } }
         }
 
         private class AdminSession : HttpSessionStateBase
@@ -97,11 +89,6 @@ namespace Tests.Admin
             {
                 return Path.Combine(dir, path.TrimStart('~', '/').Replace("../", ""));
             }
-        }
-
-        private class AdminResponse : HttpResponseBase
-        {
-            public override string ApplyAppPathModifier(string virtualPath) { return virtualPath; }
         }
 
         /// <summary>A request in the site folder: a multipart POST of one file, or an empty POST.</summary>

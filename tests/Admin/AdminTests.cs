@@ -24,18 +24,11 @@ namespace Tests.Admin
     /// </summary>
     public class AdminTests
     {
-        private static FakeDbHelper Db(string name, Func<string, System.Data.DataTable> answer)
-        {
-            FakeDbHelper db = FakeDbHelper.Install(name);
-            db.Answer = answer;
-            return db;
-        }
-
         [Fact]
         public void B1_permission_check_answers_yes_only_for_a_granted_limit()
         {
             int granted = 1;
-            Db("AdmHome", sql => sql.Contains("FROM Belrator_UserLimitMain WHERE LoginID=@LoginID AND LimitID=@Limit") ? FakeDbHelper.Table("n", new object[] { granted }) : null);
+            FakeDbHelper.Install("AdmHome", sql => sql.Contains("FROM Belrator_UserLimitMain WHERE LoginID=@LoginID AND LimitID=@Limit") ? FakeDbHelper.Table("n", new object[] { granted }) : null);
             HomeController home = new AdminRequest("AdmHome").Controller<HomeController>();
 
             Assert.Equal("yes", home.Permissions("0001"));
@@ -46,7 +39,7 @@ namespace Tests.Admin
         [Fact]
         public void B1_session_keeps_the_user_that_opened_the_site()
         {
-            FakeDbHelper db = Db("AdmSession", sql => sql.Contains("FROM Belrator_UserLimitMain") ? FakeDbHelper.Table("n", new object[] { 1 }) : null);
+            FakeDbHelper db = FakeDbHelper.Install("AdmSession", sql => sql.Contains("FROM Belrator_UserLimitMain") ? FakeDbHelper.Table("n", new object[] { 1 }) : null);
             AdminRequest request = new AdminRequest("AdmSession");
             request.Controller<HomeController>().Permissions("0001");
 
@@ -65,7 +58,7 @@ namespace Tests.Admin
         [Fact]
         public void B2_price_order_sorts_the_price_keys_in_the_posted_order()
         {
-            FakeDbHelper db = Db("AdmIpad", null);
+            FakeDbHelper db = FakeDbHelper.Install("AdmIpad", null);
             AdminRequest request = new AdminRequest("AdmIpad") { Body = "{\"data\":[\"88881\",\"RetailPrice\"]}" };
 
             Assert.Equal("OK", ((ContentResult)request.Controller<QUALALIXController>().PriceOrder()).Content);
@@ -87,7 +80,7 @@ namespace Tests.Admin
         [Fact]
         public void B4_notice_upload_saves_the_picture_and_a_new_notice()
         {
-            FakeDbHelper db = Db("AdmNotice", null);
+            FakeDbHelper db = FakeDbHelper.Install("AdmNotice", null);
             AdminRequest request = new AdminRequest("AdmNotice");
             request.Form["operation"] = "notices";
             request.Form["title"] = "春季上新";
@@ -103,7 +96,7 @@ namespace Tests.Admin
         [Fact]
         public void B5_photo_group_is_zipped_from_the_site_folder()
         {
-            FakeDbHelper db = Db("AdmPhoto", sql => sql.Contains("FROM Belrator_UpLoadImage u") ? FakeDbHelper.Table("BillId,ImgIn,loginname", new object[] { "B1", "UserData/shelf/a.jpg", "张三" }) : null);
+            FakeDbHelper db = FakeDbHelper.Install("AdmPhoto", sql => sql.Contains("FROM Belrator_UpLoadImage u") ? FakeDbHelper.Table("BillId,ImgIn,loginname", new object[] { "B1", "UserData/shelf/a.jpg", "张三" }) : null);
             AdminRequest request = new AdminRequest("AdmPhoto");
             Directory.CreateDirectory(Path.Combine(request.SiteDir, "UserData", "shelf"));
             File.WriteAllText(Path.Combine(request.SiteDir, "UserData", "shelf", "a.jpg"), "jpeg");
@@ -117,9 +110,19 @@ namespace Tests.Admin
         }
 
         [Fact]
+        public void B5_photo_summary_gives_the_asked_page_and_counts_all_rows()
+        {
+            FakeDbHelper.Install("AdmSummary", sql => sql.Contains("FROM Belrator_UpLoadImage u") ? FakeDbHelper.Table("ID,Name,ImgCount",
+                new object[] { "S1", "一店", 1 }, new object[] { "S2", "二店", 2 }, new object[] { "S3", "三店", 3 }, new object[] { "S4", "四店", 4 }, new object[] { "S5", "五店", 5 }) : null);
+
+            string json = new AdminRequest("AdmSummary").Controller<DataQueryController>().GetPhotoSummaryList("store", "2026-12-01", "2026-12-31", "", "", "", 2, 3);
+            Assert.Equal("{\"Data\":[{\"ID\":\"S5\",\"Name\":\"五店\",\"ImgCount\":5}],\"Count\":5}", json);
+        }
+
+        [Fact]
         public void B5_photo_print_shows_each_photo_with_its_title()
         {
-            Db("AdmPrint", sql => sql.Contains("FROM Belrator_UpLoadImage u") ? FakeDbHelper.Table("BillId,billdate,StoreName,address,ImgIn,loginname,times,typename",
+            FakeDbHelper.Install("AdmPrint", sql => sql.Contains("FROM Belrator_UpLoadImage u") ? FakeDbHelper.Table("BillId,billdate,StoreName,address,ImgIn,loginname,times,typename",
                 new object[] { "B1", "2026-12-01 09:00", "一店", "长安街1号", "UserData/shelf/a.jpg", "张三", "09:00", "货架" }) : null);
 
             string html = ((ContentResult)new AdminRequest("AdmPrint").Controller<DataQueryController>().PhotoDetailList("00001", "emporename", "")).Content;
@@ -130,7 +133,7 @@ namespace Tests.Admin
         [Fact]
         public void B6_punch_list_exports_to_excel()
         {
-            FakeDbHelper db = Db("AdmPunch", sql => sql.Contains("FROM Belrator_UserKaoQin a") ? FakeDbHelper.Table("FULLNAME,Date,InTime,InState,InAddress,InComment,OutTime,OutState,OutAddress,OutComment",
+            FakeDbHelper db = FakeDbHelper.Install("AdmPunch", sql => sql.Contains("FROM Belrator_UserKaoQin a") ? FakeDbHelper.Table("FULLNAME,Date,InTime,InState,InAddress,InComment,OutTime,OutState,OutAddress,OutComment",
                 new object[] { "张三", "2026-12-01", "08:55", "正常", "公司", "", "18:01", "正常", "公司", "" }) : null);
             AdminRequest request = new AdminRequest("AdmPunch");
 
@@ -147,7 +150,7 @@ namespace Tests.Admin
         [Fact]
         public void B7_registration_record_shows_the_licence_type()
         {
-            Db("RalmevelSystemData", sql => sql.Contains("sysobjects") ? FakeDbHelper.Table("n", new object[] { 1 })
+            FakeDbHelper.Install("RalmevelSystemData", sql => sql.Contains("sysobjects") ? FakeDbHelper.Table("n", new object[] { 1 })
                 : sql.Contains("FROM Belrator_Data") ? FakeDbHelper.Table("type,RegisterTime,RegisterEndTime,RegisterUsercount", new object[] { "0000200001", "2026-01-01", "2027-01-01", "5" }) : null);
             AdminRequest request = new AdminRequest("AdmReg");
 
@@ -158,7 +161,7 @@ namespace Tests.Admin
         [Fact]
         public void B7_restoring_a_device_is_refused_when_the_licensed_devices_are_in_use()
         {
-            FakeDbHelper db = Db("AdmLeave", sql => sql.Contains("FROM BELRATOR_REGISTERUSER WHERE DELETED='0'") ? FakeDbHelper.Table("Imie", new object[] { "d1" }, new object[] { "d2" })
+            FakeDbHelper db = FakeDbHelper.Install("AdmLeave", sql => sql.Contains("FROM BELRATOR_REGISTERUSER WHERE DELETED='0'") ? FakeDbHelper.Table("Imie", new object[] { "d1" }, new object[] { "d2" })
                 : sql.Contains("SELECT REGISTERUSERCOUNT FROM RalmevelSystemData.DBO.BELRATOR_DATA") ? FakeDbHelper.Table("REGISTERUSERCOUNT", new object[] { "2" }) : null);
             AdminRequest request = new AdminRequest("AdmLeave");
 
@@ -170,9 +173,9 @@ namespace Tests.Admin
         [Fact]
         public void B7_activation_refused_by_the_registration_server_leaves_the_licence_as_it_was()
         {
-            FakeDbHelper sys = Db("RalmevelSystemData", sql => sql.Contains("sysobjects") ? FakeDbHelper.Table("n", new object[] { 1 })
+            FakeDbHelper sys = FakeDbHelper.Install("RalmevelSystemData", sql => sql.Contains("sysobjects") ? FakeDbHelper.Table("n", new object[] { 1 })
                 : sql.Contains("SELECT COUNT(*) FROM Belrator_ImieInfo") ? FakeDbHelper.Table("n", new object[] { 0 }) : null);
-            Db("AdmActivate", null);
+            FakeDbHelper.Install("AdmActivate", null);
             AdminRequest request = new AdminRequest("AdmActivate");
             foreach (string field in new[] { "usercode", "userfullname", "person", "persontel", "zcnum", "zctype", "regtype", "province", "city", "chkObjs" })
             {
@@ -203,7 +206,7 @@ namespace Tests.Admin
         [Fact]
         public void B8_wechat_users_are_paged()
         {
-            Db("AdmWx", sql => sql.Contains("FROM Belrator_UserWeChat WHERE  1=1") ? FakeDbHelper.Table("SysID,WeChatID", new object[] { "w1", "a" }, new object[] { "w2", "b" }) : null);
+            FakeDbHelper.Install("AdmWx", sql => sql.Contains("FROM Belrator_UserWeChat WHERE  1=1") ? FakeDbHelper.Table("SysID,WeChatID", new object[] { "w1", "a" }, new object[] { "w2", "b" }) : null);
             AdminRequest request = new AdminRequest("AdmWx");
 
             string json = ((ContentResult)request.Controller<WeChatAssistantController>().InformationSettingQuery(1, 1)).Content;

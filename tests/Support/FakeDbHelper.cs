@@ -25,10 +25,10 @@ namespace Tests.Support
         /// <summary>Picks the table that answers a SQL text (as recorded in Sql); null gives an empty table.</summary>
         public Func<string, DataTable> Answer { get; set; }
 
-        /// <summary>Puts a new fake into SQLDBManger's cache under dbName and returns it.</summary>
-        public static FakeDbHelper Install(string dbName)
+        /// <summary>Puts a new fake, answering with answer, into SQLDBManger's cache under dbName and returns it.</summary>
+        public static FakeDbHelper Install(string dbName, Func<string, DataTable> answer = null)
         {
-            FakeDbHelper fake = new FakeDbHelper();
+            FakeDbHelper fake = new FakeDbHelper { Answer = answer };
             FieldInfo field = typeof(global::DBUtility.DBManager.SQLDBManger).GetField("helpers", BindingFlags.NonPublic | BindingFlags.Static);
             IDictionary cache = (IDictionary)field.GetValue(null);
             lock (cache)

@@ -20,9 +20,9 @@ namespace Tests.Tray
     {
         private static readonly string Bin = Path.GetDirectoryName(typeof(TrayTests).Assembly.Location);
 
-        private static string RunInBin(CrossAppDomainDelegate body)
+        private static string RunInBin(CrossAppDomainDelegate body, string config = null)
         {
-            AppDomain domain = AppDomain.CreateDomain("tray", null, new AppDomainSetup { ApplicationBase = Bin });
+            AppDomain domain = AppDomain.CreateDomain("tray", null, new AppDomainSetup { ApplicationBase = Bin, ConfigurationFile = config });
             try
             {
                 domain.DoCallBack(body);
@@ -192,11 +192,9 @@ namespace Tests.Tray
             }))
             {
                 File.WriteAllText(config, "<configuration><appSettings><add key=\"PushServiceUrl\" value=\"http://" + push.Host + "/push\" /></appSettings></configuration>");
-                AppDomain domain = AppDomain.CreateDomain("trace", null, new AppDomainSetup { ApplicationBase = Bin, ConfigurationFile = config });
                 try
                 {
-                    domain.DoCallBack(TraceNewBill);
-                    string[] sql = ((string)domain.GetData("result")).Split('|');
+                    string[] sql = RunInBin(TraceNewBill, config).Split('|');
 
                     Assert.Contains(sql, s => s.StartsWith("[ERP01] select top 1 Dlyndx.Number Billcode"));
                     Assert.Contains("[ERP01] select * from Belrator_PigeonCONFIG where billtype=@billtype  and zt=@zt @billtype=11, @zt=过账", sql);
@@ -208,7 +206,6 @@ namespace Tests.Tray
                 }
                 finally
                 {
-                    AppDomain.Unload(domain);
                     File.Delete(config);
                 }
             }
