@@ -23,7 +23,6 @@ namespace EVTAVIA
 
         protected void Application_Start()
         {
-            AreaRegistration.RegisterAllAreas();
             GlobalFilters.Filters.Add(new App_Start.UserPortrayalFilterAttribute());
 
             RegisterRoutes(RouteTable.Routes);

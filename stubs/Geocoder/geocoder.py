@@ -48,11 +48,9 @@ def reverse(location):
     if not (-90 <= lat <= 90 and -180 <= lng <= 180):
         return 2, ""
     km, prov, city = min((distance_km(lat, lng, la, ln), p, c) for p, c, la, ln in PLACES)
-    body = "<location><lat>%s</lat><lng>%s</lng></location>" % (lat, lng)
+    body = ""
     if km <= MAX_KM:
-        body += ("<formatted_address>%s%s</formatted_address><addressComponent><province>%s</province>"
-                 "<city>%s</city><distance>%d</distance></addressComponent>"
-                 % (escape(prov), escape(city if city != prov else ""), escape(prov), escape(city), round(km * 1000)))
+        body = "<formatted_address>%s%s</formatted_address>" % (escape(prov), escape(city if city != prov else ""))
     return 0, "<result>%s</result>" % body
 
 

@@ -1,8 +1,8 @@
 #!/usr/bin/env python3
 # Stand-in for the WeChat-assistant server (http://<WXSerUrl>/WebService.asmx/<op>) that the admin site's
 # WeChatAssistantController calls; Web.config's WXSerUrl (host:port) points at it.
-# Listens on 127.0.0.1 (port: first argument, default 8094); an optional second argument names a JSON file that
-# keeps the store between runs. It stores what it is sent and answers from that store (plain-text answers):
+# Listens on 127.0.0.1 (port: first argument, default 8094). It stores what it is sent (in memory) and answers from
+# that store (plain-text answers):
 #   ComparyBaseInfoVersion?jsonvalue=  company info, by Codenumber              -> true
 #   UserPCZTyBaseInfo (POST jsonvalue=) account sets, by PCID and SysID         -> true
 #   WxuserBaseInfo?jsonvalue=          WeChat user, by SysID                     -> true
@@ -15,7 +15,6 @@
 #   DeleteSmallProUser?jsonvalue=      removes the mini-program user             -> true / false (not stored)
 #   GET /store                         the whole store as JSON
 import json
-import os
 import sys
 import threading
 from http.server import BaseHTTPRequestHandler, HTTPServer
@@ -23,13 +22,6 @@ from urllib.parse import unquote, urlsplit
 
 LOCK = threading.Lock()
 STORE = {"companies": {}, "accountsets": {}, "wechatusers": {}, "miniusers": {}}
-STORE_FILE = None
-
-
-def save():
-    if STORE_FILE:
-        with open(STORE_FILE, "w", encoding="utf-8") as f:
-            json.dump(STORE, f, ensure_ascii=False, indent=1)
 
 
 def params(text):
@@ -110,7 +102,6 @@ class Handler(BaseHTTPRequestHandler):
         try:
             with LOCK:
                 result = handle(op, p)
-                save()
         except (ValueError, AttributeError, TypeError) as e:
             self.send(400, "bad jsonvalue: %s" % e)
             return
@@ -131,9 +122,4 @@ class Handler(BaseHTTPRequestHandler):
 
 if __name__ == "__main__":
     port = int(sys.argv[1]) if len(sys.argv) > 1 else 8094
-    if len(sys.argv) > 2:
-        STORE_FILE = sys.argv[2]
-        if os.path.exists(STORE_FILE):
-            with open(STORE_FILE, encoding="utf-8") as f:
-                STORE.update(json.load(f))
     HTTPServer(("127.0.0.1", port), Handler).serve_forever()
