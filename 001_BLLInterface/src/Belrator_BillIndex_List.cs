@@ -115,11 +115,10 @@ namespace BLL.Interface
                     {
                         model.DetailRowID = dt.Rows[n]["DetailRowID"].ToString();
                     }
-                    // DetailType_ is written to PTypeID_, and the PTypeID_ column read next
-                    // overwrites it whenever that column is not empty.
+                    // DetailType_ is stored in its own field.
                     if (dt.Rows[n]["DetailType_"] != null && dt.Rows[n]["DetailType_"].ToString() != "")
                     {
-                        model.PTypeID_ = dt.Rows[n]["DetailType_"].ToString();
+                        model.DetailType_ = dt.Rows[n]["DetailType_"].ToString();
                     }
                     if (dt.Rows[n]["PTypeID_"] != null && dt.Rows[n]["PTypeID_"].ToString() != "")
                     {
