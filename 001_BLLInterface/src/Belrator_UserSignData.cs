@@ -346,7 +346,7 @@ namespace BLL.Interface
             array[0] = "0";
             array[1] = "0";
             //获取最近一次距离
-            string getLastDstance = @"  select  Longitude,Latitude,Mileage  from Belrator_UserSignData where SignTime=(  select max(SignTime)   from Belrator_UserSignData     where  substring(SignTime,0,11)='" + Convert.ToDateTime(model.SignTime).ToString("yyyy-MM-dd") + "')  ";
+            string getLastDstance = @"  select  Longitude,Latitude,Mileage  from Belrator_UserSignData where LoginID='" + SqlSafe(model.LoginID) + "' and SignTime=(  select max(SignTime)   from Belrator_UserSignData     where  LoginID='" + SqlSafe(model.LoginID) + "' and substring(SignTime,0,11)='" + Convert.ToDateTime(model.SignTime).ToString("yyyy-MM-dd") + "')  ";
             DataTable dt = DBManager.SQLDBManger.getDbHelper(DbName).Query(getLastDstance).Tables[0];
             if (dt.Rows.Count > 0)
             {
