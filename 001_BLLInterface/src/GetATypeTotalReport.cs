@@ -135,11 +135,11 @@ namespace BLL.Interface
             //转入转出字段不存在时追加列
             if (!dt.Columns.Contains("Increase"))
             {
-                dt.Columns.Add("Increase", typeof(string));
+                dt.Columns.Add("Increase", typeof(double));
             }
             if (!dt.Columns.Contains("Reduce"))
             {
-                dt.Columns.Add("Reduce", typeof(string));
+                dt.Columns.Add("Reduce", typeof(double));
             }
 
             //计算器合计中的条数
@@ -190,12 +190,18 @@ namespace BLL.Interface
 
             double increase = 0;
             double reduce = 0;
+            for (int i = 0; i < Snub; i++)
+            {
+                increase = double.Parse(dt.Rows[i]["Increase"].ToString().Trim()==""?"0":dt.Rows[i]["Increase"].ToString().Trim());
+                reduce = double.Parse(dt.Rows[i]["Reduce"].ToString().Trim() == "" ? "0" : dt.Rows[i]["Reduce"].ToString().Trim());
+                StartBlance = StartBlance + increase - reduce;
+            }
             for (int i = Snub; i < Bnub; i++)
             {
                 increase = double.Parse(dt.Rows[i]["Increase"].ToString().Trim()==""?"0":dt.Rows[i]["Increase"].ToString().Trim());
                 reduce = double.Parse(dt.Rows[i]["Reduce"].ToString().Trim() == "" ? "0" : dt.Rows[i]["Reduce"].ToString().Trim());
                 // Each row's Total is a running balance. It starts from the opening balance and
-                // adds the rows iterated here, beginning at this page's first row.
+                // adds every row from the first row of the table up to this one.
                 StartBlance = StartBlance + increase - reduce;
                 res.Add(new ATypeDetailTotalReport()
                 {

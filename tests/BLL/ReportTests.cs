@@ -118,6 +118,21 @@ namespace Tests.Reports
         }
 
         [Fact]
+        public void Account_detail_page_two_runs_its_balance_on_from_the_rows_of_page_one()
+        {
+            FakeDbHelper db = FakeDbHelper.Install("RpAccount");
+            object[][] rows = Enumerable.Range(0, 25).Select(i => new object[] { "V" + i, "11", "销售单", "2024-01-02", "A1", "现金", "e1", "张三", "N" + i, "", "B1", "客户", 1.0, 0.0 }).ToArray();
+            db.Answer = sql => sql.Contains("AS Reduce") ? FakeDbHelper.Table("Vchcode,BillTypeID,BillTypeName,Date,AtypeID,AfullName,EtypeID,EfullName,Number,Comment,BtypeID,BfullName,Increase,Reduce", rows)
+                : sql.Contains("ISNULL(SUM(total), 0)") ? FakeDbHelper.Table("Total", new object[] { 100m }) : null;
+
+            B.GetATypeTotalReport.SumATypeDetailTotalReport page2 = new B.GetATypeTotalReport().GetDetailList("FZNetII66", "2024-01-01", "2", "2024-01-31", "", "A1", "1", "u1", "RpAccount")[0];
+
+            Assert.Equal("V18", page2.BodyList[0].BillNumberID);
+            Assert.Equal("119", page2.BodyList[0].Total);
+            Assert.Equal("125", page2.SumTotal);
+        }
+
+        [Fact]
         public void Cost_report_adds_up_the_expense_accounts_of_the_chosen_employees()
         {
             FakeDbHelper db = FakeDbHelper.Install("RpCost");
