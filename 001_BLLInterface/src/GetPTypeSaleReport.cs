@@ -35,7 +35,7 @@ namespace BLL.Interface
 
             if (!dt.Columns.Contains("PType")) { dt.Columns.Add("PType", typeof(string)); }
 
-            if (!dt.Columns.Contains("MTotal")) { dt.Columns.Add("MTotal", typeof(string)); }
+            if (!dt.Columns.Contains("MTotal")) { dt.Columns.Add("MTotal", typeof(decimal)); }
 
             if (!dt.Columns.Contains("MlRate")) { dt.Columns.Add("MlRate", typeof(string)); }
             if (!dt.Columns.Contains("ColorID")) { dt.Columns.Add("ColorID", typeof(string)); }
