@@ -128,7 +128,7 @@ namespace BLL.Interface
             }
             if (!data.Columns.Contains("CZTotal"))
             {
-                data.Columns.Add("CZTotal", typeof(string));
+                data.Columns.Add("CZTotal", typeof(decimal));
             }
             if (!data.Columns.Contains("SumTotal"))
             {
