@@ -277,8 +277,11 @@ namespace BLL.Interface
             GetUserData User = new GetUserData();
             DataTable dt = PhoneInterfaceManger.getPhoneInterfaceVersion(EditionName).GetUserList(DBName, weichatid);
 
-            // Only the first row is read, with no check on the row count, so an unbound chat id
-            // makes this throw instead of returning an empty user.
+            // Only the first row is read; an unbound chat id returns an empty user.
+            if (dt.Rows.Count == 0)
+            {
+                return User;
+            }
             User.Comment = dt.Rows[0]["Comment"].ToString();
             User.LoginID = dt.Rows[0]["LoginID"].ToString();
             User.Mobile = dt.Rows[0]["Mobile"].ToString();

@@ -264,6 +264,15 @@ namespace Tests.Web
         }
 
         [Fact]
+        public void A18_GetUserInfoList_gives_an_empty_user_for_a_WeChat_id_bound_to_nobody()
+        {
+            FakeDbHelper fake = Fake(sql => null);
+            JObject res = JObject.Parse(svc.GetUserInfoList(Req("FZNetII66", new { WechatID = "wx-none" })));
+            Assert.Null((string)res["LoginID"]);
+            Assert.Contains(fake.Parameters, p => p.Contains("wx-none"));
+        }
+
+        [Fact]
         public void A18_GetReportPower_lists_the_report_rights_of_the_WeChat_user()
         {
             FakeDbHelper fake = Fake(sql => sql.Contains("FROM Belrator_UserLimit") ? Echo("Num,TypeID_,Sort,SortName,LimitType,LimitName,LimitValue,Comment") : null);
