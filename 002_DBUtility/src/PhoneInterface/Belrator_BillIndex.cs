@@ -717,9 +717,8 @@ namespace DBUtility.PhoneInterface
                     strSql1.Append("PDAQty,");
                     strSql2.Append("'" + SqlValue(model[i].PDAQty) + "',");
                 }
-                // PDAPrice is trimmed without a null check, so every line must carry a non-null
-                // PDAPrice or this throws.
-                if (model[i].PDAPrice.Trim().Length != 0)
+                // A null or blank PDAPrice is skipped, leaving the column at its database default.
+                if (model[i].PDAPrice != null && model[i].PDAPrice.Trim().Length != 0)
                 {
                     strSql1.Append("PDAPrice,");
                     strSql2.Append("'" + SqlValue(model[i].PDAPrice) + "',");
