@@ -370,10 +370,11 @@ namespace DBUtility.PhoneInterface
 
                 int LAteTime = 0;
                 int overTime = 0;
-                // Grace minutes are read from the first settings row, with no team filter. Empty
+                // Grace minutes are read from the team's settings row. Empty
                 // values leave 0, and a non-numeric value throws into the catch.
-                string junle2222 = "   select KaoqinLAteTime,KaoqinLAteTime2,KaoqinoverTime,KaoqinoverTime2 from belrator_userkaoqinset ";
-                DataTable dtjunli2 = SQLDBManger.getDbHelper(DbName).Query(junle2222).Tables[0];
+                string junle2222 = "   select KaoqinLAteTime,KaoqinLAteTime2,KaoqinoverTime,KaoqinoverTime2 from belrator_userkaoqinset where TeamID=@TeamID ";
+                SqlParameter[] setParameter = { VarCharParameter("@TeamID", TeamID) };
+                DataTable dtjunli2 = SQLDBManger.getDbHelper(DbName).Query(junle2222, setParameter).Tables[0];
                 if (dtjunli2.Rows.Count > 0)
                 {
 
