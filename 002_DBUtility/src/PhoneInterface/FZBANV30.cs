@@ -483,11 +483,11 @@ namespace DBUtility.PhoneInterface
                     dt.Rows[0]["StopDate"].ToString();
                 }
 
-                // The barcode duplicate test compares BarCode against the product id, not against
-                // the new barcode.
-                sql__ = " SELECT COUNT(*) num FROM ptype WHERE BarCode='" + SqlEscape(UPback.PTypeID_) + "' and TypeID!='" + SqlEscape(UPback.PTypeID_) + "'  ";
+                // The barcode duplicate test compares the new barcode against other products. An
+                // empty barcode is not checked.
+                sql__ = " SELECT COUNT(*) num FROM ptype WHERE BarCode='" + SqlEscape(UPback.Barcode) + "' and TypeID!='" + SqlEscape(UPback.PTypeID_) + "'  ";
                 dt = dbhd.Query(sql__).Tables[0];
-                if (int.Parse(dt.Rows[0][0].ToString()) > 0)
+                if (!string.IsNullOrEmpty(UPback.Barcode) && int.Parse(dt.Rows[0][0].ToString()) > 0)
                 {
                     return "商品条码重复!";
                 }
@@ -734,9 +734,9 @@ namespace DBUtility.PhoneInterface
 
                             if (string.IsNullOrWhiteSpace(pa.PriceValue))
                             {
-                                // This delete uses the request's PriceType, so "88881" and
-                                // "RetailPrice" are not mapped to ZDSJ or LSSJ1 here.
-                                string sql1 = "DELETE  ptypeprice WHERE ptypeid = '" + SqlEscape(UPback.PTypeID_) + "' AND PriceTypeid='" + SqlEscape(pa.PriceType) + "'";
+                                // This delete uses the mapped price type, so "88881" and
+                                // "RetailPrice" target ZDSJ and LSSJ1 here.
+                                string sql1 = "DELETE  ptypeprice WHERE ptypeid = '" + SqlEscape(UPback.PTypeID_) + "' AND PriceTypeid='" + SqlEscape(datatype) + "'";
                                 dbhd.ExecuteSql(sql1);
                             }
                             else
@@ -884,9 +884,8 @@ namespace DBUtility.PhoneInterface
             // updated.
             strSql.Append(" Select a.TypeID,a.ParID,a.Leveal,a.Sonnum,a.Soncount,a.UserCode,a.FullName,a.NamePy From BType a where not exists(select b.TypeID_ from Belrator_Customer b where b.TypeID_=a.typeid)and a.TypeID<>'00000' and a.deleted='0' ; ");
             strSql.Append("  Insert Into Belrator_Employee(TypeID_,ParID,leveal,sonnum,Soncount,UserCode,FullName,NamePy) ");
-            // The employee not-exists test has no link to the outer row, so employees are copied
-            // only while Belrator_Employee is empty.
-            strSql.Append(" Select a.TypeID,a.ParID,a.Leveal,a.Sonnum,a.Soncount,a.UserCode,a.FullName,a.NamePy From Employee a  where not exists(select b.TypeID_ from Belrator_Employee b) and a.deleted='0'  and( a.sonnum='0' or a.typeid='00000');  ");
+            // Only employees missing from Belrator_Employee are added.
+            strSql.Append(" Select a.TypeID,a.ParID,a.Leveal,a.Sonnum,a.Soncount,a.UserCode,a.FullName,a.NamePy From Employee a  where not exists(select b.TypeID_ from Belrator_Employee b where b.TypeID_=a.TypeID) and a.deleted='0'  and( a.sonnum='0' or a.typeid='00000');  ");
             if (SQLDBManger.getDbHelper(DbName).ExecuteSql(strSql.ToString()) < 0)
             {
                 return rtnbool;
@@ -1184,11 +1183,16 @@ namespace DBUtility.PhoneInterface
                 }
                 string outid = "";
                 if (ndata.Rows.Count > 0)
-                { outid = ndata.Rows[0][0].ToString().Trim(); }
+                {
+                    outid = ndata.Rows[0][0].ToString().Trim();
+                    int newCardId;
+                    if (int.TryParse(outid, out newCardId) && newCardId > 0 && !string.IsNullOrEmpty(back.Graph))
+                        SQLDBManger.getDbHelper(DbName).Writre("  insert into VIPGraph(CardID,Graph) values('" + SqlEscape(outid) + "',@image ) ", Convert.FromBase64String(back.Graph));
+                }
                 else
                 {
-                    // The picture is saved only on this fallback path, so a card id returned
-                    // directly by the procedure gets no VIPGraph row.
+                    // On this fallback path the card id is looked up by card number and holder
+                    // name before the picture is saved.
                     string sql = "  select CardID from VipCards where CardNo='" + SqlEscape(back.CardNO) + "' and HolderName='" + SqlEscape(back.Person) + "' ";
                     DataTable dt = SQLDBManger.getDbHelper(DbName).Query(sql).Tables[0];
                     if (dt.Rows.Count > 0)
