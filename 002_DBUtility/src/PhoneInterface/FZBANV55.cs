@@ -106,7 +106,7 @@ namespace DBUtility.PhoneInterface
         {
             DataTable dt = new DataTable();
             StringBuilder Str = new StringBuilder();
-            Str.Append("  select sizegroupid,name,remark,  updatetag xiwamaxnumber from sizegroup where updatetag>" + strWhere);
+            Str.Append("  select sizegroupid,name,remark,  updatetag xiwamaxnumber from sizegroup where updatetag>" + SqlNumber(strWhere));
             return SQLDBManger.getDbHelper(DbName).sql_table(Str.ToString(), dt);
         }
 
@@ -114,14 +114,14 @@ namespace DBUtility.PhoneInterface
         {
             DataTable dt = new DataTable();
             StringBuilder Str = new StringBuilder();
-            Str.Append("  Select ColorID,Name as ColorName,BarCode,SysRow,Remark as Comment,UpdateTag xiwamaxnumber From Color where updatetag>" + strWhere);
+            Str.Append("  Select ColorID,Name as ColorName,BarCode,SysRow,Remark as Comment,UpdateTag xiwamaxnumber From Color where updatetag>" + SqlNumber(strWhere));
             return SQLDBManger.getDbHelper(DbName).sql_table(Str.ToString(), dt);
         }
         public override DataTable GetSIZECYList(string DbName, string strWhere)
         {
             DataTable dt = new DataTable();
             StringBuilder Str = new StringBuilder();
-            Str.Append("  Select SizeID,Name as SizeName,BarCode,SysRow,Remark as Comment,updatetag xiwamaxnumber  From SIZE where updatetag>" + strWhere);
+            Str.Append("  Select SizeID,Name as SizeName,BarCode,SysRow,Remark as Comment,updatetag xiwamaxnumber  From SIZE where updatetag>" + SqlNumber(strWhere));
             return SQLDBManger.getDbHelper(DbName).sql_table(Str.ToString(), dt);
         }
 
@@ -133,7 +133,7 @@ namespace DBUtility.PhoneInterface
             Str.Append(" c.BarCode as ColorBar,b.SizeID as SizeID,d.Name as SizeName,d.BarCode as SizeBar,Pri AS SysRow,'' as Comment  ");
             Str.Append(" from PType A,PtypeBar B,Color c,Size d,Belrator_PTypeUnits e ");
             Str.Append(" where b.ColorID=c.ColorID and b.SizeID=d.SizeId and e.PTypeID_=a.TypeID ");
-            Str.Append(" and a.Stop='0' and a.deleted='0' and a.TypeID=b.PtypeID AND A.updatetag>" + strWhere);
+            Str.Append(" and a.Stop='0' and a.deleted='0' and a.TypeID=b.PtypeID AND A.updatetag>" + SqlNumber(strWhere));
             return SQLDBManger.getDbHelper(DbName).sql_table(Str.ToString(), dt);
         }
 
@@ -141,7 +141,7 @@ namespace DBUtility.PhoneInterface
         {
             DataTable dt = new DataTable();
 
-            string sql = "EXEC PR_Belrator_UpdateUnitsPrice @SysType = '1',@IxveRixMaxNum = " + strWhere + "-- int";
+            string sql = "EXEC PR_Belrator_UpdateUnitsPrice @SysType = '1',@IxveRixMaxNum = " + SqlNumber(strWhere) + "-- int";
             return SQLDBManger.getDbHelper(DbName).sql_table(sql, dt);
         }
 
@@ -400,7 +400,7 @@ namespace DBUtility.PhoneInterface
             Str.Append(" and P.TypeID LIKE '" + SqlText(PTypeID_) + "%'  and BT.TypeID  Like  '" + SqlText(BTypeID_) + "%'   ");
             Str.Append("  And A.KTypeID like '" + SqlText(KTypeID_) + "%' and A.ETypeID like  '" + SqlText(ETypeID) + "%'    ");
             Str.Append(" GROUP BY  P.TypeID,P.UserCode,P.FullName, ");
-            Str.Append(" P.Unit1, D.ColorID,D.Name,E.SizeID,E.Name,  BT.TypeId,BT.UserCode,BT.FullName order by cast(Qty as DECIMAL(10,2)) desc ");
+            Str.Append(" P.Unit1, D.ColorID,D.Name,E.SizeID,E.Name,  BT.TypeId,BT.UserCode,BT.FullName order by cast(SUM(-c.Qty) as DECIMAL(10,2)) desc ");
             dt = SQLDBManger.getDbHelper(DbName).sql_table(Str.ToString(), dt);
             return dt;
         }
@@ -533,7 +533,7 @@ namespace DBUtility.PhoneInterface
             dtTotal = SQLDBManger.getDbHelper(DbName).sql_table_fzye("FZGetCurrentTotal", dtTotal, Parameters).Copy();
             if (dtTotal != null && dtTotal.Rows.Count > 0)
             {
-                int sumnum = -Convert.ToInt32(dtTotal.Rows[0][0]);
+                decimal sumnum = -Convert.ToDecimal(dtTotal.Rows[0][0]);
                 dtTotal.Rows[0][0] = sumnum.ToString();
             }
 
@@ -1006,9 +1006,9 @@ namespace DBUtility.PhoneInterface
                     dt.Rows[0]["StopDate"].ToString();
                 }
 
-                sql = " SELECT COUNT(*) num FROM ptype WHERE BarCode='" + SqlText(UPback.PTypeID_) + "' and TypeID!='" + SqlText(UPback.PTypeID_) + "'  ";
+                sql = " SELECT COUNT(*) num FROM ptype WHERE BarCode='" + SqlText(UPback.Barcode) + "' and TypeID!='" + SqlText(UPback.PTypeID_) + "'  ";
                 dt = dhelper.Query(sql).Tables[0];
-                if (int.Parse(dt.Rows[0][0].ToString()) > 0)
+                if (SqlText(UPback.Barcode) != "" && int.Parse(dt.Rows[0][0].ToString()) > 0)
                 {
                     return "商品条码重复!";
                 }
@@ -1262,6 +1262,7 @@ namespace DBUtility.PhoneInterface
             }
             catch
             {
+                return "FAI";
             }
             return "SUC";
         }

@@ -19,7 +19,7 @@ namespace DBUtility.PhoneInterface
             return value == null ? null : value.Replace("'", "''");
         }
 
-        private static string SqlNumber(string value)
+        protected static string SqlNumber(string value)
         {
             // Parses the text as a decimal and writes it back in invariant form, so only a number
             // reaches the query. Leading and trailing blanks are allowed and an exponent is
