@@ -194,7 +194,7 @@ namespace DBUtility.PhoneInterface
 
             string SqlStr = @"SELECT * FROM (
                                         SELECT P.UserCode AS PTypeCode,P.TypeID AS PTypeID_,P.ParID AS ParID_,P.sonnum AS Sonnum,p.UserCode AS BarCode,P.FullName AS PTypeName,
-	                                        P.Unit1 AS Unit,GS.Qty,P.Unit2 AS Unit1,ISNULL(GS.Qty * (1 / p.UnitRate1),'0') Qty1,ISNULL(GS.Price,'0') Price,
+	                                        P.Unit1 AS Unit,GS.Qty,P.Unit2 AS Unit1,CASE WHEN p.UnitRate1 = 0 THEN '0' ELSE ISNULL(GS.Qty * (1 / p.UnitRate1),'0') END AS Qty1,ISNULL(GS.Price,'0') Price,
 	                                        ISNULL(GS.Total,'0') Total,CAST(ISNULL(GS.RetailTotal,'0') AS DECIMAL(18,8)) AveTotal,
 	                                        CASE WHEN p.SonNum=0 THEN p.RetailPrice ELSE CASE WHEN GS.Qty='0' then  Cast(gs.Retailtotal as decimal(18,8))  ELSE CAST(gs.Retailtotal/GS.Qty as decimal(18,8))  END END  RetailPrice 
                                         From  PType P " + Wheresql3 + @" 
