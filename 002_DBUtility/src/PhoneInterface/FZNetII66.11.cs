@@ -187,7 +187,7 @@ namespace DBUtility.PhoneInterface
 
             string sql = @"SELECT  p.typeid AS ptypeid,p.SonNum,d.qty1 OrderQty,d.qty2 OrderToQty,NotToQty,d.Total OrderTotal, 
                                             CASE WHEN ( ( d.qty2 - d.qty1 ) >= 0 ) THEN 0  ELSE d.qty1 - d.qty2 END AS qty3 ,G.qty AS Stockqty,CosTTotal StockTotal, 
-                                            CAST(d.qty2/(case d.qty1 when 0 then 0 else d.qty1 end)*100 as dec(18,2)) CompleteRate,p.Unit1 Unit,p.FullName PFullName,p.UserCode PUserCode 
+                                            CAST(d.qty2/(case d.qty1 when 0 then null else d.qty1 end)*100 as dec(18,2)) CompleteRate,p.Unit1 Unit,p.FullName PFullName,p.UserCode PUserCode 
                                      FROM PType P
                                                   " + GetLimitSqlStr(PNum, "PNum", "P.typeId", LoginID) + @"
                                                   LEFT JOIN ( 
@@ -313,7 +313,7 @@ namespace DBUtility.PhoneInterface
             str.Append(" ISNULL(G.qty, 0) AS Stockqty, ");
             str.Append("  CosTTotal StockTotal,   G.qty,p.Unit,p.PFullName,p.PUserCode,   ");
             str.Append(" s.SizeId,s.Name SizeName,s.BarCode SizeCode,c.ColorID,c.Name ColorName,c.BarCode ColorCode, ");
-            str.Append("  cast(d.qty2/(case d.qty1 when 0 then 0 else d.qty1 end)*100 as dec(18,2)) CompleteRate ");
+            str.Append("  cast(d.qty2/(case d.qty1 when 0 then null else d.qty1 end)*100 as dec(18,2)) CompleteRate ");
             str.Append("  FROM    ( SELECT    typeid ptypeid,   ps.sizeid,pc.colorid,porder,pa.Unit1 Unit,pa.FullName PFullName,pa.UserCode PUserCode  ");
             str.Append("  FROM   " + spstr);
             str.Append(" LEFT JOIN PtypeColor pc ON pa.typeid = pc.ptypeid  ");
