@@ -168,7 +168,7 @@ namespace DBUtility.PhoneInterface
             serchstr += "  and  (a.ParID ='" + EscapeSqlLiteral(parid) + "' Or (a.typeid='" + EscapeSqlLiteral(parid) + "' and a.sonnum='0'))  and a.deleted='0' ";
             if (parid == "110")
             {
-                serchstr = " 1=1 ";
+                serchstr = " 1=1  and a.deleted='0' ";
             }
 
             if (!string.IsNullOrEmpty(Searchstr))
@@ -180,7 +180,7 @@ namespace DBUtility.PhoneInterface
                 serchstr += " and a.BranchID = '" + EscapeSqlLiteral(StypeID) + "'";
             }
 
-            if (show == "1" || yes == "0")
+            if (show == "1")
             {
                 if (shows != "1")
                 {
@@ -381,7 +381,7 @@ namespace DBUtility.PhoneInterface
             search += " and deleted='0' and (ParID ='" + EscapeSqlLiteral(parid) + "' Or (typeid='" + EscapeSqlLiteral(parid) + "' and sonnum='0')) ";
             if (parid == "110")
             {
-                search = " 1=1 ";
+                search = " 1=1 and deleted='0' ";
             }
             if (!string.IsNullOrEmpty(SearchStr))
             {
@@ -475,7 +475,7 @@ namespace DBUtility.PhoneInterface
             }
             if (!string.IsNullOrEmpty(SearchStr))
             {
-                search = "  deleted='0' and sonnum='0' and  (UserCode  like '%" + EscapeSqlLiteral(SearchStr) + "%'  or  FullName  like '%" + EscapeSqlLiteral(SearchStr) + "% '  or  Namepy  like '%" + EscapeSqlLiteral(SearchStr) + "%')";
+                search = "  deleted='0' and sonnum='0' and  (UserCode  like '%" + EscapeSqlLiteral(SearchStr) + "%'  or  FullName  like '%" + EscapeSqlLiteral(SearchStr) + "%'  or  Namepy  like '%" + EscapeSqlLiteral(SearchStr) + "%')";
             }
 
 
