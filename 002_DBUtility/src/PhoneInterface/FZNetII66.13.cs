@@ -110,19 +110,19 @@ namespace DBUtility.PhoneInterface
 			                                            AND '{1}' >= a.[date]  {3} and  a.Vchcode IN  (SELECT VchCode FROM dlya WHERE atypeid = '0000200001' and total<>0 and  vchtype IN ( 34, 6, 28, 11, 45, 12, 13, 100, 101, 222, 224, 24, 66, 4, 26 ))
 		                                                AND  a.UsedType!='' and a.btypeid ='{2}'", SqlStr(json.BeginDate), SqlStr(json.EndDate), SqlStr(json.BTypeID_), WhereStr);
 
-            // Page numbers are 1-based with 50 rows per page. CountNub 1 gives BETWEEN 0 AND 50,
-            // and CountNub 2 gives BETWEEN 50 AND 100. Convert.ToInt32 throws on a CountNub that
+            // Page numbers are 1-based with 50 rows per page. CountNub 1 gives BETWEEN 1 AND 50,
+            // and CountNub 2 gives BETWEEN 51 AND 100. Convert.ToInt32 throws on a CountNub that
             // is not an integer.
             string sql5 = string.Format(@"Select * from ( SELECT  ROW_NUMBER()OVER(order BY BillDate DESC,BillID ASC ) num,* FROM (
                                                                   {0}   UNION ALL  {1}  UNION ALL  {2}  UNION ALL  {3} 
-                                                                    ) T1 ) T2 WHERE num BETWEEN {4} AND {5} ", sql, sql2, sql3, sql4, ((Convert.ToInt32(json.CountNub) - 1) * 50), Convert.ToInt32(json.CountNub) * 50);
+                                                                    ) T1 ) T2 WHERE num BETWEEN {4} AND {5} ", sql, sql2, sql3, sql4, ((Convert.ToInt32(json.CountNub) - 1) * 50 + 1), Convert.ToInt32(json.CountNub) * 50);
 
             return SQLDBManger.getDbHelper(json.DbName).Query(sql5).Tables[0];
         }
 
         public override DataTable GetApprovedBillList(JsonClass.GetApprovedBillList json)
         {
-            // This uses the same 50-row paging bounds as the customer detail list. Empty N''
+            // This uses 50-row pages like the customer detail list. Empty N''
             // arguments leave those filters unset.
             string cmdText = string.Format(@"
                                     EXEC   Pr_Belrator_AuditingBillReport
