@@ -42,7 +42,7 @@ namespace DBUtility.PhoneInterface
                                 AND ( b.vchtype <> 125 OR ( b.vchtype = 125  AND b.xtypeid <> '' ) )
                                 AND b.draft = 2
                                 AND NOT EXISTS ( SELECT 1 FROM   MoneyBill d WHERE  dlyvchcode = b.vchcode AND vchtype = 35 AND redold = 'F' )
-                                 {0}    {1}
+                                 {6}    {1}
                       UNION ALL
                                 SELECT CASE WHEN b.atypeid = '0000200004' THEN -b.Total ELSE b.Total END AS total,BranchId 
                                         FROM MoneyBillA b
@@ -53,11 +53,11 @@ namespace DBUtility.PhoneInterface
                                         AND ( b.vchtype <> 125 OR ( b.vchtype = 125  AND b.xtypeid <> '' ) )
                                         AND b.draft = 2
                                         AND NOT EXISTS ( SELECT 1 FROM   MoneyBill d WHERE  dlyvchcode = b.vchcode AND vchtype = 35 AND redold = 'F' )
-                                        {0}  {1}
+                                        {6}  {1}
                 ) moneys ON br.BranchID=moneys.BranchId
                 WHERE  br.Sonnum=0  {0}  {2}
                 GROUP BY br.BranchID,br.FullName,br.UserCode"
-              , StrConverToWhereLikes("br.BranchId", json.STypeID_), STypeID_, ashx, QuoteLiteral(json.BeginDate), QuoteLiteral(json.EndDate), Aright
+              , StrConverToWhereLikes("br.BranchId", json.STypeID_), STypeID_, ashx, QuoteLiteral(json.BeginDate), QuoteLiteral(json.EndDate), Aright, STypeID
               );
             string strSql2 = string.Format(@"  
                 SELECT  CAST(ISNULL(SUM(total),0) AS DECIMAL(18,8)) SumTotal
@@ -178,7 +178,7 @@ namespace DBUtility.PhoneInterface
             }
             if (BNum != "1")
             {
-                StrToken += " INNER JOIN Belrator_PRight wp ON wp.RightID=b.PtypeId AND wp.Etypeid='" + QuoteLiteral(json.LoginID) + "' ";
+                StrToken += " INNER JOIN Belrator_BRight wb ON wb.RightID=A.BtypeId AND wb.Etypeid='" + QuoteLiteral(json.LoginID) + "' ";
             }
 
             string strTemplate = string.Format(@" 
