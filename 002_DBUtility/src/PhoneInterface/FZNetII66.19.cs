@@ -368,8 +368,8 @@ namespace DBUtility.PhoneInterface
 	                                    LEFT JOIN (SELECT SUM(Tax_Total) BillTotal,Vchcode BillID FROM dbo.BakDlyOrder GROUP BY Vchcode )T ON t.BillID=a.Vchcode
                                         LEFT JOIN (
                                                     SELECT OgnVchCode  SourceBillID From DlyNdx WHERE OgnVchCode<>'0' 
-                                            UNION ALL
-                                                    SELECT OgnVchCode SourceBillID From DlyNdxNtf WHERE OgnVchCode<>'0' ) dly on a.VchCode LIKE '%'+ CAST(dly.SourceBillID AS VARCHAR(8000))+'%'
+                                            UNION
+                                                    SELECT OgnVchCode SourceBillID From DlyNdxNtf WHERE OgnVchCode<>'0' ) dly on CAST(dly.SourceBillID AS VARCHAR(8000)) = CAST(a.VchCode AS VARCHAR(8000))
 	                                    Where 1=1 AND a.Vchcode='" + SqlText(json.BillID) + "'";
                     #endregion
                     break;
