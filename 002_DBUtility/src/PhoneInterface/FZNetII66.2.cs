@@ -271,7 +271,7 @@ namespace DBUtility.PhoneInterface
             try
             {
                 IDataParameter[] param = new IDataParameter[] {   
-                        new SqlParameter("@SysType",'1'),
+                        new SqlParameter("@SysType","1"),
                         new SqlParameter("@XiWaMaxNum",strWhere)};
                 Dictionary<string, object> WhereList = new Dictionary<string, object>();
                 // The unit price procedure runs with the same marker before the product list is
