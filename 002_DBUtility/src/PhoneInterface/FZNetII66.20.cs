@@ -184,7 +184,7 @@ namespace DBUtility.PhoneInterface
                                                 Summary Explain,Comment,1 AccountState,CASE WHEN dly.SOURCEBILLID IS NOT NULL THEN 2 ELSE 1 END OrderState
 	                                        FROM dbo.DlyNdxNtf NtfHead
 	                                        LEFT JOIN (SELECT SUM(Tax_Total) BillTotal,Vchcode BillID FROM DlyNtf GROUP BY Vchcode )T ON t.BillID=NtfHead.Vchcode
-                                            LEFT JOIN (SELECT CAST(OgnVchCode AS BIGINT) SourceBillID From DlyNdx WHERE Redold='F') dly on dly.SourceBillID = NtfHead.VchCode
+                                            LEFT JOIN (SELECT DISTINCT CAST(OgnVchCode AS BIGINT) SourceBillID From DlyNdx WHERE Redold='F') dly on dly.SourceBillID = NtfHead.VchCode
                                             WHERE 1=1 {sourceBill}
 	                                    UNION ALL --订单
 	                                        SELECT OrderHead.Vchcode BillID,VchType BillTypeID,Number BillCode,Date BillDate,ToDate ArriveDate,
