@@ -16,6 +16,7 @@ namespace DBUtility.PhoneInterface
             var sql = new StringBuilder();
             var tableName = "";
             var isInit = "";
+            var openBranch = string.IsNullOrEmpty(STypeID_) ? "" : @" AND BranchID IN ('" + EscapeSqlLiteral(STypeID_).Replace(",", "','") + @"') ";
             if (UserID == "00000")
             {
                 tableName = "  DlyA  ";
@@ -33,13 +34,13 @@ namespace DBUtility.PhoneInterface
 
             sql.Append(@" SELECT ISNULL(SUM(total), 0) + 
                                                            ( SELECT ISNULL(SUM(A.ttl00),0) FROM Atype A 
-                                                                    WHERE TypeID='" + EscapeSqlLiteral(ATypeID_) + @"' AND BranchID IN (SELECT BranchID FROM  FN_GetPowerRangeBCList('" + EscapeSqlLiteral(UserID) + @"','00001'))  )
+                                                                    WHERE TypeID='" + EscapeSqlLiteral(ATypeID_) + @"' AND BranchID IN (SELECT BranchID FROM  FN_GetPowerRangeBCList('" + EscapeSqlLiteral(UserID) + @"','00001')) " + openBranch + @" )
                                                             total  ");
             sql.Append(@" FROM   " + tableName);
             sql.Append(@"   WHERE   EXISTS ( SELECT 1     ");
             sql.Append(@"                       FROM   FN_GetPowerRangeBCList('" + EscapeSqlLiteral(UserID) + @"', '00001')   ");
             sql.Append(@"                       WHERE  BranchID = dlya.branchid ) ");
-            sql.Append(@"     AND [date] < '" + EscapeSqlLiteral(BeginDate) + @"' " + isInit);
+            sql.Append(@"     AND [date] < '" + EscapeSqlLiteral(BeginDate) + @"' " + isInit + openBranch);
             sql.Append(@" AND LEFT(atypeid,  LEN('" + EscapeSqlLiteral(ATypeID_) + @"')) = '" + EscapeSqlLiteral(ATypeID_) + @"' ");
             DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).sql_table(sql.ToString(), dtTotal);
             var brachid = "";
