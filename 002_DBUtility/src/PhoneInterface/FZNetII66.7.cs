@@ -20,6 +20,9 @@ namespace DBUtility.PhoneInterface
         {
             StringBuilder asc = new StringBuilder();
             string orderby = "";
+            BillTypeID = SqlText(BillTypeID);
+            BillNumberID = SqlText(BillNumberID);
+            string BillNumberIn = BillNumberID == null ? null : "'" + BillNumberID.Replace(",", "','") + "'";
             if (SortID != null)
             {
                 if (SortID.ToString().Trim() == "1")
@@ -82,7 +85,7 @@ namespace DBUtility.PhoneInterface
                     asc.Append("  case when a.VchType='211' then s2.fullname else  isnull(d.fullname,'') end AS KTypeName,");
                     asc.Append(" case when a.VchType='211' then a.KtypeId  else a.ktypeid2 end kTypeID2_,");
                     asc.Append(" case when a.VchType='211' then isnull(d.fullname,'') else  s2.fullname end KTypeName2, ");
-                    asc.Append(" (select ac.fullname  from BakDly c,atype ac where c.vchcode in(" + BillNumberID + ") and c.vchtype='" + BillTypeID + "' and c.atypeid=ac.typeid and c.usedtype='2' ) as PayMoneyAccount, ISNULL(a.comment,'') AS  Commnet, ISNULL(a.summary,'') AS Explain, ISNULL(a.Number,'') AS BillCode, CONVERT(varchar(10),a.date,121) billdate,     ");
+                    asc.Append(" (select ac.fullname  from BakDly c,atype ac where c.vchcode in(" + BillNumberIn + ") and c.vchtype='" + BillTypeID + "' and c.atypeid=ac.typeid and c.usedtype='2' ) as PayMoneyAccount, ISNULL(a.comment,'') AS  Commnet, ISNULL(a.summary,'') AS Explain, ISNULL(a.Number,'') AS BillCode, CONVERT(varchar(10),a.date,121) billdate,     ");
                     asc.Append("  CASE WHEN Cast(abs(g.qty)  as int)= abs(g.qty)  THEN Cast(Cast(abs(g.qty)  as decimal(20,8)) as varchar(2000))  ELSE Cast(Cast(abs(g.qty)  as decimal(20,8)) as varchar(2000)) END as SumQty,    ");
                     asc.Append("  CASE WHEN Cast( abs(g.Total) as int)= abs(g.Total) THEN Cast(Cast( abs(g.Total) as decimal(20,8)) as varchar(20))  ELSE Cast(Cast(abs(g.Total) as decimal(20,8)) as varchar(2000)) END as SumTotal,    ");
                     asc.Append("  CASE WHEN Cast( abs(h.YouHui) as int)= abs(h.YouHui) THEN Cast(Cast( abs(h.YouHui) as decimal(20,8)) as varchar(2000))  ELSE Cast(Cast(abs(h.YouHui) as decimal(20,8)) as varchar(2000)) END  as FreeTotal ,  ");
@@ -95,12 +98,12 @@ namespace DBUtility.PhoneInterface
                     asc.Append("   left join  employee f on  f.typeid=a.etypeid left join btype c on a.btypeid=c.typeId left join Stock d on a.ktypeid=d.typeId ,  ");
                     asc.Append("   (select SUM(Qty) AS qty, SUM(Total) AS Total FROM     ");
                     asc.Append("  BakDlyOrder       ");
-                    asc.Append("   where Vchcode in(" + BillNumberID + ")) g,    ");
-                    asc.Append("  (select -SUM(qty*(1-Discount)) AS YouHui FROM BakDlyOrder where ATypeid='0000100001' and Vchcode in(" + BillNumberID + ")) h,   ");
+                    asc.Append("   where Vchcode in(" + BillNumberIn + ")) g,    ");
+                    asc.Append("  (select -SUM(qty*(1-Discount)) AS YouHui FROM BakDlyOrder where ATypeid='0000100001' and Vchcode in(" + BillNumberIn + ")) h,   ");
                     asc.Append("  (select SUM(TOTAL) AS SKTOTAL FROM BakDlyOrder    ");
-                    asc.Append("   where ( ATypeid LIKE '0000100003%' OR ATypeid LIKE '0000100004%' ) and Vchcode in(" + BillNumberID + ") ) i    ");
+                    asc.Append("   where ( ATypeid LIKE '0000100003%' OR ATypeid LIKE '0000100004%' ) and Vchcode in(" + BillNumberIn + ") ) i    ");
                     asc.Append("  where       ");
-                    asc.Append("  a.vchcode in(" + BillNumberID + ")  and vchtype='" + BillTypeID + "'   " + orderby);
+                    asc.Append("  a.vchcode in(" + BillNumberIn + ")  and vchtype='" + BillTypeID + "'   " + orderby);
                     #endregion
                     break;
                 default:
@@ -144,6 +147,22 @@ namespace DBUtility.PhoneInterface
             string dataAuth = "";//数据权限
             string dataAuth2 = "";//工作组权限
 
+            STypeID_ = SqlText(STypeID_);
+            BTypeID_ = SqlText(BTypeID_);
+            ETypeID_ = SqlText(ETypeID_);
+            ETypeID2_ = SqlText(ETypeID2_);
+            KTypeID_ = SqlText(KTypeID_);
+            DTypeID_ = SqlText(DTypeID_);
+            BillCode = SqlText(BillCode);
+            BillType = SqlText(BillType);
+            Comment = SqlText(Comment);
+            BeginDate = SqlText(BeginDate);
+            EndDate = SqlText(EndDate);
+            JHBeginDate = SqlText(JHBeginDate);
+            JHEndDate = SqlText(JHEndDate);
+            ZT = SqlText(ZT);
+            UserID = SqlText(UserID);
+            PTypeID_ = SqlText(PTypeID_);
             ENum = "1";//代表商品全部显示
             string StypeIDSql = ""; ;//门店SQL变量
             if (IsBusiness == "Woolorder")
@@ -228,7 +247,7 @@ namespace DBUtility.PhoneInterface
                      
                     else
                     {
-                        BRDataRightSql2 += "   left join Belrator_KRight k on dd.typeid=k.RightID   and wb.Etypeid='" + UserID + "' and k.Etypeid='" + UserID + "' ";
+                        BRDataRightSql2 += "   left join Belrator_KRight k on dd.typeid=k.RightID   and k.Etypeid='" + UserID + "' ";
                     }
                 }
 
@@ -384,17 +403,17 @@ namespace DBUtility.PhoneInterface
                     {
                         if (BNum == "1")
                         {
-                            dataRightSql2101 = "  ";
+                            dataRightSql2101 = " left join  btype c on a.btypeid=c.typeId  ";
                         }
                         else
                         {
-                            dataRightSql2101 = "  left join Belrator_BRight wb on a.btypeid=wb.RightID   and wb.Etypeid='" + UserID + "'  ";
+                            dataRightSql2101 = " left join  btype c on a.btypeid=c.typeId  left join Belrator_BRight wb on a.btypeid=wb.RightID   and wb.Etypeid='" + UserID + "'  ";
                             if (KNum == "1")
                             {
                             }
                             else
                             {
-                                dataRightSql2101 = "  left join Belrator_BRight wb on a.btypeid=wb.RightID   and wb.Etypeid='" + UserID + "'  left join Belrator_KRight k on a.ktypeid=k.RightID    and k.Etypeid='" + UserID + "'  ";
+                                dataRightSql2101 = " left join  btype c on a.btypeid=c.typeId  left join Belrator_BRight wb on a.btypeid=wb.RightID   and wb.Etypeid='" + UserID + "'  left join Belrator_KRight k on a.ktypeid=k.RightID    and k.Etypeid='" + UserID + "'  ";
                             }
                         }
 
@@ -498,42 +517,42 @@ namespace DBUtility.PhoneInterface
         public override DataTable GetProcurementDetailStat(GetProcurementDetailObject json, ref string SumQty, ref string SumTotal)
         {
             #region 进数据
-            string TimeSql = "   and a.Date>='" + json.BeginDate + "' and a.date<='" + json.EndDate + "'";
+            string TimeSql = "   and a.Date>='" + SqlText(json.BeginDate) + "' and a.date<='" + SqlText(json.EndDate) + "'";
             if (!string.IsNullOrEmpty(json.KTypeID_))
             {
-                TimeSql = TimeSql + " and a.Ktypeid='" + json.KTypeID_ + "'";
+                TimeSql = TimeSql + " and a.Ktypeid='" + SqlText(json.KTypeID_) + "'";
             }
             if (!string.IsNullOrEmpty(json.BTypeID_))
             {
-                TimeSql = TimeSql + " and a.BTypeID='" + json.BTypeID_ + "'";
+                TimeSql = TimeSql + " and a.BTypeID='" + SqlText(json.BTypeID_) + "'";
             }
             if (!string.IsNullOrEmpty(json.DTypeID_))
             {
-                TimeSql = TimeSql + " and a.Dtypeid='" + json.DTypeID_ + "'";
+                TimeSql = TimeSql + " and a.Dtypeid='" + SqlText(json.DTypeID_) + "'";
             }
             if (!string.IsNullOrEmpty(json.ETypeID_))
             {
-                TimeSql = TimeSql + " and a.ETypeID='" + json.ETypeID_ + "'";
+                TimeSql = TimeSql + " and a.ETypeID='" + SqlText(json.ETypeID_) + "'";
             }
 
             if (!string.IsNullOrEmpty(json.PTypeID_))
             {
-                TimeSql = TimeSql + " and a.PTypeID='" + json.PTypeID_ + "'";
+                TimeSql = TimeSql + " and a.PTypeID='" + SqlText(json.PTypeID_) + "'";
             }
 
             if (!string.IsNullOrEmpty(json.STypeID_))
             {
-                string str = "'" + json.STypeID_.Replace(",", "','") + "'";
+                string str = "'" + SqlText(json.STypeID_).Replace(",", "','") + "'";
                 TimeSql = TimeSql + " and a.BranchId IN(" + str + ")";
             }
             if (!string.IsNullOrEmpty(json.ColorID_))
             {
-                string str = "'" + json.ColorID_.Replace(",", "','") + "'";
+                string str = "'" + SqlText(json.ColorID_).Replace(",", "','") + "'";
                 TimeSql = TimeSql + " and b.ColorID IN(" + str + ")";
             }
             if (!string.IsNullOrEmpty(json.SizeID_))
             {
-                string str = "'" + json.SizeID_.Replace(",", "','") + "'";
+                string str = "'" + SqlText(json.SizeID_).Replace(",", "','") + "'";
                 TimeSql = TimeSql + " and b.SizeID IN(" + str + ")";
             }
 
