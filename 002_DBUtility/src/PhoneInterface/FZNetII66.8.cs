@@ -33,7 +33,7 @@ namespace DBUtility.PhoneInterface
                     OrderBy = " ORDER BY Total  ASC";
                     break;
                 case "5":
-                    OrderBy = " ORDER BY price  ASC";
+                    OrderBy = " ORDER BY price DESC";
                     break;
                 case "6":
                     OrderBy = " ORDER BY price  ASC";
@@ -135,7 +135,8 @@ namespace DBUtility.PhoneInterface
                                                         AND A.Date<='" + EscapeSql(EndDate) + @"'  
                                                         AND P.TypeID LIKE  '" + EscapeSql(PTypeID_) + @"%'  
                                                         AND A.ETypeID LIKE '" + EscapeSql(ETypeID) + @"%'
-                                                        " + StrConverToWhereLikes("B.BranchID", STypeID_) + StrConverToWhereLikes("B.KTypeID", KTypeID_) + @"
+                                                        " + StrConverToWhereLikes("B.BranchID", STypeID_) + StrConverToWhereLikes("B.KTypeID", KTypeID_)
+                                                          + (string.IsNullOrEmpty(DTypeID_) ? "" : " AND A.DTypeID LIKE '" + EscapeSql(DTypeID_) + "%'") + @"
                                                 Group By SubString(B.bTypeID,1,len('" + EscapeSql(BTypeID_) + "')+"+j+@")   
                                        ) B On BT.TypeID=SubString(B.BTypeID,1,len('" + EscapeSql(BTypeID_) + "')+" + j + @") 
                                     WHERE  (BT.ParID ='" + EscapeSql(BTypeID_) + "' Or (BT.TypeID='" + EscapeSql(BTypeID_) + @"'  and BT.Sonnum='0')) and bt.usertype!='1' 
