@@ -52,10 +52,10 @@ namespace DBUtility.PhoneInterface
             string strSqlResultOne = " ,b.Colorid,b.SizeID";
             string strSqlResult = "";
             string strSqlResult1 = "";
-            string strJIOIN = "";
-            string strJOIN = "";
-            string strJOIN1 = "";
-            string strJOIN2 = "";
+            string strJIOIN = " LEFT JOIN SaleBillDataDetail B ON s.DlyOrder=b.DlyOrder ";
+            string strJOIN = " LEFT JOIN CommStockBillDataDetail B ON s.DlyOrder=b.DlyOrder ";
+            string strJOIN1 = " LEFT JOIN SendbilldataDetail B ON s.DlyOrder=b.DlyOrder ";
+            string strJOIN2 = " LEFT JOIN RetailBillDataDetail  B ON s.DlyOrder=b.DlyOrder ";
             string strJOIN3 = "";
             string strJOIN4 = "";
             string strGroupResult = "";
@@ -231,6 +231,7 @@ namespace DBUtility.PhoneInterface
                                                                                                                         WHERE  s.[DATE] between '" + BeginDate + "' and '" + EndDate + @"' AND s.BillType = 2 AND s.draft=2 AND s.redold = 'F'   
                                                                                                     ) a 
                                                                                                     left JOIN  ( SELECT ptypeid,price,branchid FROM ptypeprice WHERE PriceTypeId='CKCB'    ) b ON a.ptypeid=b.ptypeid  
+                                                                                                                        AND b.branchid=(CASE WHEN LEFT(a.branchid,5)='00001' THEN '' ELSE a.branchid END)  
                                                                                         ) T 
                                                                                         " + BtypeIdLimit + @"
                                                                                         WHERE     qty > 0    AND  t.BTypeID LIKE '" + BTypeID_ + "%' AND t.EtypeId LIKE '" + ETypeID + "%' " + SqlDtype + WhereSTypeID_ + WhereKTypeID_ + @" 
