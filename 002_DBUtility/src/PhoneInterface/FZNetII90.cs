@@ -460,7 +460,7 @@ namespace DBUtility.PhoneInterface
 
             // Types 4 and 66 skip the account lookup, so their PayMoneyAccount, atyeptotal and
             // FullName columns come out empty.
-            if (BillTypeID != "4" && BillTypeID != "66")
+            if (BillTypeID != "4" && BillTypeID != "66" && !string.IsNullOrEmpty(outTable))
             {
                 // Reads the distinct accounts paid on the bill, excluding the listed AtypeIds and
                 // zero totals. Totals are rounded to 2 decimals. They keep their sign for vchtype
@@ -1137,6 +1137,7 @@ namespace DBUtility.PhoneInterface
             KtypeID_ = SqlText(KtypeID_);
             KtypeID2_ = SqlText(KtypeID2_);
             PtypeID_ = SqlText(PtypeID_);
+            LoginID = SqlText(LoginID);
 
             if (BeginDate.Trim().Length != 0)
             {
@@ -1189,13 +1190,13 @@ namespace DBUtility.PhoneInterface
                 strSql.AppendLine(@" (select fullname from branch where branchid=a.branchid2) as bcfullname2,(select fullname from stock where typeid=a.ktypeid) as KTypeName, ");
                 strSql.AppendLine(@" (select fullname from stock where typeid=a.ktypeid2) as KType2Name,(select fullname from employee where typeid=a.etypeid) as efullname, ");
                 strSql.AppendLine(@" (select fullname from employee where typeid=a.inputno) as inputname,(select fullname from employee where typeid=a.inputno1) as inputname1, ");
-                strSql.AppendLine(@" (select fullname from employee where (a.vchtype<>230 and (typeid=a.inputno2 or typeid=a.inputno3)) or (a.vchtype=230 and typeid=a.inputno))  ");
+                strSql.AppendLine(@" (select top 1 fullname from employee where (a.vchtype<>230 and (typeid=a.inputno2 or typeid=a.inputno3)) or (a.vchtype=230 and typeid=a.inputno) order by case when typeid=a.inputno2 then 0 else 1 end)  ");
                 strSql.AppendLine(@" as inputname2,(select fullname from employee where typeid=a.inputno4) as inputname4,'' as billstate,Branch.FullName stypename  from dlyndx a left join Branch on Branch.BranchID=a.BranchId  inner join  ");
                 strSql.AppendLine(@" (select atypeid,vchcode,ptypeid,comment,custvalue1,custvalue2,custvalue3,custvalue4,custvalue5,custvalue6 from dlydata   ");
                 strSql.AppendLine(@" union all select atypeId,vchcode,ptypeid,comment,custvalue1,custvalue2,custvalue3,custvalue4,custvalue5,custvalue6 from bakdly) b   ");
                 // A document passes when either of its stocks is in the function's stock list, or
                 // when it has no KtypeId.
-                strSql.AppendLine(@" on a.vchcode=b.vchcode Where 1=1  and a.vchtype in (235,236,230,232,224)  and (exists(select 1 from FN_GetStockListOfBranchIni('00000','','') l  ");
+                strSql.AppendLine(@" on a.vchcode=b.vchcode Where 1=1  and a.vchtype in (235,236,230,232,224)  and (exists(select 1 from FN_GetStockListOfBranchIni('" + LoginID + @"','','') l  ");
                 strSql.AppendLine(@" where l.ktypeid=a.ktypeid OR l.ktypeid=a.ktypeid2) OR a.KtypeId = '' ) " + sqlwhere + " ");
                 // "Open" means draft 4, or draft 1 for types 230, 232 and 224.
                 strSql.AppendLine(@"  and (a.draft =4 or (a.vchtype in (230,232,224) and a.draft=1)) ");
@@ -1220,11 +1221,11 @@ namespace DBUtility.PhoneInterface
                 strSql.AppendLine(@"      from dlydata  union all select atypeId,vchcode,ptypeid,comment,custvalue1,custvalue2,custvalue3,custvalue4,custvalue5,custvalue6  ");
                 strSql.AppendLine(@"      from bakdly) b  on a.vchcode=b.vchcode left join Branch on Branch.BranchID=a.BranchId left join Branch hh on hh.BranchID=a.BranchId2     ");
                 strSql.AppendLine(@" left join VchType on a.VchType=VchType.VchType Where 1=1  and a.vchtype in (  ");
-                strSql.AppendLine(@"         235,236,230,232,224)  and (exists(select 1 from FN_GetStockListOfBranchIni('00000','','') l where l.ktypeid=a.ktypeid OR    ");
+                strSql.AppendLine(@"         235,236,230,232,224)  and (exists(select 1 from FN_GetStockListOfBranchIni('" + LoginID + @"','','') l where l.ktypeid=a.ktypeid OR    ");
                 // "Completed" means draft 2, redold 'F' and checkandaccept 0 or 1. Type 230 is
                 // also included at checkandaccept 2.
                 strSql.AppendLine(@"         l.ktypeid=a.ktypeid2) OR a.KtypeId = '' ) " + sqlwhere + " and ((a.checkandaccept=1     ");
-                strSql.AppendLine(@"       ) or a.checkandaccept=0) and (a.draft =2 and a.CheckAndAccept<>2    ");
+                strSql.AppendLine(@"       ) or a.checkandaccept=0 or (a.checkandaccept=2 and a.vchtype=230)) and (a.draft =2 and a.CheckAndAccept<>2    ");
                 strSql.AppendLine(@"       and redold='F' or (a.draft =2 and a.CheckAndAccept=2 and redold='F' and a.vchtype = 230))   ");
             }
 
