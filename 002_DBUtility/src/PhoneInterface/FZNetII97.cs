@@ -55,8 +55,8 @@ namespace DBUtility.PhoneInterface
 
 
              // Chooses the detail table that the account lookup and the kk subquery read from. An
-             // unlisted type leaves tablename empty, which produces an incomplete FROM clause in
-             // those queries.
+             // unlisted type leaves tablename empty; the account lookup is then skipped, and the
+             // kk subquery would have an incomplete FROM clause.
              if (BillTypeID == "11" || BillTypeID == "8" || BillTypeID == "45" || BillTypeID == "24")
              {
                  tablename = "SalebillA";
@@ -110,13 +110,13 @@ namespace DBUtility.PhoneInterface
              string atypename = "";
 
              // Types 4 and 66 never run the account lookup.
-             if (BillTypeID != "4" && BillTypeID != "66")
+             if (BillTypeID != "4" && BillTypeID != "66" && tablename != "")
              {
                  // Lists the distinct payment accounts of one bill with their totals. Types 12 and
                  // 100 keep the sign of Total; other types use the absolute value. The fixed
                  // account IDs and zero totals are excluded, and for Wooldraft only rows with
                  // VipCardID=0 count.
-                 string getatypes = string.Format("select DISTINCT a.AtypeId,CASE WHEN (a.vchtype = '12' OR a.vchtype = '100') THEN  CAST(a.Total AS DECIMAL(20, 2)) ELSE ABS(CAST(a.Total AS DECIMAL(20, 2))) END  Total,b.fullname from {0} a,atype b where   a.BranchId=b.BranchID AND a.atypeid=b.typeid and vchcode='{1}'  AND  {2} AtypeId<>'0000100001' AND a.Total<>'0'  AND AtypeId<>'0000300001' AND AtypeId<>'0000100005' AND AtypeId<>'0000400001' and AtypeId<>'0000200001'  AND AtypeId<>'000030000200004'  " + Wooldraftwhere + "", tablename, BillNumberID, moneywhere);
+                 string getatypes = string.Format("select DISTINCT a.AtypeId,CASE WHEN (a.vchtype = '12' OR a.vchtype = '100') THEN  CAST(a.Total AS DECIMAL(20, 2)) ELSE ABS(CAST(a.Total AS DECIMAL(20, 2))) END  Total,b.fullname from {0} a,atype b where   a.BranchId=b.BranchID AND a.atypeid=b.typeid and vchcode in ({1})  AND  {2} AtypeId<>'0000100001' AND a.Total<>'0'  AND AtypeId<>'0000300001' AND AtypeId<>'0000100005' AND AtypeId<>'0000400001' and AtypeId<>'0000200001'  AND AtypeId<>'000030000200004'  " + Wooldraftwhere + "", tablename, BillNumberID, moneywhere);
                  DataTable dttel = new DataTable();
                  dttel = DBManager.SQLDBManger.getDbHelper(DbName).sql_table(getatypes, dttel);
 
@@ -198,10 +198,10 @@ namespace DBUtility.PhoneInterface
                          strSQL.AppendLine(" from Dlyndx a  LEFT JOIN VipCards ON CardID=a.VipCardID left join Branch on Branch.BranchID=a.BranchId  left join Department e on a.DTypeId=e.typeid left join employee b on a.InputNo=b.typeId    ");
 
                          strSQL.AppendLine(" left join Stock d2 on a.ktypeid=d2.typeId left join btype c on a.btypeid=c.typeId left join Stock d on a.ktypeid2=d.typeId  left join employee f on f.typeid=a.etypeid  ");
-                         strSQL.AppendLine("  left join  (select vchcode,AtypeId,UserCode,FullName,gg.total atyeptotal from (select vchcode,AtypeId,total from  " + tablename + " where  ");
+                         strSQL.AppendLine("  left join  (select vchcode,MAX(AtypeId) AtypeId,MAX(UserCode) UserCode,MAX(FullName) FullName,MAX(gg.total) atyeptotal from (select vchcode,AtypeId,total from  " + tablename + " where  ");
                          strSQL.AppendLine("  UsedType='2')gg  ");
 
-                         strSQL.AppendLine(" left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode,AtypeId,UserCode,FullName,gg.total)kk     ");
+                         strSQL.AppendLine(" left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode)kk     ");
 
                          strSQL.AppendLine("  on kk.Vchcode=a.Vchcode ");
                          strSQL.AppendLine(" left join AuditingBill ab on ab.VchCode=a.VchCode");
@@ -226,7 +226,7 @@ namespace DBUtility.PhoneInterface
                          strSQL.AppendLine(" LEFT JOIN (SELECT SUM(Total) BillTotal,Vchcode BillID FROM DlyNtf GROUP BY Vchcode )T ON t.BillID=a.Vchcode");
                          // OgnVchCode is cast to BIGINT to compare with VchCode. A non-numeric
                          // OgnVchCode in Dlyndx makes this cast fail.
-                         strSQL.AppendLine(" LEFT JOIN (SELECT CAST(OgnVchCode AS BIGINT) SourceBillID From DlyNdx ) dly on dly.SourceBillID=a.VchCode");
+                         strSQL.AppendLine(" LEFT JOIN (SELECT DISTINCT CAST(OgnVchCode AS BIGINT) SourceBillID From DlyNdx ) dly on dly.SourceBillID=a.VchCode");
 
                          strSQL.AppendLine(" left join Stock d2 on a.ktypeid2 = d2.typeId left join btype c on a.btypeid = c.typeId left join Stock d on a.ktypeid = d.typeId  left join employee f on f.typeid = a.etypeid   left join Branch br on br.BranchID = a.BranchId2");
 
@@ -248,10 +248,10 @@ namespace DBUtility.PhoneInterface
                          strSQL.AppendLine(" from Dlyndx a  LEFT JOIN VipCards ON CardID=a.VipCardID left join Branch on Branch.BranchID=a.BranchId  left join Department e on a.DTypeId=e.typeid left join employee b on a.InputNo=b.typeId    ");
 
                          strSQL.AppendLine(" left join Stock d2 on a.ktypeid2=d2.typeId left join btype c on a.btypeid=c.typeId left join Stock d on a.ktypeid=d.typeId  left join employee f on f.typeid=a.etypeid   left join Branch br on br.BranchID=a.BranchId2 ");
-                         strSQL.AppendLine("  left join  (select vchcode,AtypeId,UserCode,FullName,gg.total atyeptotal from (select vchcode,AtypeId,total from  " + tablename + " where  ");
+                         strSQL.AppendLine("  left join  (select vchcode,MAX(AtypeId) AtypeId,MAX(UserCode) UserCode,MAX(FullName) FullName,MAX(gg.total) atyeptotal from (select vchcode,AtypeId,total from  " + tablename + " where  ");
                          strSQL.AppendLine("  UsedType='2')gg  ");
 
-                         strSQL.AppendLine(" left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode,AtypeId,UserCode,FullName,gg.total)kk     ");
+                         strSQL.AppendLine(" left join Atype      on  Atype.TypeID=AtypeId     and UserCode is not null group by vchcode)kk     ");
 
                          strSQL.AppendLine("  on kk.Vchcode=a.Vchcode ");
                          strSQL.AppendLine(" left join AuditingBill ab on ab.VchCode=a.VchCode");
@@ -316,9 +316,9 @@ namespace DBUtility.PhoneInterface
                      strSQL.AppendLine("  case when a.VchType='211' then s2.fullname else  isnull(d.fullname,'') end AS KTypeName,");
                      strSQL.AppendLine(" case when a.VchType='211' then a.KtypeId  else a.ktypeid2 end kTypeID2_,");
                      strSQL.AppendLine(" case when a.VchType='211' then isnull(d.fullname,'') else  s2.fullname end KTypeName2, ");
-                     // This subquery must return at most one row per bill. It filters by the whole
-                     // BillNumberID list and type, not by the outer row.
-                     strSQL.AppendLine(" (select ac.fullname  from BakDly c,atype ac where c.vchcode in(" + BillNumberID + ") and c.vchtype='" + BillTypeID + "' and c.atypeid=ac.typeid and c.usedtype='2' ) as PayMoneyAccount1, ISNULL(a.comment,'') AS  Commnet, ISNULL(a.summary,'') AS Explain, ISNULL(a.Number,'') AS BillCode, CONVERT(varchar(10),a.date,121) billdate,     ");
+                     // This subquery must return at most one row per bill. It filters by the outer
+                     // row's bill and the type, and takes the first matching account.
+                     strSQL.AppendLine(" (select top 1 ac.fullname  from BakDly c,atype ac where c.vchcode=a.vchcode and c.vchtype='" + BillTypeID + "' and c.atypeid=ac.typeid and c.usedtype='2' ) as PayMoneyAccount1, ISNULL(a.comment,'') AS  Commnet, ISNULL(a.summary,'') AS Explain, ISNULL(a.Number,'') AS BillCode, CONVERT(varchar(10),a.date,121) billdate,     ");
                      strSQL.AppendLine("  CASE WHEN Cast(abs(g.qty)  as int)= abs(g.qty)  THEN Cast(Cast(abs(g.qty)  as decimal(20,8)) as varchar(2000))  ELSE Cast(Cast(abs(g.qty)  as decimal(20,8)) as varchar(2000)) END as SumQty,    ");
                      strSQL.AppendLine("  CASE WHEN Cast( abs(g.Total) as int)= abs(g.Total) THEN Cast(Cast( abs(g.Total) as decimal(20,8)) as varchar(2000))  ELSE Cast(Cast(abs(g.Total) as decimal(20,8)) as varchar(2000)) END as SumTotal,    ");
                      strSQL.AppendLine("  CASE WHEN Cast( abs(h.YouHui) as int)= abs(h.YouHui) THEN Cast(Cast( abs(h.YouHui) as decimal(20,8)) as varchar(2000))  ELSE Cast(Cast(abs(h.YouHui) as decimal(20,8)) as varchar(2000)) END  as FreeTotal ,  ");
@@ -567,18 +567,18 @@ namespace DBUtility.PhoneInterface
                          {
                              if (i == 0)
                              {
-                                 // In the multi-branch case, both sides of each OR test BranchID;
-                                 // BranchID2 is checked only in the single-branch and empty cases
+                                 // In the multi-branch case, each OR group tests BranchID and
+                                 // BranchID2, as in the single-branch and empty cases
                                  // above.
-                                 BranchIDin = BranchIDin + "  And ( (a.BranchID like '" + BranchIDs[i] + "%' or a.BranchID like '" + BranchIDs[i] + "%' )  ";
+                                 BranchIDin = BranchIDin + "  And ( (a.BranchID like '" + BranchIDs[i] + "%' or a.BranchID2 like '" + BranchIDs[i] + "%' )  ";
                              }
                              else if (i == (BranchIDs.Length - 1))
                              {
-                                 BranchIDin = BranchIDin + "  or ( a.BranchID like '" + BranchIDs[i] + "%'or a.BranchID like '" + BranchIDs[i] + "%')  ) ";
+                                 BranchIDin = BranchIDin + "  or ( a.BranchID like '" + BranchIDs[i] + "%'or a.BranchID2 like '" + BranchIDs[i] + "%')  ) ";
                              }
                              else
                              {
-                                 BranchIDin = BranchIDin + "  or ( a.BranchID like '" + BranchIDs[i] + "%' or a.BranchID like '" + BranchIDs[i] + "%' )  ";
+                                 BranchIDin = BranchIDin + "  or ( a.BranchID like '" + BranchIDs[i] + "%' or a.BranchID2 like '" + BranchIDs[i] + "%' )  ";
                              }
                          }
                      }
