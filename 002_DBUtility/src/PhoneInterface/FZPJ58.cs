@@ -49,16 +49,16 @@ namespace DBUtility.PhoneInterface
                     string iDate = dt.Rows[0]["IssueDate"].ToString();
                     string sDate = dt.Rows[0]["StopDate"].ToString();
                 }
-                // This compares stored barcodes with the product's TypeID, not with the barcode
-                // that was sent. Deleted rows are not filtered out here.
-                sql = " SELECT COUNT(*) num FROM ptype WHERE BarCode='" + SqlText(UPback.PTypeID_) + "' and TypeID!='" + SqlText(UPback.PTypeID_) + "'  ";
+                // This compares stored barcodes with the barcode that was sent. Deleted rows are
+                // not filtered out here.
+                sql = " SELECT COUNT(*) num FROM ptype WHERE BarCode='" + SqlText(UPback.Barcode) + "' and TypeID!='" + SqlText(UPback.PTypeID_) + "'  ";
                 dt = da.Query(sql).Tables[0];
-                if (int.Parse(dt.Rows[0][0].ToString()) > 0)
+                if (!string.IsNullOrEmpty(UPback.Barcode) && int.Parse(dt.Rows[0][0].ToString()) > 0)
                 {
                     return "商品条码重复!";
                 }
                 // These calls use ToString, so a null UserCode, FullName or Barcode throws here.
-                // The outer catch then returns "SUC" without anything further being written.
+                // The outer catch then returns "FAI" without anything further being written.
                 if (UPback.UserCode.ToString() != "")
                 {
                     sql = " UPDATE ptype SET UserCode='" + SqlText(UPback.UserCode) + "'   WHERE TypeID='" + SqlText(UPback.PTypeID_) + "' ";
@@ -179,10 +179,14 @@ namespace DBUtility.PhoneInterface
                     // This rewrites every listed column from the request, even empty ones, so
                     // fields the app leaves blank are cleared. Name is set from NamePy.
                     string sql1 = @"update ptype set Issuedate='" + SqlText(UPback.Issuedate) + "',btypeid1='" + SqlText(UPback.BTypeID_) + "',FullName='" + SqlText(UPback.FullName) + "', FORMATID='" + formatid + "', Name='" + SqlText(UPback.NamePy) + "',UserCode='" + SqlText(UPback.UserCode) + "',Standard='" + SqlText(UPback.Standard) + "',Type='" + SqlText(UPback.Type) + "',Area='" + SqlText(UPback.Area) + "',Comment='" + SqlText(UPback.Comment) + "', namepy='" + SqlText(UPback.NamePy) + "', Barcode='" + SqlText(UPback.Barcode) + "', sizegroupid='" + SqlText(UPback.Sizegroupid) + "', ColorIdList='" + SqlText(UPback.ColorIdList) + "', SizeIdList='" + SqlText(UPback.SizeIdList) + "'  where TypeID='" + SqlText(UPback.PTypeID_) + "'";
-                    da.ExcueNoQuery(sql1);
+                    if (da.ExcueNoQuery(sql1) < 0)
+                    {
+                        return "FAI";
+                    }
                 }
                 catch
                 {
+                    throw;
                 }
                 // Later steps act only when exactly one product matches both the new user code and
                 // the full name. Its typeid (dt2) is the key for the color, size, barcode and
@@ -224,6 +228,7 @@ namespace DBUtility.PhoneInterface
                         }
                         catch
                         {
+                            throw;
                         }
                     }
                     try
@@ -387,6 +392,7 @@ namespace DBUtility.PhoneInterface
             }
             catch
             {
+                return "FAI";
             }
             return "SUC";
         }
