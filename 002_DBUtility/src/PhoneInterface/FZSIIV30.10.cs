@@ -136,7 +136,7 @@ namespace DBUtility.PhoneInterface
                                                 SELECT CONVERT(varchar(10),A.Date,121) AS BillDate,BT.TypeId AS BTypeID_,BT.UserCode AS BTypeCode,BT.FullName as BTypeName, P.TypeID AS PTypeID_,P.UserCode as PTypeCode,P.FullName as PTypeName,
                                                         '' Type,  P.Unit1 as Unit, D.ColorID,D.Name Color,E.SizeID,E.Name Size, Cast(SUM(-c.Qty) as decimal(18,8))  as Qty, 
                                                         case when sum(-b.qty)=0  then '0' else case WHEN Cast(sum(-B.SaleMoney)/sum(-B.qty) as int)=sum(-B.SaleMoney)/sum(-B.qty) THEN Cast(Cast(sum(-B.SaleMoney)/sum(-B.qty) as decimal(18,8)) as varchar(20))  ELSE Cast(Cast(sum(-B.SaleMoney)/sum(-B.qty) as decimal(18,8)) as varchar(20)) end END as Price,
-                                                        Cast(sum(-c.SaleMoney)  as decimal(18,8)) as Total,-Sum(B.DiscountTotal)+SUM(B.CostTotal) MTotal,CASE WHEN sum(-c.SaleMoney) =0 THEN 0 ELSE  cast((-Sum(B.DiscountTotal)+SUM(B.CostTotal))/(sum(-c.SaleMoney) )*100 as dec(18,8))  end AS  MlRate 
+                                                        Cast(sum(-c.SaleMoney)  as decimal(18,8)) as Total,-Sum(B.DiscountTotal*CAST(c.Qty AS decimal(28,8))/NULLIF(B.Qty,0))+SUM(c.CostTotal) MTotal,CASE WHEN sum(-c.SaleMoney) =0 THEN 0 ELSE  cast((-Sum(B.DiscountTotal*CAST(c.Qty AS decimal(28,8))/NULLIF(B.Qty,0))+SUM(c.CostTotal))/(sum(-c.SaleMoney) )*100 as dec(18,8))  end AS  MlRate 
                                                 FROM Dlyndx A
                                                             INNER JOIN DlyData B ON  A.vchcode=B.vchcode
                                                             INNER JOIN DlyDataDetail C ON B.Vchcode =C.Vchcode  AND B.DlyOrder =C.DlyOrder 
@@ -209,6 +209,15 @@ namespace DBUtility.PhoneInterface
             {
                 strWhere2 = "   left join   Belrator_KRight WK  on  Wk.RightID=gs.ktypeid  ";
                 strWhere4 = "   and WK.Etypeid='" + SqlText(LoginID) + "'  ";
+            }
+
+            if (!string.IsNullOrEmpty(STypeID_))
+            {
+                strWhere3 = " and stock.BranchID in (" + SqlInList(STypeID_) + ") ";
+            }
+            else if (LoginID != "00000" && SNum != "1")
+            {
+                strWhere3 = " and stock.BranchID IN (SELECT RightID FROM  Belrator_SRight WHERE Etypeid='" + SqlText(LoginID) + "') ";
             }
 
             strSql.Append("  Select    stock.TypeID  KTypeID_,stock.FullName KTypeName,Cast(sum(gss.total)  as decimal(18,8)) Total,   Cast(sum(gss.Qty)  as decimal(18,8))  Qty, P.TypeID as PTypeID_,P.ParID as ParID_,P.sonnum as Sonnum,p.UserCode as BarCode,P.FullName as PTypeName,c.ColorID,c.Name AS ColorName,s.SizeId,s.Name as SizeName, P.Unit1 as  Unit,    ");
