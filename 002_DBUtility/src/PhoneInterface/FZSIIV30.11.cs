@@ -481,7 +481,7 @@ namespace DBUtility.PhoneInterface
 
             string CmdText = @"SELECT  p.typeid AS ptypeid,p.SonNum,d.qty1 OrderQty,d.qty2 OrderToQty,d.Total OrderTotal, isnull(NotToQty,0) NotToQty,
                                             CASE WHEN ( ( d.qty2 - d.qty1 ) >= 0 ) THEN 0  ELSE d.qty1 - d.qty2 END AS qty3 ,G.qty AS Stockqty,CosTTotal StockTotal, 
-                                            CAST(d.qty2/(CASE d.qty1 WHEN 0 THEN 0 ELSE d.qty1 END)*100 as dec(18,2)) CompleteRate,p.Unit1 Unit,p.FullName PFullName,p.UserCode PUserCode 
+                                            CAST(d.qty2/(CASE d.qty1 WHEN 0 THEN NULL ELSE d.qty1 END)*100 as dec(18,2)) CompleteRate,p.Unit1 Unit,p.FullName PFullName,p.UserCode PUserCode 
                                     FROM   PType P
                                                 " + GetLimitSqlStr(PNum, "PNum", "P.typeId", LoginID) + @"
                                                 LEFT JOIN ( 
@@ -560,7 +560,7 @@ namespace DBUtility.PhoneInterface
             string CmdText = @"SELECT   p.ptypeid AS ptypeid,ISNULL(qty1, 0) AS  OrderQty,ISNULL(qty2, 0) AS  OrderToQty,ISNULL(total, 0) AS  OrderTotal,
                                                 ISNULL(d.qty1 - d.qty2, 0) AS qty3,ISNULL(G.qty, 0) AS Stockqty, isnull(NotToQty,0) NotToQty,CosTTotal StockTotal,   G.qty,p.Unit,p.PFullName,p.PUserCode,
                                                 s.SizeId,s.Name SizeName,s.BarCode SizeCode,c.ColorID,c.Name ColorName,c.BarCode ColorCode,
-                                                cast(d.qty2/(case d.qty1 when 0 then 0 else d.qty1 end)*100 as dec(18,2)) CompleteRate
+                                                cast(d.qty2/(case d.qty1 when 0 then null else d.qty1 end)*100 as dec(18,2)) CompleteRate
                                     FROM  ( 
                                                         SELECT    typeid ptypeid,   ps.sizeid,pc.colorid,porder,pa.Unit1 Unit,pa.FullName PFullName,pa.UserCode PUserCode
                                                         FROM     PType Pa
