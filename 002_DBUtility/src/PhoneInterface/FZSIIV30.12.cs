@@ -199,7 +199,7 @@ namespace DBUtility.PhoneInterface
             dts = db.QueryTable(sql);
 
             //total_Qty
-            sql = "SELECT Ptypeid PTypeID_, a.ktypeid KTypeID_,s.FullName KTypeName,c.Qty AS Qty, c.total total , sizeid, colorid " +
+            sql = "SELECT Ptypeid PTypeID_, a.ktypeid KTypeID_,s.FullName KTypeName,SUM(c.Qty) AS Qty, SUM(c.total) total , sizeid, colorid " +
                            "\r\n                           FROM  GoodsStocks a  " +
                            "\r\n                                    INNER JOIN Goodsstockdetail c ON a.OrderId = c.OrderId  " +
                            "\r\n                                    INNER JOIN stock s ON s.TypeID=a.KtypeId  " +
@@ -207,7 +207,7 @@ namespace DBUtility.PhoneInterface
                            "\r\n                                    " + privilege_P + privilege_K + privilege_S + "" +
                            "\r\n                           WHERE   EXISTS (SELECT 1 from stock b,ptype p WHERE a.KtypeId = b.typeId AND a.ptypeid = p.typeid) " +
                            "\r\n                                        " + condition + condition_switch + condition_ak +
-                           "\r\n                           GROUP BY \tPtypeid, a.ktypeid,s.FullName,c.Qty , c.total  , sizeid, colorid " +
+                           "\r\n                           GROUP BY \tPtypeid, a.ktypeid,s.FullName , sizeid, colorid " +
                            "\r\n                           ORDER BY ptypeid, sizeid, colorid\t ";
             // 添加颜色与尺码维度
             kdt = db.QueryTable(sql);
@@ -391,7 +391,7 @@ namespace DBUtility.PhoneInterface
                     + Searchstr + "%'  or  a.FullName  like '%" + Searchstr + "%'  )";
             }
 
-            if (UserJurisP == "1" || Snum == "0")
+            if (UserJurisP == "1")
             {
                 if (Adminuser != "1")
                 {
@@ -579,7 +579,15 @@ namespace DBUtility.PhoneInterface
                     + "%' or a.UserCode like '%" + SearchStr + "%' or a.FullName like '%" + SearchStr + "%')";
             }
 
-            getSql = "Select TypeID as TypeID,Parid,UserCode,FullName,Sonnum,Leveal From Employee a where  stop='0'  and  " + strWhere;
+            if (UserJurisP == "1" && Adminuser != "1" && Enum != "1")
+            {
+                getSql = "Select TypeID as TypeID,Parid,UserCode,FullName,Sonnum,Leveal From Employee a join Belrator_ERight b on a.typeid=b.RightID where  a.stop='0'  and  " + strWhere
+                    + " and b.Etypeid='" + loginid + "' and (b.RState='2' or b.RState='1')";
+            }
+            else
+            {
+                getSql = "Select TypeID as TypeID,Parid,UserCode,FullName,Sonnum,Leveal From Employee a where  stop='0'  and  " + strWhere;
+            }
 
             Dictionary<string, object> parameter = new Dictionary<string, object>();
             parameter["isNeedPaging"] = true;
