@@ -23,7 +23,7 @@ namespace DBUtility.PhoneInterface
 	                                                SELECT Vchcode,Date CreateDate FROM dbo.DlyNdx WHERE VchType={1}
 		                                                UNION ALL
 	                                                SELECT Vchcode,OrderTime CreateDate FROM dbo.DlyNdxOrder WHERE VchType={1}
-                                                ) T2 ON T.VchCode=T2.Vchcode;", json.BillNumberD, json.BillType);
+                                                ) T2 ON T.VchCode=T2.Vchcode;", "'" + SqlValue(json.BillNumberD) + "'", "'" + SqlValue(json.BillType) + "'");
             sql += @"SELECT a.AuditingDescription AS StepName,CASE WHEN ISNULL(d.FullName,'')='' THEN '管理员' ELSE ISNULL(d.FullName,'') END as UserName,
                                                     CASE c.AuditingType WHEN 1 THEN '顺序审核' WHEN 2 THEN '任意审核' WHEN 3 THEN '会签审核' END AS AudiType,a.AuditingStep,
                                                     ISNULL(dep.FullName,'') DeptName,a.ETypeID
@@ -31,7 +31,7 @@ namespace DBUtility.PhoneInterface
                                                     INNER JOIN dbo.AuditingFlowSet c ON a.AuditingID = c.AuditingID 
                                                     LEFT JOIN dbo.Employee d ON a.ETypeID = d.TypeId
                                                     LEFT JOIN dbo.Department dep ON d.Dtypeid=dep.TypeId
-                                            WHERE EXISTS(SELECT 1 FROM dbo.AuditingBill b WHERE b.VchCode =" + json.BillNumberD + @" AND a.AuditingID = b.AuditingID)
+                                            WHERE EXISTS(SELECT 1 FROM dbo.AuditingBill b WHERE b.VchCode ='" + SqlValue(json.BillNumberD) + @"' AND a.AuditingID = b.AuditingID)
                                             ORDER BY a.AuditingStep";
             return dbhelper.Query(sql);
         }
@@ -251,7 +251,7 @@ namespace DBUtility.PhoneInterface
         public override DataTable GetCheckBillDetail(GetCheckBillDetail json)
         {
             StringBuilder sql = new StringBuilder();
-            string  billNumberID = json.BillNumberID;
+            string  billNumberID = SqlInList(json.BillNumberID);
             #region 欧单
             if (json.BillTypeID == "7" || json.BillTypeID == "8" || json.BillTypeID == "211" || json.BillTypeID == "221")
             {
@@ -260,7 +260,7 @@ namespace DBUtility.PhoneInterface
                                                                             bdtil.colorid, Color.name ColorName, bdtil.sizeid,size.name SizeName, a.Comment  
                                                                       FROM BakDlyOrder a  
                                                                             LEFT JOIN BakDlyOrderDetail  bdtil on bdtil.DlyOrder= a.DlyOrder  
-                                                                            LEFT JOIN Color on color.ColorID=a.ColorId left join size on size.SizeId=bdtil.SizeID   left join Stock  s on s.typeid =a.ktypeid  
+                                                                            LEFT JOIN Color on color.ColorID=bdtil.ColorID left join size on size.SizeId=bdtil.SizeID   left join Stock  s on s.typeid =a.ktypeid  
                                                                             LEFT JOIN 
                                                                                 (
                                                                                     SELECT WBL.OrderID,SUM(WBL.PDAQty*WBL.UintRate) AS BaseCheckQty,wbl.ColorID,WBL.SizeID
