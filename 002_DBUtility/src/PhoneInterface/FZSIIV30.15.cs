@@ -144,14 +144,14 @@ namespace DBUtility.PhoneInterface
                                                     AND b.UsedType <> 0
 		                                            AND b.Date>='{0}'
 		                                            AND b.date<='{1}'
-		                                              {2}  {3}
+		                                              {6}  {3}
                                                     AND LEFT(b.atypeid, 5) = '00004'
                                                     AND b.atypeid NOT LIKE '0000400001%'
                                                     AND b.atypeid NOT LIKE '0000400002%'
                                             Group by b.BranchID
                                         ) moneys on br.BranchID=moneys.BranchID
                                     Where   br.Sonnum=0  {2}  {4}
-                                    ", EscapeLiteral(json.BeginDate), EscapeLiteral(json.EndDate), StrConverToWhereLikes("br.BranchId",json.STypeID_), EtypeId, WhereCashMoney,Rights);
+                                    ", EscapeLiteral(json.BeginDate), EscapeLiteral(json.EndDate), StrConverToWhereLikes("br.BranchId",json.STypeID_), EtypeId, WhereCashMoney,Rights, BtypeWhere);
 
             #endregion
             //汇总
@@ -486,6 +486,12 @@ namespace DBUtility.PhoneInterface
                 List<object> obj = sqlDb.ParameterSplit(json.STypeID);
                 ParaList.AddRange(obj[1] as List<System.Data.SqlClient.SqlParameter>);
                 SubWhere = " and b.BranchId  in(" + obj[0].ToString() + ")";
+                GetUserPower(json.DbName, json.LoginID, ref PNum, ref BNum, ref KNum, ref ANum, ref SNum, ref ENum);
+                if (SNum != "1")
+                {
+                    SubWhere += " and b.BranchId  in ( SELECT  RightID FROM  Belrator_SRight WHERE Etypeid=@LoginID )";
+                    ParaList.Add(new System.Data.SqlClient.SqlParameter("@LoginID", json.LoginID ?? ""));
+                }
             }
 
             //默认查询前一个月
@@ -528,6 +534,12 @@ namespace DBUtility.PhoneInterface
                 List<object> obj = sqlDb.ParameterSplit(json.STypeID);
                 ParaList.AddRange(obj[1] as List<System.Data.SqlClient.SqlParameter>);
                 SubWhere = " and b.BranchId  in(" + obj[0].ToString() + ")";
+                GetUserPower(json.DbName, json.LoginID, ref PNum, ref BNum, ref KNum, ref ANum, ref SNum, ref ENum);
+                if (SNum != "1")
+                {
+                    SubWhere += " and b.BranchId  in ( SELECT  RightID FROM  Belrator_SRight WHERE Etypeid=@LoginID )";
+                    ParaList.Add(new System.Data.SqlClient.SqlParameter("@LoginID", json.LoginID ?? ""));
+                }
             }
 
             //默认查询前一个月
@@ -569,6 +581,12 @@ namespace DBUtility.PhoneInterface
                 List<object> obj = sqlDb.ParameterSplit(json.STypeID);
                 ParaList.AddRange(obj[1] as List<System.Data.SqlClient.SqlParameter>);
                 SubWhere = " and b.BranchId  in(" + obj[0].ToString() + ")";
+                GetUserPower(json.DbName, json.LoginID, ref PNum, ref BNum, ref KNum, ref ANum, ref SNum, ref ENum);
+                if (SNum != "1")
+                {
+                    SubWhere += " and b.BranchId  in ( SELECT  RightID FROM  Belrator_SRight WHERE Etypeid=@LoginID )";
+                    ParaList.Add(new System.Data.SqlClient.SqlParameter("@LoginID", json.LoginID ?? ""));
+                }
             }
 
             //默认查询前一个月
@@ -613,6 +631,12 @@ namespace DBUtility.PhoneInterface
                 List<object> obj = sqlDb.ParameterSplit(json.STypeID);
                 ParaList.AddRange(obj[1] as List<System.Data.SqlClient.SqlParameter>);
                 SubWhere = " and b.BranchId  in(" + obj[0].ToString() + ")";
+                GetUserPower(json.DbName, json.LoginID, ref PNum, ref BNum, ref KNum, ref ANum, ref SNum, ref ENum);
+                if (SNum != "1")
+                {
+                    SubWhere += " and b.BranchId  in ( SELECT  RightID FROM  Belrator_SRight WHERE Etypeid=@LoginID )";
+                    ParaList.Add(new System.Data.SqlClient.SqlParameter("@LoginID", json.LoginID ?? ""));
+                }
             }
 
             //默认查询前一个月
