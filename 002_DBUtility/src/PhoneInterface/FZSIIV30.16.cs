@@ -207,7 +207,7 @@ namespace DBUtility.PhoneInterface
             }
             #endregion
             string sql = @" SELECT TOP 5 SUM(Qty) SumQty,SUM(Total) SumTotal,s.TypeID KTypeID,s.UserCode KTypeCode,s.FullName KTypeName,
-                                                ISNULL( CAST(SUM(Total) / NULLIF((SELECT  ISNULL(SUM(Total), 1) SumAllTotal FROM GoodsStocks a  INNER JOIN Stock s ON s.TypeID = a.KtypeId  "+stype+@" ) * 100,0) AS DECIMAL(18, 8)),0) Percentage
+                                                ISNULL( CAST(SUM(Total) * 100 / NULLIF((SELECT  ISNULL(SUM(Total), 1) SumAllTotal FROM GoodsStocks a  INNER JOIN Stock s ON s.TypeID = a.KtypeId  "+stype+@" ),0) AS DECIMAL(18, 8)),0) Percentage
                                         FROM    GoodsStocks a
                                                 INNER JOIN Stock s ON s.TypeID = a.KtypeId "+stype+ @"
                                         GROUP BY s.TypeID,s.UserCode,s.FullName
