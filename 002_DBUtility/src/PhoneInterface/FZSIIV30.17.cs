@@ -264,7 +264,7 @@ namespace DBUtility.PhoneInterface
                                         @Etypeid = '" + EscapeSql(userTypeID) + @"' -- varchar(50)";
 
             DataTable dt = SQLDBManger.getDbHelper(dbName).Query(sqlCommon).Tables[0];
-            return true;
+            return (dt != null && dt.Rows[0][0].ToString() == "1") ? true : false;
         }
 
         public override bool SubmitSendBillCheck(Model.JsonClass.ReqJsonSubmitSendBillCheck json)
@@ -343,7 +343,7 @@ namespace DBUtility.PhoneInterface
                 case "CheckBill":
                     if (!string.IsNullOrEmpty(json.PTypeID)) //根据商品条件缩小
                     {
-                        strWhere += " AND  a.vchcode IN ( Select a.Vchcode from DlyNdx a,bakdly b WHERE a.Vchcode=b.Vchcode and a.vchtype in (235,236,230,232,224) and b.PtypeId like '" + EscapeSql(json.PTypeID) + "%' " + strWhere + "  )";
+                        strWhere += " AND  a.vchcode IN ( Select a.Vchcode from DlyNdx a,bakdly b WHERE a.Vchcode=b.Vchcode and a.vchtype in (212,215,218,230) and b.PtypeId like '" + EscapeSql(json.PTypeID) + "%' " + strWhere + "  )";
                     }
 
                     if (json.CheckState == "0")//暂存
