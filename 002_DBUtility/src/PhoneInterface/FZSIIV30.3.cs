@@ -86,7 +86,7 @@ namespace DBUtility.PhoneInterface
             try
             {
                 IDataParameter[] para = new IDataParameter[2];
-                para[0] = new SqlParameter("@SysType", '1');
+                para[0] = new SqlParameter("@SysType", "1");
                 para[1] = new SqlParameter("@XiWaMaxNum", strWhere);
                 Dictionary<string, object> di = new Dictionary<string, object>();
                 // Refreshes unit prices before the product rows are read. Any failure is
