@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using System.Data;
 
+using System.Globalization;
 using System.Text;
 
 namespace DBUtility.PhoneInterface
@@ -145,9 +146,9 @@ namespace DBUtility.PhoneInterface
             sb.Append(" and P.TypeID LIKE '" + EscapeSqlValue(PTypeID_) + "%'  and BT.TypeID  Like  '" + EscapeSqlValue(BTypeID_) + "%'   ");
             sb.Append("  And A.KTypeID like '" + EscapeSqlValue(KTypeID_) + "%' and A.ETypeID like  '" + EscapeSqlValue(ETypeID) + "%'    ");
             sb.Append(" GROUP BY  P.TypeID,P.UserCode,P.FullName, ");
-            // Qty is built as varchar above, so it is cast back to a number here. Without the cast
-            // the rows would sort as text.
-            sb.Append(" P.Unit1, D.ColorID,D.Name,E.SizeID,E.Name,  BT.TypeId,BT.UserCode,BT.FullName order by cast(Qty as DECIMAL(10,2)) desc ");
+            // Qty is built as varchar above, so the order uses the numeric sum here. Sorting on the
+            // varchar would sort the rows as text.
+            sb.Append(" P.Unit1, D.ColorID,D.Name,E.SizeID,E.Name,  BT.TypeId,BT.UserCode,BT.FullName order by SUM(-c.Qty) desc ");
             dt = DBManager.SQLDBManger.getDbHelper(DbName).sql_table(sb.ToString(), dt);
             return dt;
         }
@@ -210,7 +211,7 @@ namespace DBUtility.PhoneInterface
             // the same id length as these rows, or the join finds no match.
             String strSql = @"SELECT Stock.FullName kTypeName,STOCK.UserCode KTypeCode, stock.SonNum Sonnum,stock.ParID ParID, kk.KtypeID KTypeID_,kk.price Price,
                                                 CAST(kk.Qty AS DECIMAL(18,8)) Qty,CAST(kk.Total  AS  DECIMAL(18,8) ) Total,
-                                                CAST(kk.Total-kk.CostTotal AS DECIMAL(18,8) ) MTotal,cast((kk.Total-kk.CostTotal)/kk.Total*100 as dec(18,8))   AS MlRate 
+                                                CAST(kk.Total-kk.CostTotal AS DECIMAL(18,8) ) MTotal,cast((kk.Total-kk.CostTotal)/NULLIF(kk.Total,0)*100 as dec(18,8))   AS MlRate 
                                        FROM  Stock 
                                             " + GetLimitSqlStr(KNum, "KNum", "Stock.typeId", UserId) + @" 
                                             LEFT JOIN (
@@ -265,13 +266,13 @@ namespace DBUtility.PhoneInterface
             prameterlist.Add("includeYF", 0);
             prameterlist.Add("ViewAllStock", 0);
             dtTotal = DBManager.SQLDBManger.getDbHelper(DbName).sql_table_fzye("FZGetCurrentTotal", dtTotal, prameterlist).Copy();
-            // The first cell of the opening total has its sign flipped. It goes through an int and
-            // is stored back as a string.
-            if (dtTotal != null && dtTotal.Rows.Count > 0)
+            // The first cell of the opening total has its sign flipped. It
+            // is stored back as a string. It goes through a decimal, and a null cell is left as it is.
+            if (dtTotal != null && dtTotal.Rows.Count > 0 && dtTotal.Rows[0][0] != DBNull.Value)
             {
 
-                int myTotal = (-Convert.ToInt32(dtTotal.Rows[0][0]));
-                dtTotal.Rows[0][0] = myTotal.ToString();
+                decimal myTotal = (-Convert.ToDecimal(dtTotal.Rows[0][0], CultureInfo.InvariantCulture));
+                dtTotal.Rows[0][0] = myTotal.ToString(CultureInfo.InvariantCulture);
             }
 
 
