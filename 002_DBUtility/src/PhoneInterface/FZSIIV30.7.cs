@@ -60,8 +60,8 @@ namespace DBUtility.PhoneInterface
             switch (IsBusiness)
             {
                 case "Wooldraft":
-                    // Within each stage the later checks run as a separate if/else chain after
-                    // this block, so the SQL text is appended in the order the blocks appear.
+                    // Within each stage the checks are one if/else chain, so only one block appends
+                    // its SQL text.
                     if (BillTypeID == "218")//指定合并中的要货单 
                     {
                         // abs() is applied to quantities, prices and totals, so return or negative
@@ -98,7 +98,7 @@ namespace DBUtility.PhoneInterface
                         // number is doubled instead of ending the literal.
                         Sql.Append("and a.vchcode='" + EscapeLiteral(BillNumberID) + "' and a.vchtype='" + EscapeLiteral(BillTypeID) + "'   " + OrderStr);
                     }
-                    if (BillTypeID == "24")//备用，没用到
+                    else if (BillTypeID == "24")//备用，没用到
                     {
                         // In this shape the warehouse is read from the document header (dlyndx).
                         // When UsedType is '1' it uses the header's KtypeId, and otherwise it uses
@@ -219,7 +219,7 @@ namespace DBUtility.PhoneInterface
                         Sql.Append(" and  e.SizeID=c.SizeID   and a.DlyOrder=e.DlyOrder   ");
                         Sql.Append("and a.vchcode='" + EscapeLiteral(BillNumberID) + "' and a.vchtype='" + EscapeLiteral(BillTypeID) + "'   " + OrderStr);
                     }
-                    if (BillTypeID == "24")//备用，没用到
+                    else if (BillTypeID == "24")//备用，没用到
                     {
                         // KTypeCode and KTypeName appear twice in this SELECT list: first the
                         // header-based choice, then the line's own stock. Readers that look a
@@ -310,10 +310,9 @@ namespace DBUtility.PhoneInterface
 
                 case "Woolorder":
                     // PayMoneyAccount is a scalar subquery that names the payment account from
-                    // UsedType '2' draft lines of the same documents. isnull turns "no such line"
-                    // into ''. If it matches more than one row, SQL Server raises an error instead
-                    // of returning the result.
-                    Sql.Append("    select abs(bdtil.Tax_Total) Tax_Total,a.vchcode vchcode,a.DlyOrder OrderID, abs(bdtil.BargainTotal) BargainTotal, abs(bdtil.[Convert]) Preferential,a.ColorId ColorID,color.Name Color,bdtil.SizeID SizeID,size.Name Size,  a.Vchcode,a.comment ,wu.UnitID_ unitID_, '1' UnitRate, a.DlyOrder OrderID ,a.DlyOrder,a.ptypeid AS PTypeId,'0.00' as distotal,isnull((select ac.fullname  from BakDly c,atype ac where c.vchcode in(" + ToLiteralList(BillNumberID) + ") and c.vchtype='" + EscapeLiteral(BillTypeID) + "' and ac.typeid=c.atypeid and c.usedtype='2' and c.atypeid!='000040000390000' ),'') as PayMoneyAccount,a.Vchcode AS OrderID, b.TypeId AS PTypeId,b.Standard AS PStandard,b.Type AS PType,b.usercode AS PTypeCode,b.fullname AS PTypeName,s.usercode KTypeCode, s.fullname AS KTypeName, b.unit1 AS Unit,  ");
+                    // UsedType '2' draft lines of the same document. isnull turns "no such line"
+                    // into ''. If it matches more than one row, the first row found is used.
+                    Sql.Append("    select abs(bdtil.Tax_Total) Tax_Total,a.vchcode vchcode,a.DlyOrder OrderID, abs(bdtil.BargainTotal) BargainTotal, abs(bdtil.[Convert]) Preferential,a.ColorId ColorID,color.Name Color,bdtil.SizeID SizeID,size.Name Size,  a.Vchcode,a.comment ,wu.UnitID_ unitID_, '1' UnitRate, a.DlyOrder OrderID ,a.DlyOrder,a.ptypeid AS PTypeId,'0.00' as distotal,isnull((select top 1 ac.fullname  from BakDly c,atype ac where c.vchcode=a.Vchcode and c.vchtype='" + EscapeLiteral(BillTypeID) + "' and ac.typeid=c.atypeid and c.usedtype='2' and c.atypeid!='000040000390000' ),'') as PayMoneyAccount,a.Vchcode AS OrderID, b.TypeId AS PTypeId,b.Standard AS PStandard,b.Type AS PType,b.usercode AS PTypeCode,b.fullname AS PTypeName,s.usercode KTypeCode, s.fullname AS KTypeName, b.unit1 AS Unit,  ");
                     Sql.Append(" CASE WHEN Cast( abs(bdtil.Qty) as int)= abs(bdtil.Qty) THEN Cast(Cast(abs(bdtil.Qty) as  decimal(20,8)) as varchar(2000))  ELSE Cast(Cast( abs(bdtil.Qty) as  decimal(20,8)) as varchar(2000)) END as UnitQty,  ");
                     Sql.Append("  CASE WHEN Cast( abs(a.Price)  as int)=abs(a.Price)  THEN Cast(Cast(abs(a.Price)  as   decimal(20,8)) as varchar(2000))  ELSE Cast(Cast(abs(a.Price) as    decimal(20,8)) as varchar(2000)) END AS Price, ");
                     Sql.Append("  CASE WHEN Cast( abs(bdtil.total)  as int)=  abs(bdtil.total)  THEN Cast(Cast(  abs(bdtil.total)  as  decimal(20,8)) as varchar(2000))  ELSE Cast(Cast(  abs(bdtil.total)  as  decimal(20,8)) as varchar(2000)) END as Total, ");
