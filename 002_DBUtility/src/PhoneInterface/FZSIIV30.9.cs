@@ -407,6 +407,7 @@ namespace DBUtility.PhoneInterface
                 else
                 {
                     outPower = outPower + "   left join Belrator_BRight wb on a.btypeid=wb.RightID  and wb.Etypeid='" + UserID + "' ";
+                    sBNUM = " and wb.RightID is not null ";
                 }
 
                 if (KNum == "1")
@@ -416,6 +417,7 @@ namespace DBUtility.PhoneInterface
                 else
                 {
                     outPower = outPower + "  left join Belrator_KRight k on a.ktypeid=k.RightID   and k.Etypeid='" + UserID + @"' ";
+                    sBNUM += " and k.RightID is not null ";
                 }
 
                 string inPower = "";
@@ -429,6 +431,7 @@ namespace DBUtility.PhoneInterface
                 else
                 {
                     sPNUM = " left join Belrator_pRight kk on b.PtypeId=kk.RightID    and kk.Etypeid='" + UserID + @"' ";
+                    outp = " and kk.RightID is not null ";
                 }
 
                 if (!string.IsNullOrEmpty(PTypeID_))
@@ -439,6 +442,7 @@ namespace DBUtility.PhoneInterface
                     {
                         inPower = "  ";
                         sPNUM = "   ";
+                        outp = "";
                     }
                     else
                     {
@@ -532,6 +536,7 @@ namespace DBUtility.PhoneInterface
                 else
                 {
                     outPower = outPower + "   left join Belrator_BRight wb on a.btypeid=wb.RightID   and wb.Etypeid='" + UserID + @"' ";
+                    sBNUM = " and wb.RightID is not null ";
                 }
 
                 if (KNum == "1")
@@ -541,6 +546,7 @@ namespace DBUtility.PhoneInterface
                 else
                 {
                     outPower = outPower + "  left join Belrator_KRight k on a.ktypeid=k.RightID   and k.Etypeid='" + UserID + @"'  left join Stock d on a.ktypeid=d.typeId  ";
+                    sBNUM += " and k.RightID is not null ";
                 }
 
                 string inPower = "";
@@ -554,6 +560,7 @@ namespace DBUtility.PhoneInterface
                 else
                 {
                     sPNUM = " left join Belrator_pRight kk on b.PtypeId=kk.RightID   and kk.Etypeid='" + UserID + "' ";
+                    sERights = " and kk.RightID is not null ";
                 }
 
                 if (PTypeID_.ToString() != "")
@@ -562,6 +569,7 @@ namespace DBUtility.PhoneInterface
                     {
                         inPower = "  ";
                         sPNUM = "   ";
+                        sERights = "";
                     }
                     else
                     {
