@@ -389,8 +389,7 @@ namespace DBUtility.PhoneInterface
         public override string UpdatePtypeFZ(string DbName, Model.JsonClass.UpdatePFZ UPback)
         {
             // The caller gets "SUC" or "FAI" for the follow-up steps. A duplicate code or barcode
-            // returns a message instead, and failures in the first block are swallowed, leaving
-            // StatResult to be set later.
+            // returns a message instead, and a failure in the first block returns "FAI".
             DbHelperSQL erp = DBUtility.DBManager.SQLDBManger.getDbHelper(DbName);
             string StatResult = "";
             string Formatid = "";
@@ -427,9 +426,9 @@ namespace DBUtility.PhoneInterface
                     string Area = pTypeCountDT.Rows[0]["Area"].ToString();
                 }
 
-                CheckSql = " SELECT COUNT(*) num FROM ptype WHERE BarCode='" + SqlLiteral(UPback.PTypeID_) + "' and TypeID!='" + SqlLiteral(UPback.PTypeID_) + "'  ";
+                CheckSql = " SELECT COUNT(*) num FROM ptype WHERE BarCode='" + SqlLiteral(UPback.Barcode) + "' and TypeID!='" + SqlLiteral(UPback.PTypeID_) + "'  ";
                 pTypeCountDT = erp.Query(CheckSql).Tables[0];
-                if (int.Parse(pTypeCountDT.Rows[0][0].ToString()) > 0)
+                if (!string.IsNullOrEmpty(UPback.Barcode) && int.Parse(pTypeCountDT.Rows[0][0].ToString()) > 0)
                 {
                     return "商品条码重复!";
                 }
@@ -506,10 +505,14 @@ namespace DBUtility.PhoneInterface
                 // The full row update runs after the single-field updates above and overwrites
                 // them, including with empty values.
                 string sbq = "update ptype set Issuedate='" + SqlLiteral(UPback.Issuedate) + "',btypeid1='" + SqlLiteral(UPback.BTypeID_) + "',FullName='" + SqlLiteral(UPback.FullName) + "', FORMATID='" + SqlLiteral(Formatid) + "', Name='" + SqlLiteral(UPback.NamePy) + "',UserCode='" + SqlLiteral(UPback.UserCode) + "',Type='" + SqlLiteral(UPback.Type) + "',Standard='" + SqlLiteral(UPback.Standard) + "',Area='" + SqlLiteral(UPback.Area) + "', Comment='" + SqlLiteral(UPback.Comment) + "', namepy='" + SqlLiteral(UPback.NamePy) + "', Barcode='" + SqlLiteral(UPback.Barcode) + "', sizegroupid='" + SqlLiteral(UPback.Sizegroupid) + "', ColorIdList='" + SqlLiteral(UPback.ColorIdList) + "', SizeIdList='" + SqlLiteral(UPback.SizeIdList) + "' where TypeID='" + SqlLiteral(UPback.PTypeID_) + "'";
-                erp.ExcueNoQuery(sbq);
+                if (erp.ExcueNoQuery(sbq) < 0)
+                {
+                    return "FAI";
+                }
             }
             catch
             {
+                return "FAI";
             }
 
             try
@@ -669,9 +672,9 @@ namespace DBUtility.PhoneInterface
                             }
                             if (String.IsNullOrWhiteSpace(item.PriceValue))
                             {
-                                // The delete uses the client's price type code, not the mapped
-                                // ZDSJ or LSSJ1 code.
-                                string sqldq = "DELETE  ptypeprice WHERE ptypeid = '" + SqlLiteral(UPback.PTypeID_) + "' AND PriceTypeid='" + SqlLiteral(item.PriceType) + "'";
+                                // The delete uses the mapped ZDSJ or LSSJ1 code, the same code
+                                // the price row is written with.
+                                string sqldq = "DELETE  ptypeprice WHERE ptypeid = '" + SqlLiteral(UPback.PTypeID_) + "' AND PriceTypeid='" + SqlLiteral(type) + "'";
                                 erp.ExecuteSql(sqldq);
                             }
                             else
@@ -1250,7 +1253,7 @@ size.SizeId SizeId,size.Name sizename,b.phrows as orderPhrows,b.dlyorder as orde
             paramd1["SaleTraitname"] = "";
             paramd1["deptid"] = "";
             paramd1["CustType"] = "";
-            paramd1["Branchid"] = "00001";
+            paramd1["Branchid"] = STypeID_;
             paramd1["OperatorId"] = "00000";
             paramd1["IncludeYSYF"] = "1";
             paramd1["attrib"] = "-1";
@@ -1386,10 +1389,10 @@ size.SizeId SizeId,size.Name sizename,b.phrows as orderPhrows,b.dlyorder as orde
             dtTotal = DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).sql_table_fzye("FZGetCurrentTotal", dtTotal, param).Copy();
             if (dtTotal != null && dtTotal.Rows.Count > 0)
             {
-                // The payable balance is negated so it reads as a positive amount. Passing it
-                // through Convert.ToInt32 means only whole amounts survive.
-                int AP = -Convert.ToInt32(dtTotal.Rows[0][0]);
-                dtTotal.Rows[0][0] = AP.ToString();
+                // The payable balance is negated so it reads as a positive amount. It is read
+                // as a decimal, so cents are kept.
+                decimal AP = -Convert.ToDecimal(dtTotal.Rows[0][0], CultureInfo.InvariantCulture);
+                dtTotal.Rows[0][0] = AP.ToString(CultureInfo.InvariantCulture);
             }
             DataTable dt = new DataTable();
             Dictionary<String, Object> param1 = new Dictionary<string, object>();
@@ -1501,7 +1504,7 @@ size.SizeId SizeId,size.Name sizename,b.phrows as orderPhrows,b.dlyorder as orde
             strSql.Append(
                 "  Insert Into Belrator_Employee(TypeID_,ParID,leveal,sonnum,Soncount,UserCode,FullName,NamePy) ");
             strSql.Append(
-                " Select a.TypeID,a.ParID,a.Leveal,a.Sonnum,a.Soncount,a.UserCode,a.FullName,a.NamePy From Employee a  where not exists(select b.TypeID_ from Belrator_Employee b) and a.deleted='0'  and( a.sonnum='0' or a.typeid='00000');  ");
+                " Select a.TypeID,a.ParID,a.Leveal,a.Sonnum,a.Soncount,a.UserCode,a.FullName,a.NamePy From Employee a  where not exists(select b.TypeID_ from Belrator_Employee b where b.TypeID_=a.typeid) and a.deleted='0'  and( a.sonnum='0' or a.typeid='00000');  ");
             if (erp.ExecuteSql(strSql.ToString()) < 0)
                 return booReturn;
 
@@ -1852,6 +1855,7 @@ size.SizeId SizeId,size.Name sizename,b.phrows as orderPhrows,b.dlyorder as orde
             {
                 ZFPrivilege = " DlyA   left join (SELECT RightID,RState FROM dbo.Belrator_ARight" +
         " where Etypeid='" + UserID + @"'  GROUP BY Etypeid,RightID,RState) wa on DlyA.atypeid=wa.RightID   ";
+                ZFPrivilege2 = " AND wa.RightID IS NOT NULL ";
             }
 
 
@@ -1886,7 +1890,7 @@ size.SizeId SizeId,size.Name sizename,b.phrows as orderPhrows,b.dlyorder as orde
                                ELSE 0   END AS Increase,  CASE WHEN da.total < 0 THEN ABS(ISNULL(da.total, 0))  ELSE 0 END AS Reduce, 
  da.[date], ISNULL(dn.[number], '') AS number,  ISNULL(dn.[summary], '') AS comment,  dn.redold,   da.redword   
   FROM    ( SELECT    * FROM      atype    WHERE     [deleted] <> 1   ) a,  
- ( SELECT * FROM          " + ZFPrivilege + @"  WHERE      Date<= '" + EndDate + @"'   AND Date >= '" + BeginDate + @"'  ) da LEFT JOIN dbo.VchType ON da.VchType=VchType.VchType,
+ ( SELECT * FROM          " + ZFPrivilege + @"  WHERE      Date<= '" + EndDate + @"'   AND Date >= '" + BeginDate + @"' " + ZFPrivilege2 + @" ) da LEFT JOIN dbo.VchType ON da.VchType=VchType.VchType,
 ( SELECT * FROM      DlyNdx    WHERE     Date <= '" + EndDate + @"'   AND Date >= '" + BeginDate + @"' ) dn 
 LEFT JOIN dbo.Employee ON Employee.TypeID=dn.EtypeId  LEFT JOIN dbo.Btype ON btype.TypeId=dn.BtypeId  WHERE   LEFT(da.[atypeId], LEN('" + ATypeID_ + @"')) LIKE '" + ATypeID_ + @"'   
 AND da.[vchcode] = dn.[vchcode]    AND a.[typeid] = da.[atypeid]   AND a.BranchID = da.BranchId  " + STypeStr);
@@ -2271,7 +2275,10 @@ AND da.[vchcode] = dn.[vchcode]    AND a.[typeid] = da.[atypeid]   AND a.BranchI
 
             DataTable _DT1 = new DataTable();
 
-            _DT1 = DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).sql_table(tmp, _DT1);
+            if (T1 != "")
+            {
+                _DT1 = DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).sql_table(tmp, _DT1);
+            }
 
             string AtypeIDPaymentStr = string.Empty, TotalPaymentStr = string.Empty, FullNamePaymentStr = string.Empty;
 
