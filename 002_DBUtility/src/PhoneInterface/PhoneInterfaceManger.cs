@@ -14,6 +14,8 @@ namespace DBUtility.PhoneInterface
         //根据Version，获取对应类的实例
         public static BasePhoneInterface getPhoneInterfaceVersion(string Version)
         {
+            lock (objs)
+            {
             if (!operClassesDict.Keys.Contains(Version))//判断字典是否有保存的键,没有再获取
             {
                
@@ -34,6 +36,7 @@ namespace DBUtility.PhoneInterface
 
                 operClassesDict.TryGetValue(Version, out result);//读取字典中的类对象
                 return result as BasePhoneInterface;
+            }
             }
 
 
