@@ -19,7 +19,12 @@ namespace DBUtility.WEBEditionName
         /// <returns></returns>
         public static WEBEditionName.BaseWEBEditionName GetPhoneInterfaceVersion(string Version)
         {
-            if (!operClassesDict.Keys.Contains(Version))
+            bool contains;
+            lock (objs)
+            {
+                contains = operClassesDict.Keys.Contains(Version);
+            }
+            if (!contains)
             {
                 WEBEditionName.BaseWEBEditionName _StyleNameType = Assembly.GetExecutingAssembly().CreateInstance("DBUtility.WEBEditionName." + Version) as WEBEditionName.BaseWEBEditionName;
                 lock (objs)
@@ -32,7 +37,10 @@ namespace DBUtility.WEBEditionName
                 return _StyleNameType;
             }
             object obj = null;
-            operClassesDict.TryGetValue(Version, out obj);
+            lock (objs)
+            {
+                operClassesDict.TryGetValue(Version, out obj);
+            }
             return obj as WEBEditionName.BaseWEBEditionName;
         }
     }
