@@ -42,6 +42,11 @@ namespace EVTAVIA.Controllers
             try
             {
                 filePath = Server.MapPath(filePath);
+                string userDataRoot = Path.GetFullPath(Server.MapPath("~/UserData/")).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+                if (!Path.GetFullPath(filePath).StartsWith(userDataRoot, StringComparison.OrdinalIgnoreCase))
+                {
+                    return;
+                }
                 fileInfo = new System.IO.FileInfo(filePath);
                 Response.Clear();
                 Response.ClearHeaders();
@@ -736,7 +741,7 @@ namespace EVTAVIA.Controllers
                     var zipCount = 0;
                     while (beginIndex < (i != TaskCount - 1 ? (i + 1) * 800 : count))
                     {
-                        blfLst[zipCount] = dt.Rows[beginIndex]["ImgIn"].ToString();
+                        blfLst[zipCount] = Server.MapPath("~/" + dt.Rows[beginIndex]["ImgIn"].ToString());
                         beginIndex++;
                         zipCount++;
                     }
@@ -757,7 +762,7 @@ namespace EVTAVIA.Controllers
                     string[] blf = new string[count];
                     for (int i = 0; i < count; i++)
                     {
-                        blf[i] = dt.Rows[i]["ImgIn"].ToString();
+                        blf[i] = Server.MapPath("~/" + dt.Rows[i]["ImgIn"].ToString());
                     }
                     return Content(ZipFile(blf, DateTime.Now.ToString("yyyyMMddHHmmssffffff"), "", 6));
                 }
