@@ -69,7 +69,7 @@ namespace EVTAVIA.Controllers
             DataTable dtt = baeobj.NewGetlistVirtual(EditionName, readataVirual(),DBName);
             string virtualname = readataVirual();
             Belrator_UserWeChatModel wm = new Belrator_UserWeChatModel();
-            wm.Codenumber = baeobj.GetPCMACaddress(readataVirual());
+            wm.Codenumber = (EditionName.Contains("FZ") ? "ELBERIX" : "") + baeobj.GetPCMACaddress(readataVirual());
             wm.ZTDBName = DBName;
             wm.ZTName = dtt.Rows[0]["ztname"].ToString();
             wm.SysID = dt.Rows[0]["SysID"].ToString();
