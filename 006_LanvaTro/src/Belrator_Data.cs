@@ -12,15 +12,13 @@ namespace LanvaTro
     public class Belrator_Data
     {
         /// <summary>
-        /// Returns true only when the count query yields more than one row. A single count(*) with
-        /// no GROUP BY yields exactly one row, so the returned flag depends on the row count of the
-        /// result, not on the count value.
+        /// Returns true when Belrator_Data holds a row for this virtual directory.
         /// </summary>
         public bool GetDatacount(string name)
         {
             bool ba = false;
             string sql3 = " select count(*) numcount from Belrator_Data where    Virtual='"+Esc(name)+"' ";
-            if (DbHelperSQL.QuerytestNew(sql3).Tables[0].Rows.Count > 1)
+            if (int.Parse(DbHelperSQL.QuerytestNew(sql3).Tables[0].Rows[0][0].ToString()) > 0)
             {
                 ba = true;
             }
