@@ -41,6 +41,7 @@ namespace LanvaTro
             }
             catch
             {
+                flag = false;
             }
             return flag;
         }
