@@ -653,7 +653,7 @@ namespace LanvaTro
                 case "ERPV3IITop95":
                 case "ERPV3IITop97":
                 case "ERPV3IITop96":
-                    strfilter = " and ( LimitType!='InsertVip' or LimitType!='SamePick' or LimitType!='SamePickBack' or LimitType!='JoinPick'  or LimitType!='JoinPickBack' or LimitType!='Retail' )  ";
+                    strfilter = " and ( LimitType!='InsertVip' and LimitType!='SamePick' and LimitType!='SamePickBack' and LimitType!='JoinPick'  and LimitType!='JoinPickBack' and LimitType!='Retail' )  ";
                     break;
                 case "ERPA8Top94":
                 case "ERPA8Top95":
@@ -663,7 +663,7 @@ namespace LanvaTro
                 case "ERPA8Top90":
                 case "ERPA8Top91":
                 case "ERPA8Top92":
-                    strfilter = " and (  LimitType!='SamePick' or LimitType!='SamePickBack' or LimitType!='JoinPick'  or LimitType!='JoinPickBack'  or LimitType!='Retail' )  ";
+                    strfilter = " and (  LimitType!='SamePick' and LimitType!='SamePickBack' and LimitType!='JoinPick'  and LimitType!='JoinPickBack'  and LimitType!='Retail' )  ";
                     break;
                 case "HHIIOrTop101":
                 case "HHIIOrTop105":
@@ -674,7 +674,7 @@ namespace LanvaTro
                 case "HHIIOrTopOnline103":
                 case "HHIIOrTop107":
                 case "HHPuJI916":
-                    strfilter = " and ( LimitType!='InsertVip' or LimitType!='SamePick' or LimitType!='SamePickBack' or LimitType!='JoinPick'  or LimitType!='JoinPickBack' or LimitType!='Retail'  )  ";
+                    strfilter = " and ( LimitType!='InsertVip' and LimitType!='SamePick' and LimitType!='SamePickBack' and LimitType!='JoinPick'  and LimitType!='JoinPickBack' and LimitType!='Retail'  )  ";
                     break;
                 case "CMBV111":
                 case "CMBV111PLUSPLUS":
@@ -691,19 +691,19 @@ namespace LanvaTro
                 case "CMBV160":
                 case "CMBV145J":
                 case "CMNET148":
-                    strfilter = " and ( LimitType!='InsertVip' or LimitType!='SamePick' or LimitType!='SamePickBack' or LimitType!='JoinPick'  or LimitType!='JoinPickBack' or LimitType!='SaleBackChange' or LimitType!='CashBill'  or LimitType!='Retail'    )  ";
+                    strfilter = " and ( LimitType!='InsertVip' and LimitType!='SamePick' and LimitType!='SamePickBack' and LimitType!='JoinPick'  and LimitType!='JoinPickBack' and LimitType!='SaleBackChange' and LimitType!='CashBill'  and LimitType!='Retail'    )  ";
                     break;
                 case "FoodTopV81":
                 case "FoodTopV82":
                 case "FoodTopV85":
                 case "SYLSV90":
                 case "FoodTop64":
-                    strfilter = " and (LimitType!='CostRport' OR  LimitType!='InsertVip' or LimitType!='SamePick' or LimitType!='SamePickBack' or LimitType!='JoinPick'  or LimitType!='JoinPickBack' or LimitType!='SaleBackChange' or LimitType!='CashBill'  )  ";
+                    strfilter = " and (LimitType!='CostRport' and  LimitType!='InsertVip' and LimitType!='SamePick' and LimitType!='SamePickBack' and LimitType!='JoinPick'  and LimitType!='JoinPickBack' and LimitType!='SaleBackChange' and LimitType!='CashBill'  )  ";
                     break;
                 case "QFBJII74":
                 case "QFBJII80":
                 case "QFBJII72":
-                    strfilter = " and (LimitType!='CostRport' OR  LimitType!='InsertVip' or LimitType!='SamePick' or LimitType!='SamePickBack' or LimitType!='JoinPick'  or LimitType!='JoinPickBack'  or LimitType!='SaleBackChange' or LimitType!='CashBill'  )  ";
+                    strfilter = " and (LimitType!='CostRport' and  LimitType!='InsertVip' and LimitType!='SamePick' and LimitType!='SamePickBack' and LimitType!='JoinPick'  and LimitType!='JoinPickBack'  and LimitType!='SaleBackChange' and LimitType!='CashBill'  )  ";
                     break;
                 case "FZSIIV54":
                 case "FZPJ55":
@@ -717,7 +717,7 @@ namespace LanvaTro
                 case "FZBANV90":
                 case "FZBANV30":
                 case "FZBANV55":
-                    strfilter = " and (LimitType!='CostRport' OR   LimitType!='SalePaiHang' OR  LimitType!='VirtualStock'  or LimitType!='UpdateCustomer'  or LimitType!='InsertCustomer'  or LimitType!='InsertPtype'  or LimitType!='InsertVip'  or LimitType!='SaleBackChange'  or LimitType!='SaleOrder'  or LimitType!='BuyOrder'  or LimitType!='CollectionBill'  or LimitType!='PayBill' or LimitType!='MoneyBill' or LimitType!='CashBill' )  ";
+                    strfilter = " and (LimitType!='CostRport' and   LimitType!='SalePaiHang' and  LimitType!='VirtualStock'  and LimitType!='UpdateCustomer'  and LimitType!='InsertCustomer'  and LimitType!='InsertPtype'  and LimitType!='InsertVip'  and LimitType!='SaleBackChange'  and LimitType!='SaleOrder'  and LimitType!='BuyOrder'  and LimitType!='CollectionBill'  and LimitType!='PayBill' and LimitType!='MoneyBill' and LimitType!='CashBill' )  ";
                     break;
                 default:
                     break;
