@@ -18,11 +18,11 @@ namespace LanvaTro
         /// <returns>true:成功，false:失败</returns>
         public bool SQLTableInstallData(string SqlDbs, string SerVer, string SerEdition, string EditionName,string name)
         {
-            // The character '0' is passed as the value for both parameters, so the procedure
+            // The string "0" is passed as the value for both parameters, so the procedure
             // receives the string "0" rather than the number 0.
             IDataParameter[] parameters = {
-                                          new SqlParameter("@SysType", '0'),
-                                          new SqlParameter("@XiWaMaxNum",'0')
+                                          new SqlParameter("@SysType", "0"),
+                                          new SqlParameter("@XiWaMaxNum","0")
                                       };
             Dictionary<string, object> DateSqlCmd = new Dictionary<string, object>();
 
