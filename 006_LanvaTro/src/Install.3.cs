@@ -94,8 +94,8 @@ namespace LanvaTro
                 #region 更新数据
 
                 IDataParameter[] parameters = {
-					                   	        new SqlParameter("@SysType", '0'),
-                                                    new SqlParameter ("@XiWaMaxNum",'0')
+					                   	        new SqlParameter("@SysType", "0"),
+                                                    new SqlParameter ("@XiWaMaxNum","0")
 					                       };
                 DbHelperSQL.IsRunProcedure("pr_Belrator_Updateunitsprice", parameters);
 
