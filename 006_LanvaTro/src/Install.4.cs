@@ -125,10 +125,11 @@ namespace LanvaTro
                     DbHelperSQL.ExecuteSql(strSql.ToString());
 
 
-                    // This CREATE has no existence check. Once the table exists, it throws on
-                    // every later run, the method returns false, and nothing after this point
-                    // runs.
+                    // The CREATE and its index run only when the table does not exist yet.
                     strSql = new StringBuilder();
+                    strSql.Append(" IF Not exists (Select * From dbo.sysobjects where ");
+                    strSql.Append(" id = object_id(N'[dbo].[Belrator_Customer]') And xtype='U')");
+                    strSql.Append(" Begin ");
                     strSql.Append(" CREATE TABLE [Belrator_Customer] ( ");
                     // Num is the clustered primary key. Rows are stored in insertion order, and
                     // the key is never supplied by callers.
@@ -175,6 +176,7 @@ namespace LanvaTro
                     // The index goes in the same batch as the CREATE TABLE. It runs only if the
                     // table was created without error.
                     strSql.Append("  Create index Belrator_CustomerIndex on Belrator_Customer(TypeID_); ");
+                    strSql.Append(" End ");
                     DbHelperSQL.ExecuteSql(strSql.ToString());
                     strSql = new StringBuilder();
                     // Like the customer table, this CREATE has no guard. The two indexes depend on
@@ -218,7 +220,7 @@ namespace LanvaTro
                     // The CREATE and every statement up to End run only when the name check finds
                     // no user table.
                     strSql.Append(" IF Not exists (Select * From dbo.sysobjects where ");
-                    strSql.Append(" id = object_id(N'[dbo].[ Belrator_CusPtypeAlarmSetting]') And xtype='U')");
+                    strSql.Append(" id = object_id(N'[dbo].[Belrator_CusPtypeAlarmSetting]') And xtype='U')");
                     strSql.Append(" Begin ");
                     strSql.Append(" CREATE TABLE [Belrator_CusPtypeAlarmSetting] (  ");
                     // Nub is an identity column but not a key. No uniqueness is enforced on
@@ -285,36 +287,39 @@ namespace LanvaTro
 
 
                     strSql = new StringBuilder();
-                    // This guard covers only the CREATE TABLE. The CREATE INDEX in the same batch
-                    // runs on every call, and once the index exists it raises an error that ends
-                    // the method.
+                    // This guard covers the CREATE TABLE and the CREATE INDEX in the same batch.
                     strSql.Append(" IF NOT EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('belrator_userkaoqindate')) ");
+                    strSql.Append(" Begin ");
                     strSql.Append(" CREATE TABLE belrator_userkaoqindate( ");
                     strSql.Append(" [Num] [int] IDENTITY (1, 1) NOT NULL, ");
                     strSql.Append(" [KaoqinDate] [varchar] (150),");
                     strSql.Append(" [xiwamaxtime] [varchar] (150),");
                     strSql.Append(" [type] [varchar] (150) default '',  ");
                     strSql.Append(" [TeamID] [varchar] (100)  DEFAULT '' )");
-                    // The CREATE INDEX is outside the IF, so it runs whether or not the table was
+                    // The CREATE INDEX is inside the Begin/End, so it runs only when the table was
                     // just created.
                     strSql.Append(" CREATE INDEX Belrator_UserKaoQinDate_TeamID ON Belrator_UserKaoQinDate(TeamID);");
+                    strSql.Append(" End ");
                     DbHelperSQL.ExecuteSql(strSql.ToString());
 
                     strSql = new StringBuilder();
                     strSql.Append(" IF NOT EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('belrator_userkaoqindata')) ");
+                    strSql.Append(" Begin ");
                     strSql.Append(" CREATE TABLE belrator_userkaoqindata( ");
                     strSql.Append(" [Num] [int] IDENTITY (1, 1) NOT NULL, ");
                     strSql.Append(" [Kaoqinloginid] [varchar] (150),");
                     strSql.Append(" [xiwamaxtime] [varchar] (150),");
                     strSql.Append(" [Kaoqinname] [varchar] (150) default '' ,  ");
                     strSql.Append(" [TeamID] [varchar] (100) default '' )  ");
-                    // The CREATE INDEX is outside the IF, so it runs whether or not the table was
+                    // The CREATE INDEX is inside the Begin/End, so it runs only when the table was
                     // just created.
                     strSql.Append(" CREATE INDEX Belrator_UserKaoQinData_TeamID ON Belrator_UserKaoQinData(TeamID);");
+                    strSql.Append(" End ");
                     DbHelperSQL.ExecuteSql(strSql.ToString());
 
                     strSql = new StringBuilder();
                     strSql.Append(" IF NOT EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('belrator_userkaoqinset')) ");
+                    strSql.Append(" Begin ");
                     strSql.Append(" CREATE TABLE belrator_userkaoqinset( ");
                     strSql.Append(" [Num] [int] IDENTITY (1, 1) NOT NULL, ");
                     strSql.Append(" [KaoqinWeeks] [varchar] (150),");
@@ -337,9 +342,10 @@ namespace LanvaTro
                     // Deleted is an int here, unlike the text flags in most other tables. Filters
                     // must match that type.
                     strSql.Append(" [Deleted] [INT] DEFAULT 0) ");
-                    // This index statement is not covered by the IF above. It is sent again on
-                    // every call.
+                    // This index statement is covered by the IF above. It runs only when the
+                    // table was just created.
                     strSql.Append(" CREATE INDEX Belrator_UserKaoQinSet_TeamID ON Belrator_UserKaoQinSet(TeamID);");
+                    strSql.Append(" End ");
                     DbHelperSQL.ExecuteSql(strSql.ToString());
 
 
@@ -667,7 +673,7 @@ namespace LanvaTro
 
                     strSql = new StringBuilder();
                     strSql.Append(" IF Not exists (Select * From dbo.sysobjects where ");
-                    strSql.Append(" id = object_id(N'[dbo].[ Belrator_Attendance]') And xtype='U')");
+                    strSql.Append(" id = object_id(N'[dbo].[Belrator_Attendance]') And xtype='U')");
                     strSql.Append(" Begin ");
                     strSql.Append(" CREATE TABLE [Belrator_Attendance] (  ");
                     strSql.Append(" [Nub]  [int] IDENTITY (1, 1) NOT NULL ,   ");
@@ -1180,7 +1186,7 @@ namespace LanvaTro
                     strSql = new StringBuilder();
 
                     strSql.Append(" IF Not exists (Select * From dbo.sysobjects where ");
-                    strSql.Append(" id = object_id(N'[dbo].[ Belrator_UpdateCustomer]') And xtype='U')");
+                    strSql.Append(" id = object_id(N'[dbo].[Belrator_UpdateCustomer]') And xtype='U')");
                     strSql.Append(" Begin ");
                     strSql.Append(" CREATE TABLE [Belrator_UpdateCustomer] (  ");
                     strSql.Append(" [Nub]  [int] IDENTITY (1, 1) NOT NULL ,   ");
@@ -1508,7 +1514,7 @@ namespace LanvaTro
                     strSql = new StringBuilder();
 
                     strSql.Append(" IF Not exists (Select * From dbo.sysobjects where ");
-                    strSql.Append(" id = object_id(N'[dbo].[ Belrator_PtypeImage]') And xtype='U')");
+                    strSql.Append(" id = object_id(N'[dbo].[Belrator_PtypeImage]') And xtype='U')");
                     strSql.Append(" Begin ");
                     strSql.Append(" CREATE TABLE [Belrator_PtypeImage] (  ");
                     strSql.Append(" [Nub]  [int] IDENTITY (1, 1) NOT NULL ,   ");
@@ -2137,9 +2143,9 @@ namespace LanvaTro
                     DbHelperSQL.ExecuteSql(strSql.ToString());
                     //----------------收付款管理表----------------
                     strSql = new StringBuilder();
-                    // Without Begin/End, only the CREATE TABLE is guarded. The CREATE INDEX runs
-                    // on every call and fails once the index exists.
+                    // Begin/End guards both the CREATE TABLE and the CREATE INDEX.
                     strSql.Append(" IF NOT EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_BillPayData')) ");
+                    strSql.Append(" Begin ");
                     strSql.Append("    CREATE TABLE Belrator_BillPayData( ");
                     strSql.Append("    [Num] INT IDENTITY(1, 1) PRIMARY KEY, ");
                     strSql.Append("    [BillID] VARCHAR(100) DEFAULT '', ");
@@ -2147,10 +2153,12 @@ namespace LanvaTro
                     strSql.Append("    [PayTotal] NUMERIC(28, 6) DEFAULT 0, ");
                     strSql.Append("    [Comment] VARCHAR(1000) DEFAULT ''); ");
                     strSql.Append("    CREATE INDEX Belrator_BillPayData_BillID ON Belrator_BillPayData(BillID); ");
+                    strSql.Append(" End ");
                     DbHelperSQL.ExecuteSql(strSql.ToString());
 
                     strSql = new StringBuilder();
                     strSql.Append(" IF NOT EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_UserKaoQinTime')) ");
+                    strSql.Append(" Begin ");
                     strSql.Append(" CREATE TABLE Belrator_UserKaoQinTime( ");
                     strSql.Append(" [TimeID][int] IDENTITY(1, 1) NOT NULL, ");
                     strSql.Append(" [TeamID][varchar](100) DEFAULT '', ");
@@ -2164,10 +2172,11 @@ namespace LanvaTro
                     // 2:05:09 pm on the 3rd of May 2024 is stored as "2024-05-03 14:05:09".
                     strSql.Append(" [XiWaMaxTime][varchar](100) DEFAULT CONVERT(VARCHAR(20), GETDATE(), 120) );");
                     strSql.Append(" CREATE INDEX Belrator_UserKaoQinTime_TeamID ON Belrator_UserKaoQinTime(TeamID);");
+                    strSql.Append(" End ");
                     DbHelperSQL.ExecuteSql(strSql.ToString());
                     strSql = new StringBuilder();
                     strSql.Append(" IF Not exists (Select * From dbo.sysobjects where ");
-                    strSql.Append(" id = object_id(N'[dbo].[ Belrator_UserKaoQin]') And xtype='U')");
+                    strSql.Append(" id = object_id(N'[dbo].[Belrator_UserKaoQin]') And xtype='U')");
                     strSql.Append(" Begin ");
                     strSql.Append("  CREATE TABLE Belrator_UserKaoQin (  ");
                     strSql.Append("   [Num] [bigint] IDENTITY (1, 1) NOT NULL , ");
@@ -2198,9 +2207,10 @@ namespace LanvaTro
 
                     //-------新增拍照图片回复表20180614--------------
                     strSql = new StringBuilder();
-                    // Only the CREATE TABLE is guarded. The three CREATE INDEX statements run on
-                    // every call, so the second call fails here.
+                    // The CREATE TABLE and the three CREATE INDEX statements are all guarded, so
+                    // they run only when the table is missing.
                     strSql.Append(" IF NOT EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_UpLoadImage_Reply')) ");
+                    strSql.Append(" Begin ");
                     strSql.Append("    CREATE TABLE Belrator_UpLoadImage_Reply( ");
                     strSql.Append("    [Num][int] IDENTITY(1, 1) NOT NULL, ");
                     strSql.Append("    [BillID][varchar](100) DEFAULT '', ");
@@ -2213,6 +2223,7 @@ namespace LanvaTro
                     strSql.Append("    CREATE INDEX Belrator_UpLoadImage_Reply_BillID ON Belrator_UpLoadImage_Reply(BillID); ");
                     strSql.Append("    CREATE INDEX Belrator_UpLoadImage_Reply_ImageTypeID ON Belrator_UpLoadImage_Reply(ImageTypeID); ");
                     strSql.Append("    CREATE INDEX Belrator_UpLoadImage_Reply_LoginID ON Belrator_UpLoadImage_Reply(LoginID); ");
+                    strSql.Append(" End ");
                     DbHelperSQL.ExecuteSql(strSql.ToString());
 
                     //-------新增签到签退数据表20181011--------------
