@@ -198,7 +198,7 @@ namespace LanvaTro
             strSql.Append(" Begin  ");
             strSql.Append(" Alter Table Belrator_UserKaoQinDate add [TeamID] [varchar] (100)  DEFAULT '' ; ");
             strSql.Append(" End ; ");
-            strSql.Append(" CREATE INDEX Belrator_UserKaoQinDate_TeamID ON Belrator_UserKaoQinDate(TeamID);");
+            strSql.Append(" IF Not exists (select * from sysindexes where id=object_id('Belrator_UserKaoQinDate') and name='Belrator_UserKaoQinDate_TeamID') CREATE INDEX Belrator_UserKaoQinDate_TeamID ON Belrator_UserKaoQinDate(TeamID);");
             Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(strSql.ToString());
 
             strSql = new StringBuilder();
@@ -359,13 +359,14 @@ namespace LanvaTro
             Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(strSql.ToString());
 
             strSql = new StringBuilder();
+            bool sumQtyMissing = DbHelperSQL.Query(" SELECT name FROM SYSCOLUMNS WHERE ID=OBJECT_ID('Belrator_PromoRule') AND name='SumQty'").Tables[0].Rows.Count <= 0;
             strSql.Append(" if not exists(select 1 from syscolumns  where id=object_id('Belrator_PromoRule') and name='SumQty') ");
             strSql.Append(@" Begin  ");
             strSql.Append(" alter table Belrator_PromoRule  add SumQty varchar(100) default ('')");
             strSql.Append(@" End  ");
             Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(strSql.ToString());
 
-            if (DbHelperSQL.Query("  "
+            if (sumQtyMissing || DbHelperSQL.Query("  "
            + "   SELECT name FROM SYSCOLUMNS WHERE ID=OBJECT_ID('Belrator_PromoRule')  "
            + "   AND name='SumQty'").Tables[0].Rows.Count <= 0)
             {
@@ -869,15 +870,15 @@ namespace LanvaTro
    end ");
             Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(strSql.ToString());
             strSql.Length = 0;
-            strSql.Append(" IF  EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_UserPriceLimit') and name='etypeid') ");
+            strSql.Append(" IF  EXISTS (SELECT * FROM syscolumns WHERE id=OBJECT_ID('Belrator_UserPriceLimit') and name='etypeid') ");
             strSql.Append(@" BEGIN  
- sp_rename 'Belrator_UserPriceLimit.etypeid','loginid','column' ; 
+ EXEC sp_rename 'Belrator_UserPriceLimit.etypeid','loginid','column' ; 
    end ");
             Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(strSql.ToString());
             strSql.Length = 0;
             strSql.Append(" IF  EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_UserPriceLimit') and name='PriceID') ");
             strSql.Append(@" BEGIN  
- sp_rename 'Belrator_UserPriceLimit.PriceID','PriceType','column' ; 
+ EXEC sp_rename 'Belrator_UserPriceLimit.PriceID','PriceType','column' ; 
    end ");
             Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(strSql.ToString());
 
@@ -914,31 +915,31 @@ namespace LanvaTro
             strSql.Length = 0;
             strSql.Append(" IF  EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_BRight') and name='Loginid') ");
             strSql.Append(@" BEGIN  
-  sp_rename 'Belrator_BRight.Loginid','Etypeid','column' ; 
+  EXEC sp_rename 'Belrator_BRight.Loginid','Etypeid','column' ; 
    end ");
             Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(strSql.ToString());
             strSql.Length = 0;
             strSql.Append(" IF  EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_SRight') and name='Loginid') ");
             strSql.Append(@" BEGIN  
-  sp_rename 'Belrator_SRight.Loginid','Etypeid','column' ; 
+  EXEC sp_rename 'Belrator_SRight.Loginid','Etypeid','column' ; 
    end ");
             Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(strSql.ToString());
             strSql.Length = 0;
             strSql.Append(" IF  EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_ARight') and name='Loginid') ");
             strSql.Append(@" BEGIN  
-  sp_rename 'Belrator_ARight.Loginid','Etypeid','column' ; 
+  EXEC sp_rename 'Belrator_ARight.Loginid','Etypeid','column' ; 
    end ");
             Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(strSql.ToString());
             strSql.Length = 0;
             strSql.Append(" IF  EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_KRight') and name='Loginid') ");
             strSql.Append(@" BEGIN  
-  sp_rename 'Belrator_KRight.Loginid','Etypeid','column' ; 
+  EXEC sp_rename 'Belrator_KRight.Loginid','Etypeid','column' ; 
    end ");
             Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(strSql.ToString());
             strSql.Length = 0;
             strSql.Append(" IF  EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_PRight') and name='Loginid') ");
             strSql.Append(@" BEGIN  
-  sp_rename 'Belrator_PRight.Loginid','Etypeid','column' ; 
+  EXEC sp_rename 'Belrator_PRight.Loginid','Etypeid','column' ; 
    end ");
             Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(strSql.ToString());
 
@@ -951,8 +952,8 @@ namespace LanvaTro
             strSql.Append(@" END ");
             Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(strSql.ToString());
             strSql.Length = 0;
-            strSql.Append(" Create index Belrator_PTypeUnits_PTypeID_ on Belrator_PTypeUnits(PTypeID_);");
-            strSql.Append(" Create index Belrator_PTypeUnits_UnitID_ on Belrator_PTypeUnits(UnitID_);");
+            strSql.Append(" IF Not exists (select * from sysindexes where id=object_id('Belrator_PTypeUnits') and name='Belrator_PTypeUnits_PTypeID_') Create index Belrator_PTypeUnits_PTypeID_ on Belrator_PTypeUnits(PTypeID_);");
+            strSql.Append(" IF Not exists (select * from sysindexes where id=object_id('Belrator_PTypeUnits') and name='Belrator_PTypeUnits_UnitID_') Create index Belrator_PTypeUnits_UnitID_ on Belrator_PTypeUnits(UnitID_);");
             Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(strSql.ToString());
             strSql.Length = 0;
             strSql.Append(" IF  EXISTS (SELECT * FROM sysobjects WHERE id=OBJECT_ID('Belrator_ManageNotice')) ");
@@ -1117,6 +1118,12 @@ namespace LanvaTro
             strSql.Append(" alter table Belrator_Sysdata  add TypeImage   image");
             strSql.Append(@" End  ");
             Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(strSql.ToString());
+            strSql = new StringBuilder();
+            strSql.Append(@" if not exists(select 1 from syscolumns  where id=object_id('belrator_sysdata') and name='xiwamaxtime') ");
+            strSql.Append(@" Begin  ");
+            strSql.Append(" alter table belrator_sysdata add xiwamaxtime varchar(1000) default ('" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "')");
+            strSql.Append(@" End  ");
+            Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(strSql.ToString());
             //Belrator_Sysdata  给客服电话加上一个数据
             tableName = "Belrator_Sysdata";
             strSql.Length = 0;
@@ -1127,12 +1134,6 @@ namespace LanvaTro
             // survives, and a NULL TypeValues is not matched.
             strSql.Append(@" update Belrator_Sysdata set TypeValues='4000000000',xiwamaxtime='" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + @"' where TypeName='UserPowerSaleTel' and TypeValues='' ");
             strSql.Append(@" end");
-            Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(strSql.ToString());
-            strSql = new StringBuilder();
-            strSql.Append(@" if not exists(select 1 from syscolumns  where id=object_id('belrator_sysdata') and name='xiwamaxtime') ");
-            strSql.Append(@" Begin  ");
-            strSql.Append(" alter table belrator_sysdata add xiwamaxtime varchar(1000) default ('" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "')");
-            strSql.Append(@" End  ");
             Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(strSql.ToString());
             strSql = new StringBuilder();
 
@@ -1192,7 +1193,7 @@ namespace LanvaTro
             strSql.Append(@" End  ");
             Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(strSql.ToString());
             strSql.Length = 0;
-            strSql.Append(" Create index PriceType11 on Belrator_PriceType(PriceType);");
+            strSql.Append(" IF Not exists (select * from sysindexes where id=object_id('Belrator_PriceType') and name='PriceType11') Create index PriceType11 on Belrator_PriceType(PriceType);");
             Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(strSql.ToString());
             //user表
             strSql = new StringBuilder();
@@ -1260,7 +1261,7 @@ namespace LanvaTro
                 strSql.Append(" alter table Belrator_User add WeiXinIsStop varchar(100) default ('0')");
                 strSql.Append(@" End  ");
                 Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(strSql.ToString());
-                Maticsoft.DBUtility.DbHelperSQL.ExecuteSql("update Belrator_User set WeiXinisstop!='1'");
+                Maticsoft.DBUtility.DbHelperSQL.ExecuteSql("update Belrator_User set WeiXinisstop='0' where WeiXinisstop is null");
             }
             strSql = new StringBuilder();
             strSql.Append(@" if not exists(select 1 from syscolumns  where id=object_id('Belrator_User') and name='xiwamaxtime') ");
@@ -1319,8 +1320,8 @@ namespace LanvaTro
             Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(strSql.ToString());
 
             strSql = new StringBuilder();
-            strSql.Append(@" select  b.name from syscolumns a,sysobjects b where a.id=object_id('Belrator_Billindex') and b.id=a.cdefault and a.name='PreferenceMoney' ; ");
-            if (DbHelperSQL.Query(strSql.ToString()).Tables[0].Rows.Count > 0)
+            strSql.Append(@" select  name from syscolumns where id=object_id('Belrator_Billindex') and name='PreferenceMoney' ; ");
+            if (DbHelperSQL.Query(strSql.ToString()).Tables[0].Rows.Count <= 0)
             {
                 strSql = new StringBuilder();
                 strSql.Append(@" Alter Table Belrator_Billindex add PreferenceMoney  numeric(24,8) default ('0') ; ");
@@ -1372,7 +1373,7 @@ namespace LanvaTro
             Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(strSql.ToString());
             //BillImage,image
             strSql = new StringBuilder();
-            strSql.Append(" if  exists(select 1 from syscolumns  where id=object_id('belrator_billindex') and name='BillImage') ");
+            strSql.Append(" if  exists(select 1 from syscolumns  where id=object_id('belrator_billindex') and name='BillImage' and xtype<>34) ");
             strSql.Append(@" Begin  ");
             strSql.Append(" alter table belrator_billindex drop column BillImage");
             strSql.Append(@" End  ");
@@ -1714,6 +1715,8 @@ namespace LanvaTro
                                     DECLARE @SQL VARCHAR(8000);
                                     SET @TabName='Belrator_BillCheck_PTypeSum';
                                     SET @ColumnName='CheckQty';
+                                    DECLARE @Def NVARCHAR(4000);
+                                    SELECT @Def=c.text FROM syscomments c,syscolumns a WHERE a.id=object_id('Belrator_BillCheck_PTypeSum') AND a.name='CheckQty' AND c.id=a.cdefault;
 
                                     SELECT @ConsName=b.name FROM syscolumns a,sysobjects b   
                                     WHERE a.id=object_id('Belrator_BillCheck_PTypeSum') AND b.id=a.cdefault AND a.name='CheckQty' AND b.name LIKE 'DF%';  
@@ -1729,7 +1732,7 @@ namespace LanvaTro
                                     PRINT @SQL;
                                     EXEC(@SQL);
                                     --添加修改后的约束，注意此处空串的写法  
-                                    SET @SQL='ALTER TABLE '+ @TabName + ' ADD CONSTRAINT '+ @ConsName + '  FOR ['+@ColumnName +'];';
+                                    SET @SQL='ALTER TABLE '+ @TabName + ' ADD CONSTRAINT '+ @ConsName + ' DEFAULT '+ @Def + ' FOR ['+@ColumnName +'];';
                                     EXEC(@SQL); ");
             Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(strSql.ToString());
 
