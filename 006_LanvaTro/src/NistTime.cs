@@ -155,6 +155,7 @@ namespace LanvaTro
             try
             {
                 TcpClient server = new TcpClient(host, 13);
+                server.ReceiveTimeout = 10000;
                 StreamReader nistReader = new StreamReader(server.GetStream());
                 // LastSysTime is taken after connecting and before reading, pairing the local
                 // clock with the reply.
