@@ -405,6 +405,10 @@ namespace LanvaTro
                 case "ERPA8Top92":
                 case "CMBV145":
                 case "CMBV148":
+                case "CMBV151":
+                case "CMBV155":
+                case "CMBV158":
+                case "CMBV160":
                 case "CMBV145J":
                 case "CMNET148":
                     stringBuilder.Append(" select fullname efullname from employee where typeId=@etypeid  ");
@@ -415,6 +419,8 @@ namespace LanvaTro
                 case "HHIIOrTop105":
                 case "HHIIOrTop106":
                 case "HHIIOrTop107":
+                case "HHIIOrTopOnline100":
+                case "HHIIOrTopOnline103":
                     stringBuilder.Append(" select efullname from employee where etypeid=@etypeid  ");
                     break;
             }
