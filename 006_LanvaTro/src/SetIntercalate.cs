@@ -48,7 +48,7 @@ namespace LanvaTro
             strSql.Append(" Begin ");
             strSql.Append(" Update Belrator_Servers  Set SqlDbs='" + EscapeSql(SqlDbs) + "';");
             strSql.Append(" End ");
-            if (DbHelperSQL.ExecuteSql(strSql.ToString()) <= 1)
+            if (DbHelperSQL.ExecuteSql(strSql.ToString()) < 1)
             {
                 return false;
             }
@@ -100,7 +100,7 @@ namespace LanvaTro
             int rows = 0;
             bool result = false;
             rows = DbHelperSQL.ExecuteSqltestNew(" insert into Belrator_ZT(Virtual,ZTCode,ZTname,EditionType,EditionName,ShowEditionName,SqlDatatBase,State) values ('" + EscapeSql(virtualname) + "','" + EscapeSql(ZTCode) + "','" + EscapeSql(ZTname) + "','" + EscapeSql(EditionType) + "','" + EscapeSql(EditionName) + "','" + EscapeSql(ShowEditionName) + "','" + EscapeSql(SqlDatatBase) + "','0') ");
-            DbHelperSQL.connectionString = "server='" + sqlserver + "';database=" + SqlDatatBase + ";uid='" + SqlUser + "';pwd='" + SqlPwd + "'";
+            DbHelperSQL.connectionString = DbHelperSQL.BuildConnectionString(sqlserver, SqlDatatBase, SqlUser, SqlPwd);
             DbHelperSQL.ExecuteSql("    update Belrator_Sysdata set TypeValues='" + MD5Encrypt(DateTime.Now.ToString("yyyy-MM-dd"), "ztsavete") + "' where TypeName='BelratorTimesTamp' and  TypeValues='' ");
             if (rows > 0)
             {

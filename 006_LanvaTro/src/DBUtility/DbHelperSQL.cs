@@ -26,6 +26,19 @@ namespace Maticsoft.DBUtility
         public static string connectionStringtextSqlNew = "";
 
         /// <summary>
+        /// 由服务器、数据库(空则不写)、用户和密码生成连接串，值中的引号和分号由SqlConnectionStringBuilder处理
+        /// </summary>
+        public static string BuildConnectionString(string server, string database, string user, string password)
+        {
+            SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder { DataSource = server, UserID = user, Password = password };
+            if (!string.IsNullOrEmpty(database))
+            {
+                builder.InitialCatalog = database;
+            }
+            return builder.ConnectionString;
+        }
+
+        /// <summary>
         /// 执行SQL出错时ExecuteSql返回的值
         /// </summary>
         public const int ErrorResult = -10;
