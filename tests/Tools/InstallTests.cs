@@ -65,6 +65,17 @@ namespace Tests.Tools
         }
 
         [Fact]
+        public void PriceTypesOfTheClothingEditionsAreReportedInstalledWhenEveryStatementRuns()
+        {
+            using (FakeSqlRunner fake = FakeSqlRunner.Install())
+            {
+                Assert.True(new LanvaTro.Install().Belrator_PriceType("FZNetII66"));
+                Assert.True(new LanvaTro.Install().Belrator_PriceType("FZSIIV30"));
+                Assert.Contains(fake.Sql, s => s.Contains("Insert Into Belrator_PriceType"));
+            }
+        }
+
+        [Fact]
         public void ProcedureScriptsTheServerRefusesEndInFalseAfterOneRetryRound()
         {
             using (FakeSqlRunner fake = FakeSqlRunner.Install())

@@ -171,10 +171,10 @@ namespace LanvaTro.服装
                 // never updated. The root '00000' and deleted partners are skipped.
                 strSql.Append(" Select a.TypeID,a.ParID,a.Leveal,a.Sonnum,a.Soncount,a.UserCode,a.FullName,a.NamePy From BType a where not exists(select b.TypeID_ from Belrator_Customer b where b.TypeID_=a.typeid)and a.TypeID<>'00000' and a.deleted!='1' ; ");
                 strSql.Append("  Insert Into Belrator_Employee(TypeID_,ParID,leveal,sonnum,Soncount,UserCode,FullName,NamePy) ");
-                // The NOT EXISTS does not refer to a, so employees are copied only while
-                // Belrator_Employee is empty. Only leaf employees (sonnum '0') and the root are
+                // Only employees not yet in Belrator_Employee are added. Only leaf employees
+                // (sonnum '0') and the root are
                 // taken.
-                strSql.Append(" Select a.TypeID,a.ParID,a.Leveal,a.Sonnum,a.Soncount,a.UserCode,a.FullName,a.NamePy From Employee a  where not exists(select b.TypeID_ from Belrator_Employee b) and a.deleted!='1'  and( a.sonnum='0' or a.typeid='00000');  ");
+                strSql.Append(" Select a.TypeID,a.ParID,a.Leveal,a.Sonnum,a.Soncount,a.UserCode,a.FullName,a.NamePy From Employee a  where not exists(select b.TypeID_ from Belrator_Employee b where b.TypeID_=a.typeid) and a.deleted!='1'  and( a.sonnum='0' or a.typeid='00000');  ");
                 num = DbHelperSQL.ExecuteSql(strSql.ToString());
                 if (num < 0)
                 {
@@ -214,11 +214,11 @@ namespace LanvaTro.服装
                 strSql.Append("    Select '' STypeID_,typeId,ParID,leveal,Sonnum,Soncount,UserCode,FullName,A.Name,Comment,total,total00, deleted,'' rowindex From Atype A    where a.deleted='0'    ");
 
                 num = DbHelperSQL.ExecuteSql(strSql.ToString());
-                return bl;
+                return num >= 0;
             }
             catch
             {
-                return true;
+                return false;
             }
         }
 
