@@ -136,7 +136,7 @@ namespace LanvaTro.服装
             sbSQL.Append(" Select a.TypeID,a.ParID,a.Leveal,a.Sonnum,a.Soncount,a.UserCode,a.FullName,a.NamePy From BType a where not exists(select b.TypeID_ from Belrator_Customer b where b.TypeID_=a.typeid)and a.TypeID<>'00000' and a.deleted!='1' ; ");
             sbSQL.Append("  Insert Into Belrator_Employee(TypeID_,ParID,leveal,sonnum,Soncount,UserCode,FullName,NamePy) ");
             // Only leaf employees (sonnum 0) and the root '00000' are taken.
-            sbSQL.Append(" Select a.TypeID,a.ParID,a.Leveal,a.Sonnum,a.Soncount,a.UserCode,a.FullName,a.NamePy From Employee a  where not exists(select b.TypeID_ from Belrator_Employee b) and a.deleted!='1'  and( a.sonnum='0' or a.typeid='00000');  ");
+            sbSQL.Append(" Select a.TypeID,a.ParID,a.Leveal,a.Sonnum,a.Soncount,a.UserCode,a.FullName,a.NamePy From Employee a  where not exists(select b.TypeID_ from Belrator_Employee b where b.TypeID_=a.typeid) and a.deleted!='1'  and( a.sonnum='0' or a.typeid='00000');  ");
             if (DbHelperSQL.ExecuteSql(sbSQL.ToString()) < 0)
             {
                 return Result;
@@ -150,10 +150,13 @@ namespace LanvaTro.服装
             // Barcodes are trimmed on the way in. Only active, undeleted, not yet staged products
             // are added.
             sbSQL.Append(" Select TypeID,ParID,Leveal,Sonnum,Soncount,UserCode,rtrim(ltrim(BarCode)),FullName,Standard,Type,Area,NamePy,'0' as UseLifeDay,'' as PerMitNo,Unit1,ColorIdList,SizeIdList,Comment  From PType a  where  not exists (select TypeID_ from Belrator_PType  b where a.typeid=b.TypeID_) and TypeID<>'00000' and stop='0' and deleted!='1'   ");
-            // The result of this insert is not checked.
-            DbHelperSQL.ExecuteSql(sbSQL.ToString());
+            // Only a negative result of this insert counts as failure.
+            if (DbHelperSQL.ExecuteSql(sbSQL.ToString()) < 0)
+            {
+                return Result;
+            }
             #endregion
-            return Result;
+            return true;
         }
         #region 获取数据库数据
         /// <summary>
