@@ -104,7 +104,11 @@ namespace CalmeVik
                     // comes last, an exception in an earlier step leaves no record.
                     FileDirectoryUtility.CreateDirectory(lx.Path);                   
                     FileDirectoryUtility.CopyFiles(AppDomain.CurrentDomain.BaseDirectory, lx.Path, true, true);
-                    SetWebConfig(lx.Path); 
+                    if (!SetWebConfig(lx.Path))
+                    {
+                        this.but_save.Enabled = true;
+                        return;
+                    }
 
                     bll.Add(lx);
                 }
