@@ -292,12 +292,15 @@ namespace CalmeVik
 
             }
 
-            catch
+            catch (Exception ex)
             {
-               
+                MessageBox.Show(ex.Message, "提示！", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                Cbx_Dbs.Enabled = true;
+                BtnSave.Enabled = true;
+                return;
             }
-            // This part runs after both the add and the edit paths, and also after an exception in
-            // the block above. It points the shared connection strings at the chosen database,
+            // This part runs after both the add and the edit paths. It points the shared
+            // connection strings at the chosen database,
             // which CreateTable and FrmLoad depend on.
             try
             {
