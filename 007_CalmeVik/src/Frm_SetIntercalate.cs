@@ -45,13 +45,19 @@ namespace CalmeVik
                 string sqluserr = PubClass.PubXml.GetXml("SqlUser", "SqlSource");
                 string sqlpwdd = PubClass.PubXml.GetXml("SqlPwd", "SqlSource");
 
-                // Saved XML values are used only when no ip was passed in and no ServerIp is
-                // stored. Otherwise the designer default stays in the field.
+                // Saved XML values are used when no ip was passed in. When no ServerIp is
+                // stored, the default server address is shown.
                 if (ip=="")
                 {
                     if (serverip.ToString().Trim() == "")
                     {
                         tbxser.Text = "127.0.0.1,1433";
+                        txtboxsqluser.Text = sqluserr;
+                        tbxpwd.Text = sqlpwdd;
+                    }
+                    else
+                    {
+                        tbxser.Text = serverip;
                         txtboxsqluser.Text = sqluserr;
                         tbxpwd.Text = sqlpwdd;
                     }
