@@ -56,9 +56,9 @@ namespace CalmeVik
 
         public void SetPedion(string sqlserver, string username, string pwd)
         {
-            // The tracer always targets the local server at 127.0.0.1. The sqlserver argument is
-            // not used, and only the user name and password are applied with SQL authentication.
-            Tracer tracer = new Tracer("127.0.0.1");
+            // The tracer targets the given sqlserver, and the user name and password are applied
+            // with SQL authentication.
+            Tracer tracer = new Tracer(sqlserver);
             tracer.UsesIntegratedSecurity = false;
             tracer.UserName = username;
             tracer.Password = pwd;
@@ -119,6 +119,7 @@ namespace CalmeVik
         {
             WlgjBLL.Belrator_zt fTSZTAnalysis = new WlgjBLL.Belrator_zt();
             int num = 0;
+            fTSZTAnalysis.DeleteVirtualTable();
             try
             {
                 for (int i = 0; i < dgv_data.Rows.Count; i++)
@@ -137,8 +138,8 @@ namespace CalmeVik
                 }
             }
             catch { }
-            // With nothing ticked, every enabled set is removed. When at least one is ticked, rows
-            // already stored are left alone here.
+            // With nothing ticked, every enabled set is removed. Stored rows were already cleared
+            // before the ticked sets were created again.
             if (num == 0)
             {
                 fTSZTAnalysis.DeleteVirtualTable();
