@@ -121,9 +121,9 @@ namespace CalmeVik.PubClass
             Proc.StartInfo.RedirectStandardOutput = true;
             Proc.Start();
             string text = Proc.StandardOutput.ReadToEnd();
-            // Any text match counts as in use: port 80 also matches 8080 or an address containing
-            // 80. Returns true only when the number appears nowhere in the output.
-            if (text.ToLower().IndexOf(port2.ToString()) >= 0)
+            // A port counts as in use when a local address in the output ends with it. Returns
+            // true only when no local address uses the port.
+            if (LocalPortListed(text, port2))
             {
                 Proc.Close();
                 return false;
@@ -133,6 +133,16 @@ namespace CalmeVik.PubClass
                 Proc.Close();
                 return true;
             }
+        }
+        private static bool LocalPortListed(string text, int port)
+        {
+            foreach (string line in text.Split('\n'))
+            {
+                string[] parts = line.Split(new char[] { ' ', '\t', '\r' }, StringSplitOptions.RemoveEmptyEntries);
+                if (parts.Length > 1 && parts[1].EndsWith(":" + port))
+                    return true;
+            }
+            return false;
         }
         /// <summary>
         /// 设置开机自动启动
