@@ -262,7 +262,7 @@ namespace CalmeVik.PubClass
                                 for (int i = 0; i < Pigeondt.Rows.Count; i++)
                                 {
                                     helper = new PushHelper(Pigeondt.Rows[i]["deviceToken"].ToString(), Title, body);
-
+                                    helper.DemoPushSingleAccount("2", d.DatabaseName, editionname, "", "", "", dtz.Rows[0]["billcode"].ToString(), BillEtype, BillEtype, Pigeondt.Rows[i]["imie"].ToString(), Title, body);
                                 }
 
                             }
