@@ -40,9 +40,11 @@ namespace CalmeVik
                 {
                     try
                     {
-                        // Start only asks the service to start and does not wait for it. If the
-                        // call throws, the program waits instead.
+                        // Start asks the service to start, then the program waits up to two
+                        // minutes for it to be running. If Start throws, the program waits instead.
                         sc.Start();
+                        try { sc.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromMilliseconds(120000)); }
+                        catch { }
                     }
                     catch
                     {

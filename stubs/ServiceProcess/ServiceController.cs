@@ -1,7 +1,8 @@
 // Stand-in for the Windows service manager (System.ServiceProcess.ServiceController), a host that can't be had here
 // (Mono's GetServices() throws NotImplementedException). Only what the tray tool calls: the services are this
 // machine's init scripts (/etc/init.d), each named by its file as ServiceName and DisplayName; Status asks
-// `service NAME status` (exit code 0: running), Start() runs `service NAME start`.
+// `service NAME status` (exit code 0: running), Start() runs `service NAME start`, WaitForStatus asks Status until it
+// is reached or the time is up.
 using System.Diagnostics;
 using System.IO;
 
@@ -39,6 +40,19 @@ namespace System.ServiceProcess
             if (Service("start") != 0)
             {
                 throw new InvalidOperationException("Cannot start service " + ServiceName + ".");
+            }
+        }
+
+        public void WaitForStatus(ServiceControllerStatus desiredStatus, TimeSpan timeout)
+        {
+            DateTime end = DateTime.Now + timeout;
+            while (Status != desiredStatus)
+            {
+                if (DateTime.Now >= end)
+                {
+                    throw new TimeoutException("Service " + ServiceName + " did not reach " + desiredStatus + ".");
+                }
+                Threading.Thread.Sleep(250);
             }
         }
 
