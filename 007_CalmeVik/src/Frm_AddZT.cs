@@ -308,9 +308,9 @@ namespace CalmeVik
                 PubClass.PubClass.SqlDbs = Dbsss;
                 // Three connection strings are set: the account database, master, and
                 // RalmevelSystemData. All three use the same server and credentials.
-                DbHelperSQL.connectionString = "server='" + PubClass.PubClass.SqlServer + "';database=" + Dbsss + ";uid='" + PubClass.PubClass.SqlUser + "';pwd='" + PubClass.PubClass.SqlPwd + "'";
-                DbHelperSQL.connectionStringtext = "server='" + PubClass.PubClass.SqlServer + "';database=master;uid='" + PubClass.PubClass.SqlUser + "';pwd='" + PubClass.PubClass.SqlPwd + "'";
-                DbHelperSQL.connectionStringtextSqlNew = "server='" + PubClass.PubClass.SqlServer + "';database=RalmevelSystemData;uid='" + PubClass.PubClass.SqlUser + "';pwd='" + PubClass.PubClass.SqlPwd + "'";
+                DbHelperSQL.connectionString = DbHelperSQL.BuildConnectionString(PubClass.PubClass.SqlServer, Dbsss, PubClass.PubClass.SqlUser, PubClass.PubClass.SqlPwd);
+                DbHelperSQL.connectionStringtext = DbHelperSQL.BuildConnectionString(PubClass.PubClass.SqlServer, "master", PubClass.PubClass.SqlUser, PubClass.PubClass.SqlPwd);
+                DbHelperSQL.connectionStringtextSqlNew = DbHelperSQL.BuildConnectionString(PubClass.PubClass.SqlServer, "RalmevelSystemData", PubClass.PubClass.SqlUser, PubClass.PubClass.SqlPwd);
                
                 if (new SetIntercalate().UpdateBelrator_Servers(PubClass.PubClass.SqlDbs))
                 {
@@ -509,8 +509,8 @@ namespace CalmeVik
         {
             Cbx_Dbs.Items.Clear();
             DbHelperSQLite.connectionString = "Data Source=" + PubClass.PubClass.RunAddress + "\\SystemConfig\\AppDataModel.DB";
-            DbHelperSQL.connectionStringtext = "server='" + PubClass.PubClass.SqlServer + "';database=master;uid='" + PubClass.PubClass.SqlUser + "';pwd='" + PubClass.PubClass.SqlPwd + "'";
-            DbHelperSQL.connectionStringtextSqlNew = "server='" + PubClass.PubClass.SqlServer + "';database=RalmevelSystemData;uid='" + PubClass.PubClass.SqlUser + "';pwd='" + PubClass.PubClass.SqlPwd + "'";
+            DbHelperSQL.connectionStringtext = DbHelperSQL.BuildConnectionString(PubClass.PubClass.SqlServer, "master", PubClass.PubClass.SqlUser, PubClass.PubClass.SqlPwd);
+            DbHelperSQL.connectionStringtextSqlNew = DbHelperSQL.BuildConnectionString(PubClass.PubClass.SqlServer, "RalmevelSystemData", PubClass.PubClass.SqlUser, PubClass.PubClass.SqlPwd);
             DataTable dt = new DataTable();
             string Strtype = "text";
             dt = dal.sysdatabases(Strtype).Copy();

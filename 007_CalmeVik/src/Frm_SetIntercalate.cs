@@ -101,9 +101,9 @@ namespace CalmeVik
                 // second string targets RalmevelSystemData, which may not exist until
                 // CreateSqlDBAndData runs. Values are trimmed here, but the PubClass fields set
                 // above keep the untrimmed text.
-                DbHelperSQL.connectionStringtext = "server='" + tbxser.Text.ToString().Trim() + "';database=master;uid='" + txtboxsqluser.Text.ToString().Trim() + "';pwd='" + tbxpwd.Text.ToString().Trim() + "'";
+                DbHelperSQL.connectionStringtext = DbHelperSQL.BuildConnectionString(tbxser.Text.ToString().Trim(), "master", txtboxsqluser.Text.ToString().Trim(), tbxpwd.Text.ToString().Trim());
 
-                DbHelperSQL.connectionStringtextSqlNew = "server='" + tbxser.Text.ToString().Trim() + "';database=RalmevelSystemData;uid='" + txtboxsqluser.Text.ToString().Trim() + "';pwd='" + tbxpwd.Text.ToString().Trim() + "'";
+                DbHelperSQL.connectionStringtextSqlNew = DbHelperSQL.BuildConnectionString(tbxser.Text.ToString().Trim(), "RalmevelSystemData", txtboxsqluser.Text.ToString().Trim(), tbxpwd.Text.ToString().Trim());
 
                 // Settings are persisted only after this check passes, so a failed test leaves the
                 // saved XML untouched.
@@ -140,8 +140,8 @@ namespace CalmeVik
                 // Unlike the dialog's own strings, these omit the quotes around the values and
                 // only this one names no database. The caller passes an empty version, so
                 // MdVersion is cleared.
-                string strsql = "server=" + CalmeVik.PubClass.PubClass.SqlServer + ";uid=" + CalmeVik.PubClass.PubClass.SqlUser + ";pwd=" + CalmeVik.PubClass.PubClass.SqlPwd + " ";
-                string strsqltest = "server=" + CalmeVik.PubClass.PubClass.SqlServer + ";database=master;uid=" + CalmeVik.PubClass.PubClass.SqlUser + ";pwd=" + CalmeVik.PubClass.PubClass.SqlPwd + " ";
+                string strsql = DbHelperSQL.BuildConnectionString(CalmeVik.PubClass.PubClass.SqlServer, "", CalmeVik.PubClass.PubClass.SqlUser, CalmeVik.PubClass.PubClass.SqlPwd);
+                string strsqltest = DbHelperSQL.BuildConnectionString(CalmeVik.PubClass.PubClass.SqlServer, "master", CalmeVik.PubClass.PubClass.SqlUser, CalmeVik.PubClass.PubClass.SqlPwd);
                 SetWebConfig(strsql, "", strsqltest);
        
 
@@ -247,9 +247,9 @@ namespace CalmeVik
 
                     Maticsoft.DBUtility.DbHelperSQLite.connectionString = "Data Source=" + CalmeVik.PubClass.PubClass.RunAddress + "\\SystemConfig\\AppDataModel.DB";
 
-                    DbHelperSQL.connectionStringtext = "server='" + tbxser.Text.ToString().Trim() + "';database=master;uid='" + txtboxsqluser.Text.ToString().Trim() + "';pwd='" + tbxpwd.Text.ToString().Trim() + "'";
+                    DbHelperSQL.connectionStringtext = DbHelperSQL.BuildConnectionString(tbxser.Text.ToString().Trim(), "master", txtboxsqluser.Text.ToString().Trim(), tbxpwd.Text.ToString().Trim());
 
-                    DbHelperSQL.connectionStringtextSqlNew = "server='" + tbxser.Text.ToString().Trim() + "';database=RalmevelSystemData;uid='" + txtboxsqluser.Text.ToString().Trim() + "';pwd='" + tbxpwd.Text.ToString().Trim() + "'";
+                    DbHelperSQL.connectionStringtextSqlNew = DbHelperSQL.BuildConnectionString(tbxser.Text.ToString().Trim(), "RalmevelSystemData", txtboxsqluser.Text.ToString().Trim(), tbxpwd.Text.ToString().Trim());
 
                     if (!new WlgjBLL.Install().IsOpen())
                     {

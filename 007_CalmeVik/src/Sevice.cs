@@ -641,12 +641,12 @@ namespace CalmeVik
             {
                 // This string targets the master database so that the server can be tested even
                 // when the product database does not exist yet.
-                DbHelperSQL.connectionStringtext = "server=" + SqlServer + ";database=master" + ";uid=" + SqlUser + ";pwd=" + SqlPwd + " ";
-                DbHelperSQL.connectionString = "server=" + SqlServer + ";database=" + SqlDbs + ";uid=" + SqlUser + ";pwd=" + SqlPwd + " ";
+                DbHelperSQL.connectionStringtext = DbHelperSQL.BuildConnectionString(SqlServer, "master", SqlUser, SqlPwd);
+                DbHelperSQL.connectionString = DbHelperSQL.BuildConnectionString(SqlServer, SqlDbs, SqlUser, SqlPwd);
 
                 // This web string names no database. It is written to the ConnectionString entry
                 // of Web.config.
-                String ts_Cfg = "server=" + SqlServer + ";uid=" + SqlUser + ";pwd=" + SqlPwd + " ";
+                String ts_Cfg = DbHelperSQL.BuildConnectionString(SqlServer, "", SqlUser, SqlPwd);
                 DbHelperSQLite.connectionString = "Data Source=" + PubClass.PubClass.RunAddress + "\\SystemConfig\\AppDataModel.DB";
 
                 try

@@ -63,14 +63,14 @@ namespace CalmeVik.PubClass
                         // succeeds. A failed CREATE is swallowed and the previous string stays in
                         // place.
                         DbHelperSQL.ExecuteSqltest(sqlText);
-                        DbHelperSQL.connectionStringtextSqlNew = "server=" + PubClass.SqlServer + ";database=RalmevelSystemData;uid=" + PubClass.SqlUser + ";pwd=" + PubClass.SqlPwd + " ";
+                        DbHelperSQL.connectionStringtextSqlNew = DbHelperSQL.BuildConnectionString(PubClass.SqlServer, "RalmevelSystemData", PubClass.SqlUser, PubClass.SqlPwd);
                     }
                     catch
                     { }
                 }
                 else
                 {
-                    DbHelperSQL.connectionStringtextSqlNew = "server=" + PubClass.SqlServer + ";database=RalmevelSystemData;uid=" + PubClass.SqlUser + ";pwd=" + PubClass.SqlPwd + " ";
+                    DbHelperSQL.connectionStringtextSqlNew = DbHelperSQL.BuildConnectionString(PubClass.SqlServer, "RalmevelSystemData", PubClass.SqlUser, PubClass.SqlPwd);
                 }
             }
             catch { }
