@@ -53,7 +53,7 @@ namespace BLL.Interface
             }
             if (!dt.Columns.Contains("MTotal"))
             {
-                dt.Columns.Add("MTotal", typeof(string));
+                dt.Columns.Add("MTotal", typeof(decimal));
             }
             if (!dt.Columns.Contains("MlRate"))
             {
@@ -61,15 +61,15 @@ namespace BLL.Interface
             }
             if (!dt.Columns.Contains("Qty"))
             {
-                dt.Columns.Add("Qty", typeof(string));
+                dt.Columns.Add("Qty", typeof(decimal));
             }
             if (!dt.Columns.Contains("MTotal"))
             {
-                dt.Columns.Add("MTotal", typeof(string));
+                dt.Columns.Add("MTotal", typeof(decimal));
             }
             if (!dt.Columns.Contains("Total"))
             {
-                dt.Columns.Add("Total", typeof(string));
+                dt.Columns.Add("Total", typeof(decimal));
             }
 
             // The paging is the same as in the other reports: page 1 holds rows 0 to 17, and page

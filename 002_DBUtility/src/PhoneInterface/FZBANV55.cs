@@ -629,7 +629,7 @@ namespace DBUtility.PhoneInterface
             Str.Append("  Insert Into Belrator_Customer(TypeID_,ParID,Leveal,Sonnum,Soncount,UserCode,FullName,namepy) ");
             Str.Append(" Select a.TypeID,a.ParID,a.Leveal,a.Sonnum,a.Soncount,a.UserCode,a.FullName,a.NamePy From BType a where not exists(select b.TypeID_ from Belrator_Customer b where b.TypeID_=a.typeid)and a.TypeID<>'00000' and a.deleted='0' ; ");
             Str.Append("  Insert Into Belrator_Employee(TypeID_,ParID,leveal,sonnum,Soncount,UserCode,FullName,NamePy) ");
-            Str.Append(" Select a.TypeID,a.ParID,a.Leveal,a.Sonnum,a.Soncount,a.UserCode,a.FullName,a.NamePy From Employee a  where not exists(select b.TypeID_ from Belrator_Employee b) and a.deleted='0'  and( a.sonnum='0' or a.typeid='00000');  ");
+            Str.Append(" Select a.TypeID,a.ParID,a.Leveal,a.Sonnum,a.Soncount,a.UserCode,a.FullName,a.NamePy From Employee a  where not exists(select b.TypeID_ from Belrator_Employee b where b.TypeID_=a.TypeID) and a.deleted='0'  and( a.sonnum='0' or a.typeid='00000');  ");
             if (SQLDBManger.getDbHelper(DbName).ExecuteSql(Str.ToString()) < 0)
             {
                 return ss;
@@ -1218,7 +1218,7 @@ namespace DBUtility.PhoneInterface
                             if (string.IsNullOrWhiteSpace(loop.PriceValue))
                             {
                                 string sql1 = "DELETE  ptypeprice WHERE ptypeid = @TypeID AND PriceTypeid=@PriceType";
-                                dhelper.ExecuteSql(sql1, new SqlParameter[] { new SqlParameter("@TypeID", UPback.PTypeID_ ?? ""), new SqlParameter("@PriceType", loop.PriceType ?? "") });
+                                dhelper.ExecuteSql(sql1, new SqlParameter[] { new SqlParameter("@TypeID", UPback.PTypeID_ ?? ""), new SqlParameter("@PriceType", pricetype ?? "") });
                             }
                             else
                             {

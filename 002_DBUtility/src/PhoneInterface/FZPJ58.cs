@@ -338,7 +338,7 @@ namespace DBUtility.PhoneInterface
                             }
                             if (string.IsNullOrWhiteSpace(price.PriceValue))
                             {
-                                string detepriceSql = @"DELETE  ptypeprice WHERE ptypeid = '" + SqlText(UPback.PTypeID_) + "' AND PriceTypeid='" + SqlText(price.PriceType) + "'";
+                                string detepriceSql = @"DELETE  ptypeprice WHERE ptypeid = '" + SqlText(UPback.PTypeID_) + "' AND PriceTypeid='" + SqlText(priceType) + "'";
                                 da.ExecuteSql(detepriceSql);
                             }
                             else

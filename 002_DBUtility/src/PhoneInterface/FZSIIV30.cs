@@ -137,9 +137,9 @@ namespace DBUtility.PhoneInterface
                     dtms.Rows[0]["Area"].ToString();
                 }
 
-                selectsql = " SELECT COUNT(*) num FROM ptype WHERE BarCode='" + EscapeSqlLiteral(UPback.PTypeID_) + "' and TypeID!='" + EscapeSqlLiteral(UPback.PTypeID_) + "'  ";
+                selectsql = " SELECT COUNT(*) num FROM ptype WHERE BarCode='" + EscapeSqlLiteral(UPback.Barcode) + "' and TypeID!='" + EscapeSqlLiteral(UPback.PTypeID_) + "'  ";
                 dtms = dataDB.Query(selectsql).Tables[0];
-                if (int.Parse(dtms.Rows[0][0].ToString()) > 0) { return "商品条码重复!"; }
+                if (!string.IsNullOrEmpty(UPback.Barcode) && int.Parse(dtms.Rows[0][0].ToString()) > 0) { return "商品条码重复!"; }
 
                 // 更新基本资料
 
@@ -342,7 +342,7 @@ namespace DBUtility.PhoneInterface
 
                             if (string.IsNullOrWhiteSpace(pl.PriceValue))
                             {
-                                string priceDelete = "DELETE  ptypeprice WHERE ptypeid = '" + EscapeSqlLiteral(UPback.PTypeID_) + "' AND PriceTypeid='" + EscapeSqlLiteral(pl.PriceType) + "'";
+                                string priceDelete = "DELETE  ptypeprice WHERE ptypeid = '" + EscapeSqlLiteral(UPback.PTypeID_) + "' AND PriceTypeid='" + EscapeSqlLiteral(priceType) + "'";
                                 dataDB.ExecuteSql(priceDelete);
                             }
                             else
