@@ -880,8 +880,7 @@ namespace EVTAVIA
                 BLL.Interface.SubmitBill _BLL_SubmitBill = new BLL.Interface.SubmitBill();
                 if (back.EditionName.Contains("FZS"))
                 {
-                    _BLL_SubmitBill.SubmitSendCheckBill(back);
-                    Msg = "SUC";
+                    Msg = _BLL_SubmitBill.SubmitSendCheckBill(back) ? "SUC" : "FAI";
                 }
                 else
                 {

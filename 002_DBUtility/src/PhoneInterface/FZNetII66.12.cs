@@ -471,7 +471,7 @@ namespace DBUtility.PhoneInterface
             search += " and (ParID ='" + EscapeSqlLiteral(parid) + "' Or (BranchID='" + EscapeSqlLiteral(parid) + "' and sonnum='0'))  and deleted='0'  ";
             if (parid == "110")
             {
-                search = " 1=1 ";
+                search = " 1=1 and deleted='0' ";
             }
             if (!string.IsNullOrEmpty(SearchStr))
             {

@@ -374,6 +374,12 @@ namespace DBUtility.PhoneInterface
                 columnList = sqlDBHelper.ParameterSplit(json.STypeID);
                 parster.AddRange(columnList[1] as List<SqlParameter>);
                 strSTypeToken = " and a.BranchId " + " in(" + columnList[0] + ")";
+                GetUserPower(json.DbName, json.LoginID, ref PNum, ref BNum, ref KNum, ref ANum, ref SNum, ref ENum);
+                if (SNum != "1")
+                {
+                    strSTypeToken += " and a.BranchId " + " in ( SELECT  RightID FROM  Belrator_SRight WHERE Etypeid=@LoginID )";
+                    parster.Add(new SqlParameter("@LoginID", SqlDbType.VarChar) { Value = json.LoginID ?? "" });
+                }
             }
             sqlText = string.Format(@"SELECT  TOP 5 SUM(-Tax_total) Total, count(a.Vchcode) BillSQty,bt.FullName,bt.UserCode,bt.TypeID 
                                                     FROM dlydata A
@@ -421,6 +427,12 @@ namespace DBUtility.PhoneInterface
                 columnList = sqlDBHelper.ParameterSplit(json.STypeID);
                 parster.AddRange(columnList[1] as List<SqlParameter>);
                 strSTypeToken = " and a.BranchId " + " in(" + columnList[0] + ")";
+                GetUserPower(json.DbName, json.LoginID, ref PNum, ref BNum, ref KNum, ref ANum, ref SNum, ref ENum);
+                if (SNum != "1")
+                {
+                    strSTypeToken += " and a.BranchId " + " in ( SELECT  RightID FROM  Belrator_SRight WHERE Etypeid=@LoginID )";
+                    parster.Add(new SqlParameter("@LoginID", SqlDbType.VarChar) { Value = json.LoginID ?? "" });
+                }
             }
             sqlText = string.Format(@"SELECT  TOP 5 SUM(-Tax_total) Total, count(a.Vchcode) BillSQty,e.FullName,e.UserCode,e.TypeID 
                                                     FROM dlydata A
@@ -468,6 +480,12 @@ namespace DBUtility.PhoneInterface
                 columnList = sqlDBHelper.ParameterSplit(json.STypeID);
                 parster.AddRange(columnList[1] as List<SqlParameter>);
                 strSTypeToken = " and b.BranchId " + " in(" + columnList[0] + ")";
+                GetUserPower(json.DbName, json.LoginID, ref PNum, ref BNum, ref KNum, ref ANum, ref SNum, ref ENum);
+                if (SNum != "1")
+                {
+                    strSTypeToken += " and b.BranchId " + " in ( SELECT  RightID FROM  Belrator_SRight WHERE Etypeid=@LoginID )";
+                    parster.Add(new SqlParameter("@LoginID", SqlDbType.VarChar) { Value = json.LoginID ?? "" });
+                }
             }
 
             sqlText = string.Format(@"SELECT  TOP 5 SUM(-b.Tax_total) Total,COUNT(b.Vchcode) BillSQty,p.TypeID,p.UserCode,p.FullName,
@@ -516,6 +534,12 @@ namespace DBUtility.PhoneInterface
                 columnList = sqlDBHelper.ParameterSplit(json.STypeID);
                 parster.AddRange(columnList[1] as List<SqlParameter>);
                 strSTypeToken = " and a.BranchId " + " in(" + columnList[0] + ")";
+                GetUserPower(json.DbName, json.LoginID, ref PNum, ref BNum, ref KNum, ref ANum, ref SNum, ref ENum);
+                if (SNum != "1")
+                {
+                    strSTypeToken += " and a.BranchId " + " in ( SELECT  RightID FROM  Belrator_SRight WHERE Etypeid=@LoginID )";
+                    parster.Add(new SqlParameter("@LoginID", SqlDbType.VarChar) { Value = json.LoginID ?? "" });
+                }
             }
             sqlText = string.Format(@"SELECT  TOP 5 SUM(-Tax_total) Total, count(a.Vchcode) BillSQty,s.FullName,s.UserCode,s.TypeID FROM dlydata A
                                                         LEFT JOIN Stock s ON s.TypeID=a.KtypeId

@@ -84,9 +84,8 @@ namespace DBUtility.PhoneInterface
                 strb.Append(" (select fullname from stock where typeid=a.ktypeid2) as KType2Name,(select fullname from employee where typeid=a.etypeid) as efullname, ");
                 strb.Append(" (select fullname from employee where typeid=a.inputno) as inputname,(select fullname from employee where typeid=a.inputno1) as inputname1, ");
                 // For type 230 the reviewer name comes from inputno. Other types use inputno2 or
-                // inputno3. If both of those match, the scalar subquery returns two rows and the
-                // query fails.
-                strb.Append(" (select fullname from employee where (a.vchtype<>230 and (typeid=a.inputno2 or typeid=a.inputno3)) or (a.vchtype=230 and typeid=a.inputno))  ");
+                // inputno3. If both of those match, the inputno2 employee is taken.
+                strb.Append(" (select top 1 fullname from employee where (a.vchtype<>230 and (typeid=a.inputno2 or typeid=a.inputno3)) or (a.vchtype=230 and typeid=a.inputno) order by case when typeid=a.inputno2 then 0 else 1 end)  ");
                 strb.Append(" as inputname2,(select fullname from employee where typeid=a.inputno4) as inputname4,'' as billstate,Branch.FullName stypename  from dlyndx a left join Branch on Branch.BranchID=a.BranchId  inner join  ");
                 // The lines come from both the live and the archived detail tables. The join
                 // exists only to filter by product id, and DISTINCT collapses the one-row-per-line
@@ -95,7 +94,7 @@ namespace DBUtility.PhoneInterface
                 strb.Append(" union all select atypeId,vchcode,ptypeid,comment,custvalue1,custvalue2,custvalue3,custvalue4,custvalue5,custvalue6 from bakdly) b   ");
                 // A bill is kept if either of its warehouses is in the branch stock list, or if it
                 // has no warehouse at all.
-                strb.Append(" on a.vchcode=b.vchcode Where 1=1  and a.vchtype in (212,218,230,232,224)  and (exists(select 1 from FN_GetStockListOfBranchIni('00000','','') l  ");
+                strb.Append(" on a.vchcode=b.vchcode Where 1=1  and a.vchtype in (212,218,230,232,224)  and (exists(select 1 from FN_GetStockListOfBranchIni('" + EscapeSqlLiteral(LoginID) + "','','') l  ");
                 strb.Append(" where l.ktypeid=a.ktypeid OR l.ktypeid=a.ktypeid2) OR a.KtypeId = '' ) " + where + " ");
                 strb.Append("  and (a.draft =4 or (a.vchtype in (230,232,224) and a.draft=1)) ");
             }
@@ -108,15 +107,15 @@ namespace DBUtility.PhoneInterface
                 strb.Append(" (select fullname from branch where branchid=a.branchid) as bcfullname,(select fullname from branch where branchid=a.branchid2)  ");
                 strb.Append(" as bcfullname2,(select fullname from stock where typeid=a.ktypeid) as KTypeName,(select fullname from stock where typeid=a.ktypeid2)  ");
                 strb.Append(" as KType2Name,(select fullname from employee where typeid=a.etypeid) as efullname,(select fullname from employee where typeid=a.inputno)  ");
-                strb.Append(" as inputname,(select fullname from employee where typeid=a.inputno1) as inputname1,(select fullname from employee where (a.vchtype<>230  ");
-                strb.Append(" and (typeid=a.inputno2 or typeid=a.inputno3)) or (a.vchtype=230 and typeid=a.inputno)) as inputname2,(select fullname from employee  ");
+                strb.Append(" as inputname,(select fullname from employee where typeid=a.inputno1) as inputname1,(select top 1 fullname from employee where (a.vchtype<>230  ");
+                strb.Append(" and (typeid=a.inputno2 or typeid=a.inputno3)) or (a.vchtype=230 and typeid=a.inputno) order by case when typeid=a.inputno2 then 0 else 1 end) as inputname2,(select fullname from employee  ");
                 strb.Append(" where typeid=a.inputno4) as inputname4,'' as billstate,Branch.FullName stypename  from dlyndx a left join Branch on Branch.BranchID=a.BranchId   ");
                 strb.Append(" inner join (select atypeid,vchcode,ptypeid,comment,custvalue1, ");
                 strb.Append(" custvalue2,custvalue3,custvalue4,custvalue5,custvalue6 from dlydata  ");
                 strb.Append("  union all select atypeId,vchcode,ptypeid,comment,custvalue1, ");
                 strb.Append(" custvalue2,custvalue3,custvalue4,custvalue5,custvalue6 from bakdly) b  on a.vchcode=b.vchcode Where 1=1   ");
                 strb.Append(" and a.vchtype in (212,218,230,232,224)   ");
-                strb.Append(" and (exists(select 1 from FN_GetStockListOfBranchIni('00000','','') l where l.ktypeid=a.ktypeid OR l.ktypeid=a.ktypeid2) OR a.KtypeId = '' )  ");
+                strb.Append(" and (exists(select 1 from FN_GetStockListOfBranchIni('" + EscapeSqlLiteral(LoginID) + "','','') l where l.ktypeid=a.ktypeid OR l.ktypeid=a.ktypeid2) OR a.KtypeId = '' )  ");
                 // Posted (draft 2) and not red-ink. The second branch requires vchtype 230, but it
                 // can never match because vchtype is already fixed at 224.
                 strb.Append(" and a.vchtype=224 " + where + "  and (a.draft =2 and a.CheckAndAccept<>2 and redold='F' or (a.draft =2 and a.CheckAndAccept=2  ");

@@ -16,6 +16,7 @@ namespace DBUtility.PhoneInterface
             var sql = new StringBuilder();
             var tableName = "";
             var isInit = "";
+            var rightFilter = "";
             var openBranch = string.IsNullOrEmpty(STypeID_) ? "" : @" AND BranchID IN ('" + EscapeSqlLiteral(STypeID_).Replace(",", "','") + @"') ";
             if (UserID == "00000")
             {
@@ -30,6 +31,7 @@ namespace DBUtility.PhoneInterface
             {
                 tableName = @"  DlyA 
                                     left join (SELECT RightID,RState FROM dbo.Belrator_ARight where  Etypeid='" + EscapeSqlLiteral(UserID) + @"'   GROUP BY Etypeid,RightID,RState) wa on DlyA.atypeid=wa.RightID  ";
+                rightFilter = " AND wa.RightID IS NOT NULL ";
             }
 
             sql.Append(@" SELECT ISNULL(SUM(total), 0) + 
@@ -40,7 +42,7 @@ namespace DBUtility.PhoneInterface
             sql.Append(@"   WHERE   EXISTS ( SELECT 1     ");
             sql.Append(@"                       FROM   FN_GetPowerRangeBCList('" + EscapeSqlLiteral(UserID) + @"', '00001')   ");
             sql.Append(@"                       WHERE  BranchID = dlya.branchid ) ");
-            sql.Append(@"     AND [date] < '" + EscapeSqlLiteral(BeginDate) + @"' " + isInit + openBranch);
+            sql.Append(@"     AND [date] < '" + EscapeSqlLiteral(BeginDate) + @"' " + isInit + openBranch + rightFilter);
             sql.Append(@" AND LEFT(atypeid,  LEN('" + EscapeSqlLiteral(ATypeID_) + @"')) = '" + EscapeSqlLiteral(ATypeID_) + @"' ");
             DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).sql_table(sql.ToString(), dtTotal);
             var brachid = "";
@@ -66,7 +68,7 @@ namespace DBUtility.PhoneInterface
             sql.Append(@"  ELSE 0  END AS Reduce, da.[date], ");
             sql.Append(@"     ISNULL(dn.[number], '') AS number, dn.redold, da.redword,convert(varchar(10),dn.AccountTime,120)  Date ");
             sql.Append(@"  FROM    ( SELECT * FROM      atype  WHERE     [deleted] <> 1 ) a, ");
-            sql.Append(@"          ( SELECT * FROM      " + tableName + @"  WHERE     Date <= '" + EscapeSqlLiteral(EndDate) + @"' AND Date >= '" + EscapeSqlLiteral(BeginDate) + @"'");
+            sql.Append(@"          ( SELECT * FROM      " + tableName + @"  WHERE     Date <= '" + EscapeSqlLiteral(EndDate) + @"' AND Date >= '" + EscapeSqlLiteral(BeginDate) + @"'" + rightFilter);
             sql.Append(@"                     AND (atypeid='0000299999'  OR  atypeid<>'0000299999') ) da LEFT JOIN dbo.VchType ON da.VchType=VchType.VchType, ");
             sql.Append(@"         ( SELECT    *  FROM      DlyNdx WHERE     Date <= '" + EscapeSqlLiteral(EndDate) + @"' AND Date >= '" + EscapeSqlLiteral(BeginDate) + @"') dn LEFT JOIN  dbo.Employee ON  ");
             sql.Append(@"         dn.EtypeId=dbo.Employee.TypeId LEFT JOIN btype ON dbo.Btype.TypeId=dn.BtypeId ");

@@ -352,7 +352,7 @@ namespace DBUtility.PhoneInterface
 
             string sqlstr = @"SELECT * FROM (   
                                         SELECT P.UserCode AS PTypeCode,P.TypeID as PTypeID_,P.ParID as ParID_,P.sonnum as Sonnum,p.BarCode,P.FullName as PTypeName, P.Unit1 as  Unit, 
-                                                Cast(IsNull(GS.Qty,'0') as decimal(18,8)) Qty,P.Unit2 as  Unit1,Cast(IsNull(GS.Qty*(1/p.UnitRate1),'0') as decimal(18,8))  Qty1,
+                                                Cast(IsNull(GS.Qty,'0') as decimal(18,8)) Qty,P.Unit2 as  Unit1,CASE WHEN p.UnitRate1 = 0 THEN 0 ELSE Cast(IsNull(GS.Qty*(1/p.UnitRate1),'0') as decimal(18,8)) END  Qty1,
                                                 Cast(IsNull(GS.Price,'0') as decimal(18,8))  Price,Cast(IsNull(GS.Total,'0')  as decimal(18,8)) Total ,Cast(IsNull(GS.RetailTotal,'0')  as decimal(18,8))  AveTotal,
                                                 case when GS.Qty='0' then  Cast(gs.Retailtotal as decimal(18,8)) else Cast(gs.Retailtotal/GS.Qty as decimal(18,8)) end  RetailPrice
                                        FROM PType P

@@ -382,7 +382,7 @@ namespace DBUtility.PhoneInterface
             strWhere = strWhere + " and  (a.ParID ='" + parid + "' Or (a.typeid='" + parid + "' and a.sonnum='0'))  and a.deleted='0' ";
             if (parid == "110")
             {
-                strWhere = " 1=1 ";
+                strWhere = " 1=1 and a.deleted='0' ";
             }
             if (!string.IsNullOrEmpty(Searchstr))
             {
@@ -570,7 +570,7 @@ namespace DBUtility.PhoneInterface
             strWhere = strWhere + " and deleted='0' and (ParID ='" + parid + "' Or (typeid='" + parid + "' and sonnum='0')) ";
             if (parid == "110")
             {
-                strWhere = " 1=1 ";
+                strWhere = " 1=1 and deleted='0' ";
             }
             if (!string.IsNullOrEmpty(SearchStr))
             {
@@ -656,7 +656,7 @@ namespace DBUtility.PhoneInterface
                                         "' and sonnum='0'))  and deleted='0'  ";
             if (parid == "110")
             {
-                strWhere = " 1=1 ";
+                strWhere = " 1=1 and deleted='0' ";
             }
             if (!string.IsNullOrEmpty(SearchStr))
             {

@@ -285,9 +285,9 @@ namespace DBUtility.PhoneInterface
                     Sql.Append("  case when a.VchType='211' then s2.fullname else  isnull(d.fullname,'') end AS KTypeName,");
                     Sql.Append("  case when a.VchType='211' then a.KtypeId  else a.ktypeid2 end kTypeID2_,");
                     Sql.Append("  case when a.VchType='211' then isnull(d.fullname,'') else  s2.fullname end KTypeName2, ");
-                    // As a scalar subquery, this must match at most one BakDly row with usedtype 2
-                    // for the listed vchcodes. When it matches none, PayMoneyAccount is NULL.
-                    Sql.Append(" (select ac.fullname  from BakDly c,atype ac where c.vchcode in(" + BillNumberID + ") and c.vchtype='" + BillTypeID + "' and c.atypeid=ac.typeid and c.usedtype='2' ) as PayMoneyAccount,  ISNULL(a.comment,'') AS  Commnet, ISNULL(a.summary,'') AS Explain, ISNULL(a.Number,'') AS BillCode, CONVERT(varchar(10),a.date,121) billdate,     ");
+                    // As a scalar subquery, this takes the first BakDly row with usedtype 2 of the
+                    // outer row's vchcode. When it matches none, PayMoneyAccount is NULL.
+                    Sql.Append(" (select top 1 ac.fullname  from BakDly c,atype ac where c.vchcode=a.Vchcode and c.vchtype='" + BillTypeID + "' and c.atypeid=ac.typeid and c.usedtype='2' ) as PayMoneyAccount,  ISNULL(a.comment,'') AS  Commnet, ISNULL(a.summary,'') AS Explain, ISNULL(a.Number,'') AS BillCode, CONVERT(varchar(10),a.date,121) billdate,     ");
                     // Order totals come from the derived table g, which sums every BakDlyOrder
                     // line of the listed vchcodes, not from the header row.
                     Sql.Append("  CASE WHEN Cast(abs(g.qty)  as int)= abs(g.qty)  THEN Cast(Cast(abs(g.qty)  as decimal(20,8)) as varchar(2000))  ELSE Cast(Cast(abs(g.qty)  as decimal(20,8)) as varchar(2000)) END as SumQty,    ");

@@ -201,9 +201,15 @@ namespace DBUtility.PhoneInterface
 
                 sql = "update ptype set Issuedate='" + EscapeSqlLiteral(UPback.Issuedate) + "',btypeid1='" + EscapeSqlLiteral(UPback.BTypeID_) + "',FullName='" + EscapeSqlLiteral(UPback.FullName) + "', FORMATID='" + FORMATID + "', Name='" + EscapeSqlLiteral(UPback.NamePy) + "',UserCode='" + EscapeSqlLiteral(UPback.UserCode) + "',Type='" + EscapeSqlLiteral(UPback.Type) + "',Standard='" + EscapeSqlLiteral(UPback.Standard) + "',Area='" + EscapeSqlLiteral(UPback.Area) + "', Comment='" + EscapeSqlLiteral(UPback.Comment) + "', namepy='" + EscapeSqlLiteral(UPback.NamePy) + "', Barcode='" + EscapeSqlLiteral(UPback.Barcode) + "', sizegroupid='" + EscapeSqlLiteral(UPback.Sizegroupid) + "', ColorIdList='" + EscapeSqlLiteral(UPback.ColorIdList) + "', SizeIdList='" + EscapeSqlLiteral(UPback.SizeIdList) + "' where TypeID='" + EscapeSqlLiteral(UPback.PTypeID_) + "'";
 
-                dataDB.ExcueNoQuery(sql);
+                if (dataDB.ExcueNoQuery(sql) < 0)
+                {
+                    return "FAI";
+                }
             }
-            catch { }
+            catch
+            {
+                return "FAI";
+            }
 
 
             try
