@@ -19,13 +19,13 @@ using Xunit;
 namespace Tests.Admin
 {
     /// <summary>
-    /// The admin site's jobs (B1-B8) through the controller actions, the WEBEditionName data layer
+    /// The admin site's jobs through the controller actions, the WEBEditionName data layer
     /// and a test-only DbHelperSQL.
     /// </summary>
     public class AdminTests
     {
         [Fact]
-        public void B1_permission_check_answers_yes_only_for_a_granted_limit()
+        public void permission_check_answers_yes_only_for_a_granted_limit()
         {
             int granted = 1;
             FakeDbHelper.Install("AdmHome", sql => sql.Contains("FROM Belrator_UserLimitMain WHERE LoginID=@LoginID AND LimitID=@Limit") ? FakeDbHelper.Table("n", new object[] { granted }) : null);
@@ -37,7 +37,7 @@ namespace Tests.Admin
         }
 
         [Fact]
-        public void B1_session_keeps_the_user_that_opened_the_site()
+        public void session_keeps_the_user_that_opened_the_site()
         {
             FakeDbHelper db = FakeDbHelper.Install("AdmSession", sql => sql.Contains("FROM Belrator_UserLimitMain") ? FakeDbHelper.Table("n", new object[] { 1 }) : null);
             AdminRequest request = new AdminRequest("AdmSession");
@@ -56,7 +56,7 @@ namespace Tests.Admin
         }
 
         [Fact]
-        public void B2_price_order_sorts_the_price_keys_in_the_posted_order()
+        public void price_order_sorts_the_price_keys_in_the_posted_order()
         {
             FakeDbHelper db = FakeDbHelper.Install("AdmIpad", null);
             AdminRequest request = new AdminRequest("AdmIpad") { Body = "{\"data\":[\"88881\",\"RetailPrice\"]}" };
@@ -66,7 +66,7 @@ namespace Tests.Admin
         }
 
         [Fact]
-        public void B3_map_shows_the_requested_point()
+        public void map_shows_the_requested_point()
         {
             AdminRequest request = new AdminRequest("AdmMap");
             request.Query["longitude"] = "116.4";
@@ -78,7 +78,7 @@ namespace Tests.Admin
         }
 
         [Fact]
-        public void B4_notice_upload_saves_the_picture_and_a_new_notice()
+        public void notice_upload_saves_the_picture_and_a_new_notice()
         {
             FakeDbHelper db = FakeDbHelper.Install("AdmNotice", null);
             AdminRequest request = new AdminRequest("AdmNotice");
@@ -94,7 +94,7 @@ namespace Tests.Admin
         }
 
         [Fact]
-        public void B5_photo_group_is_zipped_from_the_site_folder()
+        public void photo_group_is_zipped_from_the_site_folder()
         {
             FakeDbHelper db = FakeDbHelper.Install("AdmPhoto", sql => sql.Contains("FROM Belrator_UpLoadImage u") ? FakeDbHelper.Table("BillId,ImgIn,loginname", new object[] { "B1", "UserData/shelf/a.jpg", "张三" }) : null);
             AdminRequest request = new AdminRequest("AdmPhoto");
@@ -110,7 +110,7 @@ namespace Tests.Admin
         }
 
         [Fact]
-        public void B5_photo_summary_gives_the_asked_page_and_counts_all_rows()
+        public void photo_summary_gives_the_asked_page_and_counts_all_rows()
         {
             FakeDbHelper.Install("AdmSummary", sql => sql.Contains("FROM Belrator_UpLoadImage u") ? FakeDbHelper.Table("ID,Name,ImgCount",
                 new object[] { "S1", "一店", 1 }, new object[] { "S2", "二店", 2 }, new object[] { "S3", "三店", 3 }, new object[] { "S4", "四店", 4 }, new object[] { "S5", "五店", 5 }) : null);
@@ -120,7 +120,7 @@ namespace Tests.Admin
         }
 
         [Fact]
-        public void B5_photo_print_shows_each_photo_with_its_title()
+        public void photo_print_shows_each_photo_with_its_title()
         {
             FakeDbHelper.Install("AdmPrint", sql => sql.Contains("FROM Belrator_UpLoadImage u") ? FakeDbHelper.Table("BillId,billdate,StoreName,address,ImgIn,loginname,times,typename",
                 new object[] { "B1", "2026-12-01 09:00", "一店", "长安街1号", "UserData/shelf/a.jpg", "张三", "09:00", "货架" }) : null);
@@ -131,7 +131,7 @@ namespace Tests.Admin
         }
 
         [Fact]
-        public void B6_punch_list_exports_to_excel()
+        public void punch_list_exports_to_excel()
         {
             FakeDbHelper db = FakeDbHelper.Install("AdmPunch", sql => sql.Contains("FROM Belrator_UserKaoQin a") ? FakeDbHelper.Table("FULLNAME,Date,InTime,InState,InAddress,InComment,OutTime,OutState,OutAddress,OutComment",
                 new object[] { "张三", "2026-12-01", "08:55", "正常", "公司", "", "18:01", "正常", "公司", "" }) : null);
@@ -148,7 +148,7 @@ namespace Tests.Admin
         }
 
         [Fact]
-        public void B7_registration_record_shows_the_licence_type()
+        public void registration_record_shows_the_licence_type()
         {
             FakeDbHelper.Install("RalmevelSystemData", sql => sql.Contains("sysobjects") ? FakeDbHelper.Table("n", new object[] { 1 })
                 : sql.Contains("FROM Belrator_Data") ? FakeDbHelper.Table("type,RegisterTime,RegisterEndTime,RegisterUsercount", new object[] { "0000200001", "2026-01-01", "2027-01-01", "5" }) : null);
@@ -159,7 +159,7 @@ namespace Tests.Admin
         }
 
         [Fact]
-        public void B7_restoring_a_device_is_refused_when_the_licensed_devices_are_in_use()
+        public void restoring_a_device_is_refused_when_the_licensed_devices_are_in_use()
         {
             FakeDbHelper db = FakeDbHelper.Install("AdmLeave", sql => sql.Contains("FROM BELRATOR_REGISTERUSER WHERE DELETED='0'") ? FakeDbHelper.Table("Imie", new object[] { "d1" }, new object[] { "d2" })
                 : sql.Contains("SELECT REGISTERUSERCOUNT FROM RalmevelSystemData.DBO.BELRATOR_DATA") ? FakeDbHelper.Table("REGISTERUSERCOUNT", new object[] { "2" }) : null);
@@ -171,7 +171,7 @@ namespace Tests.Admin
         }
 
         [Fact]
-        public void B7_activation_refused_by_the_registration_server_leaves_the_licence_as_it_was()
+        public void activation_refused_by_the_registration_server_leaves_the_licence_as_it_was()
         {
             FakeDbHelper sys = FakeDbHelper.Install("RalmevelSystemData", sql => sql.Contains("sysobjects") ? FakeDbHelper.Table("n", new object[] { 1 })
                 : sql.Contains("SELECT COUNT(*) FROM Belrator_ImieInfo") ? FakeDbHelper.Table("n", new object[] { 0 }) : null);
@@ -204,7 +204,7 @@ namespace Tests.Admin
         }
 
         [Fact]
-        public void B8_wechat_users_are_paged()
+        public void wechat_users_are_paged()
         {
             FakeDbHelper.Install("AdmWx", sql => sql.Contains("FROM Belrator_UserWeChat WHERE  1=1") ? FakeDbHelper.Table("SysID,WeChatID", new object[] { "w1", "a" }, new object[] { "w2", "b" }) : null);
             AdminRequest request = new AdminRequest("AdmWx");

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.Tools
 {
-    // C1/C2/C4: the installer's connection test and its procedure scripts, through FakeSqlRunner (the unreachable server
+    // The installer's connection test and its procedure scripts, through FakeSqlRunner (the unreachable server
     // through SqlClient itself)
     public class InstallTests : IDisposable
     {

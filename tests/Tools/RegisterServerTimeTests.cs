@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests.Tools
 {
-    // C5/C2: the registration server's time, asked over SOAP (Install.GetDate -> LineWay)
+    // The registration server's time, asked over SOAP (Install.GetDate -> LineWay)
     public class RegisterServerTimeTests
     {
         [Fact]

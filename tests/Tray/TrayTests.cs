@@ -12,10 +12,10 @@ using Xunit;
 namespace Tests.Tray
 {
     // The tray tool's own work that runs without SQL Server, IIS or the service manager: the start-up's
-    // Web.config settings (C1), the virtual-directory list (C3); and, with FakeSqlRunner in place of DbHelperSQL's
-    // runner, the wizard's system database (C2), the calls the forms make for account sets (C4),
-    // the registration status (C5), the trace (C6) and the system restore (C7). The tool reads its files under its base folder ("\\SystemConfig\\..." paths, so MONO_IOMAP=all as in
-    // .ci/test): C1/C2/C7 run in an application domain whose base folder is the test build's folder.
+    // Web.config settings, the virtual-directory list; and, with FakeSqlRunner in place of DbHelperSQL's
+    // runner, the wizard's system database, the calls the forms make for account sets,
+    // the registration status, the trace and the system restore. The tool reads its files under its base folder ("\\SystemConfig\\..." paths, so MONO_IOMAP=all as in
+    // .ci/test): the start-up, the wizard and the system restore run in an application domain whose base folder is the test build's folder.
     public class TrayTests
     {
         private static readonly string Bin = Path.GetDirectoryName(typeof(TrayTests).Assembly.Location);

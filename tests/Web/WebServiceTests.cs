@@ -12,7 +12,7 @@ using Xunit;
 namespace Tests.Web
 {
     /// <summary>
-    /// One test per job group A1-A21 of the phone app's web service: the web method is called with request JSON
+    /// The phone app's web service, one test per group of web methods: the web method is called with request JSON
     /// and runs through the real BLL and edition classes down to a FakeDbHelper put under the account-set name.
     /// </summary>
     public class WebServiceTests
@@ -51,7 +51,7 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void A1_GraspBillDlyAccount_posts_the_bill_through_the_posting_procedure()
+        public void GraspBillDlyAccount_posts_the_bill_through_the_posting_procedure()
         {
             FakeDbHelper fake = Fake(sql => sql.StartsWith("EXEC PR_BelratorDlyAccount") ? FakeDbHelper.Table("Ret,Msg", new object[] { 1, "XS-0001" }) : null);
             JObject res = JObject.Parse(svc.GraspBillDlyAccount(Req("FZBANV30", new { BillID = "101", BillType = "Buy", UserID = "00001" })));
@@ -61,7 +61,7 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void A1_UpLoadBelratorBillServer_refuses_an_FZNet_edit_whose_draft_is_gone()
+        public void UpLoadBelratorBillServer_refuses_an_FZNet_edit_whose_draft_is_gone()
         {
             FakeDbHelper fake = Fake(sql => sql.Contains("FROM DlyNdx WHERE Vchcode=@Vchcode AND draft='1'") ? FakeDbHelper.Table("n", new object[] { 0 }) : null);
             JArray res = JArray.Parse(svc.UpLoadBelratorBillServer(Req("FZNetII97", new { BillNumberID = "B-2", Billndex = new { BillNumberID = "B-2", IfEditBill = "1", BillType = "Sale", EditBillID = "55" } })));
@@ -71,7 +71,7 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void A2_StockPDState_opens_the_stock_take_of_the_warehouse()
+        public void StockPDState_opens_the_stock_take_of_the_warehouse()
         {
             FakeDbHelper fake = Fake(sql => null);
             JArray res = JArray.Parse(svc.StockPDState(Req("FZNetII66", new { KTypeID_ = "00002" })));
@@ -80,7 +80,7 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void A3_GetPtypeStock_lists_colour_size_stock_with_its_sum()
+        public void GetPtypeStock_lists_colour_size_stock_with_its_sum()
         {
             FakeDbHelper fake = Fake(sql => sql.Contains("sumQty") ? FakeDbHelper.Table("sumQty", new object[] { 7m })
                 : Echo("KtypeId,KtypeName,ColorId,ColorName,Qty,SizeId,SizeName"));
@@ -91,7 +91,7 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void A4_GetCostReport_sums_the_expense_bills()
+        public void GetCostReport_sums_the_expense_bills()
         {
             FakeDbHelper fake = Fake(sql => sql.Contains("AfullName") ? FakeDbHelper.Table("AtypeID,AfullName,Total,EtypeID",
                 new object[] { "0000400003001", "房租", 10m, "E1" }, new object[] { "0000400003001", "房租", 2.5m, "E2" }) : null);
@@ -101,7 +101,7 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void A5_GetBTypeSaleReport_totals_sales_by_customer()
+        public void GetBTypeSaleReport_totals_sales_by_customer()
         {
             FakeDbHelper fake = Fake(sql => FakeDbHelper.Table("BTypeID_,ParID,Sonnum,BTypeCode,BTypeName,Unit,Qty,Price,Total,MTotal,MlRate",
                 new object[] { "B1", "00000", "0", "K01", "甲", "", 2m, 10m, 20m, 5m, "0.25" },
@@ -114,7 +114,7 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void A6_GetProcurementSupplierStat_lists_purchases_by_supplier()
+        public void GetProcurementSupplierStat_lists_purchases_by_supplier()
         {
             FakeDbHelper fake = Fake(sql => sql.Contains("FROM BType BT") ? Echo("BTypeID_,ParID,Sonnum,BTypeCode,BTypeName,Unit,Qty,Price,Total") : null);
             JArray res = JArray.Parse(svc.GetProcurementSupplierStat(Req("FZNetII66", new { STypeID_ = "", BeginDate = "2026-12-01", EndDate = "2026-12-13", KTypeID_ = "", PTypeID_ = "", ETypeID_ = "", BTypeID_ = "", DTypeID_ = "", CountNub = "0" })));
@@ -123,7 +123,7 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void A7_GetBillReportOfBillList_lists_the_bills_of_the_period()
+        public void GetBillReportOfBillList_lists_the_bills_of_the_period()
         {
             FakeDbHelper fake = Fake(sql => sql.Contains("STypeName") ? FakeDbHelper.Table("BillID,BillCode,BillDate,BillTotal,STypeName",
                 new object[] { 101, "XS-001", "2026-12-02", 120.5m, "总店" }, new object[] { 102, "XS-002", "2026-12-03", 80m, "总店" }) : null);
@@ -135,7 +135,7 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void A8_GetStatsBoardOfBuyReport_totals_the_purchases()
+        public void GetStatsBoardOfBuyReport_totals_the_purchases()
         {
             FakeDbHelper fake = Fake(sql => sql.Contains("BillsQty") ? FakeDbHelper.Table("SumTotal,BillsQty", new object[] { 250.5m, 3 }) : null);
             JObject res = JObject.Parse(svc.GetStatsBoardOfBuyReport(Req("FZNetII66", new { BeginDate = "2026-12-01", EndDate = "2026-12-13", STypeID = "" })));
@@ -144,7 +144,7 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void A9_GetBillAuditRepeat_names_the_maker_when_the_bill_is_already_in_approval()
+        public void GetBillAuditRepeat_names_the_maker_when_the_bill_is_already_in_approval()
         {
             FakeDbHelper fake = Fake(sql => sql.Contains("Belrator_BillNameGrasp") ? FakeDbHelper.Table("BillTypeID", new object[] { "11" })
                 : sql.Contains("FROM AuditingBill a") ? FakeDbHelper.Table("BillDate,VchCode,FullName", new object[] { "2026-12-12", 101, "李四" }) : null);
@@ -155,7 +155,7 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void A10_UpdateWltDatabase_writes_the_offline_data_package()
+        public void UpdateWltDatabase_writes_the_offline_data_package()
         {
             string dir = Path.Combine(Path.GetTempPath(), "webtest-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -196,7 +196,7 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void A11_GetPTypeImage_gives_the_numbered_image_of_a_product()
+        public void GetPTypeImage_gives_the_numbered_image_of_a_product()
         {
             FakeDbHelper fake = Fake(sql => sql.Contains("from Belrator_PtypeImage") ? FakeDbHelper.Table("PtypeID_,NubCount,ImageUrl", new object[] { "P1", "2", "UserData/P1_2.jpg" }) : null);
             JArray res = JArray.Parse(svc.GetPTypeImage(Req("FZNetII66", new { PtypeID_ = "P1", NubCount = "2" })));
@@ -205,7 +205,7 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void A12_GetPhotoList_lists_the_store_photos()
+        public void GetPhotoList_lists_the_store_photos()
         {
             FakeDbHelper fake = Fake(sql => sql.Contains("FROM Belrator_UpLoadImage a") ? Echo("BillId,billdate,address,BranchID,BranchName,ImageTypeID,Typename,etypeid,fullname,ImgIn") : null);
             JObject res = JObject.Parse(svc.GetPhotoList(Req("FZNetII66", new { UserID = "00001", BeginDate = "2026-12-01", EndDate = "2026-12-13", ImageTypeID = "", BranchID = "", CountNub = "0" })));
@@ -214,7 +214,7 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void A13_GetBaiduSignBySignType_lists_the_check_ins()
+        public void GetBaiduSignBySignType_lists_the_check_ins()
         {
             FakeDbHelper fake = Fake(sql => sql.Contains("FROM Belrator_UserSignData s") ? Echo("LoginID,LoginName,SignType,StoreID,StoreName,DeviceID,SignTime,Longitude,Latitude,Accuracy,Address,SignOutTime,SignOutAddress,Mileage,DayMileage,BetweenTime,LoadTime,Comment") : null);
             JObject res = JObject.Parse(svc.GetBaiduSignBySignType(Req("FZNetII66", new { BeginDate = "2026-12-01", EndDate = "2026-12-13", UserID = "00001", SignType = "1" })));
@@ -223,7 +223,7 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void A14_GetUserKaoQinState_gives_todays_attendance()
+        public void GetUserKaoQinState_gives_todays_attendance()
         {
             FakeDbHelper fake = Fake(sql => sql.Contains("SignInTimer") ? Echo("FullName,LoginID,SignIn,SignInState,SignInTimer,SignInSay,SignOut,SignOutState,SignOutTimer") : null);
             JArray res = JArray.Parse(svc.GetUserKaoQinState(Req("FZNetII66", new { TeamID = "1" })));
@@ -232,7 +232,7 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void A15_GetStockList_lists_the_warehouses_under_a_parent()
+        public void GetStockList_lists_the_warehouses_under_a_parent()
         {
             FakeDbHelper fake = Fake(sql => sql.Contains("from Stock a") ? Echo("Leveal,ParID,FullName,Sonnum,UserCode,TypeID,StypeID,StypeName") : null);
             JArray res = JArray.Parse(svc.GetStockList(Req("FZNetII66", new { Parid = "00000", CountNub = "0", UserCode = "", StypeID = "" })));
@@ -241,7 +241,7 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void A16_GetVipCard_finds_the_member_cards()
+        public void GetVipCard_finds_the_member_cards()
         {
             FakeDbHelper fake = Fake(sql => sql.Contains("vs.CardNo") ? Echo("AllowStored,Birthday,CardID,CardNo,CardType,CardTypeID,CardTypeName,Comment,Deleted,Discount,DiscountMode,DiscountType,HolderName,HolderTel,Integral,MakeDate,PriceType,State,StateName,StoredTotal,STypeID_,STypeName,SumIntegral,SumTotal,ValidDate") : null);
             JObject res = JObject.Parse(svc.GetVipCard(Req("FZNetII66", new { SearchValue = "138", CountNub = "0" })));
@@ -251,7 +251,7 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void A17_Wx_GetUserVipCardInfo_gives_the_members_card()
+        public void Wx_GetUserVipCardInfo_gives_the_members_card()
         {
             FakeDbHelper fake = Fake(sql => sql.Contains("vs.CardNo VipCardNo") ? FakeDbHelper.Table("VipCardID,VipCardNo,HolderName,HolderTel,Address,Birthday,CardTypeName,Comment,EMail,Gender,CardState,StateName,StoreID,StoreName,ValidDate,Integral,SumIntegral,UsedIntegral,StoredTotal,StoredRechargeTotal,StoredGiftTotal,StoredConsumptionTotal",
                 new object[] { "7", "VIP-7", "王五", "138", "", "", "金卡", "", "", "男", "1", "正常", "S1", "总店", "2027-12-31", 30m, 50m, 20m, 120.5m, 100m, 40.5m, 20m }) : null);
@@ -264,7 +264,7 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void A18_GetUserInfoList_gives_an_empty_user_for_a_WeChat_id_bound_to_nobody()
+        public void GetUserInfoList_gives_an_empty_user_for_a_WeChat_id_bound_to_nobody()
         {
             FakeDbHelper fake = Fake(sql => null);
             JObject res = JObject.Parse(svc.GetUserInfoList(Req("FZNetII66", new { WechatID = "wx-none" })));
@@ -273,7 +273,7 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void A18_GetReportPower_lists_the_report_rights_of_the_WeChat_user()
+        public void GetReportPower_lists_the_report_rights_of_the_WeChat_user()
         {
             FakeDbHelper fake = Fake(sql => sql.Contains("FROM Belrator_UserLimit") ? Echo("Num,TypeID_,Sort,SortName,LimitType,LimitName,LimitValue,Comment") : null);
             JArray res = JArray.Parse(svc.GetReportPower(Req("FZNetII66", new { UserLimitType = "1", YZM = "wx-1" })));
@@ -282,7 +282,7 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void A19_PhoneChecked_refuses_a_device_when_the_trial_is_over()
+        public void PhoneChecked_refuses_a_device_when_the_trial_is_over()
         {
             object appPath = AppDomain.CurrentDomain.GetData(".appPath");
             AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
@@ -304,7 +304,7 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void A20_Pigeon_binds_a_new_device_token()
+        public void Pigeon_binds_a_new_device_token()
         {
             FakeDbHelper fake = Fake(sql => sql.StartsWith("SELECT COUNT(1)") ? FakeDbHelper.Table("n", new object[] { 0 }) : null);
             JObject res = JObject.Parse(svc.Pigeon(Req("FZNetII66", new { DeviceToken = "tok-1", DeviceID = "IMEI-1" })));
@@ -313,7 +313,7 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void A21_GetDateTime_gives_the_server_time_to_the_millisecond()
+        public void GetDateTime_gives_the_server_time_to_the_millisecond()
         {
             JObject res = JObject.Parse(svc.GetDateTime(""));
             DateTime t = DateTime.ParseExact((string)res["DateTime"], "yyyy-MM-dd HH:mm:ss.fff", null);
