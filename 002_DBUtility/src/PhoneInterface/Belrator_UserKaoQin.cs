@@ -372,19 +372,19 @@ namespace DBUtility.PhoneInterface
                 int overTime = 0;
                 // Grace minutes are read from the team's settings row. Empty
                 // values leave 0, and a non-numeric value throws into the catch.
-                string junle2222 = "   select KaoqinLAteTime,KaoqinLAteTime2,KaoqinoverTime,KaoqinoverTime2 from belrator_userkaoqinset where TeamID=@TeamID ";
+                string teamSettingsSql = "   select KaoqinLAteTime,KaoqinLAteTime2,KaoqinoverTime,KaoqinoverTime2 from belrator_userkaoqinset where TeamID=@TeamID ";
                 SqlParameter[] setParameter = { VarCharParameter("@TeamID", TeamID) };
-                DataTable dtjunli2 = SQLDBManger.getDbHelper(DbName).Query(junle2222, setParameter).Tables[0];
-                if (dtjunli2.Rows.Count > 0)
+                DataTable teamSettings = SQLDBManger.getDbHelper(DbName).Query(teamSettingsSql, setParameter).Tables[0];
+                if (teamSettings.Rows.Count > 0)
                 {
 
-                    if (!string.IsNullOrEmpty(dtjunli2.Rows[0]["KaoqinLAteTime"].ToString()))
+                    if (!string.IsNullOrEmpty(teamSettings.Rows[0]["KaoqinLAteTime"].ToString()))
                     {
-                        LAteTime = int.Parse(dtjunli2.Rows[0]["KaoqinLAteTime"].ToString());
+                        LAteTime = int.Parse(teamSettings.Rows[0]["KaoqinLAteTime"].ToString());
                     }
-                    if (!string.IsNullOrEmpty(dtjunli2.Rows[0]["KaoqinoverTime"].ToString()))
+                    if (!string.IsNullOrEmpty(teamSettings.Rows[0]["KaoqinoverTime"].ToString()))
                     {
-                        overTime = int.Parse(dtjunli2.Rows[0]["KaoqinoverTime"].ToString());
+                        overTime = int.Parse(teamSettings.Rows[0]["KaoqinoverTime"].ToString());
                     }
                 }
 
