@@ -2036,7 +2036,7 @@ namespace EVTAVIA
                 PhoneCheckedRootObject back = (PhoneCheckedRootObject)JsonConvert.DeserializeObject(BelratorValue, typeof(PhoneCheckedRootObject));
                 if (back.CodeWord.Trim() != "WltWord")
                 {
-                    Success = "错误代码003";
+                    return JsonConvert.SerializeObject(new ResponseJson() { Success = "1", ResData = "ServerFail" });
                 }
                 //获取完整的URL路径
                 string path = System.Web.HttpRuntime.AppDomainAppPath.TrimEnd('\\');

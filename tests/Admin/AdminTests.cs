@@ -212,5 +212,27 @@ namespace Tests.Admin
             string json = ((ContentResult)request.Controller<WeChatAssistantController>().InformationSettingQuery(1, 1)).Content;
             Assert.Equal("{\"dTable\":[{\"SysID\":\"w2\",\"WeChatID\":\"b\"}],\"Result\":true,\"Total\":2}", json);
         }
+
+        [Fact]
+        public void mini_program_user_reaches_the_assistant_server_with_its_password_whole()
+        {
+            string pass = null, user = null;
+            using (LocalListener server = new LocalListener("text/plain", ctx =>
+            {
+                if (ctx.Request.Url.AbsolutePath.EndsWith("CheckSmallProPass")) pass = ctx.Request.QueryString["pass"];
+                if (ctx.Request.Url.AbsolutePath.EndsWith("WxProUserBaseInfo")) user = ctx.Request.QueryString["jsonvalue"];
+                return "true";
+            }))
+            {
+                FakeDbHelper.Install("RalmevelSystemData", sql => sql.Contains("FROM Belrator_UserPCInfo") ? FakeDbHelper.Table("WXSerUrl", new object[] { server.Host })
+                    : sql.Contains("FROM Belrator_ZT") ? FakeDbHelper.Table("ztname", new object[] { "ZT" }) : null);
+                System.Data.DataTable dt = FakeDbHelper.Table("LoginID,PassWord,Mobile,Person,State,SysID,Comment", new object[] { "00001", "a&b+c d", "139", "p", "1", "s1", "" });
+
+                string res = new AdminRequest("AdmMini").Controller<WeChatAssistantController>().UploadMiniProgramUserInfo(dt, "new", "", "");
+                Assert.Equal("保存成功", res);
+                Assert.Equal("a&b+c d", pass);
+                Assert.Equal("a&b+c d", (string)Newtonsoft.Json.Linq.JObject.Parse(user)["PassWord"]);
+            }
+        }
     }
 }

@@ -38,6 +38,24 @@ namespace Tests.Editions
         }
 
         [Fact]
+        public void Employee_list_keeps_to_the_employees_granted_to_a_limited_user()
+        {
+            bool allEmployees = false;
+            FakeDbHelper db = FakeDbHelper.Install("EdEmployees", sql => sql.Contains("typename='UserPower'") ? FakeDbHelper.Table("typevalues", new object[] { "是" })
+                : sql.Contains("from belrator_user") ? FakeDbHelper.Table("systype", new object[] { "0" })
+                : sql.Contains("from Belrator_ERight") && allEmployees ? FakeDbHelper.Table("RightID", new object[] { "00000" }) : null);
+            BasePhoneInterface edition = PhoneInterfaceManger.getPhoneInterfaceVersion("FZNetII66");
+
+            edition.GetEmployeeList("EdEmployees", "u1", "110", "", "0");
+            Assert.Contains("join Belrator_ERight b on a.typeid=b.RightID", db.Sql.Last());
+            Assert.Contains("b.Etypeid='u1'", db.Sql.Last());
+
+            allEmployees = true;
+            edition.GetEmployeeList("EdEmployees", "u1", "110", "", "0");
+            Assert.DoesNotContain("Belrator_ERight", db.Sql.Last());
+        }
+
+        [Fact]
         public void Where_filter_limits_by_the_kind_named_and_not_by_its_flag_name()
         {
             FakeDbHelper db = FakeDbHelper.Install("EdWhere");

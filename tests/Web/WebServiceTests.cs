@@ -282,7 +282,7 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void PhoneChecked_refuses_a_device_when_the_trial_is_over()
+        public void PhoneChecked_refuses_a_device_with_a_wrong_code_word_or_when_the_trial_is_over()
         {
             object appPath = AppDomain.CurrentDomain.GetData(".appPath");
             AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
@@ -293,7 +293,10 @@ namespace Tests.Web
                 system.Answer = sql => sql.Contains("sysobjects") ? FakeDbHelper.Table("n", new object[] { 1 })
                     : sql.Contains("select FirstStartTime") ? FakeDbHelper.Table("FirstStartTime", new object[] { DateTime.Now.AddDays(-20).ToString("yyyy-MM-dd") })
                     : null;
-                JObject res = JObject.Parse(svc.PhoneChecked(Req("FZNetII66", new { CodeWord = "WltWord", DeviceID = "IMEI-1", LoginName = "a" })));
+                JObject res = JObject.Parse(svc.PhoneChecked(Req("FZNetII66", new { CodeWord = "Other", DeviceID = "IMEI-1", LoginName = "a" })));
+                Assert.Equal("ServerFail", (string)res["ResData"]);
+                Assert.Empty(system.Sql);
+                res = JObject.Parse(svc.PhoneChecked(Req("FZNetII66", new { CodeWord = "WltWord", DeviceID = "IMEI-1", LoginName = "a" })));
                 Assert.Equal("ServerExpire", (string)res["ResData"]);
                 Assert.Contains("select FirstStartTime", Sql(system));
             }
@@ -301,6 +304,24 @@ namespace Tests.Web
             {
                 AppDomain.CurrentDomain.SetData(".appPath", appPath);
             }
+        }
+
+        [Fact]
+        public void GetCheckBillDetail_reads_the_lines_of_the_bills_asked_for()
+        {
+            FakeDbHelper fake = Fake(sql => sql.Contains("a.vchcode in") ? Echo("DlyOrder,DetailType,BillNumberID,PTypeID,KTypeID,KTypeID2,UsedType,UnitID_,UnitNum,UnitRate,UnitName,UnitQty,ColorID,ColorName,SizeID,SizeName,Comment") : null);
+            JArray res = JArray.Parse(svc.GetCheckBillDetail(Req("FZNetII66", new { BillType = "Order", BillNumberID = "12,15" })));
+            Assert.Equal("PTypeID", (string)res[0]["PTypeID"]);
+            Assert.Contains("a.vchcode in (@p0,@p1)", Sql(fake));
+            Assert.Contains(fake.Parameters, p => p.StartsWith("@p0=12, @p1=15"));
+        }
+
+        [Fact]
+        public void GetPayableListReportfz_lists_the_bills_when_there_is_no_opening_balance()
+        {
+            Fake(sql => sql.StartsWith("EXEC FZGetCurrentTotal_btype") ? new DataTable() : sql.StartsWith("EXEC ") ? Echo("Date,Number,Total") : null);
+            JArray res = JArray.Parse(svc.GetPayableListReportfz(Req("FZNetII66", new { BeginDate = "2026-12-01", EndDate = "2026-12-31", BTypeID_ = "00001", CountNub = "0" })));
+            Assert.Empty(res[0]["StartList"]);
         }
 
         [Fact]

@@ -531,7 +531,7 @@ namespace DBUtility.PhoneInterface
             Parameters["ViewAllStock"] = 0;
 
             dtTotal = SQLDBManger.getDbHelper(DbName).sql_table_fzye("FZGetCurrentTotal", dtTotal, Parameters).Copy();
-            if (dtTotal != null && dtTotal.Rows.Count > 0)
+            if (dtTotal != null && dtTotal.Rows.Count > 0 && dtTotal.Rows[0][0] != DBNull.Value)
             {
                 decimal sumnum = -Convert.ToDecimal(dtTotal.Rows[0][0]);
                 dtTotal.Rows[0][0] = sumnum.ToString();

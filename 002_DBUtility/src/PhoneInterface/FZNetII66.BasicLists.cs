@@ -389,7 +389,14 @@ namespace DBUtility.PhoneInterface
             }
             #region 获取员工信息
 
-            sqlstr = "Select TypeID as TypeID,Parid,UserCode,FullName,Sonnum,Leveal From Employee a where   stop='0'   and  " + search + "";
+            if (show == "1" && shows != "1" && yes != "1")
+            {
+                sqlstr = "Select TypeID as TypeID,Parid,UserCode,FullName,Sonnum,Leveal From Employee a join Belrator_ERight b on a.typeid=b.RightID where   a.stop='0'   and  " + search + " and b.Etypeid='" + EscapeSqlLiteral(loginid) + "' and (b.RState='2' or b.RState='1')";
+            }
+            else
+            {
+                sqlstr = "Select TypeID as TypeID,Parid,UserCode,FullName,Sonnum,Leveal From Employee a where   stop='0'   and  " + search + "";
+            }
 
             #endregion
 

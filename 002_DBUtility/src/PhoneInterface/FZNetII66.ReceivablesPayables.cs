@@ -416,9 +416,9 @@ namespace DBUtility.PhoneInterface
             dicTemp["containsWayQty"] = 0;
             dtTotal = DBManager.SQLDBManger.getDbHelper(DbName).sql_table_fzye("FZGetCurrentTotal_btype", dtTotal,dicTemp).Copy();
             // The opening balance is negated so that the payable statement shows a positive figure
-            // where the procedure returns a negative one, e.g. -1200 becomes "1200". This indexes
-            // Rows[0], so it expects the procedure to return at least one row.
-            if (dtTotal != null && dtTotal.Rows[0][0] != null)
+            // where the procedure returns a negative one, e.g. -1200 becomes "1200". No row or a
+            // database null is left as it came.
+            if (dtTotal != null && dtTotal.Rows.Count > 0 && dtTotal.Rows[0][0] != DBNull.Value)
             {
                 dtTotal.Rows[0][0] = (0 - Convert.ToDouble(dtTotal.Rows[0][0])).ToString();
             }

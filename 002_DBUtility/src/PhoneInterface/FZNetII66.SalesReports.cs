@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Text;
 using Model.JsonClass;
 using System.Data;
+using System.Data.SqlClient;
 using DBUtility.DBManager;
 
 namespace DBUtility.PhoneInterface
@@ -196,7 +197,9 @@ namespace DBUtility.PhoneInterface
         public override DataTable GetCheckBillDetail(GetCheckBillDetail json)
         {
             StringBuilder sb = new StringBuilder();
-            string BillNumberID = json.BillNumberID;
+            DbHelperSQL db = SQLDBManger.getDbHelper(json.DbName);
+            List<object> split = db.ParameterSplit(json.BillNumberID);
+            string BillNumberID = (string)split[0];
             if (json.BillTypeID == "7" || json.BillTypeID == "8" || json.BillTypeID == "211" || json.BillTypeID == "221")
             {
                 sb.AppendLine(" SELECT  a.DlyOrder DlyOrder, '0' DetailType , a.vchcode BillNumberID,a.PtypeId PTypeID, a.KtypeId KTypeID, '' KTypeID2,");
@@ -236,7 +239,7 @@ GROUP BY WBL.OrderID,wbl.ColorID,WBL.SizeID
                              LEN(e.DlyOrder)) AS INT) ELSE a.DlyOrder END AND tb.SizeID=e.SizeID AND tb.ColorID=e.ColorID ");
                 sb.AppendLine(" where  a.vchcode in (" + BillNumberID + ") and a.vchtype='" + EscapeSqlValue(json.BillTypeID) + "' ");
             }
-            return SQLDBManger.getDbHelper(json.DbName).Query(sb.ToString()).Tables[0];
+            return db.Query(sb.ToString(), ((List<SqlParameter>)split[1]).ToArray()).Tables[0];
         }
         #endregion
 

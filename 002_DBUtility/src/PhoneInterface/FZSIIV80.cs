@@ -1387,7 +1387,7 @@ size.SizeId SizeId,size.Name sizename,b.phrows as orderPhrows,b.dlyorder as orde
             param["includeYF"] = 0;
             param["ViewAllStock"] = 0;
             dtTotal = DBUtility.DBManager.SQLDBManger.getDbHelper(DbName).sql_table_fzye("FZGetCurrentTotal", dtTotal, param).Copy();
-            if (dtTotal != null && dtTotal.Rows.Count > 0)
+            if (dtTotal != null && dtTotal.Rows.Count > 0 && dtTotal.Rows[0][0] != DBNull.Value)
             {
                 // The payable balance is negated so it reads as a positive amount. It is read
                 // as a decimal, so cents are kept.

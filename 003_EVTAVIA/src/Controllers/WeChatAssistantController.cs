@@ -818,10 +818,10 @@ namespace EVTAVIA.Controllers
                 {
                     if(SeviceHelperr.GETPage("http://" + url + "/WebService.asmx/CheckSmallProMobile?mobile=" + dt.Rows[0]["Mobile"].ToString() + "&pcid=" + codenumber) == "true")
                     {
-                        string isre = SeviceHelperr.GETPage("http://" + url + "/WebService.asmx/CheckSmallProPass?mobile=" + dt.Rows[0]["Mobile"].ToString() + "&pcid=" + codenumber + "&pass=" + dt.Rows[0]["PassWord"].ToString());
+                        string isre = SeviceHelperr.GETPage("http://" + url + "/WebService.asmx/CheckSmallProPass?mobile=" + dt.Rows[0]["Mobile"].ToString() + "&pcid=" + codenumber + "&pass=" + Uri.EscapeDataString(dt.Rows[0]["PassWord"].ToString()));
                         if (isre == "true")
                         {
-                            var data  = SeviceHelperr.GETPage("http://" + url + "/WebService.asmx/WxProUserBaseInfo?jsonvalue=" + WeChatInfo).ToLower();
+                            var data  = SeviceHelperr.GETPage("http://" + url + "/WebService.asmx/WxProUserBaseInfo?jsonvalue=" + Uri.EscapeDataString(WeChatInfo)).ToLower();
                             if(data.ToLower() == "true")
                                 isString = "保存成功";
                             else
@@ -838,7 +838,7 @@ namespace EVTAVIA.Controllers
                 {
                     if (SeviceHelperr.GETPage("http://" + url + "/WebService.asmx/CheckSmallProMobile?mobile=" + dt.Rows[0]["Mobile"].ToString() + "&pcid=" + codenumber) == "true")
                     {
-                        string isre = SeviceHelperr.GETPage("http://" + url + "/WebService.asmx/WxProUserEditBaseInfo?jsonvalue=" + JsonEdit);
+                        string isre = SeviceHelperr.GETPage("http://" + url + "/WebService.asmx/WxProUserEditBaseInfo?jsonvalue=" + Uri.EscapeDataString(JsonEdit));
                         if (isre == "1")
                             isString = "保存成功";
                         else if (isre == "2")
@@ -851,7 +851,7 @@ namespace EVTAVIA.Controllers
                 }
                 else
                 {
-                    var data = SeviceHelperr.GETPage("http://" + url + "/WebService.asmx/DeleteSmallProUser?jsonvalue=" + WeChatInfo).ToLower();
+                    var data = SeviceHelperr.GETPage("http://" + url + "/WebService.asmx/DeleteSmallProUser?jsonvalue=" + Uri.EscapeDataString(WeChatInfo)).ToLower();
                     if (data.ToLower() == "true")
                         isString = "解除成功";
                     else
