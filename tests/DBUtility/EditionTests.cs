@@ -56,6 +56,21 @@ namespace Tests.Editions
         }
 
         [Fact]
+        public void Bill_list_keeps_a_limited_user_to_the_warehouses_granted()
+        {
+            FakeDbHelper db = FakeDbHelper.Install("EdBills");
+            db.Answer = Powers(() => "是", 1, 0);
+            foreach (string name in new[] { "FZNetII66", "FZNetII90", "FZNetII97" })
+            {
+                BasePhoneInterface edition = PhoneInterfaceManger.getPhoneInterfaceVersion(name);
+                edition.GetBusinessInReport("EdBills", "", "", "Woolprocess", "", "", "", "", "", "", "", "", "2026-12-01", "2026-12-31", "", "", "", "3", "u1", "");
+                Assert.Contains(" AND a.ktypeid IN (SELECT RightID FROM Belrator_KRight WHERE Etypeid='u1') ", db.Sql.Last());
+                edition.GetBusinessInReport("EdBills", "", "", "Woolprocess", "", "", "", "", "", "", "", "", "2026-12-01", "2026-12-31", "", "", "", "3", "00000", "");
+                Assert.DoesNotContain("IN (SELECT RightID", db.Sql.Last());
+            }
+        }
+
+        [Fact]
         public void Where_filter_limits_by_the_kind_named_and_not_by_its_flag_name()
         {
             FakeDbHelper db = FakeDbHelper.Install("EdWhere");

@@ -146,6 +146,13 @@ namespace DBUtility.PhoneInterface
 
             string dataAuth = "";//数据权限
             string dataAuth2 = "";//工作组权限
+            string productAuth = "";//商品权限
+            if (UserID != "00000")
+            {
+                GetUserPower(DbName, UserID);
+                dataAuth = GetLimitSqlStr("a.btypeid", "BNum", UserID) + GetLimitSqlStr("a.ktypeid", "KNum", UserID);
+                productAuth = GetLimitSqlStr("b.PtypeId", "PNum", UserID);
+            }
 
             STypeID_ = SqlText(STypeID_);
             BTypeID_ = SqlText(BTypeID_);
@@ -296,7 +303,7 @@ namespace DBUtility.PhoneInterface
                         }
                     }
 
-                    PTypeIDSql = " and  a.vchcode in (   select a.Vchcode from BakDlyOrder b " + dataRightSql2102 + ",DlyNdxOrder a   " + dataRightSql + dataRightSql2101 + " where a.Vchcode=b.Vchcode and b.PtypeId like '" + PTypeID_ + "%'   "
+                    PTypeIDSql = " and  a.vchcode in (   select a.Vchcode from BakDlyOrder b " + dataRightSql2102 + ",DlyNdxOrder a   " + dataRightSql + dataRightSql2101 + " where a.Vchcode=b.Vchcode and b.PtypeId like '" + PTypeID_ + "%' " + productAuth + "  "
                                              + "and  a.etypeid like '" + ETypeID_ + "%'  and  a.Dtypeid like '" + DTypeID_ + "%'  and  (a.VchType='8'  or  a.VchType='7' )  and a.Number like '%" + BillCode + "%' and a.btypeid like '" + BTypeID_ + "%' "
                                             + "and a.ktypeid like '" + KTypeID_ + "%'    " + BillTypeSql + " and a.comment like '" + Comment + "%'  and a.Date>='" + BeginDate + "' " + dataAuth + "  and a.Date<='" + EndDate + "'  " + dataAuth2 + "   group by a.Vchcode) ";
                 }

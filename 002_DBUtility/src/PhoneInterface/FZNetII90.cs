@@ -19,8 +19,17 @@ namespace DBUtility.PhoneInterface
             string str10 = "";
             string str11 = "";
             string str12 = "";
-            // Sets the inherited ENum field before the query is built. BNum, KNum and PNum are
-            // read from the same instance state below.
+            // The rights flags are read for the user; the inherited ENum field is then set before
+            // the query is built.
+            string productAuth = "";//商品权限（订单明细 b）
+            string detailAuth = "";//商品权限（单据明细）
+            if (UserID != "00000")
+            {
+                GetUserPower(DbName, UserID);
+                str11 = GetLimitSqlStr("a.btypeid", "BNum", UserID) + GetLimitSqlStr("a.ktypeid", "KNum", UserID);
+                productAuth = GetLimitSqlStr("b.PtypeId", "PNum", UserID);
+                detailAuth = GetLimitSqlStr("ptypeid", "PNum", UserID);
+            }
             ENum = "1";
             STypeID_ = SqlText(STypeID_);
             BTypeID_ = SqlText(BTypeID_);
@@ -156,7 +165,7 @@ namespace DBUtility.PhoneInterface
                     // Keeps only orders that have a line whose PtypeId starts with PTypeID_ and
                     // that are of VchType 7 or 8. Inside the subquery, the other list filters are
                     // repeated against the inner alias a.
-                    str18 = " and  a.vchcode in (   select a.Vchcode from BakDlyOrder b " + ptypeIDSql2 + ",DlyNdxOrder a   " + str10 + ptypeIDSql + " where a.Vchcode=b.Vchcode and b.PtypeId like '" + PTypeID_ + "%'   and  a.etypeid like '" + ETypeID_ + "%'  and  a.Dtypeid like '" + DTypeID_ + "%'  and  (a.VchType='8'  or  a.VchType='7' )  and a.Number like '%" + BillCode + "%' and a.btypeid like '" + BTypeID_ + "%' and a.ktypeid like '" + KTypeID_ + "%'    " + todateSql + " and (a.comment like '%" + Comment + "%'  or a.Summary like '%" + Comment + "%' ) and a.Date>='" + BeginDate + "' " + str11 + "  and a.Date<='" + EndDate + "'  " + str19 + "   group by a.Vchcode) ";
+                    str18 = " and  a.vchcode in (   select a.Vchcode from BakDlyOrder b " + ptypeIDSql2 + ",DlyNdxOrder a   " + str10 + ptypeIDSql + " where a.Vchcode=b.Vchcode and b.PtypeId like '" + PTypeID_ + "%' " + productAuth + "  and  a.etypeid like '" + ETypeID_ + "%'  and  a.Dtypeid like '" + DTypeID_ + "%'  and  (a.VchType='8'  or  a.VchType='7' )  and a.Number like '%" + BillCode + "%' and a.btypeid like '" + BTypeID_ + "%' and a.ktypeid like '" + KTypeID_ + "%'    " + todateSql + " and (a.comment like '%" + Comment + "%'  or a.Summary like '%" + Comment + "%' ) and a.Date>='" + BeginDate + "' " + str11 + "  and a.Date<='" + EndDate + "'  " + str19 + "   group by a.Vchcode) ";
                 }
                 strSql.AppendLine("    select   a.todate, a.IsOver,a.vchcode BillNumberID,a.Number BillCode,a.vchtype BillTypeID,e.name BillType,  CONVERT(varchar(10),a.date,121) billdate ");
                 strSql.AppendLine("  ,c.typeid btypeid,   isnull(c.usercode,'')as BTypeCode,isnull(c.fullname,'')as BTypeName,  ");
@@ -329,11 +338,11 @@ namespace DBUtility.PhoneInterface
                     // rest. It is limited to the same date range as the outer query.
                     if (IsBusiness.Trim() == "Woolprocess")
                     {
-                        strSql.AppendLine(" AND a.Vchcode IN ( SELECT Vchcode FROM dlydata WHERE date BETWEEN '" + BeginDate + "' AND '" + EndDate + "' and ptypeid LIKE '" + PTypeID_ + "%')   ");
+                        strSql.AppendLine(" AND a.Vchcode IN ( SELECT Vchcode FROM dlydata WHERE date BETWEEN '" + BeginDate + "' AND '" + EndDate + "' and ptypeid LIKE '" + PTypeID_ + "%'" + detailAuth + ")   ");
                     }
                     else
                     {
-                        strSql.AppendLine(" AND a.Vchcode IN ( SELECT Vchcode FROM BakDly WHERE date BETWEEN '" + BeginDate + "' AND '" + EndDate + "' and  ptypeid LIKE '" + PTypeID_ + "%') ");
+                        strSql.AppendLine(" AND a.Vchcode IN ( SELECT Vchcode FROM BakDly WHERE date BETWEEN '" + BeginDate + "' AND '" + EndDate + "' and  ptypeid LIKE '" + PTypeID_ + "%'" + detailAuth + ") ");
                     }
                 }
                 if (!string.IsNullOrEmpty(BillType))
@@ -341,7 +350,7 @@ namespace DBUtility.PhoneInterface
                     strSql.AppendLine("  and  a.vchtype='" + BillType + "'");
                 }
                 strSql.AppendLine("and a.number like '%" + BillCode + "%' and (a.Summary like '%" + Comment + "%' or a.Comment like '%" + Comment + "%' ) AND a.Dtypeid like '" + DTypeID_ + "%'  ");
-                strSql.AppendLine("  and a.btypeid like '" + BTypeID_ + "%'  and a.etypeid like '" + ETypeID_ + "%' and a.ktypeid like '" + KTypeID_ + "%'   " + str15 + str15 + str12 + str20);
+                strSql.AppendLine("  and a.btypeid like '" + BTypeID_ + "%'  and a.etypeid like '" + ETypeID_ + "%' and a.ktypeid like '" + KTypeID_ + "%'   " + str15 + str15 + str12 + str20 + str11);
                 // Types 232 and 234 are never listed, and only documents with Redold 'F' are
                 // shown.
                 strSql.AppendLine(" and a.vchtype <> 232 and a.vchtype <> 234 AND a.Redold = 'F' and a.draft='" + str21 + "' ) temp ");

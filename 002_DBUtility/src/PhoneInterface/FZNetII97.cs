@@ -374,7 +374,17 @@ namespace DBUtility.PhoneInterface
              string isover = "";
              string inputno = "";
              string BranchIDin = "";
-             // ENum is reset on every call; BNum, KNum and PNum are read as they stand.
+             // The rights flags are read for the user; ENum is then reset on every call.
+             string dataAuth = "";//往来单位、仓库权限
+             string productAuth = "";//商品权限（订单明细 b）
+             string detailAuth = "";//商品权限（单据明细）
+             if (UserID != "00000")
+             {
+                 GetUserPower(DbName, UserID);
+                 dataAuth = GetLimitSqlStr("a.btypeid", "BNum", UserID) + GetLimitSqlStr("a.ktypeid", "KNum", UserID);
+                 productAuth = GetLimitSqlStr("b.PtypeId", "PNum", UserID);
+                 detailAuth = GetLimitSqlStr("ptypeid", "PNum", UserID);
+             }
              ENum = "1";
 
              STypeID_ = EscapeLiteral(STypeID_);
@@ -519,7 +529,7 @@ namespace DBUtility.PhoneInterface
                      // When a product is given, only orders of type 7 or 8 with a detail line
                      // whose PtypeId starts with PTypeID_ are kept. The other header filters are
                      // repeated inside the subquery.
-                     SPType = " and  a.vchcode in (   select a.Vchcode from BakDlyOrder b " + table22 + ",DlyNdxOrder a   " + isover + table11 + " where a.Vchcode=b.Vchcode and b.PtypeId like '" + PTypeID_ + "%'   and  a.etypeid like '" + ETypeID_ + "%'  and  a.Dtypeid like '" + DTypeID_ + "%'  and  (a.VchType='8'  or  a.VchType='7' )  and a.Number like '%" + BillCode + "%' and a.btypeid like '" + BTypeID_ + "%' and a.ktypeid like '" + KTypeID_ + "%'    " + vchtype + " and (a.comment like '%" + Comment + "%'  or a.Summary like '%" + Comment + "%' ) and a.Date>='" + BeginDate + "' " + inputno + "  and a.Date<='" + EndDate + "'  " + table33 + "   group by a.Vchcode) ";
+                     SPType = " and  a.vchcode in (   select a.Vchcode from BakDlyOrder b " + table22 + ",DlyNdxOrder a   " + isover + table11 + " where a.Vchcode=b.Vchcode and b.PtypeId like '" + PTypeID_ + "%' " + productAuth + dataAuth + "  and  a.etypeid like '" + ETypeID_ + "%'  and  a.Dtypeid like '" + DTypeID_ + "%'  and  (a.VchType='8'  or  a.VchType='7' )  and a.Number like '%" + BillCode + "%' and a.btypeid like '" + BTypeID_ + "%' and a.ktypeid like '" + KTypeID_ + "%'    " + vchtype + " and (a.comment like '%" + Comment + "%'  or a.Summary like '%" + Comment + "%' ) and a.Date>='" + BeginDate + "' " + inputno + "  and a.Date<='" + EndDate + "'  " + table33 + "   group by a.Vchcode) ";
                  }
 
                  strSQL.AppendLine("    select   CASE WHEN ab.IfAudit IS NULL THEN '0' WHEN  ab.IfAudit=0 THEN '1' ELSE '2' END  AuditState,a.todate, a.IsOver,a.vchcode BillNumberID,a.Number BillCode,a.vchtype BillTypeID,e.name BillType,  CONVERT(varchar(10),a.date,121) billdate ");
@@ -537,7 +547,7 @@ namespace DBUtility.PhoneInterface
                  strSQL.AppendLine("  from (select b.Vchcode,SUM(b.DiscountPrice*b.Qty)as Total  FROM DlyNdxOrder a,BakDlyOrder b where a.Vchcode=b.Vchcode   group by b.Vchcode ) b,Vchtype e ,employee g,DlyNdxOrder a  " + isover + " left join  btype c on  a.btypeid=c.typeId  left join Stock dd on  dd.typeid=a.ktypeId  " + table1 + " left join employee f on  f.typeid=a.etypeid left join Department DE  on a.Dtypeid=DE.TypeId  ");
                  strSQL.AppendLine(" left join AuditingBill ab on ab.VchCode=a.VchCode");
                  strSQL.AppendLine("   where a.vchcode=b.vchcode and a.vchtype=e.vchtype  and g. typeid=a.InputNo   and a.btypeid  ");
-                 strSQL.AppendLine("  like '" + BTypeID_ + "%'   " + vchtype + inputno + table2 + BranchIDin + inputnoWhere);
+                 strSQL.AppendLine("  like '" + BTypeID_ + "%'   " + vchtype + inputno + table2 + BranchIDin + inputnoWhere + dataAuth);
 
                  strSQL.AppendLine(" and a.Date>='" + BeginDate + "' and a.Date<='" + EndDate + "'    and a.ktypeid like '" + KTypeID_ + "%'  and a.etypeid like '" + ETypeID_ + "%'  AND a.Dtypeid like '" + DTypeID_ + "%'   " + SPType);
                  strSQL.AppendLine("  and a.Number like '%" + BillCode + "%'   and  (a.comment like  '%" + Comment + "%'   or  a.Summary like '%" + Comment + "%' ) " + state + " order by date desc");
@@ -706,11 +716,11 @@ namespace DBUtility.PhoneInterface
                  {
                      if (IsBusiness.Trim() == "Woolprocess")
                      {
-                         strSQL.AppendLine(" AND a.Vchcode IN ( SELECT Vchcode FROM dlydata WHERE date BETWEEN '" + BeginDate + "' AND '" + EndDate + "' and ptypeid LIKE '" + PTypeID_ + "%')   ");
+                         strSQL.AppendLine(" AND a.Vchcode IN ( SELECT Vchcode FROM dlydata WHERE date BETWEEN '" + BeginDate + "' AND '" + EndDate + "' and ptypeid LIKE '" + PTypeID_ + "%'" + detailAuth + ")   ");
                      }
                      else
                      {
-                         strSQL.AppendLine(" AND a.Vchcode IN ( SELECT Vchcode FROM BakDly WHERE date BETWEEN '" + BeginDate + "' AND '" + EndDate + "' and  ptypeid LIKE '" + PTypeID_ + "%') ");
+                         strSQL.AppendLine(" AND a.Vchcode IN ( SELECT Vchcode FROM BakDly WHERE date BETWEEN '" + BeginDate + "' AND '" + EndDate + "' and  ptypeid LIKE '" + PTypeID_ + "%'" + detailAuth + ") ");
                      }
                  }
 
@@ -720,7 +730,7 @@ namespace DBUtility.PhoneInterface
                      strSQL.AppendLine("  and  a.vchtype='" + BillType + "'");
                  }
                  strSQL.AppendLine("and a.number like '%" + BillCode + "%' and (a.Summary like '%" + Comment + "%' or a.Comment like '%" + Comment + "%' ) AND a.Dtypeid like '" + DTypeID_ + "%'  ");
-                 strSQL.AppendLine("  and a.btypeid like '" + BTypeID_ + "%'  and a.etypeid like '" + ETypeID_ + "%' and a.ktypeid like '" + KTypeID_ + "%'   " + state + state + BranchIDin + inputno);
+                 strSQL.AppendLine("  and a.btypeid like '" + BTypeID_ + "%'  and a.etypeid like '" + ETypeID_ + "%' and a.ktypeid like '" + KTypeID_ + "%'   " + state + state + BranchIDin + inputno + dataAuth);
 
                  // Types 232, 230 and 234 are always excluded here, and only rows with Redold 'F'
                  // whose draft equals STypeID_2 are kept. That makes the IsBusiness mapping above
