@@ -117,6 +117,22 @@ namespace DBUtility.PhoneInterface
          
          
         /// <summary>
+        /// 单据列表的权限过滤（放在 WHERE 之后）：用户 00000 不过滤；其他用户先读取其权限标志，
+        /// dataAuth 限往来单位与仓库（a.btypeid、a.ktypeid），productAuth 限订单明细 b 的商品，detailAuth 限单据明细的 ptypeid
+        /// </summary>
+        protected void GetBillLimitSql(string DbName, string UserID, out string dataAuth, out string productAuth, out string detailAuth)
+        {
+            dataAuth = productAuth = detailAuth = "";
+            if (UserID != "00000")
+            {
+                GetUserPower(DbName, UserID);
+                dataAuth = GetLimitSqlStr("a.btypeid", "BNum", UserID) + GetLimitSqlStr("a.ktypeid", "KNum", UserID);
+                productAuth = GetLimitSqlStr("b.PtypeId", "PNum", UserID);
+                detailAuth = GetLimitSqlStr("ptypeid", "PNum", UserID);
+            }
+        }
+
+        /// <summary>
         /// 获取采购订单进度
         /// </summary>
         /// <param name="DbName"></param>
@@ -146,13 +162,8 @@ namespace DBUtility.PhoneInterface
 
             string dataAuth = "";//数据权限
             string dataAuth2 = "";//工作组权限
-            string productAuth = "";//商品权限
-            if (UserID != "00000")
-            {
-                GetUserPower(DbName, UserID);
-                dataAuth = GetLimitSqlStr("a.btypeid", "BNum", UserID) + GetLimitSqlStr("a.ktypeid", "KNum", UserID);
-                productAuth = GetLimitSqlStr("b.PtypeId", "PNum", UserID);
-            }
+            string productAuth;//商品权限
+            GetBillLimitSql(DbName, UserID, out dataAuth, out productAuth, out _);
 
             STypeID_ = SqlText(STypeID_);
             BTypeID_ = SqlText(BTypeID_);

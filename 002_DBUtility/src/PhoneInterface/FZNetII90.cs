@@ -21,15 +21,8 @@ namespace DBUtility.PhoneInterface
             string str12 = "";
             // The rights flags are read for the user; the inherited ENum field is then set before
             // the query is built.
-            string productAuth = "";//商品权限（订单明细 b）
-            string detailAuth = "";//商品权限（单据明细）
-            if (UserID != "00000")
-            {
-                GetUserPower(DbName, UserID);
-                str11 = GetLimitSqlStr("a.btypeid", "BNum", UserID) + GetLimitSqlStr("a.ktypeid", "KNum", UserID);
-                productAuth = GetLimitSqlStr("b.PtypeId", "PNum", UserID);
-                detailAuth = GetLimitSqlStr("ptypeid", "PNum", UserID);
-            }
+            string productAuth, detailAuth;
+            GetBillLimitSql(DbName, UserID, out str11, out productAuth, out detailAuth);
             ENum = "1";
             STypeID_ = SqlText(STypeID_);
             BTypeID_ = SqlText(BTypeID_);

@@ -375,16 +375,8 @@ namespace DBUtility.PhoneInterface
              string inputno = "";
              string BranchIDin = "";
              // The rights flags are read for the user; ENum is then reset on every call.
-             string dataAuth = "";//往来单位、仓库权限
-             string productAuth = "";//商品权限（订单明细 b）
-             string detailAuth = "";//商品权限（单据明细）
-             if (UserID != "00000")
-             {
-                 GetUserPower(DbName, UserID);
-                 dataAuth = GetLimitSqlStr("a.btypeid", "BNum", UserID) + GetLimitSqlStr("a.ktypeid", "KNum", UserID);
-                 productAuth = GetLimitSqlStr("b.PtypeId", "PNum", UserID);
-                 detailAuth = GetLimitSqlStr("ptypeid", "PNum", UserID);
-             }
+             string dataAuth, productAuth, detailAuth;
+             GetBillLimitSql(DbName, UserID, out dataAuth, out productAuth, out detailAuth);
              ENum = "1";
 
              STypeID_ = EscapeLiteral(STypeID_);
