@@ -182,6 +182,8 @@ namespace EVTAVIA
                     string xx = ExecProduceObneniaData(back, ref Msg);
                     if (xx == "ok")
                     {
+                        //清除原单据数据: only once the edited bill is saved
+                        if (back.Billndex.IfEditBill == "1") new BLL.Interface.belrator_cusstock().ClearBill(back.DbName, back.Billndex.BillType, back.Billndex.EditBillID, back.BillNumberID);
                         global::DBUtility.PhoneInterface.PhoneInterfaceManger.getPhoneInterfaceVersion(back.EditionName).UpdateBelrator_BillArApTotal(back.BillNumberID, back.DbName, back.Billndex.sumTotal);//提交单据重新计算
 
                         //根据ID查出单据编号
@@ -338,8 +340,6 @@ namespace EVTAVIA
                     return Msg;
                 }
             }
-            //清除原单据数据.
-            b_belrator_cusstock.ClearBill(back.DbName, back.Billndex.BillType, back.Billndex.EditBillID, back.BillNumberID);
             return Msg;
         }
 
@@ -2647,6 +2647,7 @@ namespace EVTAVIA
                     int count = bilListDtl.Rows.Count;
                     for (int i = 0; i < count; i++)
                     {
+                        imagePath1 = string.Empty;
                         if (bilListDtl.Rows[i]["ImgIn"].ToString().Length != 0)
                         {
                             try

@@ -71,6 +71,50 @@ namespace Tests.Editions
         }
 
         [Fact]
+        public void Bill_list_by_product_reads_the_product_from_the_bill_lines()
+        {
+            FakeDbHelper db = FakeDbHelper.Install("EdBillProducts");
+            db.Answer = Powers(() => "是", 0, 1);
+            foreach (string name in new[] { "FZNetII66", "FZNetII90", "FZNetII97" })
+            {
+                PhoneInterfaceManger.getPhoneInterfaceVersion(name).GetBusinessInReport("EdBillProducts", "", "", "Woolprocess", "", "", "", "", "", "", "", "", "2026-12-01", "2026-12-31", "", "", "", "3", "u1", "P1");
+                Assert.Contains(name == "FZNetII66" ? "from dlydata where PtypeId like 'P1%'" : "on bb.PtypeId=kk.RightID", db.Sql.Last());
+            }
+        }
+
+        [Fact]
+        public void Reports_send_queries_the_database_can_run()
+        {
+            FakeDbHelper db = FakeDbHelper.Install("EdQueries");
+            db.Answer = Powers(() => "是", 1, 1);
+            foreach (string name in new[] { "FZSIIV30", "FZSIIV80", "FZNetII66", "FZNetII90", "FZNetII97" })
+            {
+                PhoneInterfaceManger.getPhoneInterfaceVersion(name).GetBusinessBillReport("EdQueries", "1", "Woolprocess", "11", "12");
+                Assert.DoesNotContain("cast(SumQty", db.Sql.Last());
+            }
+
+            BasePhoneInterface fzsiiv30 = PhoneInterfaceManger.getPhoneInterfaceVersion("FZSIIV30");
+            int sent = db.Sql.Count;
+            Assert.Empty(fzsiiv30.GetBillReportOfBillList(new ReqJsonGetBillReportOfBillList { DbName = "EdQueries", LoginID = "u1", Business = "NoticeBill", BeginDate = "2026-12-01", EndDate = "2026-12-31", CountNub = "0" }).Rows);
+            Assert.DoesNotContain(db.Sql.Skip(sent), s => s.Contains("FROM ( )"));
+
+            fzsiiv30.Belrator_PriceType_BasicInfoData_FillSqlite("EdQueries", "", "2", "FZSIIV30");
+            Assert.Contains(db.Sql, s => s.Contains("Insert Into Belrator_PriceType(PriceType,Type,SaleOrBuy,FullName,Comment,isDiscount)"));
+
+            PhoneInterfaceManger.getPhoneInterfaceVersion("FZNetII66").GetKTypeSaleReport("EdQueries", "0", "", "2026-12-01", "2026-12-31", "00000", "", "", "", 5, "u1", "1", "1", "", "1", "1", 0);
+            Assert.Contains("kk.MTotal/NULLIF(kk.Total,0)", db.Sql.Last());
+        }
+
+        [Fact]
+        public void Colour_size_sale_detail_counts_each_colour_line_once()
+        {
+            FakeDbHelper db = FakeDbHelper.Install("EdColours");
+            db.Answer = Powers(() => "否", 1, 1);
+            PhoneInterfaceManger.getPhoneInterfaceVersion("FZNetII66").GetSaleDetailReport("EdColours", "0", "", "2026-12-01", "2026-12-31", "", "", "", "", "u1", "1", "1", "1", 0, "");
+            Assert.Contains("-SUM(c.SaleMoney) + SUM(c.CostTotal) MTotal", db.Sql.Last());
+        }
+
+        [Fact]
         public void Where_filter_limits_by_the_kind_named_and_not_by_its_flag_name()
         {
             FakeDbHelper db = FakeDbHelper.Install("EdWhere");

@@ -61,12 +61,18 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void UpLoadBelratorBillServer_refuses_an_FZNet_edit_whose_draft_is_gone()
+        public void UpLoadBelratorBillServer_refuses_an_FZNet_edit_whose_draft_is_gone_and_keeps_the_draft_while_the_new_bill_fails()
         {
-            FakeDbHelper fake = Fake(sql => sql.Contains("FROM DlyNdx WHERE Vchcode=@Vchcode AND draft='1'") ? FakeDbHelper.Table("n", new object[] { 0 }) : null);
-            JArray res = JArray.Parse(svc.UpLoadBelratorBillServer(Req("FZNetII97", new { BillNumberID = "B-2", Billndex = new { BillNumberID = "B-2", IfEditBill = "1", BillType = "Sale", EditBillID = "55" } })));
+            int drafts = 0;
+            FakeDbHelper fake = Fake(sql => sql.Contains("FROM DlyNdx WHERE Vchcode=@Vchcode AND draft='1'") ? FakeDbHelper.Table("n", new object[] { drafts }) : null);
+            string edit = Req("FZNetII97", new { BillNumberID = "B-2", Billndex = new { BillNumberID = "B-2", IfEditBill = "1", BillType = "Sale", EditBillID = "55" } });
+            JArray res = JArray.Parse(svc.UpLoadBelratorBillServer(edit));
             Assert.Equal("0", (string)res[0]["Success"]);
             Assert.Equal("提交修改的单据，原始单据已不存在！", (string)res[0]["MsgType"]);
+
+            drafts = 1;
+            res = JArray.Parse(svc.UpLoadBelratorBillServer(edit));
+            Assert.Equal("0", (string)res[0]["Success"]);
             Assert.DoesNotContain("delete from DlyNdx", Sql(fake));
         }
 
@@ -202,6 +208,27 @@ namespace Tests.Web
             JArray res = JArray.Parse(svc.GetPTypeImage(Req("FZNetII66", new { PtypeID_ = "P1", NubCount = "2" })));
             Assert.Equal("UserData/P1_2.jpg", (string)res[0]["ImageUrl"]);
             Assert.Contains("select * from Belrator_PtypeImage where PtypeID_=@PtypeID and NubCount=@NubCount", fake.Sql);
+        }
+
+        [Fact]
+        public void UpMoreImage_saves_a_line_without_a_photo_with_no_image_path()
+        {
+            object appPath = AppDomain.CurrentDomain.GetData(".appPath");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            try
+            {
+                FakeDbHelper fake = Fake(sql => null);
+                MemoryStream photo = new MemoryStream();
+                new System.Drawing.Bitmap(2, 2).Save(photo, System.Drawing.Imaging.ImageFormat.Png);
+                var line = new { ImgIn = Convert.ToBase64String(photo.ToArray()), ImageTypeid = "1", Times = "2026-12-17 10:00:00", Detailrowid = "1", Comment = "" };
+                svc.UpMoreImage(Req("FZNetII66", new { Upbillindex = new { BillID = "P-1", BranchName = "S1" }, UPbillList = new[] { line, new { ImgIn = "", ImageTypeid = "1", Times = "2026-12-17 10:01:00", Detailrowid = "2", Comment = "" } } }));
+                Assert.Contains(fake.Parameters, p => p.Contains("@ImgIn=UserData/") && p.Contains("@DetailRowID=1"));
+                Assert.Contains(fake.Parameters, p => p.Contains("@ImgIn=, @DetailRowID=2"));
+            }
+            finally
+            {
+                AppDomain.CurrentDomain.SetData(".appPath", appPath);
+            }
         }
 
         [Fact]

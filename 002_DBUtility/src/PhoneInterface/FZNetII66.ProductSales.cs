@@ -278,8 +278,8 @@ namespace DBUtility.PhoneInterface
                                                 SELECT CONVERT(varchar(10),A.Date,121) AS BillDate,BT.TypeId AS BTypeID_,BT.UserCode AS BTypeCode,BT.FullName as BTypeName,P.TypeID AS PTypeID_,P.UserCode as PTypeCode,P.FullName as PTypeName, 
                                                         '' Type,  P.Unit1 as Unit, D.ColorID,D.Name Color,E.SizeID,E.Name Size, CAST(SUM(-c.Qty) as decimal(18,8))  as Qty, 
                                                         CASE WHEN SUM(-b.qty) = 0 THEN '0' ELSE CAST(SUM(-B.SaleMoney) / NULLIF(SUM(-B.qty),0) AS DECIMAL(18,8)) END AS Price,
-                                                        CAST(SUM(-c.SaleMoney) AS DECIMAL(18,8)) AS Total,-SUM(B.DiscountTotal) + SUM(B.CostTotal) MTotal,
-                                                CAST((-SUM(B.DiscountTotal) + SUM(B.CostTotal)) / (NULLIF(SUM(-c.SaleMoney),0)) * 100 AS dec(18,8)) AS MlRate
+                                                        CAST(SUM(-c.SaleMoney) AS DECIMAL(18,8)) AS Total,-SUM(c.SaleMoney) + SUM(c.CostTotal) MTotal,
+                                                CAST((-SUM(c.SaleMoney) + SUM(c.CostTotal)) / (NULLIF(SUM(-c.SaleMoney),0)) * 100 AS dec(18,8)) AS MlRate
                                                 FROM Dlyndx A 
                                                             INNER JOIN DlyData B ON A.vchcode=B.vchcode
                                                             INNER JOIN DlyDataDetail C ON B.Vchcode =C.Vchcode  AND B.DlyOrder =C.DlyOrder    

@@ -27,19 +27,19 @@ namespace DBUtility.PhoneInterface
             {
                 if (SortID.ToString().Trim() == "1")
                 {
-                    orderby = " order by cast(SumQty as DECIMAL(20,8)) desc ";
+                    orderby = " order by SumQty desc ";
                 }
                 else if (SortID.ToString().Trim() == "2")
                 {
-                    orderby = " order by cast(SumQty as DECIMAL(20,8)) asc  ";
+                    orderby = " order by SumQty asc  ";
                 }
                 else if (SortID.ToString().Trim() == "3")
                 {
-                    orderby = " order by cast(SumTotal as DECIMAL(20,8)) desc  ";
+                    orderby = " order by SumTotal desc  ";
                 }
                 else if (SortID.ToString().Trim() == "4")
                 {
-                    orderby = " order by cast(SumTotal as DECIMAL(20,8)) asc  ";
+                    orderby = " order by SumTotal asc  ";
                 }
             }
 
@@ -162,8 +162,8 @@ namespace DBUtility.PhoneInterface
 
             string dataAuth = "";//数据权限
             string dataAuth2 = "";//工作组权限
-            string productAuth;//商品权限
-            GetBillLimitSql(DbName, UserID, out dataAuth, out productAuth, out _);
+            string productAuth, detailAuth;//商品权限
+            GetBillLimitSql(DbName, UserID, out dataAuth, out productAuth, out detailAuth);
 
             STypeID_ = SqlText(STypeID_);
             BTypeID_ = SqlText(BTypeID_);
@@ -343,6 +343,7 @@ namespace DBUtility.PhoneInterface
                 string dataRightSql = "";
                 string dataRightSql2102 = "";
                 string dataRightSql2101 = "";
+                string PTypeIDSql = "";
 
                 //单据类型 其他型据查询 及单据审核
                 string BillTypeSql = "";
@@ -412,6 +413,9 @@ namespace DBUtility.PhoneInterface
                 //商品
                 if (PTypeID_.ToString() != "")
                 {
+                    // The bills are joined to their lines with the product (dlydata for other bills,
+                    // BakDly for drafts), the b that the product-rights join below reads.
+                    PTypeIDSql = " inner join (select Vchcode,PtypeId from " + (IsBusiness.Trim() == "Woolprocess" ? "dlydata" : "BakDly") + " where PtypeId like '" + PTypeID_ + "%'" + detailAuth + ") b on a.vchcode=b.vchcode ";
                     if (UserID == "00000")
                     {
                         dataRightSql2101 = " left join  btype c on a.btypeid=c.typeId";
@@ -464,7 +468,7 @@ namespace DBUtility.PhoneInterface
                     asc.Append("  CASE (SELECT IfAudit FROM AuditingBill AB WHERE  exists(select 1 from AuditingFlowSet AF where AB.AuditingID=AF.AuditingID )   ");
                     asc.Append("  AND AB.VchCode=a.vchcode AND BillIndexType= '1')  WHEN 0 THEN '待审核' WHEN 1 THEN '审核通过' WHEN -1 THEN '审核未通过' ELSE '原始单据'   ");
                     asc.Append("  END AS auditFlag "); 
-                    asc.Append("  from dlyndx a  " + dataRightSql2102 + " left join vchtype v on a.vchtype=v.vchtype   ");
+                    asc.Append("  from dlyndx a  " + PTypeIDSql + dataRightSql2102 + " left join vchtype v on a.vchtype=v.vchtype   ");
                     asc.Append("  left join Stock k2 on a.KTypeId=k2.TypeId   ");
                     asc.Append(" left join Department DE on a.Dtypeid=DE.typeId    ");
                     asc.Append("  left join employee e on a.inputno=e.TypeId  " + dataRightSql + "  ");
@@ -493,7 +497,7 @@ namespace DBUtility.PhoneInterface
                     asc.Append("  CASE (SELECT IfAudit FROM AuditingBill AB WHERE  exists(select 1 from AuditingFlowSet AF where AB.AuditingID=AF.AuditingID )   ");
                     asc.Append("  AND AB.VchCode=a.vchcode AND BillIndexType= '1')  WHEN 0 THEN '待审核' WHEN 1 THEN '审核通过' WHEN -1 THEN '审核未通过' ELSE '原始单据'   ");
                     asc.Append("  END AS auditFlag "); 
-                    asc.Append("  from dlyndx a " + dataRightSql2102 + " left join vchtype v on a.vchtype=v.vchtype   ");
+                    asc.Append("  from dlyndx a " + PTypeIDSql + dataRightSql2102 + " left join vchtype v on a.vchtype=v.vchtype   ");
                     asc.Append(" left join Department DE on a.Dtypeid=DE.typeId    ");
                     asc.Append(" left join Stock k2 on a.KTypeId=k2.TypeId   ");
                     asc.Append(" left join employee e on a.inputno=e.TypeId  " + dataRightSql + " ");

@@ -250,7 +250,7 @@ namespace DBUtility.PhoneInterface
                 }
                 // When a product filter is given and UserID is not "00000", str14 is replaced by
                 // joins on a.btypeid (plus a.ktypeid when KNum is not "1"). str17 adds the product
-                // right join on b.PtypeId.
+                // right join on the bill lines, bb.PtypeId.
                 if (PTypeID_.ToString() != "")
                 {
                     if (UserID == "00000")
@@ -273,7 +273,7 @@ namespace DBUtility.PhoneInterface
                         }
                         else
                         {
-                            str17 = " left join Belrator_pRight kk on b.PtypeId=kk.RightID    and kk.Etypeid='" + UserID + "' ";
+                            str17 = " left join Belrator_pRight kk on bb.PtypeId=kk.RightID    and kk.Etypeid='" + UserID + "' ";
                         }
                     }
                 }
@@ -373,19 +373,19 @@ namespace DBUtility.PhoneInterface
             {
                 if (SortID.ToString().Trim() == "1")
                 {
-                    strOrderBySql = " order by cast(SumQty as DECIMAL(20,8)) desc ";
+                    strOrderBySql = " order by SumQty desc ";
                 }
                 else if (SortID.ToString().Trim() == "2")
                 {
-                    strOrderBySql = " order by cast(SumQty as DECIMAL(20,8)) asc  ";
+                    strOrderBySql = " order by SumQty asc  ";
                 }
                 else if (SortID.ToString().Trim() == "3")
                 {
-                    strOrderBySql = " order by cast(SumTotal as DECIMAL(20,8)) desc  ";
+                    strOrderBySql = " order by SumTotal desc  ";
                 }
                 else if (SortID.ToString().Trim() == "4")
                 {
-                    strOrderBySql = " order by cast(SumTotal as DECIMAL(20,8)) asc  ";
+                    strOrderBySql = " order by SumTotal asc  ";
                 }
             }
             string outTable = string.Empty;

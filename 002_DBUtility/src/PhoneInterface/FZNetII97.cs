@@ -31,19 +31,19 @@ namespace DBUtility.PhoneInterface
              {
                  if (SortID.ToString().Trim() == "1")
                  {
-                     s_OrderBy = " order by cast(SumQty as DECIMAL(20,8)) desc ";
+                     s_OrderBy = " order by SumQty desc ";
                  }
                  else if (SortID.ToString().Trim() == "2")
                  {
-                     s_OrderBy = " order by cast(SumQty as DECIMAL(20,8)) asc  ";
+                     s_OrderBy = " order by SumQty asc  ";
                  }
                  else if (SortID.ToString().Trim() == "3")
                  {
-                     s_OrderBy = " order by cast(SumTotal as DECIMAL(20,8)) desc  ";
+                     s_OrderBy = " order by SumTotal desc  ";
                  }
                  else if (SortID.ToString().Trim() == "4")
                  {
-                     s_OrderBy = " order by cast(SumTotal as DECIMAL(20,8)) asc  ";
+                     s_OrderBy = " order by SumTotal asc  ";
                  }
              }
              string tablename = string.Empty;
@@ -645,7 +645,7 @@ namespace DBUtility.PhoneInterface
                          else
                          {
 
-                             tabel2 = " left join Belrator_pRight kk on b.PtypeId=kk.RightID    and kk.Etypeid='" + UserID + "' ";
+                             tabel2 = " left join Belrator_pRight kk on bb.PtypeId=kk.RightID    and kk.Etypeid='" + UserID + "' ";
                          }
                      }
                  }

@@ -434,8 +434,8 @@ namespace DBUtility.PhoneInterface
                                         FROM dbo.DlyNdx a
                                         Where 1=1 and a.VchType not in (232,230,224)  AND a.Redold = 'F' " + strWhere + sqlPtype;
                     break;
-                default:  //通知单
-                    break;
+                default:  //通知单: this edition lists none, so there is no inner query to page
+                    return new DataTable();
 
             }
 

@@ -41,21 +41,22 @@ namespace DBUtility.PhoneInterface
                 // Trim lets padded values such as " 1 " still select a sort.
                 if (SortID.ToString().Trim() == "1")
                 {
-                    // SumQty and SumTotal are produced as varchar below, so they are cast back to
-                    // decimal here; sorting the text would put "10.00000000" before "9.00000000".
-                    OrderByUsu = " order by cast(SumQty as DECIMAL(20,8)) desc ";
+                    // SQL Server takes a select alias in ORDER BY only on its own, not inside an
+                    // expression, so SumQty and SumTotal are sorted as the varchar they are made;
+                    // every row of one report carries the same bill's figures.
+                    OrderByUsu = " order by SumQty desc ";
                 }
                 else if (SortID.ToString().Trim() == "2")
                 {
-                    OrderByUsu = " order by cast(SumQty as DECIMAL(20,8)) asc  ";
+                    OrderByUsu = " order by SumQty asc  ";
                 }
                 else if (SortID.ToString().Trim() == "3")
                 {
-                    OrderByUsu = " order by cast(SumTotal as DECIMAL(20,8)) desc  ";
+                    OrderByUsu = " order by SumTotal desc  ";
                 }
                 else if (SortID.ToString().Trim() == "4")
                 {
-                    OrderByUsu = " order by cast(SumTotal as DECIMAL(20,8)) asc  ";
+                    OrderByUsu = " order by SumTotal asc  ";
                 }
 
             }

@@ -2231,19 +2231,19 @@ AND da.[vchcode] = dn.[vchcode]    AND a.[typeid] = da.[atypeid]   AND a.BranchI
             {
                 if (SortID.ToString().Trim() == "1")
                 {
-                    Order = " order by cast(SumQty as DECIMAL(20,8)) desc ";
+                    Order = " order by SumQty desc ";
                 }
                 else if (SortID.ToString().Trim() == "2")
                 {
-                    Order = " order by cast(SumQty as DECIMAL(20,8)) asc  ";
+                    Order = " order by SumQty asc  ";
                 }
                 else if (SortID.ToString().Trim() == "3")
                 {
-                    Order = " order by cast(SumTotal as DECIMAL(20,8)) desc  ";
+                    Order = " order by SumTotal desc  ";
                 }
                 else if (SortID.ToString().Trim() == "4")
                 {
-                    Order = " order by cast(SumTotal as DECIMAL(20,8)) asc  ";
+                    Order = " order by SumTotal asc  ";
                 }
             }
 
