@@ -130,7 +130,7 @@ namespace LanvaTro
         {
             // Every TypeID_ starting with parid is matched, so all descendants come back, not just
             // direct children. The root row '00000' is left out.
-            return Maticsoft.DBUtility.DbHelperSQL.Query("select TypeID_,BtypeLode,a.Date  from Belrator_Customer where TypeID_ like '" + SqlText(parid) + "%' and parid!='00000' group by TypeID_,BtypeLode ").Tables[0];
+            return Maticsoft.DBUtility.DbHelperSQL.Query("select TypeID_,BtypeLode,a.Date  from Belrator_Customer left join Belrator_BtypeLode a on BtypeLode=a.Num where TypeID_ like '" + SqlText(parid) + "%' and parid!='00000' group by TypeID_,BtypeLode,a.Date ").Tables[0];
         }
         public DataTable GetifCusByidd(string cusid, string lodeid)
         {
@@ -263,11 +263,9 @@ namespace LanvaTro
         }
 
         /// <summary>
-        /// For each customer on route newlodeid that is not yet on route oldlodeid, the insert
-        /// copies every customer of newlodeid onto oldlodeid with newetypeid as owner. It does not
-        /// copy just that one row. So a customer already copied by an earlier pass is not seen as
-        /// present until the next check. The result reflects only the last insert or check. A route
-        /// with no customers returns true.
+        /// Each customer on route newlodeid that is not yet on route oldlodeid is copied onto
+        /// oldlodeid with newetypeid as owner; customers already there are left as they are. The
+        /// result reflects only the last insert or check. A route with no customers returns true.
         /// </summary>
         public bool GetCusLodeid(string oldlodeid, string newlodeid, string newetypeid)
         {
@@ -300,7 +298,7 @@ namespace LanvaTro
                         strTemp.Append("  select TypeID_,ParID,Leveal,Sonnum,Soncount,usercode,FullName,NamePy,CustomerID,'" + SqlText(newetypeid) + "',AreaID_,rec,ParRec,Address,tel,person,Explain,Comment,'" + SqlText(oldlodeid) + "',MonSignNum,RowIndex from Belrator_Customer ");
                         // Blocks copying when newlodeid is '', so unassigned customers are never
                         // duplicated onto a route.
-                        strTemp.Append(" where BtypeLode='" + SqlText(newlodeid) + "' and BtypeLode!=''  ");
+                        strTemp.Append(" where BtypeLode='" + SqlText(newlodeid) + "' and BtypeLode!='' and TypeID_='" + SqlText(dt.Rows[i]["TypeID_"].ToString()) + "'  ");
 
                         ifif = DbHelperSQL.ExecuteSql(strTemp.ToString()) > 0 ? true : false;
                     }
@@ -506,7 +504,7 @@ namespace LanvaTro
             strSql.Append(")");
             strSql.Append(" values (");
             strSql.Append(strSql2.ToString().Remove(strSql2.Length - 1));
-            strSql.Append(");");
+            strSql.Append(");select @@IDENTITY");
             object obj = DbHelperSQL.GetSingle(strSql.ToString());
             if (obj == null)
             {
@@ -760,7 +758,7 @@ namespace LanvaTro
                     // This edition marks customers with client=1, and CMB editions use
                     // isclient='1'. The filter keeps suppliers and other non-client rows out of
                     // the customer list.
-                    knowledgeBuilder.Append(" (select TypeID_ from btype where deleted='1' and sonnum='0' and typeId<>'00000'  and  client=1 ) ");
+                    knowledgeBuilder.Append(" (select typeId from btype where deleted='1' and sonnum='0' and typeId<>'00000'  and  client=1 ) ");
                     knowledgeBuilder.Append("  update Belrator_Customer  set FullName =b.FullName,AreaID_=AreaTypeID ");
                     knowledgeBuilder.Append(" from  btype b ");
                     knowledgeBuilder.Append(" where b.typeId =Belrator_Customer .TypeID_   and deleted ='0' and b.sonnum ='0' and b. client='1'  ");
