@@ -455,8 +455,9 @@ namespace DBUtility.PhoneInterface
         /// <returns></returns>
         public override string UpdatePtypeFZ(string DbName, Model.JsonClass.UpdatePFZ UPback)
         {
-            // Updates a product. It returns "SUC" even when a step fails inside the outer catch.
-            // The only other results are the duplicate messages.
+            // Updates a product. It returns "SUC", a duplicate message, or "FAI" when the main
+            // update or a step outside the inner catches fails; failures inside those are still
+            // not reported.
             DbHelperSQL dbhd = SQLDBManger.getDbHelper(DbName);
             Dictionary<string, object> keyValues_ = new Dictionary<string, object>();
             DataTable rtnDATA = new DataTable();
@@ -595,7 +596,10 @@ namespace DBUtility.PhoneInterface
                 // Every listed column is overwritten, so empty request fields blank the stored
                 // values. Issuedate is not defaulted the way it is on insert.
                 sql = "update ptype  set Issuedate='" + SqlEscape(UPback.Issuedate) + "', btypeid1='" + SqlEscape(UPback.BTypeID_) + "',FullName='" + SqlEscape(UPback.FullName) + "', FORMATID='" + FORMATID + "', Name='" + SqlEscape(UPback.NamePy) + "',UserCode='" + SqlEscape(UPback.UserCode) + "',Standard='" + SqlEscape(UPback.Standard) + "',Type='" + SqlEscape(UPback.Type) + "',Area='" + SqlEscape(UPback.Area) + "',Comment='" + SqlEscape(UPback.Comment) + "', namepy='" + SqlEscape(UPback.NamePy) + "', Barcode='" + SqlEscape(UPback.Barcode) + "', sizegroupid='" + SqlEscape(UPback.Sizegroupid) + "', ColorIdList='" + SqlEscape(UPback.ColorIdList) + "', SizeIdList='" + SqlEscape(UPback.SizeIdList) + "' where TypeID='" + SqlEscape(UPback.PTypeID_) + "'";
-                dbhd.ExcueNoQuery(sql);
+                if (dbhd.ExcueNoQuery(sql) < 0)
+                {
+                    return "FAI";
+                }
                 #endregion
 
                 #region 2017-03-07 颜色与尺码对应
@@ -804,7 +808,10 @@ namespace DBUtility.PhoneInterface
                 #endregion
 
             }
-            catch { }
+            catch
+            {
+                return "FAI";
+            }
             return "SUC";
         }
 

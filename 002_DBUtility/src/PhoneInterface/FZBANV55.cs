@@ -1088,7 +1088,7 @@ namespace DBUtility.PhoneInterface
                 try
                 {
                     string kdsql = "update ptype set btypeid1=@BTypeID,FullName=@FullName, FORMATID=@FormatID, Name=@NamePy,UserCode=@UserCode,Standard=@Standard,Type=@Type,Area=@Area,Comment=@Comment, namepy=@NamePy, Barcode=@Barcode, sizegroupid=@Sizegroupid, ColorIdList=@ColorIdList, SizeIdList=@SizeIdList, IssueDate=@IssueDate where TypeID=@TypeID";
-                    dhelper.ExecuteSql(kdsql, new SqlParameter[] {
+                    if (dhelper.ExecuteSql(kdsql, new SqlParameter[] {
                         new SqlParameter("@BTypeID", UPback.BTypeID_.ToString()),
                         new SqlParameter("@FullName", UPback.FullName.ToString()),
                         new SqlParameter("@FormatID", formatid),
@@ -1103,7 +1103,10 @@ namespace DBUtility.PhoneInterface
                         new SqlParameter("@ColorIdList", UPback.ColorIdList.ToString()),
                         new SqlParameter("@SizeIdList", UPback.SizeIdList.ToString()),
                         new SqlParameter("@IssueDate", issuedate),
-                        new SqlParameter("@TypeID", UPback.PTypeID_ ?? "") });
+                        new SqlParameter("@TypeID", UPback.PTypeID_ ?? "") }) < 0)
+                    {
+                        return "FAI";
+                    }
                 }
                 catch { }
                 //更新货号

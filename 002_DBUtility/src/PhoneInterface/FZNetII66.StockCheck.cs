@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 
@@ -29,6 +30,9 @@ namespace DBUtility.PhoneInterface
             string sql = "";
             string resetSNPhrowsSql = "";
             DataTable table = null;
+            // The writes are gathered here and run in one transaction at the end, so a failed
+            // statement or an unreadable check quantity leaves bill and stock as they were.
+            List<string> statements = new List<string>();
             //盘点处理原始单据扣减仓库进销存数量
             if (BillType == "Buy" || BillType == "BuyBack")
             {
@@ -46,7 +50,7 @@ namespace DBUtility.PhoneInterface
             {
                 sql = string.Format("exec InOutCheckUpdateGoodsVirtualQty @vchcode ='{0}',@STableName =N'SendBillData',@TTableName =N'SendBillDataDetail',@sign =-1", SqlText(json.BillNumberID));
             }
-            helper.ExecuteSql(sql);
+            statements.Add(sql);
             #region 2.删除单据盘点数量为0的明细
             if (BillType == "Buy" || BillType == "BuyBack")
             {
@@ -64,7 +68,7 @@ namespace DBUtility.PhoneInterface
                         string dlyorder = table.Rows[i]["DlyOrder"].ToString();
                         sql = string.Format("delete from BuyBillDataDetail  where DlyOrder='{0}'" +
                             " AND SizeID='{1}' AND ColorID='{2}';", SqlText(dlyorder), SqlText(table.Rows[i]["SizeID"].ToString()), SqlText(table.Rows[i]["ColorID"].ToString()));
-                        helper.ExecuteSql(sql);
+                        statements.Add(sql);
 
                     }
                 }
@@ -85,7 +89,7 @@ namespace DBUtility.PhoneInterface
                         string dlyorder = table.Rows[i]["DlyOrder"].ToString();
                         sql = string.Format("delete from SaleBillDataDetail  where DlyOrder='{0}'" +
                             " AND SizeID='{1}' AND ColorID='{2}';", SqlText(dlyorder), SqlText(table.Rows[i]["SizeID"].ToString()), SqlText(table.Rows[i]["ColorID"].ToString()));
-                        helper.ExecuteSql(sql);
+                        statements.Add(sql);
 
                     }
                 }
@@ -104,7 +108,7 @@ namespace DBUtility.PhoneInterface
                 {
                     sql = @"DELETE FROM StockBillDataDetail  
                                    WHERE PHRows='" + SqlText(row["PHRows"].ToString()) + "' AND SizeID='" + SqlText(row["SizeID"].ToString()) + "' AND ColorID='" + SqlText(row["ColorID"].ToString()) + "'";
-                    helper.ExecuteSql(sql);
+                    statements.Add(sql);
                 }
             }
             else
@@ -123,7 +127,7 @@ namespace DBUtility.PhoneInterface
                         string dlyorder = table.Rows[i]["DlyOrder"].ToString();
                         sql = string.Format("delete from SendBillDataDetail  where DlyOrder='{0}'" +
                             " AND SizeID='{1}' AND ColorID='{2}';", SqlText(dlyorder), SqlText(table.Rows[i]["SizeID"].ToString()), SqlText(table.Rows[i]["ColorID"].ToString()));
-                        helper.ExecuteSql(sql);
+                        statements.Add(sql);
 
                     }
                 }
@@ -159,7 +163,7 @@ namespace DBUtility.PhoneInterface
                                                         WHERE deta.Vchcode='{1}' AND deta.ColorID='{2}' AND deta.SizeID='{3}' AND bill.PtypeId='{4}' 
                                                         AND deta.DlyOrder='{5}'
                                                 ", SqlText(CheckQty), SqlText(json.BillNumberID), SqlText(ColorID), SqlText(SizeID), SqlText(PTypeID), SqlText(json.AuditCheckData[i].DetailID));
-                    helper.ExecuteSql(sql);
+                    statements.Add(sql);
                     
                 }
                 else if (BillType == "Sale" || BillType == "SaleBack")//销售
@@ -180,7 +184,7 @@ namespace DBUtility.PhoneInterface
                                                         WHERE deta.Vchcode='{1}' AND deta.ColorID='{2}' AND deta.SizeID='{3}' AND bill.PtypeId='{4}' 
                                                         AND deta.DlyOrder='{5}'
                                                 ", SqlText(CheckQty), SqlText(json.BillNumberID), SqlText(ColorID), SqlText(SizeID), SqlText(PTypeID), SqlText(json.AuditCheckData[i].DetailID));
-                    helper.ExecuteSql(sql);
+                    statements.Add(sql);
                 }
                 else if (BillType == "DistinctMove")//调拨盘点
                 {
@@ -196,7 +200,7 @@ namespace DBUtility.PhoneInterface
                                                             WHERE deta.Vchcode='{1}' AND deta.ColorID='{2}' AND deta.SizeID='{3}' AND bill.PtypeId='{4}'
                                                                     AND deta.DlyOrder='{5}' ", 
                         CheckQty, SqlText(json.BillNumberID), SqlText(ColorID), SqlText(SizeID), SqlText(PTypeID), SqlText(json.AuditCheckData[i].DetailID));
-                    helper.ExecuteSql(sql);
+                    statements.Add(sql);
                 }
 
                 else//调换货
@@ -217,7 +221,7 @@ namespace DBUtility.PhoneInterface
                                                         WHERE deta.Vchcode='{1}' AND deta.ColorID='{2}' AND deta.SizeID='{3}' AND bill.PtypeId='{4}' 
                                                         AND deta.DlyOrder='{5}'
                                                 ", SqlText(CheckQty), SqlText(json.BillNumberID), SqlText(ColorID), SqlText(SizeID), SqlText(PTypeID), SqlText(json.AuditCheckData[i].DetailID));
-                    helper.ExecuteSql(sql);
+                    statements.Add(sql);
                 }
             }
 
@@ -228,7 +232,7 @@ namespace DBUtility.PhoneInterface
                                         AND NOT EXISTS(SELECT 1 FROM BuyBillDataDetail 
                                         WHERE BuyBillDataDetail.DlyOrder = BuyBillData.DlyOrder) 
                                         ", SqlText(json.BillNumberID));
-                helper.ExecuteSql(sql);
+                statements.Add(sql);
                 //更新进货单据金额
                 sql = string.Format(@"UPDATE  bill 
                                         SET bill.qty=deta.Qty,bill.Total=deta.Qty*bill.Price,
@@ -242,7 +246,7 @@ namespace DBUtility.PhoneInterface
                                         (SELECT SUM(Qty)Qty,DlyOrder FROM  BuyBillDataDetail GROUP BY DlyOrder,Vchcode )deta    
                                         ON deta.DlyOrder=bill.DlyOrder 
                                         WHERE bill.Vchcode='{0}'", SqlText(json.BillNumberID));
-                helper.ExecuteSql(sql);
+                statements.Add(sql);
             }
             else if (BillType == "Sale" || BillType == "SaleBack")//销售
             {
@@ -250,7 +254,7 @@ namespace DBUtility.PhoneInterface
                                         AND NOT EXISTS(SELECT 1 FROM SaleBillDataDetail 
                                         WHERE SaleBillDataDetail.DlyOrder = SaleBillData.DlyOrder) 
                                         ", SqlText(json.BillNumberID));
-                helper.ExecuteSql(sql);
+                statements.Add(sql);
                 //更新销售单据金额
                 sql = string.Format(@"UPDATE  bill 
                                         SET bill.qty=deta.Qty,bill.Total=deta.Qty*bill.Price,
@@ -264,7 +268,7 @@ namespace DBUtility.PhoneInterface
                                         (SELECT SUM(Qty)Qty,DlyOrder FROM  SaleBillDataDetail GROUP BY DlyOrder,Vchcode )deta    
                                         ON deta.DlyOrder=bill.DlyOrder 
                                         WHERE bill.Vchcode='{0}'", SqlText(json.BillNumberID));
-                helper.ExecuteSql(sql);
+                statements.Add(sql);
             }
             else if (BillType == "DistinctMove")//调拨
             {
@@ -272,7 +276,7 @@ namespace DBUtility.PhoneInterface
                                         AND NOT EXISTS(SELECT 1 FROM StockBillDataDetail 
                                         WHERE StockBillDataDetail.DlyOrder = StockBillData.DlyOrder) 
                                         ", SqlText(json.BillNumberID));
-                helper.ExecuteSql(sql);
+                statements.Add(sql);
                 //更新调拨单据金额
                 sql = string.Format(@"UPDATE  bill 
                                         SET bill.qty=deta.Qty,bill.Total=deta.Qty*bill.Price,
@@ -286,7 +290,7 @@ namespace DBUtility.PhoneInterface
                                         (SELECT SUM(Qty)Qty,DlyOrder FROM  StockBillDataDetail GROUP BY DlyOrder,Vchcode )deta    
                                         ON deta.DlyOrder=bill.DlyOrder 
                                         WHERE bill.Vchcode='{0}'", SqlText(json.BillNumberID));
-                helper.ExecuteSql(sql);
+                statements.Add(sql);
             }
 
             else//调换货
@@ -295,7 +299,7 @@ namespace DBUtility.PhoneInterface
                                         AND NOT EXISTS(SELECT 1 FROM SendBillDataDetail 
                                         WHERE SendBillDataDetail.DlyOrder = SendBillData.DlyOrder) 
                                         ", SqlText(json.BillNumberID));
-                helper.ExecuteSql(sql);
+                statements.Add(sql);
                 //更新调换货单据金额
                 sql = string.Format(@"UPDATE  bill 
                                         SET bill.qty=deta.Qty,bill.Total=deta.Qty*bill.Price,
@@ -309,7 +313,7 @@ namespace DBUtility.PhoneInterface
                                         (SELECT SUM(Qty)Qty,DlyOrder FROM  SendBillDataDetail GROUP BY DlyOrder,Vchcode )deta    
                                         ON deta.DlyOrder=bill.DlyOrder 
                                         WHERE bill.Vchcode='{0}'", SqlText(json.BillNumberID));
-                helper.ExecuteSql(sql);
+                statements.Add(sql);
             }
             #endregion
 
@@ -320,7 +324,7 @@ namespace DBUtility.PhoneInterface
                 sql = string.Format(@"UPDATE bill SET bill.total=ABS(deta.Total),bill.qty=ABS(deta.qty)
                                             FROM  BuyBill bill,(SELECT SUM(Qty) Qty,Sum(DiscountTotal) Total FROM  BuyBillData WHERE Vchcode='{0}' ) deta    
                                             WHERE bill.Vchcode='{0}'", SqlText(json.BillNumberID));
-                helper.ExecuteSql(sql);
+                statements.Add(sql);
 
             }
             else if (BillType == "Sale" || BillType == "SaleBack")//销售
@@ -329,21 +333,21 @@ namespace DBUtility.PhoneInterface
                 sql = string.Format(@"UPDATE bill SET bill.total=ABS(deta.Total),bill.qty=ABS(deta.qty)
                                             FROM  SaleBill bill,(SELECT SUM(Qty) Qty,Sum(DiscountTotal) Total FROM  SaleBillData WHERE Vchcode='{0}' ) deta    
                                             WHERE bill.Vchcode='{0}'", SqlText(json.BillNumberID));
-                helper.ExecuteSql(sql);
+                statements.Add(sql);
             }
             else if (BillType == "DistinctMove")//调拨
             {
                 sql = string.Format(@"UPDATE bill SET bill.total=ABS(deta.Total),bill.qty=ABS(deta.qty)
                                             FROM  StockBill bill,(SELECT SUM(Qty) Qty,Sum(DiscountTotal) Total FROM  StockBillData WHERE Vchcode='{0}' AND UsedType='1' ) deta    
                                             WHERE bill.Vchcode='{0}'", SqlText(json.BillNumberID));
-                helper.ExecuteSql(sql);
+                statements.Add(sql);
             }
             else
             {
                 sql = string.Format(@"UPDATE bill SET bill.total=ABS(deta.Total),bill.qty=ABS(deta.qty)
                                             FROM  SendBill bill,(SELECT SUM(Qty) Qty,Sum(DiscountTotal) Total FROM  SendBillData WHERE Vchcode='{0}' ) deta    
                                             WHERE bill.Vchcode='{0}'", SqlText(json.BillNumberID));
-                helper.ExecuteSql(sql);
+                statements.Add(sql);
             }
             #endregion
 
@@ -369,11 +373,11 @@ namespace DBUtility.PhoneInterface
                 sql = string.Format(@"exec InOutCheckUpdateGoodsVirtualQty @vchcode ='{0}',@STableName =N'SendBillData',@TTableName =N'SendBillDataDetail',@sign =1", SqlText(json.BillNumberID));
                 resetSNPhrowsSql = string.Format(@"exec ReSetSNPhrows @Vchcode = '{0}', @FtableName = N'SendBill',@StableName = N'SendBillData',@TtableName = N'SendBillDataDetail'", SqlText(json.BillNumberID));
             }
-            helper.ExecuteSql(sql);
-            helper.ExecuteSql(resetSNPhrowsSql);
+            statements.Add(sql);
+            statements.Add(resetSNPhrowsSql);
 
             #endregion
-            return true;
+            return helper.ExecuteSqlTran(statements) != -1;
 
         }
 

@@ -306,9 +306,13 @@ namespace DBUtility.PhoneInterface
                     }
                     try
                     {
-                        // Every barcode row of the product receives the raw lists and the barcode
-                        // as sent, not the lists rebuilt above.
-                        da.ExecuteSql(" update  ptypebar set FullBarCode='" + SqlText(UPback.Barcode) + "',ColorID='" + SqlText(UPback.ColorIdList) + "',SizeID='" + SqlText(UPback.SizeIdList) + "' where PtypeID='" + SqlText(dt2.Rows[0][0]) + "'");
+                        // With one color and one size, the product's single barcode row receives
+                        // the lists and the barcode as sent. With several, the per-variant rows
+                        // GeneratePtypeBar wrote are kept as they are.
+                        if (!UPback.ColorIdList.Contains(",") && !UPback.SizeIdList.Contains(","))
+                        {
+                            da.ExecuteSql(" update  ptypebar set FullBarCode='" + SqlText(UPback.Barcode) + "',ColorID='" + SqlText(UPback.ColorIdList) + "',SizeID='" + SqlText(UPback.SizeIdList) + "' where PtypeID='" + SqlText(dt2.Rows[0][0]) + "'");
+                        }
                     }
                     catch
                     {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Data;
+using System.Data.SqlClient;
 using System.IO;
 using DBUtility.DBManager;
 using Model.JsonClass;
@@ -389,11 +390,17 @@ namespace DBUtility.PhoneInterface
                 }
                 string ResultCardID = "";
 
-                // The photo is stored only on the fallback path, when the procedure returned no
-                // row but a matching card already exists.
+                // The photo is stored under the new card's ID when the procedure returns one, and
+                // on the fallback path when it returned no row but a matching card exists.
                 if (ResultTable.Rows.Count > 0)
                 {
                     ResultCardID = ResultTable.Rows[0][0].ToString().Trim();
+                    int newCardId;
+                    if (int.TryParse(ResultCardID, out newCardId) && newCardId > 0 && !string.IsNullOrEmpty(back.Graph))
+                    {
+                        SQLDBManger.getDbHelper(DbName).ExecuteSql("  insert into VIPGraph(CardID,Graph) values(@CardID,@image ) ",
+                            new SqlParameter("@CardID", ResultCardID), new SqlParameter("@image", SqlDbType.Image) { Value = Convert.FromBase64String(back.Graph) });
+                    }
                 }
                 else
                 {
