@@ -81,9 +81,11 @@ namespace CalmeVik
                     this.but_save.Enabled = true;
                     return;
                 }
-                else if (returnV == returnValue.AppPoolExist)
+                // Any other result but success is a pool or directory IIS could not create (an existing
+                // directory is taken over by IISManger, so only the pool is reported as existing).
+                else if (returnV != returnValue.执行成功)
                 {
-                    MessageBox.Show("应用程序已存在！");
+                    MessageBox.Show("创建虚拟目录失败！" + returnV);
                     this.but_save.Enabled = true;
                     return;
                 }

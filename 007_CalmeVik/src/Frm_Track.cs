@@ -28,6 +28,13 @@ namespace CalmeVik
         private DataGridViewTextBoxColumn dbs;
         private DataGridViewCheckBoxColumn isTrack;
         public string path = "";
+        // The running tracer and its logon: it goes on pushing and copying after this window closes
+        // (btn_down hands it the saved selection through PubClass.DtData), so closing does not stop
+        // it, and opening the window again starts no second one for the same logon, which would
+        // handle every traced statement once more. A changed logon, or a tracer that ended in an
+        // error, starts a new one.
+        private static Tracer tracer;
+        private static string tracerLogon;
 
         public Frm_Track()
         {
@@ -58,17 +65,23 @@ namespace CalmeVik
         {
             // The tracer targets the given sqlserver, and the user name and password are applied
             // with SQL authentication.
-            Tracer tracer = new Tracer(sqlserver);
+            string logon = sqlserver + "\n" + username + "\n" + pwd;
+            if (tracer != null && tracerLogon == logon)
+            {
+                return;
+            }
+            Tracer started = tracer = new Tracer(sqlserver);
+            tracerLogon = logon;
             tracer.UsesIntegratedSecurity = false;
             tracer.UserName = username;
             tracer.Password = pwd;
             tracer.UsesNTUserName = false;
             tracer.UsesBatch = false;
 
-            // The handlers are static members of PegionDatacs. Each Load builds and starts another
-            // tracer, so reopening the window stacks up tracers and subscriptions.
+            // The handlers are static members of PegionDatacs.
             tracer.TraceUpdated += PegionDatacs.theTracer_TraceUpdated;
             tracer.BackgroundError += PegionDatacs.theTracer_BackgroundError;
+            tracer.BackgroundError += delegate { if (tracer == started) tracer = null; };
 
             tracer.Start();
         }

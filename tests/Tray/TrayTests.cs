@@ -94,6 +94,76 @@ namespace Tests.Tray
             Assert.All(result.Skip(3), s => Assert.StartsWith("[RalmevelSystemData] ", s));
         }
 
+        private static void CreateSystemDatabaseFails()
+        {
+            // the server refuses CREATE DATABASE; then the existence query itself fails
+            string folder = System.Windows.Forms.Application.StartupPath + "\\SqlDataBase";
+            bool hadFolder = Directory.Exists(folder);
+            DbHelperSQL.connectionStringtext = Server + "master";
+            DbHelperSQL.connectionStringtextSqlNew = Server + "ERP01";
+            string result = "";
+            using (FakeSqlRunner fake = FakeSqlRunner.Install())
+            {
+                fake.Answer = sql => FakeDbHelper.Table("countt", new object[] { 0 });
+                fake.Refuse = sql => sql.Contains("CREATE DATABASE");
+                for (int round = 0; round < 2; round++)
+                {
+                    try { CalmeVik.PubClass.InstallData.CreateSqlDBAndData(); }
+                    catch (Exception e) { result += e.Message + "|"; }
+                    fake.Answer = sql => { throw new InvalidOperationException("no rights"); };
+                }
+                AppDomain.CurrentDomain.SetData("result", result + DbHelperSQL.connectionStringtextSqlNew + "|" + string.Join("|", fake.Sql));
+            }
+            if (!hadFolder)
+            {
+                Directory.Delete(folder);
+            }
+        }
+
+        [Fact]
+        public void FailedSystemDatabaseCreationStopsTheInstallWithItsError()
+        {
+            string[] result = RunInBin(CreateSystemDatabaseFails).Split('|');
+
+            Assert.Equal(new[] { "创建数据库RalmevelSystemData失败！", "no rights", Server + "ERP01" }, result.Take(3));
+            Assert.All(result.Skip(3), s => Assert.StartsWith("[master] ", s));
+        }
+
+        private class CountingContext : System.Threading.SynchronizationContext
+        {
+            public int Started;
+
+            public override void OperationStarted()
+            {
+                Started++;
+            }
+
+            public override void Post(System.Threading.SendOrPostCallback d, object state)
+            {
+            }
+        }
+
+        [Fact]
+        public void ReopenedTrackWindowStartsNoSecondTracer()
+        {
+            // Frm_Track's Load on two opens (SetPedion needs nothing of the window): each tracer started runs a
+            // background worker of its own. The workers' ends are not run here (the error box needs a display).
+            var previous = System.Threading.SynchronizationContext.Current;
+            var context = new CountingContext();
+            System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+            try
+            {
+                var track = (CalmeVik.Frm_Track)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(CalmeVik.Frm_Track));
+                track.SetPedion("127.0.0.1,1", "sa", "p");
+                track.SetPedion("127.0.0.1,1", "sa", "p");
+                Assert.Equal(1, context.Started);
+            }
+            finally
+            {
+                System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
+            }
+        }
+
         [Fact]
         public void VirtualDirectoryListAddsListsAndDeletesOnSqlite()
         {

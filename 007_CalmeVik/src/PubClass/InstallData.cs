@@ -49,8 +49,9 @@ namespace CalmeVik.PubClass
             try
             {
 
-                // If this query fails, the outer catch swallows it, the connection string is left
-                // unchanged, and the site database is still created afterwards.
+                // A failure of this query or of CREATE DATABASE leaves the connection string as it was
+                // and goes on to the caller, whose install chain stops there and shows it; the site
+                // database is then not created.
                 if (int.Parse(DbHelperSQL.Querytest("  select COUNT(*) countt From master.dbo.sysdatabases where name='RalmevelSystemData'").Tables[0].Rows[0][0].ToString()) == 0)
                 {
                     string dbName = "RalmevelSystemData";
@@ -60,20 +61,22 @@ namespace CalmeVik.PubClass
                     try
                     {
                         // The connection string switches to RalmevelSystemData only after CREATE
-                        // succeeds. A failed CREATE is swallowed and the previous string stays in
-                        // place.
-                        DbHelperSQL.ExecuteSqltest(sqlText);
+                        // succeeds (ExecuteSqltest gives ErrorResult for a refused one).
+                        if (DbHelperSQL.ExecuteSqltest(sqlText) == DbHelperSQL.ErrorResult)
+                        {
+                            throw new Exception("创建数据库" + dbName + "失败！");
+                        }
                         DbHelperSQL.connectionStringtextSqlNew = DbHelperSQL.BuildConnectionString(PubClass.SqlServer, "RalmevelSystemData", PubClass.SqlUser, PubClass.SqlPwd);
                     }
                     catch
-                    { }
+                    { throw; }
                 }
                 else
                 {
                     DbHelperSQL.connectionStringtextSqlNew = DbHelperSQL.BuildConnectionString(PubClass.SqlServer, "RalmevelSystemData", PubClass.SqlUser, PubClass.SqlPwd);
                 }
             }
-            catch { }
+            catch { throw; }
 
             //创建网站系统本地运行库
             new WlgjBLL.Install().NewCreateDB(PubClass.Virtuallnamee); //创建站点数据库

@@ -361,7 +361,9 @@ namespace CalmeVik.PubClass
                 ss = ss+"\n"+inner.Message;
                 inner = inner.InnerException;
             }
-
+            // The trace has ended (no server, no trace right): no bill is pushed and no base data
+            // copied until the account-set window starts it again.
+            MessageBox.Show("账套跟踪已停止,单据推送和基本信息同步不再进行！错误信息：" + ss);
         }
 
         public class XgModell
