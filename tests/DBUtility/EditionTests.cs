@@ -56,10 +56,10 @@ namespace Tests.Editions
         }
 
         [Fact]
-        public void Bill_list_keeps_a_limited_user_to_the_warehouses_granted()
+        public void Bill_list_keeps_a_limited_user_to_the_warehouses_granted_and_reads_the_product_from_the_bill_lines()
         {
             FakeDbHelper db = FakeDbHelper.Install("EdBills");
-            db.Answer = Powers(() => "是", 1, 0);
+            db.Answer = Powers(() => "是", 0, 0);
             foreach (string name in new[] { "FZNetII66", "FZNetII90", "FZNetII97" })
             {
                 BasePhoneInterface edition = PhoneInterfaceManger.getPhoneInterfaceVersion(name);
@@ -67,17 +67,7 @@ namespace Tests.Editions
                 Assert.Contains(" AND a.ktypeid IN (SELECT RightID FROM Belrator_KRight WHERE Etypeid='u1') ", db.Sql.Last());
                 edition.GetBusinessInReport("EdBills", "", "", "Woolprocess", "", "", "", "", "", "", "", "", "2026-12-01", "2026-12-31", "", "", "", "3", "00000", "");
                 Assert.DoesNotContain("IN (SELECT RightID", db.Sql.Last());
-            }
-        }
-
-        [Fact]
-        public void Bill_list_by_product_reads_the_product_from_the_bill_lines()
-        {
-            FakeDbHelper db = FakeDbHelper.Install("EdBillProducts");
-            db.Answer = Powers(() => "是", 0, 1);
-            foreach (string name in new[] { "FZNetII66", "FZNetII90", "FZNetII97" })
-            {
-                PhoneInterfaceManger.getPhoneInterfaceVersion(name).GetBusinessInReport("EdBillProducts", "", "", "Woolprocess", "", "", "", "", "", "", "", "", "2026-12-01", "2026-12-31", "", "", "", "3", "u1", "P1");
+                edition.GetBusinessInReport("EdBills", "", "", "Woolprocess", "", "", "", "", "", "", "", "", "2026-12-01", "2026-12-31", "", "", "", "3", "u1", "P1");
                 Assert.Contains(name == "FZNetII66" ? "from dlydata where PtypeId like 'P1%'" : "on bb.PtypeId=kk.RightID", db.Sql.Last());
             }
         }
