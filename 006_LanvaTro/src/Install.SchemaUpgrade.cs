@@ -1399,7 +1399,8 @@ namespace LanvaTro
             Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(strSql.ToString());
 
             strSql = new StringBuilder();
-            strSql.Append(@" if   exists(select 1 from syscolumns  where id=object_id('Belrator_BillIndex') and name='PayMoney') ");
+            // A column with a DF default bound to it is changed below, once that default is dropped.
+            strSql.Append(@" if   exists(select 1 from syscolumns  where id=object_id('Belrator_BillIndex') and name='PayMoney' and not exists(select 1 from sysobjects where id=cdefault and name like 'DF%')) ");
             strSql.Append(@" Begin  ");
             strSql.Append(@" ALTER TABLE dbo.Belrator_BillIndex alter column PayMoney varchar(2000)");
             strSql.Append(@" End  ");

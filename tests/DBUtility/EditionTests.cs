@@ -73,6 +73,21 @@ namespace Tests.Editions
         }
 
         [Fact]
+        public void Order_list_of_status_0_lists_every_order_and_of_status_1_the_finished_ones()
+        {
+            FakeDbHelper db = FakeDbHelper.Install("EdOrders");
+            db.Answer = Powers(() => "否", 1, 1);
+            foreach (string name in new[] { "FZSIIV30", "FZNetII66", "FZNetII90", "FZNetII97" })
+            {
+                BasePhoneInterface edition = PhoneInterfaceManger.getPhoneInterfaceVersion(name);
+                edition.GetBusinessInReport("EdOrders", "", "", "Woolorder", "", "", "", "", "", "", "", "", "2026-12-01", "2026-12-31", "", "", "0", "3", "u1", "");
+                Assert.DoesNotContain("a.IsOver='", db.Sql.Last());
+                edition.GetBusinessInReport("EdOrders", "", "", "Woolorder", "", "", "", "", "", "", "", "", "2026-12-01", "2026-12-31", "", "", "1", "3", "u1", "");
+                Assert.Contains("a.IsOver='1'", db.Sql.Last());
+            }
+        }
+
+        [Fact]
         public void Reports_send_queries_the_database_can_run()
         {
             FakeDbHelper db = FakeDbHelper.Install("EdQueries");

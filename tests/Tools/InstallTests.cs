@@ -76,6 +76,21 @@ namespace Tests.Tools
         }
 
         [Fact]
+        public void SchemaUpgradeChangesTheTypeOfPayMoneyWithADefaultOnlyOnceTheDefaultIsDropped()
+        {
+            using (FakeSqlRunner fake = FakeSqlRunner.Install())
+            {
+                fake.Answer = sql => sql.Contains("a.name='PayMoney'") ? FakeDbHelper.Table("name", new object[] { "DF_PayMoney" })
+                    : sql.Contains("select COUNT(*)") ? FakeDbHelper.Table("n", new object[] { 1 }) : null;
+
+                new LanvaTro.Install().CreateDB("");
+                int drop = fake.Sql.FindIndex(s => s.Contains("drop constraint [DF_PayMoney]"));
+                Assert.True(drop > 0);
+                Assert.All(fake.Sql.Take(drop).Where(s => s.Contains("alter column PayMoney")), s => Assert.Contains("name like 'DF%'", s));
+            }
+        }
+
+        [Fact]
         public void ProcedureScriptsTheServerRefusesEndInFalseAfterOneRetryRound()
         {
             using (FakeSqlRunner fake = FakeSqlRunner.Install())

@@ -192,7 +192,7 @@ namespace DBUtility.PhoneInterface
                     BillTypeSql = " and  a.vchtype='" + BillType + "' ";
                 }
                 string ZTSql = "";//查询状态
-                if (!string.IsNullOrEmpty(ZT))
+                if (!string.IsNullOrEmpty(ZT) && ZT != "0")
                 {
                     ZTSql = " and a.IsOver='" + ZT + "' ";
                 }

@@ -49,7 +49,7 @@ namespace DBUtility.PhoneInterface
                     todateSql = " and  a.vchtype='" + BillType + "' ";
                 }
                 string ztSql = "";
-                if (!string.IsNullOrEmpty(ZT))
+                if (!string.IsNullOrEmpty(ZT) && ZT != "0")
                 {
                     ztSql = " and a.IsOver='" + ZT + "' ";
                 }

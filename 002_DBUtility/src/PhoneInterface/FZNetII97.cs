@@ -406,7 +406,7 @@ namespace DBUtility.PhoneInterface
                  }
 
                  string state = "";
-                 if (!string.IsNullOrEmpty(ZT))
+                 if (!string.IsNullOrEmpty(ZT) && ZT != "0")
                  {
                      state = " and a.IsOver='" + ZT + "' ";
                  }

@@ -370,7 +370,7 @@ namespace DBUtility.PhoneInterface
             {
                 //是否完结
                 string sZT = "";
-                if (!string.IsNullOrEmpty(ZT))
+                if (!string.IsNullOrEmpty(ZT) && ZT != "0")
                 {
                     sZT = " and a.IsOver='" + ZT + "' ";
                 }
